@@ -1,0 +1,12 @@
+using Core.Log;
+using Core.MVC;
+
+/// <summary>
+/// Registers no handlers.
+/// </summary>
+public class CtrBulletHitUnit : Controller
+{
+	public override void RegistEventHandle()
+    {
+    }
+}

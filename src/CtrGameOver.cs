@@ -1,0 +1,68 @@
+using Core.Log;
+using Core.MVC;
+using UnityEngine;
+
+/// <summary>
+/// Moves the game into the over state when the core falls, time runs out, or the items are spent.
+/// </summary>
+public class CtrGameOver : Controller
+{
+	public override void Init()
+	{
+		base.Init();
+		// m_isItemCount stays false until inventory is exhausted, so AttackItemClear ends the game
+		// only after that.
+		this.m_isItemCount = false;
+	}
+	
+	private void CoreDestoryHandle(object[] paramList)
+	{
+		ModelBattlefield.Instance.BattleField.CoreDestory((string)paramList[0], (BuildingTypes)((int)paramList[1]));
+		UIGame gameWindow = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
+		gameWindow.stateHead_Obj.UpdateCastleInfo();
+		// A building type of 1 ends the game and empties the HP bar.
+		if ((int)paramList[1] == 1)
+		{
+			gameWindow.UpdateHPBar(0, 1);
+		    GameOver();
+		}
+	}
+	
+	private void EndGameHandle(object[] paramList)
+	{
+	    GameOver();
+	}
+	
+	private void InventoryExhaustedHandle(object[] paramList)
+	{
+		// Remembers the exhaustion, so a later AttackItemClear can end the game if bullets remain
+		// now.
+		this.m_isItemCount = true;
+		if (ModelBattlefield.Instance.AttackItem.NoBullet)
+		GameOver();
+	}
+	
+	private void AccackItemClearHandle(object[] paramList)
+	{
+		if (this.m_isItemCount)
+		GameOver();
+	}
+	
+	private void GameOver()
+	{
+		// Clears the pause before switching state.
+		ToolSingleton<ManagerGameState>.Instance.IsStop = false;
+		ToolSingleton<ManagerGameState>.Instance.CurState = GameState.GS_Game_Over;
+	}
+	
+	public override void RegistEventHandle()
+	{
+		base.AddEventHandler(EventTypes.CoreDestory, new global::Core.MVC.NotifyManager.StandardDelegate(this.CoreDestoryHandle));
+		base.AddEventHandler(EventTypes.TimeOut, new global::Core.MVC.NotifyManager.StandardDelegate(this.EndGameHandle));
+		base.AddEventHandler(EventTypes.EndGame, new global::Core.MVC.NotifyManager.StandardDelegate(this.EndGameHandle));
+		base.AddEventHandler(EventTypes.InventoryExhausted, new global::Core.MVC.NotifyManager.StandardDelegate(this.InventoryExhaustedHandle));
+		base.AddEventHandler(EventTypes.AttackItemClear, new global::Core.MVC.NotifyManager.StandardDelegate(this.AccackItemClearHandle));
+	}
+	
+	private bool m_isItemCount;
+}

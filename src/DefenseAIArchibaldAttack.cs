@@ -1,0 +1,39 @@
+using UnityEngine;
+using Core.Asset;
+
+//亚基巴德攻击
+public class DefenseAIArchibaldAttack : DefenseAIAttack  {
+
+	protected override bool AimTarget()
+	{
+		return true;
+	}
+
+	protected override void AttackTarget()
+	{
+		
+		// A bullet is fired only when the target passes CheckTargetAvailable.
+		GameObject bullet = ToolSingleton<AssetPrefabFactory>.inst.GetInvisibleAsset(_modelBullet.PrefabPath);
+		ViewDefenseBullet temp = bullet.GetComponent<ViewDefenseBullet>();
+		temp.Init( _modelBullet );
+		temp.transform.position = _creatNode.position;
+		temp.SetTarget( _closetGameObject );
+		bullet.SetActive( true );
+	}
+
+	protected override bool CheckTargetAvailable()
+	{
+		// The target must still exist, be alive and be within range of the muzzle.
+		if( _closetGameObject == null ) {
+			return false;
+		}
+		if( !_closetGameObject.GetComponent<ViewUnit>().IsLife ) {
+			return false;
+		}
+		// This uses the aim point recorded at the last shot, not the live position.
+		if( Vector3.Distance( _alertPoint , _creatNode.position ) >= _alertRange ) {
+			return false;
+		}
+		return true;
+	}
+}

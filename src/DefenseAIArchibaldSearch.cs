@@ -1,0 +1,22 @@
+using UnityEngine;
+using System.Linq;
+
+//亚基巴德塔查找
+public class DefenseAIArchibaldSearch : DefenseAISearch {
+
+	private Collider[] _temp;
+
+	protected override bool SearchTarget()
+	{
+		_temp = Physics.OverlapSphere( _creatNode.position , _alertRange , _targetsMask);
+		if( _temp.Length != 0 ) {
+			// This uses the same nearest-collider pick as the archer search. Ties keep the earlier
+			// collider.
+			Collider min = _temp.Aggregate( (a,x) => Vector3.Distance( x.transform.position , this.transform.position) 
+				< Vector3.Distance( a.transform.position , this.transform.position) ? x : a);
+			_closetGameObject = min.gameObject;
+			return true;
+		}
+		return false;
+	}
+}

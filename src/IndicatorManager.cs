@@ -1,0 +1,165 @@
+using UnityEngine;
+using Core.Asset;
+
+
+/// <summary>
+/// Shows the attack-range shape of the selected tower and hides it again about one second later in
+/// Update.
+/// </summary>
+public class IndicatorManager : MonoBehaviour {
+
+	Transform incator1;//范围choata
+	Transform incator2;//长
+	Transform incator3;//长方形
+	Transform incator4;//牌匾炮
+	Transform _selected;
+	static IndicatorManager instance;
+    ViewBlock machine;
+	float ctime;
+
+	public static IndicatorManager GetInstance()
+	{
+		return instance;
+	}
+
+	void Awake()
+	{
+		instance = this;
+		ClearSelectedTower();
+	}
+
+	static public void ClearSelectedTower()
+	{
+		instance._ClearSelectedTower();
+	}
+
+	/// <summary>
+	/// Resetting ctime to now means any visible indicator is hidden on the next frame that sees the
+	/// one-second timeout expired.
+	/// </summary>
+	public void _ClearSelectedTower()
+	{
+		ctime = Time.time;
+	}
+
+	static public void SelectTower(ViewBlock tower)
+	{
+		instance._SelectTower(tower);
+	}	
+
+
+	public void _SelectTower(ViewBlock machineParam)
+	{
+		_ClearSelectedTower();
+		if(null==machineParam)
+		{return;}
+		machine = machineParam;
+		// A time far beyond normal play keeps Time.time - ctime negative, so the indicator stays
+		// visible until the timer is reset.
+		ctime = 1048575f;
+
+        ModelCoreDefense model = machine.MyModel as ModelCoreDefense;
+		// The attack range is treated as a radius, so circular shapes are scaled to 2 * range; for
+		// example, a range of 3 gives a 6 by 6 indicator.
+		float layerScale=model.attackRange;
+
+        // seek chooses the shape: 1 circle, 2 cone, 3 and 4 rectangle, 5 its own prefab; any other
+        // value shows nothing.
+        if (model.seek == 1)
+		{
+						// Each indicator prefab is created once on first use and then reused by
+						// moving, scaling and showing it.
+						if (null == _selected) {
+								_selected = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/RangeIndicator").transform;
+								_selected.parent = transform;
+						}
+						_selected.position = machineParam.PositionCenter.position;
+						_selected.localScale = new Vector3 (2 * layerScale, 2 * layerScale, 1);
+						_selected.gameObject.SetActive (true);
+		} 
+		else if (model.seek == 2)
+		{
+			if (null == incator1) {
+				incator1 = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/RangeIndicatorCone").transform;
+				incator1.parent = transform;
+			}
+			incator1.position = machineParam.PositionCenter.position;
+			incator1.localScale = new Vector3 (2 * layerScale, 2 * layerScale, 1);
+			incator1.gameObject.SetActive (true);
+		} 
+		else if (model.seek == 3||model.seek == 4)
+		{
+			if (null == incator2) {
+				incator2 = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/RangeIndicatorRectangle").transform;
+				incator2.parent = transform;
+			}
+
+			int integer;
+			// seek 3 shifts the rectangle left of the tower and seek 4 shifts it right, by half
+			// its length; for example, range 4 centres it 2 units to one side.
+			if(3==model.seek)
+			{
+				integer = 1;
+			}
+			else
+			{
+				integer = -1;
+			}
+			float multiple = integer;
+
+			incator2.position = new Vector3 (machineParam.PositionCenter.position.x - (layerScale/2)*multiple, machineParam.transform.position.y,machineParam.transform.position.z);
+			incator2.localScale = new Vector3 (layerScale, model._height, 1);
+			incator2.gameObject.SetActive (true);
+		}
+		else if (model.seek == 5)
+		{
+			if (null == incator4) {
+				incator4 = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/PaijipaoIndicator").transform;
+				incator4.parent = transform;
+			}
+			
+			incator4.position = machineParam.PositionCenter.position;
+			incator4.localScale = new Vector3 (2 * layerScale, 2 * layerScale, 1);
+			incator4.gameObject.SetActive (true);
+		}
+	}
+
+	public static void TowerScanAngleChanged(ViewDefense machineParam)
+	{
+	}
+
+
+    /// <summary>
+    /// Only runs its timeout while a tower is selected; when one second has passed since ctime,
+    /// every indicator is hidden and the selection cleared.
+    /// </summary>
+    void Update()
+    {
+        if (null != machine)
+        {
+            if ((Time.time - ctime) > 1)
+            {
+                machine = null;
+                // The double negation uses Unity's object-to-bool conversion, which is also false
+                // for destroyed objects.
+                if (!!_selected)
+                {
+                    _selected.gameObject.SetActive(false);
+                }
+                if (!!incator1)
+                {
+
+                    incator1.gameObject.SetActive(false);
+                }
+                if (!!incator2)
+                {
+                    incator2.gameObject.SetActive(false);
+                }
+                if (!!incator4)
+                {
+                    incator4.gameObject.SetActive(false);
+                }
+            }
+        }
+    }
+}

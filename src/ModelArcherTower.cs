@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Derives from ModelDefense and adds no state or behaviour of its own.
+/// </summary>
+public class ModelArcherTower : ModelDefense {
+   
+	public ModelArcherTower () {}
+
+}

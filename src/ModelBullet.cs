@@ -1,0 +1,43 @@
+using UnityEngine;
+using Core.MVC;
+
+public class ModelBullet : Model
+{
+    string bulletID;
+    public float splashRadius;
+    public int splashDamage;
+    public int promoteAngle;
+    public float flyingSpeed;
+
+    public ModelBullet()
+    {
+
+    }
+
+    public string BulletPath
+    {
+        get
+        {
+            // The prefab path uses the template's resID, not the id passed to Init.
+            return "Bullet/Prefab/" + bulletID;
+        }
+    }
+
+    /// <summary>
+    /// When no template is found the fields keep their previous values, and BulletPath is then
+    /// built from a null or stale id.
+    /// </summary>
+    public void Init(string _bulletID)
+    {
+        TemplateBullet template = CsvManager.Instance.GetData<TemplateBullet>(_bulletID);
+        if(template == null)
+        {
+            return;
+        }
+        bulletID = template.resID;
+        splashRadius = template.splashRadius;
+        splashDamage = template.splashDamage;
+        promoteAngle = template.promoteAngle;
+        flyingSpeed = template.flyingSpeed;
+    }
+}

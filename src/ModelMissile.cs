@@ -1,0 +1,101 @@
+#region Using
+
+using UnityEngine;
+
+#endregion
+
+/// <summary>
+/// Holds one missile's flight endpoints and its attack values from the missile template.
+/// </summary>
+public class ModelMissile : Core.MVC.Model
+{
+	#region Enumes
+
+	public enum MissileType
+	{
+        MT_Begin,
+        MT_Attack,
+		MT_Frozen
+	}
+
+	#endregion
+	#region Fields
+    public int AttackCount;
+    public int AttackValue;
+    public int HandlerId;
+
+	public int BombForce;
+
+	private string strMissileName;
+	#endregion
+	#region Constructors
+
+	public ModelMissile()
+	{
+
+	}
+
+	#endregion
+	#region Properties
+	public string MissileName
+	{
+		get
+		{
+			return "Missile/Prefab/" + strMissileName;
+		}
+	}
+
+	public string MissileEffectName
+	{
+		get
+		{
+			return "Missile/Prefab/" + strMissileName + "Effect";
+		}
+	}
+
+	#endregion
+
+	#region Members
+    public void Init(string missileId,Vector3 dist)
+    {
+        // Fixed launch point, the same one CanThrow tests against; z is dropped from the target.
+        startPos = new Vector3(12.08f,1.45f);
+		this.dist = new Vector3(dist.x, dist.y);
+        TemplateMissile missileTemplate = CsvManager.Instance.GetData<TemplateMissile>(missileId);
+		strMissileName = missileTemplate.strName;
+		// The template's powerRadius is stored as AttackCount.
+		AttackCount = missileTemplate.powerRadius;
+		AttackValue = missileTemplate.missilePower;
+		HandlerId = missileTemplate.attackEffect;
+		BombForce = missileTemplate.missileBomb;
+		// funcType must be 0 to 2 to match a named value; any other value still casts without
+		// error.
+		missileType = (MissileType)missileTemplate.funcType;
+		effectTime = missileTemplate.effectTime;
+    }
+
+    public Vector3 Start
+    {
+        get
+        {
+            return startPos;
+        }
+    }
+
+    public Vector3 Dist
+    {
+        get
+        {
+            return dist;
+        }
+    }
+
+    private Vector3 startPos;
+    private Vector3 dist;
+
+    public MissileType missileType;
+
+    public float effectTime;
+
+	#endregion
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Collections;
+using Core.Asset;
+
+/// <summary>
+/// Attack that fires a bullet prefab at the target after a short wind-up.
+/// </summary>
+public class RangeAttackState : AttackState {
+
+	private Transform myTrans;
+	private ModelBullet modelBullet;
+
+	public RangeAttackState () {
+	
+	}
+
+	public override void Enter (ViewUnit owner, StateParam param) {
+		base.Enter (owner, param);
+		myTrans = owner.gameTransform;
+		modelBullet = ((ModelUnit)owner.MyModel).modelBullet;
+		// Fires straight away on entering, so the first shot does not wait for the attack cycle.
+		AttackTarget ();
+	}
+
+	protected override bool CheckTargetAvailable () {
+		// An airborne shooter drops its target.
+		if (!this.owner.controller.isGrounded) return false;
+		return targetGameObject != null && 
+			((targetController != null
+			&& targetController.isMoving) ||
+				(targetUnit != null
+			&& targetUnit.alive)) &&
+			Vector3.Distance (this.targetPosition, this.myTrans.position) <= attackRange + 1;
+	}
+
+	protected override void AttackTarget () {
+		base.AttackTarget ();
+		// Units tagged "IcePenguin" wait 0.8 seconds before the bullet appears; all others wait
+		// 0.4.
+		if (owner.gameObject.tag.Equals ("IcePenguin")) {
+			ToolSingleton<ManagerTimer>.S.addTimeCallBack (0.8f, DelayFire, null);
+		} else {
+			ToolSingleton<ManagerTimer>.S.addTimeCallBack (0.4f, DelayFire, null);
+		}
+	}
+
+	public IEnumerator DelayFire (object param) {
+		GameObject bullet = ToolSingleton<AssetPrefabFactory>.S.GetAsset (modelBullet.url);
+		// 避免object的awake和start在inited设置之前就执行
+		bullet.SetActive (false);
+		ViewUnitBullet bulletView = bullet.GetComponent<ViewUnitBullet> ();
+		bulletView.Init (modelBullet);
+		bulletView.transform.position = myTrans.position;
+		// Reads targetGameObject when the timer fires, not when the attack began.
+		bulletView.SetTarget (targetGameObject.transform, targetPosition);
+		bullet.SetActive (true);
+		yield break;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShopItem2 : ShopItem
+{
+	public UIGrid allitems;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SizeSet : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+	public UILabel lblSize;
+}

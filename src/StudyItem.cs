@@ -1,0 +1,73 @@
+using System;
+using UnityEngine;
+
+public class StudyItem : MonoBehaviour
+{
+	public UILabel lblCount;
+
+	public UISprite texIcon;
+
+	public GameObject selectedFrame;
+
+	private GameObject flag;
+
+	private int m_nID;
+
+	public void Init(int id, string level, string icon, bool bSelected)
+	{
+		this.m_nID = id;
+		this.lblCount.text = level;
+		this.selectedFrame.SetActive(bSelected);
+		this.texIcon.spriteName = icon;
+		this.flag = GameUtility.FindDeepChild(base.gameObject, "flag").gameObject;
+	}
+
+	public void Selected(bool status)
+	{
+		this.selectedFrame.SetActive(status);
+	}
+
+	public int GetID()
+	{
+		return this.m_nID;
+	}
+
+	public void SetLevel(string level)
+	{
+		this.lblCount.text = level;
+	}
+
+	public void UpdateFlag()
+	{
+		this.flag.SetActive(false);
+		int @int = PlayerPrefs.GetInt(this.m_nID.ToString(), 1);
+		int count = CsvDoubleKeyManager.Instance.GetDataByType<EffectProp>(this.m_nID).Count;
+		if (@int >= count)
+		{
+			return;
+		}
+		EffectProp data = CsvDoubleKeyManager.Instance.GetData<EffectProp>(this.m_nID, @int);
+		float num = 0f;
+		string[] array = data.costItems.Split(new char[]
+		{
+			';'
+		});
+		int i = 0;
+		int num2 = array.Length;
+		while (i < num2)
+		{
+			int num3 = int.Parse(array[i + 1]);
+			int int2 = PlayerPrefs.GetInt(array[i], 0);
+			if (num3 > int2)
+			{
+				float num4 = (float)(num3 - int2) * StuffExchange.Instance().getFloat(int.Parse(array[i]) - 50001, "ratio");
+				num += num4;
+			}
+			i += 2;
+		}
+		if (num <= 0f)
+		{
+			this.flag.SetActive(true);
+		}
+	}
+}

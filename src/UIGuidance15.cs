@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// Two-stage hint that UpdateStep moves on. Each call with a matching vs counts once, and the
+/// window closes on the second count.
+/// </summary>
+public class UIGuidance15 : UIBaseWindow 
+{
+    GameObject firstBtn;
+    GameObject secondBtn;
+    bool isState;
+    int time;
+
+    public override void InitWindowOnAwake()
+    {
+        base.InitWindowOnAwake();
+        mWindowID = WindowID.WindowID_Guidance15;
+        InitWindowData();
+
+        firstBtn = GameUtility.FindDeepChild(gameObject, "First").gameObject;
+        secondBtn = GameUtility.FindDeepChild(gameObject, "Second").gameObject;
+    }
+    public override void InitWindowData()
+    {
+        base.InitWindowData();
+        mWindowData.mWindowType = UIWindowType.Fixed;
+        mWindowData.mWindowShowMode = UIWindowShowMode.DoNothing;
+        mWindowData.mWindowColliderMode = UIWindowColliderMode.Normal;
+    }
+    public override void ShowWindow(object obj = null)
+    {
+        base.ShowWindow(obj);
+        isState = true;
+        time = 0;
+        firstBtn.SetActive(true);
+        // The time is 0 here, so the second panel always starts hidden.
+        secondBtn.SetActive(time > 0);
+    }
+    public void UpdateStep(bool vs)
+    {
+        // The first matching call must pass true. After it isState is false, so the next call must
+        // pass false.
+        if (isState == vs)
+        {
+            time++;
+            // time is at least 1 after the increment, so isState always becomes false here.
+            isState = (time == 0);
+
+            firstBtn.SetActive(isState);
+            secondBtn.SetActive(!isState);
+
+            if (time >= 2)
+                
+                UIManager.GetInstance().HideWindow(mWindowID);
+        }
+    }
+
+}

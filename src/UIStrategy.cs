@@ -1,0 +1,93 @@
+using System;
+using UnityEngine;
+
+[RequireComponent(typeof(TweenPosition))]
+public class UIStrategy : UIBaseWindow
+{
+	private TweenPosition mTween;
+
+	private GameObject m_btnClose;
+
+	private UISprite strategy_message;
+
+	private UISprite strategy_picture;
+
+	public override void InitWindowOnAwake()
+	{
+		base.InitWindowOnAwake();
+		this.nWindow=(WindowID.WindowID_Strategy);
+		this.InitWindowData();
+		this.m_btnClose = GameUtility.FindDeepChild(base.gameObject, "close").gameObject;
+		this.strategy_message = GameUtility.FindDeepChild<UISprite>(base.gameObject, "text");
+		this.strategy_picture = GameUtility.FindDeepChild<UISprite>(base.gameObject, "view");
+		UIEventListener.Get(this.m_btnClose).onClick = delegate(GameObject go)
+		{
+			UIManager.GetInstance().HideWindow(this.nWindow, null);
+		};
+	}
+
+	public override void InitWindowData()
+	{
+		base.InitWindowData();
+		this.tWindowsData.bShowCenter=(UIWindowType.PopUp);
+		this.tWindowsData.bShowAnim=(UIWindowShowMode.DoNothing);
+		this.tWindowsData.bShowCollider=(UIWindowColliderMode.WithBg);
+	}
+
+	public override void ShowWindow(object param = null)
+	{
+		NGUITools.SetActive(base.gameObject, true);
+		this.m_CanTouch = true;
+		int num = (int)param + 1;
+		this.strategy_message.spriteName = "strategy_" + num.ToString("D2");
+		this.strategy_message.MakePixelPerfect();
+		this.strategy_picture.spriteName = "strategy" + num.ToString("D2");
+		this.EnterAnimation(delegate
+		{
+			this.m_CanTouch = false;
+		});
+	}
+
+	public override void HideWindow(Action preCallback)
+	{
+		Action callback = preCallback;
+		this.m_CanTouch = true;
+		this.QuitAnimation(delegate
+		{
+			this.m_CanTouch = false;
+			NGUITools.SetActive(base.gameObject, false);
+			if (callback != null)
+			{
+				callback();
+			}
+		});
+	}
+
+	public void EnterAnimation(EventDelegate.Callback callee)
+	{
+		if (this.mTween == null)
+		{
+			this.mTween = base.gameObject.GetComponent<TweenPosition>();
+		}
+		this.mTween.PlayForward();
+		EventDelegate.Set(this.mTween.onFinished, callee);
+	}
+
+	public void QuitAnimation(EventDelegate.Callback callee)
+	{
+		if (this.mTween == null)
+		{
+			this.mTween = base.gameObject.GetComponent<TweenPosition>();
+		}
+		this.mTween.PlayReverse();
+		EventDelegate.Set(this.mTween.onFinished, callee);
+	}
+
+	public void ResetAnimation()
+	{
+		if (this.mTween != null)
+		{
+			this.mTween.ResetToBeginning();
+		}
+	}
+}

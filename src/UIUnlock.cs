@@ -1,0 +1,126 @@
+using UnityEngine;
+using System;
+
+public class UIUnlock : UIBaseWindow, IWindowAnimation
+{
+	#region UI组件及变量
+	private TweenScale	objTween						= null;
+	private UISprite	thumbnail						= null;
+	private UILabel		title							= null;
+	private GameObject	btnOK							= null;
+	private UILabel		description						= null;
+	private UILabel		baseAttack						= null;
+	private UILabel		baseLife						= null;
+	private UILabel		baseDefence						= null;
+	private GameObject  btnShare						= null;
+
+	#endregion
+	#region 共有方法
+	override public void InitWindowOnAwake()
+	{
+		mWindowID = WindowID.WindowID_Unlock;
+
+		base.InitWindowOnAwake();
+		InitWindowData();
+
+		this.thumbnail			= GameUtility.FindDeepChild<UISprite>(gameObject, "Icon");
+		this.title				= GameUtility.FindDeepChild<UILabel>(gameObject, "mingzi/Label");
+		this.btnOK				= GameUtility.FindDeepChild(gameObject, "Button").gameObject;
+		this.description		= GameUtility.FindDeepChild<UILabel>(gameObject, "Left/description");
+		this.baseAttack			= GameUtility.FindDeepChild<UILabel>(gameObject, "Left/attack/num");
+		this.baseLife			= GameUtility.FindDeepChild<UILabel>(gameObject, "Left/life/num");
+		this.baseDefence		= GameUtility.FindDeepChild<UILabel>(gameObject, "Left/defense/num");
+		this.btnShare			= GameUtility.FindDeepChild(gameObject, "ShareButton").gameObject;
+
+		UIEventListener.Get( btnOK ).onClick	= delegate(GameObject obj) {
+			UIManager.Instance.HideWindow(WindowID.WindowID_Unlock);
+			UIManager.Instance.ShowWindow(WindowID.WindowID_Result);
+		};
+
+		UIEventListener.Get( btnShare ).onClick	= delegate(GameObject obj) {
+			ShareInfomation();
+		};
+	}
+
+	public void ShareInfomation()
+	{
+	}
+	
+	public override void InitWindowData ()
+	{
+		base.InitWindowData ();
+		windowData.WindowType = UIWindowType.PopUp;
+		windowData.ShowMode = UIWindowShowMode.DoNothing;
+		windowData.ColliderMode = UIWindowColliderMode.WithBg;
+	}
+	
+	override public void ShowWindow(object data = null)
+	{
+		base.ShowWindow(data);
+		_isAnimation = true;
+		this.EnterAnimation  (
+		                             delegate(){
+			_isAnimation = false;
+
+		});
+	}
+
+	public override void HideWindow (Action callBack)
+	{
+		Action CallBack = callBack;
+		_isAnimation = true;
+		this.QuitAnimation (
+			delegate(){
+				_isAnimation = false;
+				NGUITools.SetActive(gameObject, false);
+				if (CallBack != null)
+					CallBack.Invoke();
+			}
+			);
+	}
+	#endregion
+	#region IWindowAnimation 接口
+	public void EnterAnimation(EventDelegate.Callback _callback)
+	{
+		if (null == this.objTween) {
+			this.objTween	= gameObject.GetComponent<TweenScale> ();
+		}
+		this.objTween.PlayForward ();
+		EventDelegate.Set(this.objTween.onFinished, _callback);
+	}
+	
+	public void QuitAnimation( EventDelegate.Callback _callback )
+	{
+		if (null == this.objTween) {
+			this.objTween	= gameObject.GetComponent<TweenScale> ();
+		}
+		this.objTween.PlayReverse ();
+		EventDelegate.Set(this.objTween.onFinished, _callback);
+	}
+
+	public void ResetAnimation()
+	{
+		if (null != this.objTween) 
+		{
+			this.objTween.ResetToBeginning ();
+		}
+	}
+	
+	/// <summary>
+	/// 设置解锁军团
+	/// </summary>
+	/// <param name="strMilitary">军团ID</param>
+	public void SetIcon(string strMilitary)
+	{
+		TemplateMilitary militaryData = CsvDoubleKeyManager.Instance.GetData < TemplateMilitary >  (int.Parse(strMilitary), 1);
+		
+		this.thumbnail.spriteName		= militaryData.thumbnail + "2";
+		this.title.text					= militaryData.name;
+		this.description.text			= militaryData.militaryInfo;
+		this.baseLife.text				= militaryData.hp.ToString();
+		this.baseAttack.text			= militaryData.atk.ToString();
+		this.baseDefence.text			= militaryData.def.ToString();
+	}
+
+	#endregion
+}

@@ -1,0 +1,29 @@
+using Core.MVC;
+
+public class ViewDefense : ViewBuilding
+{
+    public ViewCoreDefense attack;
+    float time;
+
+    /// <summary>
+    /// Nothing updates once the core model is missing or dead.
+    /// </summary>
+    void Update()
+    {
+        if (attack.MyModel == null || !(attack.MyModel as ModelCoreDefense).defenseAlive)
+        {
+            return;
+        }
+        float timeDelta = UnityEngine.Time.deltaTime;
+
+        // Real-time delta is measured separately, so it keeps counting while timeScale is zero.
+        float time = UnityEngine.Time.realtimeSinceStartup;
+        float timeDelta2 = time - this.time;
+        this.time = time;
+
+        if (attach_StateMachine != null)
+        {
+            attach_StateMachine.UpdateState(timeDelta, timeDelta2);
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using System.Collections;
+using UnityEngine;
+using System.Collections.Generic;
+using Core.MVC;
+using Core.Asset;
+
+/// <summary>
+/// View hailstone bullet.
+/// </summary>
+public class ViewHailstoneBullet : View 
+{
+	//儲存作用對象
+	public GameObject ball;
+	public ParticleSystem eff;
+	public GameObject HitEff;
+	private Transform m_target = null;
+	private ViewUnit m_enemyView = null;
+	private Vector3 m_targetPos;
+	private Transform m_t;
+	private bool m_bTrack =false;
+	
+	void Start () 
+	{
+		m_t = transform;
+	}
+	
+	void Update () 
+	{
+		if (!m_target)
+			return;
+		
+		if (!m_enemyView.m_bIsFly)
+		{
+			m_bTrack = false;
+		}
+		
+		if (m_bTrack)
+		{
+			m_targetPos = m_target.position;
+		}
+		
+		m_t.LookAt (m_targetPos);
+		m_t.position = Vector3.MoveTowards(m_t.position,m_targetPos,((ModelBullet)_myModel).Speed*Time.deltaTime);
+		
+		if(Vector3.Distance(m_t.position,m_targetPos) <=1)
+		{
+			OnHitTarget ();
+		}
+	}
+	
+	private void OnHitTarget()
+	{
+		HitEff.SetActive (true); //Ani
+		if(m_bTrack)
+		{
+			Model _M = m_target.transform.GetComponent<View> ().MyModel;
+			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).Damage);
+			NotifyManager.RaiseEvent(EventTypes.UnitSubAttackSpeed,_M,((ModelBullet)_myModel).Damage2,((ModelBullet)_myModel).RecoveryTime);
+		}
+		StartCoroutine(DelayReclaimed(1.0f));
+	}
+	
+	protected IEnumerator DelayReclaimed(float delay)
+	{
+		this.enabled = false;
+		ball.SetActive (false);
+		eff.Stop();
+		yield return new WaitForSeconds(delay);
+		HitEff.SetActive (false);//Ani
+		ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset(((ModelBullet)_myModel).PrefabPath, gameObject);
+		BeReclaimed();
+	}
+	
+	public void SetTarget(GameObject _target)
+	{
+		m_target = _target.transform;
+		m_enemyView = _target.GetComponent<ViewUnit> ();
+		m_bTrack = true;
+		transform.LookAt (m_target.position);
+		ball.SetActive (true);
+		eff.Play();
+		this.enabled = true;
+	}
+}
