@@ -38,11 +38,11 @@ public class AchvItem : MonoBehaviour
 		Icons [2]		= GameUtility.FindDeepChild<UISprite>(gameObject, "Rews/icon3");
 		Icons [3]		= GameUtility.FindDeepChild<UISprite>(gameObject, "Rews/icon4");
 
-		unfocustime		= ta.group;
-		this.detailID	= ta.ID;
-		lblDiscribe.text= ta.discribe;
+		unfocustime		= ta.Level;
+		this.detailID	= ta.Id;
+		lblDiscribe.text= ta.Discript;
 		lblCount.text	= "0/50";
-		fulfillpair		= ta.rewardpair;
+		fulfillpair		= ta.Reward;
 		progressBar.value = 0.2f;
 
 		string[] arrFulfull	= ta.condition.Split (';');
@@ -51,7 +51,7 @@ public class AchvItem : MonoBehaviour
 		detailinfo		= int.Parse (arrFulfull [1]);
 		finalnumber 	= int.Parse (arrFulfull [2]);
 
-		string[] arrFulfill	= ta.rewardpair.Split (';');
+		string[] arrFulfill	= ta.Reward.Split (';');
 		int field			= 0;
 		for (int i = 0; i < arrFulfill.Length; ) {
 			Texts[field].text			= arrFulfill [i + 2];

@@ -39,7 +39,7 @@ public class AttackItemTable : UIView
         itemDict = new Dictionary<int, AttackItem>();
         missileList = new List<MissileItem>();
 		effectPropList = new List<EffectPropItem>();
-        Dictionary<string, TemplateMissile> missileCsvData = CsvManager.templateCsv.GetCsv<TemplateMissile>();
+        Dictionary<string, TemplateMissile> missileCsvData = CsvManager.Instance.GetCsv<TemplateMissile>();
         int index = 0;
         foreach (var item in missileCsvData)
         {
@@ -48,7 +48,7 @@ public class AttackItemTable : UIView
             MissileItem missile = go.GetComponent<MissileItem>();
             // The table key is a string, but the ID column must parse as an int, or int.Parse
             // throws and the bar is left half built.
-            int key = int.Parse(item.Value.ID);
+            int key = int.Parse(item.Value.Id);
             missile.Init(key, 0, item.Value.picturePath);
             missile.Show(true);
             missile.AddAction(BtnClick);
@@ -56,7 +56,7 @@ public class AttackItemTable : UIView
             ++index;
         }
         index = 0;
-		Dictionary<int, Dictionary<int, EffectProp>> effectPropCsvData = CsvDoubleKeyManager.effectPropCsv.GetCsv<EffectProp>();
+		Dictionary<int, Dictionary<int, EffectProp>> effectPropCsvData = CsvDoubleKeyManager.Instance.GetCsv<EffectProp>();
 		foreach(var item in effectPropCsvData)
 		{
 			GameObject go = NGUITools.AddChild(propGrid.gameObject, Resources.Load<GameObject>("UserInterface/Prefab/EffectPropItem"));
@@ -64,7 +64,7 @@ public class AttackItemTable : UIView
 			EffectPropItem prop = go.GetComponent<EffectPropItem>();
 			// Uses the level-1 row for the icon, so every prop needs a row with inner key 1, or
 			// the indexer throws.
-			prop.Init(item.Key, 0, item.Value[1].texPath);
+			prop.Init(item.Key, 0, item.Value[1].EffectIcon);
 			prop.Show(true);
 			prop.AddAction(PropClick);
 			effectPropList.Add(prop);
@@ -218,17 +218,17 @@ public class AttackItemTable : UIView
 		if(ConstantFun.IsProp(id) && count == 0)
 		{
 			int useCount = (this._myModel as ModelInventory).GetUseCount(id);
-			EffectProp prop = CsvDoubleKeyManager.effectPropCsv.GetData<EffectProp>(id, PlayerPrefs.GetInt(id.ToString(), 1));
+			EffectProp prop = CsvDoubleKeyManager.Instance.GetData<EffectProp>(id, PlayerPrefs.GetInt(id.ToString(), 1));
 			// A prop with no gold price (empty or "0") keeps its button as it is when it runs out.
-			if(prop.gold.Equals(string.Empty) || prop.gold.Equals("0"))
+			if(prop.goldCount.Equals(string.Empty) || prop.goldCount.Equals("0"))
 				return;
-			string[] strGoldList = prop.gold.Split(';');
+			string[] strGoldList = prop.goldCount.Split(';');
 			// gold is a ';' list of prices by use count. Past its end the last price repeats, e.g.
 			// "10;20;40" with useCount 5 gives 40.
 			if(useCount >= strGoldList.Length)
 				useCount = strGoldList.Length - 1;
 			(itemDict[id] as EffectPropItem).SetGold(int.Parse(strGoldList[useCount]));
-			(itemDict[id] as EffectPropItem).SetCDTime(prop.CD);
+			(itemDict[id] as EffectPropItem).SetCDTime(prop.cdTime);
 		}
     }
 
@@ -270,20 +270,20 @@ public class AttackItemTable : UIView
     /// </summary>
     public void BtnClick(int id)
     {
-        if (ManagerGameState.Instance.curState == GameState.GS_Select_AttackItem)
+        if (ManagerGameState.Instance.GameState == GameState.GS_Select_AttackItem)
         {
             itemDict.Remove(id);
             RemoveItem(id);
             UpdateItemList(id);
         }
-        else if (ManagerGameState.Instance.curState == GameState.GS_Game_Play)
+        else if (ManagerGameState.Instance.GameState == GameState.GS_Game_Play)
         {
             AttackIDChange(id);
             UpdateSelect(id);
             if (ConstantFun.IsMissile(id) && !ModelBattlefield.Instance.modelInventory.CanUseInventory(id))
             {
 				ShowWindowData data = new ShowWindowData();
-				data.tableIndex = id;
+				data.objUserData = id;
                 UIManager.GetInstance().ShowWindow(WindowID.WindowID_Shop, data);
             }
         }
@@ -291,7 +291,7 @@ public class AttackItemTable : UIView
 
 	public void PropClick(int id)
 	{
-		if (ManagerGameState.Instance.curState == GameState.GS_Game_Play)
+		if (ManagerGameState.Instance.GameState == GameState.GS_Game_Play)
 		{
 			AttackIDChange(id);
         	UpdateSelect(id);

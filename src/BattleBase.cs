@@ -48,7 +48,7 @@ public class BattleBase : MonoBehaviour
     public int GetMilitaryLifeCount(string modelID)
     {
         // Outside active play the count is reported as 0.
-        if (ToolSingleton<ManagerGameState>.Instance.CurGameState != GameState.GS_Game_Play)
+        if (ToolSingleton<ManagerGameState>.Instance.GameState != GameState.GS_Game_Play)
         {
             return 0;
         }
@@ -63,7 +63,7 @@ public class BattleBase : MonoBehaviour
 
     public void MilitaryFlee(Vector3 attackerPos)
     {
-        if (ToolSingleton<ManagerGameState>.Instance.CurGameState != GameState.GS_Game_Play)
+        if (ToolSingleton<ManagerGameState>.Instance.GameState != GameState.GS_Game_Play)
         {
             return;
         }

@@ -81,7 +81,7 @@ public class BattleResult : MonoBehaviour {
     public bool Result(int star)
     {
 		gameObject.SetActive(true);
-		int levelId = ToolSingleton<LevelManager>.Instance.levelIndex;
+		int levelId = ToolSingleton<LevelManager>.Instance.CurrentLevel;
 		if (UILevelWindow.IsGeneral())
 		{
 			levelId = levelId;
@@ -104,7 +104,7 @@ public class BattleResult : MonoBehaviour {
         if (!ModelBattlefield.Instance.modelBattle.CastleWin)
         {
 			// Analytics levels are reported 1-based.
-			CallDeviceAPI.GetInStance().LevelFail((ToolSingleton<LevelManager>.Instance.levelIndex + 1).ToString(), "失败");
+			CallDeviceAPI.GetInStance().LevelFail((ToolSingleton<LevelManager>.Instance.CurrentLevel + 1).ToString(), "失败");
             objFail.SetActive(true);
             objWin.SetActive(false);
             lblDiamondCount.text = string.Empty;
@@ -116,7 +116,7 @@ public class BattleResult : MonoBehaviour {
 			return false;
 
         }
-		CallDeviceAPI.GetInStance().LevelWin((ToolSingleton<LevelManager>.Instance.levelIndex + 1).ToString());
+		CallDeviceAPI.GetInStance().LevelWin((ToolSingleton<LevelManager>.Instance.CurrentLevel + 1).ToString());
         shenglidibu.SetActive(true);
 		ToolSingleton<ManagerSound>.Instance.PlaySound("Sound/battle/battle_win");
         winStars.SetCount(star);
@@ -177,7 +177,7 @@ public class BattleResult : MonoBehaviour {
             lblStuffList[i].transform.parent.gameObject.SetActive(false);
         }
 		
-		var template_castle_map = CsvManager.templateCsv.GetData<TemplateCastleMap>(ModelBattlefield.Instance.nIndexID);
+		var template_castle_map = CsvManager.Instance.GetData<TemplateCastleMap>(ModelBattlefield.Instance.CurEditBattlefield);
         int kda = 55001;
         // The map's Limit is subtracted from the counter under key 55001, which can go negative.
         int b2 = PlayerPrefs.GetInt(kda.ToString(), 0) ;
@@ -185,7 +185,7 @@ public class BattleResult : MonoBehaviour {
         PlayerPrefs.SetInt(kda.ToString(),b2);
         LevelManager.Instance.PassLevel();
 		// Checked after PassLevel, so this reacts to the level index just advanced to.
-		if (LevelManager.Instance.levelIndex == LevelManager.Instance.GetMaxLevel())
+		if (LevelManager.Instance.CurrentLevel == LevelManager.Instance.GetMaxLevel())
 		{
 			effectUIBoomRoot.SetActive(true);
 			foreach (Transform child in effectUIBoomRoot.transform)
@@ -200,7 +200,7 @@ public class BattleResult : MonoBehaviour {
 
     private void AddItemReward(int id, int count)
     {
-        TemplateMissile data = CsvManager.templateCsv.GetData<TemplateMissile>(id.ToString());
+        TemplateMissile data = CsvManager.Instance.GetData<TemplateMissile>(id.ToString());
         if (null == data)
         {
             return;

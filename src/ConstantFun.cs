@@ -9,7 +9,7 @@ public static class ConstantFun
 	/// <summary>
 	/// Normal rooms are 10000 to 19999, which includes the core room 10000.
 	/// </summary>
-	public static bool IsNormalRoom(int intBulidID)
+	public static bool IsNormalRoom(this int intBulidID)
 	{
 		bool result = intBulidID >= 10000 && intBulidID < 20000;
 		return result;
@@ -18,13 +18,13 @@ public static class ConstantFun
 	/// <summary>
 	/// Defense rooms are 20000 to 29999.
 	/// </summary>
-	public static bool IsDefenseRoom(int intBulidID)
+	public static bool IsDefenseRoom(this int intBulidID)
 	{
 		bool result = intBulidID >= 20000 && intBulidID < 30000;
 		return result;
 	}
 	
-	public static bool IsMissile(int intID)
+	public static bool IsMissile(this int intID)
 	{
 		bool result = intID >= 40000 && intID < 50000;
 		return result;
@@ -39,7 +39,7 @@ public static class ConstantFun
 	/// <summary>
 	/// Defense troops are 10020001 to 10029999.
 	/// </summary>
-	public static bool IsDefenseMilitary(int intID)
+	public static bool IsDefenseMilitary(this int intID)
 	{
 		bool result = intID >= 10020001 && intID < 10030000;
 		return result;
@@ -48,7 +48,7 @@ public static class ConstantFun
 	/// <summary>
 	/// Attacking troops are 10010001 to 10020000; the upper bound is exclusive.
 	/// </summary>
-	public static bool IsMilitary(int intID)
+	public static bool IsMilitary(this int intID)
 	{
 		bool result = intID >= 10010001 && intID < 10020001;
 		return result;
@@ -155,7 +155,7 @@ public static class ConstantFun
 	/// <summary>
 	/// Props are 60001 to 60003, both ends inclusive.
 	/// </summary>
-	public static bool IsProp(int intID)
+	public static bool IsProp(this int intID)
 	{
 		bool result = intID >= 60001 && intID <= 60003;
 		return result;

@@ -1,4 +1,3 @@
-using Core.Log;
 using Core.MVC;
 using UnityEngine;
 

@@ -1,10 +1,7 @@
-using Core.Events;
-using Core.Log;
 using Core.MVC;
 using Core.CSV;
 using UnityEngine;
 using Core.Asset;
-using Core.MVC.View;
 
 /// <summary>
 /// Tears down the battlefield and assets before changing scene.
@@ -33,7 +30,7 @@ public class CtrExitGame : Controller
         // next level number.
         if ((int)param[0] == 1)
         {
-            CallDeviceAPI.GetInStance().LevelFail((ToolSingleton<LevelManager>.Instance.curLevel + 1).ToString(), "战斗中退出");
+            CallDeviceAPI.GetInStance().LevelFail((ToolSingleton<LevelManager>.Instance.CurrentLevel + 1).ToString(), "战斗中退出");
         }
 
         ModelBattlefield.Instance.DestorySelf();

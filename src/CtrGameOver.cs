@@ -1,4 +1,3 @@
-using Core.Log;
 using Core.MVC;
 using UnityEngine;
 
@@ -17,7 +16,7 @@ public class CtrGameOver : Controller
 	
 	private void CoreDestoryHandle(object[] paramList)
 	{
-		ModelBattlefield.Instance.BattleField.CoreDestory((string)paramList[0], (BuildingTypes)((int)paramList[1]));
+		ModelBattlefield.Instance.modelCastle.CoreDestory((string)paramList[0], (BuildingTypes)((int)paramList[1]));
 		UIGame gameWindow = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
 		gameWindow.stateHead_Obj.UpdateCastleInfo();
 		// A building type of 1 ends the game and empties the HP bar.
@@ -51,8 +50,8 @@ public class CtrGameOver : Controller
 	private void GameOver()
 	{
 		// Clears the pause before switching state.
-		ToolSingleton<ManagerGameState>.Instance.IsStop = false;
-		ToolSingleton<ManagerGameState>.Instance.CurState = GameState.GS_Game_Over;
+		ToolSingleton<ManagerGameState>.Instance.isPause = false;
+		ToolSingleton<ManagerGameState>.Instance.State = GameState.GS_Game_Over;
 	}
 	
 	public override void RegistEventHandle()

@@ -1,6 +1,4 @@
-using Core.Log;
 using Core.MVC;
-using Core.MVC.View;
 using UnityEngine;
 
 /// <summary>

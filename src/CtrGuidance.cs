@@ -36,7 +36,7 @@ public class CtrGuidance : Controller
         int _step = (int)objs[0];
         // A step below max_step has been shown before, so replaying an earlier level shows no
         // hint; only the furthest reached step (or a new one) gets its window.
-        if (_step < ToolSingleton<LevelManager>.Instance.max_step)
+        if (_step < ToolSingleton<LevelManager>.Instance.passMapLevel)
             return;
 
         switch (_step)
@@ -83,7 +83,7 @@ public class CtrGuidance : Controller
                 {
                     // The item hint is shown only if inventory item 40000 can be used; otherwise
                     // step 6 shows nothing.
-                    bool using_d1 = ModelBattlefield.Instance.inventory_model.CanUseInventory(40000);
+                    bool using_d1 = ModelBattlefield.Instance.modelInventory.CanUseInventory(40000);
                     if (using_d1)
                     {
                         UIManager.GetInstance().ShowWindow(WindowID.WindowID_Guidance5, null);
@@ -122,7 +122,7 @@ public class CtrGuidance : Controller
         int _step = (int)objs[0];
 
         // Same replay rule as StartGameHandler: earlier steps are skipped.
-        if (_step < ToolSingleton<LevelManager>.Instance.max_step)
+        if (_step < ToolSingleton<LevelManager>.Instance.passMapLevel)
             return;
 
         switch (_step)
@@ -256,7 +256,7 @@ public class CtrGuidance : Controller
 
         // The third part of the Guidance5 window only advances on level 6 while it is still the
         // furthest step, the same step that opened it in StartGameHandler.
-        if (ToolSingleton<LevelManager>.Instance.game_index == 6 && ToolSingleton<LevelManager>.Instance.max_step == 6)
+        if (ToolSingleton<LevelManager>.Instance.CurrentLevel == 6 && ToolSingleton<LevelManager>.Instance.passMapLevel == 6)
         {
             UIGuidance5 _window = UIManager.GetInstance().GetGameWindowScript<UIGuidance5>(WindowID.WindowID_Guidance5);
             // Uses Unity's object bool check, so a window that was closed or destroyed is skipped.
@@ -279,7 +279,7 @@ public class CtrGuidance : Controller
             return;
 
         TemplateMilitary _temp = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(_sld_id, 1);
-        if (ToolSingleton<LevelManager>.Instance.max_step + 1 < _temp.unlockLevel)
+        if (ToolSingleton<LevelManager>.Instance.passMapLevel + 1 < _temp.UnLockLevel)
         {
             return;
         }
@@ -308,7 +308,7 @@ public class CtrGuidance : Controller
         if (_sld_id != 10010001)
             return;
 
-        if (ToolSingleton<LevelManager>.Instance.max_step + 1 < _temp.unlockLevel)
+        if (ToolSingleton<LevelManager>.Instance.passMapLevel + 1 < _temp.UnLockLevel)
         {
             return;
         }
@@ -358,7 +358,7 @@ public class CtrGuidance : Controller
 
         // The result hint appears only when level 10 is the furthest step. State 1 and state 2
         // choose which part is shown; any other state opens the window without advancing it.
-        if (ToolSingleton<LevelManager>.Instance.max_step == 10)
+        if (ToolSingleton<LevelManager>.Instance.passMapLevel == 10)
         {
             UIGuidance14 _window = (UIGuidance14)UIManager.GetInstance().ShowWindow(WindowID.WindowID_Guidance14, null);
             if (_state == 1)
@@ -380,7 +380,7 @@ public class CtrGuidance : Controller
             return;
 
         bool _drag = (bool)objs[1];
-        if (ToolSingleton<LevelManager>.Instance.game_index == 8 && ToolSingleton<LevelManager>.Instance.max_step == 8)
+        if (ToolSingleton<LevelManager>.Instance.CurrentLevel == 8 && ToolSingleton<LevelManager>.Instance.passMapLevel == 8)
         {
             UIGuidance15 _window = UIManager.GetInstance().GetGameWindowScript<UIGuidance15>(WindowID.WindowID_Guidance15);
             if (_window)

@@ -55,7 +55,7 @@ public class CtrMagicAttack : Controller
 
     private IEnumerator AttackBuilding(Vector3 _center, int radius, int _dmg)
     {
-        ModelGrid _model = ModelBattlefield.Instance.grid_model;
+        ModelGrid _model = ModelBattlefield.Instance.modelGrid;
         List<SingleGridInfo> _list = new List<SingleGridInfo>();
         _list = _model.GetNonemptyGridAround(_center, radius);
 
@@ -67,7 +67,7 @@ public class CtrMagicAttack : Controller
             ModelUnit _unit = item.gameObject.GetComponent<View>().MyModel as ModelUnit;
             if (_unit == null)
                 continue;
-            ModelBattlefield.Instance.battlefield_model.UnitGetAttack(_unit, _dmg);
+            ModelBattlefield.Instance.modelMilitary.UnitGetAttack(_unit, _dmg);
 
             // Defence units have HP bars in the game UI, so those bars are refreshed here.
             if (ConstantFun.IsDefenseMilitary(int.Parse(_unit.kind)))
@@ -136,7 +136,7 @@ public class CtrMagicAttack : Controller
             ModelUnit _unit = item.gameObject.GetComponent<View>().MyModel as ModelUnit;
             if (_unit == null)
                 continue;
-            ModelBattlefield.Instance.battlefield_model.UnitBloodReturn(_unit, value);
+            ModelBattlefield.Instance.modelMilitary.UnitBloodReturn(_unit, value);
         }
         yield break;
     }
@@ -158,7 +158,7 @@ public class CtrMagicAttack : Controller
             if (_unit == null)
                 continue;
 
-            ModelBattlefield.Instance.battlefield_model.UnitAddAttack(_unit, int.Parse(_paramteters[1]), _model.template.percent);
+            ModelBattlefield.Instance.modelMilitary.UnitAddAttack(_unit, int.Parse(_paramteters[1]), _model.template.percent);
         }
         yield break;
     }

@@ -26,11 +26,11 @@ public class CtrMissileExplode : Controller
     /// </summary>
     private void MissileExplodeHandle(object[] args)
     {
-        ModelBattlefield.Instance.ModelAttacker.MissileExplode();
+        ModelBattlefield.Instance.modelMilitary.MissileExplode();
         Vector3 pos = (Vector3)args[0];
         ModelMissile model = (ModelMissile)args[1];
 
-        ModelGrid modelGrid = ModelBattlefield.Instance.ModelGrid;
+        ModelGrid modelGrid = ModelBattlefield.Instance.modelGrid;
         List<SingleGridInfo> gridInfoList = new List<SingleGridInfo>();
 
         // A positive Range means a round blast; zero or less falls through to the cross-shaped
@@ -50,7 +50,7 @@ public class CtrMissileExplode : Controller
 
                 if (model.CurMissileType == ModelMissile.MissileType.MT_Attack)
                 {
-                    ModelBattlefield.Instance.ModelAttacker.UnitGetAttack(modelUnit, model.AttackValue);
+                    ModelBattlefield.Instance.modelMilitary.UnitGetAttack(modelUnit, model.AttackValue);
 
                     // 更新血条
                     if(ConstantFun.IsDefenseMilitary(int.Parse(modelUnit.CsvID)))
@@ -76,12 +76,12 @@ public class CtrMissileExplode : Controller
             if (Physics.Raycast(pos + Vector3.left * model.ExplodeWidth, Vector3.right, out info, model.ExplodeWidth * 2, 2048))
             {
                 ModelUnit model2 = info.transform.gameObject.GetComponent<View>().MyModel as ModelUnit;
-                ModelBattlefield.Instance.ModelAttacker.UnitGetAttack(model2, model.AttackValue);
+                ModelBattlefield.Instance.modelMilitary.UnitGetAttack(model2, model.AttackValue);
             }
             else if(Physics.Raycast(pos + Vector3.up * model.ExplodeHeight, Vector3.down, out info, model.ExplodeHeight * 2, 2048))
             {
                 ModelUnit model2 = info.transform.gameObject.GetComponent<View>().MyModel as ModelUnit;
-                ModelBattlefield.Instance.ModelAttacker.UnitGetAttack(model2, model.AttackValue);
+                ModelBattlefield.Instance.modelMilitary.UnitGetAttack(model2, model.AttackValue);
             }
             Debug.DrawLine(pos + Vector3.up * model.ExplodeHeight, pos - Vector3.up * model.ExplodeHeight);
         }

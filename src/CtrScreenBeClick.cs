@@ -22,7 +22,7 @@ public class CtrScreenBeClick : Controller
     private void ClickMouseHandle(object[] args)
     {
         Vector3 pos = (Vector3)args[0];
-        int modelID = ModelBattlefield.Instance.CurProcessItemModelID;
+        int modelID = ModelBattlefield.Instance.AttackID;
         if (UIManager.GetInstance().IsNeedBlockWindowShow)
         {
             return;
@@ -42,7 +42,7 @@ public class CtrScreenBeClick : Controller
         Vector3 targetPos = pos.ToScenePos();
         if (ManagerBattlefield.Instance != null)
         {
-            if (ManagerBattlefield.Instance.IsFinishBattle || ToolSingleton<ManagerGameState>.Instance.CurGameState != GameState.GS_Game_Play)
+            if (ManagerBattlefield.Instance.IsFinishBattle || ToolSingleton<ManagerGameState>.Instance.GameState != GameState.GS_Game_Play)
                 return;
         }
         
@@ -50,29 +50,29 @@ public class CtrScreenBeClick : Controller
         if(ConstantFun.IsMilitary(modelID))
         {
             // Soldiers cannot be dropped when any occupied cell lies within 2 units of the tap.
-            if(ModelBattlefield.Instance.ModelGrid.IsNonemptyGridAround(targetPos, 2))
+            if(ModelBattlefield.Instance.modelGrid.IsNonemptyGridAround(targetPos, 2))
                 return;
         }
         else if (ConstantFun.IsMissile(modelID))
         {
-            if (!ModelBattlefield.Instance.ModelInventory.CanUseInventory(modelID))
+            if (!ModelBattlefield.Instance.modelInventory.CanUseInventory(modelID))
             {
                 ShowWindowData createData = new ShowWindowData();
-                createData.Param = modelID;
+                createData.objUserData = modelID;
                 UIManager.GetInstance().ShowWindow(WindowID.WindowID_Shop, createData);
             }
         }
-        else if(ConstantFun.IsProp(modelID) && !ModelBattlefield.Instance.ModelInventory.CanUseInventory(modelID))            
+        else if(ConstantFun.IsProp(modelID) && !ModelBattlefield.Instance.modelInventory.CanUseInventory(modelID))            
         {
-            int useCount = ModelBattlefield.Instance.ModelInventory.GetUseCount(modelID);
+            int useCount = ModelBattlefield.Instance.modelInventory.GetUseCount(modelID);
             EffectProp effectData = CsvDoubleKeyManager.Instance.GetData<EffectProp>(modelID, PlayerPrefs.GetInt(modelID.ToString(), 1));
             // An empty or "0" price list means the prop cannot be bought again.
-            if (effectData.EffectbuyType.Equals(String.Empty) || effectData.EffectbuyType.Equals("0"))
+            if (effectData.goldCount.Equals(String.Empty) || effectData.goldCount.Equals("0"))
             {
-                UIManager.GetInstance().ShowMessageBox(effectData.Description + "使用数量为0，不可再购买！", "知道了", o => UIManager.GetInstance().CloseMessageBox());
+                UIManager.GetInstance().ShowMessageBox(effectData.EffectName + "使用数量为0，不可再购买！", "知道了", o => UIManager.GetInstance().CloseMessageBox());
                 return;
             }
-            string[] pricelist = effectData.EffectbuyType.Split(new char[] {';'} );
+            string[] pricelist = effectData.goldCount.Split(new char[] {';'} );
             // Buys past the end of the list keep the last price; with "10;20;30" and 5 uses the
             // price stays 30.
             if (useCount >= pricelist.Length)
@@ -82,7 +82,7 @@ public class CtrScreenBeClick : Controller
             // shortfall.
             int count = PlayerPrefs.GetInt(50001.ToString(), 0);
             int price = int.Parse(pricelist[useCount]);
-            if(count >= price || ModelBattlefield.Instance.ModelInventory.GetCDTime(modelID) > 0)
+            if(count >= price || ModelBattlefield.Instance.modelInventory.GetCDTime(modelID) > 0)
             {
                 UIManager.GetInstance().ShowErrorMessage("CD时间未到！");
                 return;
@@ -105,7 +105,7 @@ public class CtrScreenBeClick : Controller
                 if ((int)stamina > count1)
                 {
                     ShowWindowData createData = new ShowWindowData();
-                    createData.Param = (object)50000;
+                    createData.objUserData = (object)50000;
                     UIManager.GetInstance().ShowWindow(WindowID.WindowID_Shop, createData);
                     return;
                 }
@@ -122,11 +122,11 @@ public class CtrScreenBeClick : Controller
 
 
         // 士兵
-        ModelBattlefield.Instance.ModelAttacker.CreateMilitary(modelID, targetPos);
+        ModelBattlefield.Instance.modelMilitary.CreateMilitary(modelID, targetPos);
 
         // 增加倒计时
         UIGame uiGame = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
-        if (uiGame != null && ToolSingleton<ManagerGameState>.Instance.CurGameState == GameState.GS_Game_Play)
+        if (uiGame != null && ToolSingleton<ManagerGameState>.Instance.GameState == GameState.GS_Game_Play)
         {
             uiGame.ShowCountdown();
         }
@@ -141,9 +141,9 @@ public class CtrScreenBeClick : Controller
 
         Vector3 targetPos = pos.ToScenePos();
 
-        int modelID = ModelBattlefield.Instance.CurProcessItemModelID;
+        int modelID = ModelBattlefield.Instance.AttackID;
 
-        ModelBattlefield.Instance.ModelAttacker.CreateMilitary(modelID, targetPos);
+        ModelBattlefield.Instance.modelMilitary.CreateMilitary(modelID, targetPos);
     }
 
     /// <summary>

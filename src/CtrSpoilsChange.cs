@@ -25,6 +25,6 @@ public class CtrSpoilsChange : Controller
         {
             ToolSingleton<ManagerSound>.Instance.PlaySound("Sound/battle/steal_coins_01");
         }
-        ModelBattlefield.Instance.ModelSpoils.RobGold(changeValue);
+        ModelBattlefield.Instance.modelRecord.RobGold(changeValue);
     }
 }

@@ -24,7 +24,7 @@ public class CtrUnitBeAttacked : Controller
         ModelUnit modelUnit = args[0] as ModelUnit;
         int damageValue = (int)args[1];
 
-        ModelBattlefield.Instance.ModelAttacker.UnitGetAttack(modelUnit, damageValue);
+        ModelBattlefield.Instance.modelMilitary.UnitGetAttack(modelUnit, damageValue);
     }
 
     // 士兵击飞 被击飞单位
@@ -34,7 +34,7 @@ public class CtrUnitBeAttacked : Controller
         float repelTime = (float)args[1];
         int repelDis = (int)args[2];
 
-        ModelBattlefield.Instance.ModelAttacker.UnitRepel(modelUnit, repelTime, repelDis);
+        ModelBattlefield.Instance.modelMilitary.UnitRepel(modelUnit, repelTime, repelDis);
     }
 
     // 士兵降低攻击速度
@@ -44,7 +44,7 @@ public class CtrUnitBeAttacked : Controller
         ModelUnit target = args[0] as ModelUnit;
         int attackVal = (int)args[1];
         float time = (float)args[2];
-        ModelBattlefield.Instance.ModelAttacker.SubAttackSpeed(target, attackVal,time);
+        ModelBattlefield.Instance.modelMilitary.SubAttackSpeed(target, attackVal,time);
     }
 
     // 单位减速
@@ -53,7 +53,7 @@ public class CtrUnitBeAttacked : Controller
         ModelUnit modelUnit = args[0] as ModelUnit;
         float delayTime = (float)args[1];
 
-        ModelBattlefield.Instance.ModelAttacker.StopMove(modelUnit, delayTime);
+        ModelBattlefield.Instance.modelMilitary.StopMove(modelUnit, delayTime);
     }
 
     // 单位范围伤害
@@ -72,7 +72,7 @@ public class CtrUnitBeAttacked : Controller
 
             if (modelUnit == null)
                 continue;
-            ModelBattlefield.Instance.ModelAttacker.UnitGetAttack(modelUnit, model.ExAttack);
+            ModelBattlefield.Instance.modelMilitary.UnitGetAttack(modelUnit, model.ExAttack);
         }
     }
 }

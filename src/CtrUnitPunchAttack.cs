@@ -32,7 +32,7 @@ public class CtrUnitPunchAttack : Controller
                 targetPos.y += j;
 
                 // 沿着攻击方向确定拳击范围
-                SingleGridInfo gridInfo = ModelBattlefield.Instance.ModelGrid.GetGridInfoByPos(targetPos);
+                SingleGridInfo gridInfo = ModelBattlefield.Instance.modelGrid.GetGridInfoByPos(targetPos);
 
                 // Positions off the grid return null and are skipped.
                 if (gridInfo != null)

@@ -40,7 +40,7 @@ public class DataManager : ToolSingleton<DataManager>
         {
             UnityEngine.Object o = obj[i] as UnityEngine.Object;
             CsvData data = o as CsvData;
-            MemoryStream stream = new MemoryStream(data.bytes);
+            MemoryStream stream = new MemoryStream(data.data);
             if (stream == null)
             {
                 Debug.LogWarning("covert csv failed");
@@ -141,6 +141,8 @@ public class DataManager : ToolSingleton<DataManager>
             data.Damage = int.Parse(csv[i++]);
             data.Missile = int.Parse(csv[i++]);
             data.Speed = float.Parse(csv[i++]);
+            data.resID = csv[i++];
+            data.promoteAngle = int.Parse(empty2number(csv[i++]));
 
             // Dictionary.Add throws on a duplicate Id, so every Id in the sheet must be unique.
             bullets.Add(data.Id, data);
@@ -184,6 +186,24 @@ public class DataManager : ToolSingleton<DataManager>
             data.Date = csv[i++];
             // A blank MapHp cell becomes 0 through empty2number instead of failing the parse.
             data.MapHp = int.Parse(empty2number(csv[i++]));
+            data.strRoomsId = csv[i++];
+            data.strRoomsPosX = csv[i++];
+            data.strRoomsPosY = csv[i++];
+            data.coreId = int.Parse(csv[i++]);
+            data.starReward1 = csv[i++];
+            data.starReward2 = csv[i++];
+            data.starReward3 = csv[i++];
+            data.winReward = csv[i++];
+            data.roomMilitarys = csv[i++];
+            data.castleProps = csv[i++];
+            data.missileCount = csv[i++];
+            data.sealMilitary = csv[i++];
+            data.Strategy = int.Parse(empty2number(csv[i++]));
+            data.CostStamina = int.Parse(empty2number(csv[i++]));
+            data.GetStaminaByWin = int.Parse(empty2number(csv[i++]));
+            data.DelayRound = int.Parse(empty2number(csv[i++]));
+            data.RoomType = int.Parse(empty2number(csv[i++]));
+            data.Limit = int.Parse(empty2number(csv[i++]));
 
             castleMaps.Add(data.Id, data);
         }
@@ -230,6 +250,8 @@ public class DataManager : ToolSingleton<DataManager>
             data.Cost = int.Parse(csv[i++]);
             data.Damage = int.Parse(csv[i++]);
             data.Level = int.Parse(csv[i++]);
+            data.maxLevel = float.Parse(csv[i++]);
+            data.missileItemNumber = int.Parse(empty2number(csv[i++]));
 
             defenses.Add(data.Id, data);
 
@@ -260,6 +282,11 @@ public class DataManager : ToolSingleton<DataManager>
             data.Speed_type = csv[i++];
             data.Angle = float.Parse(csv[i++]);
             data.MissileKind = int.Parse(csv[i++]);
+            data.picturePath = csv[i++];
+            data.strName = csv[i++];
+            data.attackEffect = int.Parse(empty2number(csv[i++]));
+            data.missileBomb = int.Parse(empty2number(csv[i++]));
+            data.effectTime = float.Parse(empty2number(csv[i++]));
             missiles.Add(data.Id, data);
         }
         CsvManager.Instance.Register<TemplateMissile>(missiles);
@@ -284,6 +311,9 @@ public class DataManager : ToolSingleton<DataManager>
             data.RoomHeight = int.Parse(csv[i++]);
             data.Cost = int.Parse(csv[i++]);
             data.EditType = csv[i++];
+            data.model = csv[i++];
+            data.tipID = csv[i++];
+            data.type = int.Parse(csv[i++]);
 
             editRooms.Add(data.Id, data);
 
@@ -314,6 +344,12 @@ public class DataManager : ToolSingleton<DataManager>
             data.Param_1 = csv[i++];
             data.Quality = csv[i++];
             data.Unlock_level = csv[i++];
+            data.needType1 = csv[i++];
+            data.need1 = csv[i++];
+            data.needType2 = csv[i++];
+            data.need2 = csv[i++];
+            data.needType3 = csv[i++];
+            data.need3 = csv[i++];
 
             cashes.Add(data.Id, data);
         }
@@ -338,6 +374,11 @@ public class DataManager : ToolSingleton<DataManager>
             data.Sort = int.Parse(csv[i++]);
             data.Item = csv[i++];
             data.icb_id = csv[i++];
+            data.spriteName = csv[i++];
+            data._PrefabName = csv[i++];
+            data._MoneyType = int.Parse(csv[i++]);
+            data._buy = csv[i++];
+            data._btying = csv[i++];
 
             shops.Add(data.ID, data);
         }
@@ -371,6 +412,15 @@ public class DataManager : ToolSingleton<DataManager>
             data.hp = float.Parse(empty2number(csv[i++]));
             data.gold = int.Parse(empty2number(csv[i++]));
             data.bulletType = int.Parse(empty2number(csv[i++]));
+            data.HP = int.Parse(csv[i++]);
+            data.HP_Top = int.Parse(csv[i++]);
+            data.HP_Bottom = int.Parse(csv[i++]);
+            data.HP_Ground = int.Parse(csv[i++]);
+            data.Defence = int.Parse(empty2number(csv[i++]));
+            data.IcoName = csv[i++];
+            data.WallName = csv[i++];
+            data.GroundName = csv[i++];
+            data.defLevel = float.Parse(empty2number(csv[i++]));
             // The inner dictionary is created the first time its outer key appears, so rows for
             // one key need not be adjacent in the sheet.
             if (!roomsDatas.ContainsKey(data.roomDoodadID))
@@ -411,6 +461,7 @@ public class DataManager : ToolSingleton<DataManager>
             data.Name = csv[i++];
             data.Discript = csv[i++];
             data.Reward = csv[i++];
+            data.condition = csv[i++];
             if (!temps.ContainsKey(data.Level))
             {
                 temps.Add(data.Level, new Dictionary<int, TemplateAchievement>());
@@ -448,6 +499,17 @@ public class DataManager : ToolSingleton<DataManager>
             data.DamageNum = float.Parse(empty2number(csv[i++]));
             data.EffectIcon = csv[i++];
             data.EffectTips = csv[i++];
+            data.goldCount = csv[i++];
+            data.cdTime = float.Parse(empty2number(csv[i++]));
+            data.closeEffect = csv[i++];
+            data.propName = csv[i++];
+            data.effectType = int.Parse(empty2number(csv[i++]));
+            data.upgradeTips = csv[i++];
+            data.costItems = csv[i++];
+            data.showTime = float.Parse(empty2number(csv[i++]));
+            data.value = int.Parse(empty2number(csv[i++]));
+            data.buildingDamage = int.Parse(empty2number(csv[i++]));
+            data.percent = float.Parse(empty2number(csv[i++]));
             if (!temps.ContainsKey(data.DamageType))
             {
                 temps.Add(data.DamageType, new Dictionary<int, EffectProp>());
@@ -472,6 +534,8 @@ public class DataManager : ToolSingleton<DataManager>
             data.ProductKey = csv[i++];
             data.ProductName = csv[i++];
             data.Price = int.Parse(csv[i++]);
+            data.icon = csv[i++];
+            data.count = int.Parse(csv[i++]);
             if (!temps.ContainsKey(data.LabelID))
             {
                 temps.Add(data.LabelID, new Dictionary<int, FirstRechargeConfig>());
@@ -516,6 +580,20 @@ public class DataManager : ToolSingleton<DataManager>
             data.DimondReward = int.Parse(empty2number(csv[i++]));
             data.TitleID = int.Parse(empty2number(csv[i++]));
             data.MilitaryID = int.Parse(empty2number(csv[i++]));
+            data._modelNamel = csv[i++];
+            data.Attack = int.Parse(csv[i++]);
+            data._maxAtkYL = int.Parse(csv[i++]);
+            data._atkRange = float.Parse(csv[i++]);
+            data._maxHp = int.Parse(csv[i++]);
+            data._speed = float.Parse(csv[i++]);
+            data._atkCD = float.Parse(csv[i++]);
+            data.Defense = int.Parse(empty2number(csv[i++]));
+            data._attribute = csv[i++];
+            data.Stuff = int.Parse(empty2number(csv[i++]));
+            data.StuffCount = int.Parse(empty2number(csv[i++]));
+            data.CostDiamond = float.Parse(empty2number(csv[i++]));
+            data.UnLockLevel = int.Parse(empty2number(csv[i++]));
+            data.kind = csv[i++];
             if (!temps.ContainsKey(data.Type))
             {
                 temps.Add(data.Type, new Dictionary<int, TemplateMilitary>());

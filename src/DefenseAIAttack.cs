@@ -46,7 +46,7 @@ public abstract class DefenseAIAttack : DefenseAIBase  {
 
 	private void Update()
 	{
-		if( ToolSingleton<ManagerGameState>.inst.gameState != GameState.GS_Game_Play ) {
+		if( ToolSingleton<ManagerGameState>.Instance.GameState != GameState.GS_Game_Play ) {
 			return ;
 		}
 		//开炮时间//一定要先更新角度才能发射炮弹

@@ -23,7 +23,7 @@ public class DefenseAIBombAttack : DefenseAITargetsAttack {
 		}
 		// Targets are cleared after the blast, so each unit is hit once.
 		_targets.Clear ();
-		ToolSingleton<ManagerSound>.inst.PlaySound ("Sound/battle/apple_bomb", null);
+		ToolSingleton<ManagerSound>.Instance.PlaySound ("Sound/battle/apple_bomb", null);
 	}
 
 	protected override bool CheckTargetAvailable()

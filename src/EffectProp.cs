@@ -19,4 +19,34 @@ public class EffectProp
     public float beforeSpeed;//整改前的移动速度
     public string updateWay;//升级方式：1和0的表达
     public string afterSpeed;//整改后的移动速度
+
+    // Columns parsed by DataManager.InitEffectProp, in order (keys: DamageType = prop id, DamageId = level).
+    public int DamageType;
+    public string DamageSubType;
+    public int DamageId;
+    public string EffectId;
+    public string EffectName;       // display name
+    public string AttributeId;
+    public string AttributeName;
+    public int IsPercent;
+    public float AttributeNum;
+    public float LastTime;
+    public int SpawnFrequency;
+    public string TowerIdList;
+    public float DamageNum;
+    public string EffectIcon;       // icon sprite name
+    public string EffectTips;       // description
+
+    // Further columns, read after DataManager's.
+    public string goldCount;        // gold price per paid use "p1;p2;..." ("" or "0" = not for sale)
+    public float cdTime;            // cooldown after a use (also the spell's time)
+    public string closeEffect;      // "type;param": 1 heal per tick, 2 attack boost percent, 3 thrown hit with damage
+    public string propName;         // prefab name under Magic/prefab/ (ViewMagic)
+    public int effectType;
+    public string upgradeTips;      // text shown below the level's description
+    public string costItems;        // upgrade cost "itemId;count;..." (never empty)
+    public float showTime;          // seconds between ticks (types 1, 2)
+    public int value;               // number of ticks (types 1, 2)
+    public int buildingDamage;      // radius of the hit (type 3)
+    public float percent;           // seconds an attack boost lasts (type 2)
 }

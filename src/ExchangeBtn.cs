@@ -13,7 +13,7 @@ public class ExchangeBtn : MonoBehaviour
     public void Init(string itemCount, int gold, string itemId)
     {
         _gold = gold;
-        _icon.spriteName = StuffExchange.Instance().Get(int.Parse(itemId)-50001, "icon");
+        _icon.spriteName = StuffExchange.Instance().get(int.Parse(itemId)-50001, "icon");
         _itemCount.text = itemCount;
         _itemId = itemId;
     }

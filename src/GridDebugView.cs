@@ -6,11 +6,11 @@ public class GridDebugView : MonoBehaviour
 
     private void OnDrawGizmos()
     {
-        if (ModelBattlefield.Instance.ModelGrid != null)
+        if (ModelBattlefield.Instance.modelGrid != null)
         {
             // Draws a red cross on each occupied battlefield cell in the scene view; debugZ shifts
             // the lines toward the camera.
-            ModelBattlefield.Instance.ModelGrid.GetNonemptyGridPosAll().ApplyAllItem(
+            ModelBattlefield.Instance.modelGrid.GetNonemptyGridPosAll().ApplyAllItem(
                 delegate (Vector3 pos)
                 {
                     CreateGridFlag(pos);

@@ -50,7 +50,7 @@ public class GridMonitor
     {
         for (int i = 0; i < mTargetIDs.Count; i ++)
         {
-            if(ModelBattlefield.Instance.ModelGrid.IsValidGrid(mTargetIDs[i]) == false)
+            if(ModelBattlefield.Instance.modelGrid.IsValidGrid(mTargetIDs[i]) == false)
             {
                 mTargetIDs.RemoveAt(i);
                 // Steps back so the element shifted into slot i is not skipped.

@@ -22,7 +22,7 @@ public class Guidance1 : UIBaseWindow
 	public override void InitWindowOnAwake ()
     {
         // The ID is set before the base Awake runs, unlike most other guidance windows.
-        mWindowID = WindowID.WindowID_Guidance1;
+        windowID = WindowID.WindowID_Guidance1;
         base.InitWindowOnAwake();
         InitWindowData();
 
@@ -158,9 +158,9 @@ public class Guidance1 : UIBaseWindow
     public override void InitWindowData()
     {
         base.InitWindowData();
-        mWindowData.mWindowType = UIWindowType.Fixed;
-        mWindowData.mWindowShowMode = UIWindowShowMode.DoNothing;
-        mWindowData.mWindowColliderMode = UIWindowColliderMode.WithBg;
+        windowData.WindowType = UIWindowType.Fixed;
+        windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
     }
     public override void ShowWindow(object obj = null)
     {

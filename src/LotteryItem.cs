@@ -28,7 +28,7 @@ public class LotteryItem : UnityEngine.MonoBehaviour {
 	{
 		// count = base × (level + 1)^rate, truncated. For example, base 10, level 3 and rate 0.5
 		// give 10 × 4^0.5 = 20.
-		float value =  m_BaseValue * Mathf.Pow(ToolSingleton<LevelManager>.Instance.CurLevel+1, m_RateValue);
+		float value =  m_BaseValue * Mathf.Pow(ToolSingleton<LevelManager>.Instance.CurrentLevel+1, m_RateValue);
 		m_Num.text = ((int)value).ToString();
 	}
 }

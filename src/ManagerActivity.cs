@@ -26,10 +26,10 @@ public class ManagerActivity : BattleBase {
 
 		string route = "BackGround/Prefab/BackGround2";
 
-		GameObject go = ToolSingleton<AssetPrefabFactory>.instance.GetAsset(route);
+		GameObject go = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(route);
 		go.transform.parent = this.transform;
 
-		ToolSingleton<ManagerGameState>.instance.State = GameState.GS_Select_AttackItem;
+		ToolSingleton<ManagerGameState>.Instance.State = GameState.GS_Select_AttackItem;
 	}
 
 	public override void Restart() {
@@ -39,11 +39,11 @@ public class ManagerActivity : BattleBase {
 		// no handler runs against a half-built map.
 		ManagerController.Instance.ReleaseCTR((int)ManagerController.CtrIndex.CtrIndex_Activity);
 
-		if(ToolSingleton<ManagerGameState>.instance.GameState == GameState.GS_Game_Over) {
+		if(ToolSingleton<ManagerGameState>.Instance.GameState == GameState.GS_Game_Over) {
 			// On game over a fresh map is drawn from the team's "mapId" list, split on '<';
 			// otherwise the current map is replayed.
-			string[] maps = ActivityConfig.Instance().get(ToolSingleton<ManagerGameState>.instance.TeamID, 
-			                                              ToolSingleton<ManagerGameState>.instance.TeamLevel, 
+			string[] maps = ActivityConfig.Instance().get(ToolSingleton<ManagerGameState>.Instance.TeamID, 
+			                                              ToolSingleton<ManagerGameState>.Instance.TeamLevel, 
 			                                              "mapId").Split('<');
 			// The int overload of Random.Range excludes the upper bound, so any index from 0 to
 			// maps.Length - 1 can be picked.
@@ -52,13 +52,13 @@ public class ManagerActivity : BattleBase {
 			ModelBattlefield.Instance.Init(maps[random]);
 		}
 		else {
-			ModelBattlefield.Instance.Init(ModelBattlefield.Instance.MapId);
+			ModelBattlefield.Instance.Init(ModelBattlefield.Instance.CurEditBattlefield);
 		}
 
 		ManagerController.Instance.InitCTR((int)ManagerController.CtrIndex.CtrIndex_Activity);
 
 		NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin, 
-		                         new System.Object[] { SceneNames.SceneActivity, ToolSingleton<ManagerGameState>.instance.TeamID.ToString() + "|" + ToolSingleton<ManagerGameState>.instance.TeamLevel.ToString() });
+		                         new System.Object[] { SceneNames.SceneActivity, ToolSingleton<ManagerGameState>.Instance.TeamID.ToString() + "|" + ToolSingleton<ManagerGameState>.Instance.TeamLevel.ToString() });
 	}
 
 	public override void GameOver() {
@@ -83,7 +83,7 @@ public class ManagerActivity : BattleBase {
 		ModelBattlefield.Instance.DestorySelf();
 		ManagerController.Instance.ReleaseCTR((int)ManagerController.CtrIndex.CtrIndex_Activity);
 
-		ToolSingleton<AssetPrefabFactory>.instance.Clean();
+		ToolSingleton<AssetPrefabFactory>.Instance.Clean();
 
 		NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin, 
 		                         new System.Object[] { SceneNames.SceneLevel, "Activity" });

@@ -24,7 +24,7 @@ public class ManagerBackGroundMaterial : MonoBehaviour {
 			return;
 		}
 
-		int level = ToolSingleton<LevelManager>.instance.IntroduceLevel;
+		int level = ToolSingleton<LevelManager>.Instance.CurrentLevel;
 		// One background material covers ten levels, e.g. level 25 uses index 2; levels past the
 		// array use the last material.
 		level = level / 10;

@@ -105,7 +105,7 @@ public class ManagerBattleCamera : MonoBehaviour {
 		}
 
 		// A visible window blocks dragging, except in the SceneID_Child_01_01 level.
-		if(UIManager.GetInstance().isWindowVisiable && ToolSingleton<LevelManager>.instance.SceneLevel != (int)SceneID.SceneID_Child_01_01) {
+		if(UIManager.GetInstance().isWindowVisiable && ToolSingleton<LevelManager>.Instance.passMapLevel != (int)SceneID.SceneID_Child_01_01) {
 			return;
 		}
 

@@ -30,20 +30,20 @@ public class ManagerBattlefield : BattleBase {
 		
 		string route = "BackGround/Prefab/BackGround2";
 		// Scene levels from 10 on use the BackGround4 prefab.
-		if(ToolSingleton<LevelManager>.instance.SceneLevel >= 10) {
+		if(ToolSingleton<LevelManager>.Instance.passMapLevel >= 10) {
 			route = "BackGround/Prefab/BackGround4";
 		}
 
-		GameObject go = ToolSingleton<AssetPrefabFactory>.instance.GetAsset(route);
+		GameObject go = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(route);
 		go.transform.parent = this.transform;
 		// SaveSceneLevel holds the level being played. NextLevel and Restart build scene ids from
 		// it.
-		this.SaveSceneLevel = ToolSingleton<LevelManager>.instance.IntroduceLevel;
-		ToolSingleton<ManagerGameState>.instance.State = GameState.GS_Select_AttackItem;
+		this.SaveSceneLevel = ToolSingleton<LevelManager>.Instance.CurrentLevel;
+		ToolSingleton<ManagerGameState>.Instance.State = GameState.GS_Select_AttackItem;
 	}
 
 	public void NextLevel() {
-		if(this.SaveSceneLevel >= ToolSingleton<LevelManager>.instance.GetMaxLevel()) {
+		if(this.SaveSceneLevel >= ToolSingleton<LevelManager>.Instance.GetMaxLevel()) {
 			return;
 		}
 		// Scene ids are the level plus 1000 for general mode or 2000 otherwise, e.g. level 5 in
@@ -52,16 +52,16 @@ public class ManagerBattlefield : BattleBase {
 
 		// The unlock check applies only when the next level is the furthest reached (SceneLevel).
 		// Levels already reached open directly.
-		if(ToolSingleton<LevelManager>.instance.SceneLevel == SaveSceneLevel + 1
-		   && !ToolSingleton<LevelManager>.instance.UnlockCondition(num)) {
+		if(ToolSingleton<LevelManager>.Instance.passMapLevel == SaveSceneLevel + 1
+		   && !ToolSingleton<LevelManager>.Instance.UnlockCondition(num)) {
 			ShowWindowData swd = new ShowWindowData();
-			swd.mapid = num;
+			swd.objUserData = num;
 			UIManager.GetInstance().ShowWindow(WindowID.WindowID_LevelLock, swd);
 			return;
 		}
 
 		this.SaveSceneLevel++;
-		ToolSingleton<LevelManager>.instance.IntroduceLevel = this.SaveSceneLevel;
+		ToolSingleton<LevelManager>.Instance.CurrentLevel = this.SaveSceneLevel;
 		// Reset before rebuilding so the new battle's base-destroyed state starts fresh.
 		_BDestroyBaseEnd = false;
 
@@ -72,7 +72,7 @@ public class ManagerBattlefield : BattleBase {
 		ModelBattlefield.Instance.DestorySelf();
 		ManagerController.Instance.ReleaseCTR((int)ManagerController.CtrIndex.CtrIndex_Battlefield);
 
-		ToolSingleton<AssetPrefabFactory>.instance.Clean();
+		ToolSingleton<AssetPrefabFactory>.Instance.Clean();
 
 		ModelBattlefield.Instance.Init(scene.ToString());
 		ManagerController.Instance.InitCTR((int)ManagerController.CtrIndex.CtrIndex_Battlefield);
@@ -100,7 +100,7 @@ public class ManagerBattlefield : BattleBase {
 		ModelBattlefield.Instance.DestorySelf();
 		ManagerController.Instance.ReleaseCTR((int)ManagerController.CtrIndex.CtrIndex_Battlefield);
 
-		ToolSingleton<AssetPrefabFactory>.instance.Clean();
+		ToolSingleton<AssetPrefabFactory>.Instance.Clean();
 
 		NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin, 
 		                         new System.Object[] { SceneNames.SceneLevel, "Level" });
@@ -110,7 +110,7 @@ public class ManagerBattlefield : BattleBase {
 		base.GameOver();
 
 		// The result appears 2 seconds after game over through the timer callback.
-		ToolSingleton<ManagerTimer>.instance.addTimeCallBack(2.0f, ShowResult, null);
+		ToolSingleton<ManagerTimer>.Instance.addTimeCallBack(2.0f, ShowResult, null);
 	}
 
 	public IEnumerator ShowResult(System.Object o) {
@@ -120,7 +120,7 @@ public class ManagerBattlefield : BattleBase {
 		// unlock, and the level played is the furthest reached. Replays get the plain result.
 		if(ModelBattlefield.Instance.MapData.HaveReward
 		   && ModelBattlefield.Instance.MapData.UnlockMilitary() != string.Empty
-		   && ToolSingleton<LevelManager>.instance.IntroduceLevel == ToolSingleton<LevelManager>.instance.SceneLevel) {
+		   && ToolSingleton<LevelManager>.Instance.CurrentLevel == ToolSingleton<LevelManager>.Instance.passMapLevel) {
 			UIManager.GetInstance().ShowWindow(WindowID.WindowID_Unlock, null);
 			string assetName = ModelBattlefield.Instance.MapData.UnlockMilitary();
 

@@ -20,8 +20,8 @@ public class ManagerEdit : MonoBehaviour {
 	public void Init() {
 		GameObject go = new GameObject("ViewEidtCastle");
 		ViewEditCastle view = go.AddComponent<ViewEditCastle>();
-		view.Init(ModelEditCastle.ModelEditCastleInstance);
-		ModelEditCastle.ModelEditCastleInstance.Init();
+		view.Init(ModelEditCastle.Instance);
+		ModelEditCastle.Instance.Init();
 
 		CTR_Edit = new CtrEdit();
 		CTR_Edit.Init();
@@ -31,7 +31,7 @@ public class ManagerEdit : MonoBehaviour {
 	/// Releases the edit model and controller created in Init.
 	/// </summary>
 	void OnDestroy() {
-		ModelEditCastle.ModelEditCastleInstance.Destroy();
+		ModelEditCastle.Instance.Destroy();
 		CTR_Edit.Release();
 	}
 }

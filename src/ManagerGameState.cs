@@ -30,6 +30,8 @@ public class ManagerGameState : ToolSingleton<ManagerGameState> {
 		}
 	}
 
+	public bool isPause;
+
 	private int _TeamId;
 
 	public int TeamID {

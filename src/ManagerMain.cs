@@ -32,11 +32,11 @@ public class ManagerMain : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		//DataManager 内部加载数据
-		DataManager m_DataManager = ToolSingleton<DataManager>.instance;
+		DataManager m_DataManager = ToolSingleton<DataManager>.Instance;
 		
-		ManagerSound soundManager = ToolSingleton<ManagerSound>.instance;
+		ManagerSound soundManager = ToolSingleton<ManagerSound>.Instance;
 
-		ManagerTimer timeManager = ToolSingleton<ManagerTimer>.instance;
+		ManagerTimer timeManager = ToolSingleton<ManagerTimer>.Instance;
 
 		CallDeviceAPI.GetInStance().Initialization();
 	}

@@ -23,6 +23,9 @@ public class ModelBattlefield : Core.MVC.Model
 
 	private string curEditBattlefield;
 
+	// The attack item (troop, missile or prop) the player has chosen to use next.
+	public int AttackID;
+
 	#endregion
 
 	#region Constructors

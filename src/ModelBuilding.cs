@@ -40,7 +40,7 @@ public class ModelBuilding : Model {
 		
 		// icoName must parse as an int. When no row is found, Core, the walls and Ground stay
 		// unset.
-		RoomDatas roomData = CsvDoubleKeyManager.bxr.GetData<RoomDatas>( level, int.Parse( icoName ) );
+		RoomDatas roomData = CsvDoubleKeyManager.Instance.GetData<RoomDatas>( level, int.Parse( icoName ) );
 		if (roomData == null) {
 			return;
 		}
@@ -89,10 +89,10 @@ public class ModelBuilding : Model {
 		Refresh( BuildingEvents.Collapse );
 		// The shake goes to the battlefield manager when one exists, otherwise to the activity
 		// manager.
-		if (ManagerBattlefield.Current) {
-			ManagerBattlefield.Current.EnableShake();
-		} else if (ManagerActivity.Current) {
-			ManagerActivity.Current.EnableShake();
+		if (ManagerBattlefield.Instance) {
+			ManagerBattlefield.Instance.EnableShake();
+		} else if (ManagerActivity.Instance) {
+			ManagerActivity.Instance.EnableShake();
 		}
 	}
 

@@ -35,9 +35,9 @@ public class ModelBullet : Model
             return;
         }
         bulletID = template.resID;
-        splashRadius = template.splashRadius;
-        splashDamage = template.splashDamage;
+        splashRadius = template.RangeBlockCount;
+        splashDamage = template.Damage;
         promoteAngle = template.promoteAngle;
-        flyingSpeed = template.flyingSpeed;
+        flyingSpeed = template.Speed;
     }
 }

@@ -13,9 +13,9 @@ public class ModelDefense : ModelBuilding
         // Throws if the template row is missing, because its fields are read without a null check.
         TemplateDefense templateDefense = CsvManager.Instance.GetData<TemplateDefense>(templateId);
         base.Init(buildingId, roomId,BuildingTypes.Defense);
-        InitBlockData(playerId, templateId, templateDefense.defenseWidth);
+        InitBlockData(playerId, templateId, templateDefense.Path_01);
         RoomDatas data = CsvDoubleKeyManager.Instance.GetData<RoomDatas>(playerId, int.Parse(templateId));
-        (mMCData as ModelCoreDefense).InitDefense(data.defLevel, templateDefense.maxLevel, data.defExp.ToString(), templateDefense.missileResCount,
+        (mMCData as ModelCoreDefense).InitDefense(data.defLevel, templateDefense.maxLevel, data.bulletType.ToString(), templateDefense.Cost,
             templateDefense.missileItemNumber);
     }
 }
@@ -48,11 +48,11 @@ public class ModelRoom : ModelBuilding
         } else if (ConstantFun.IsDefenseRoom(room)) {
             type = BuildingTypes.Defense;
         } else {
-            spoils = CsvDoubleKeyManager.Instance.GetData<RoomDatas>(playerId, int.Parse(templateID)).spoils;
+            spoils = CsvDoubleKeyManager.Instance.GetData<RoomDatas>(playerId, int.Parse(templateID)).gold;
         }
         TemplateRoom template = CsvManager.Instance.GetData<TemplateRoom>(templateID);
         base.Init(buildingId, roomId, type);
-        InitBlockData(playerId, templateID, template.defenseWidth);
+        InitBlockData(playerId, templateID, template.Path_01);
         (mMCData as ModelCoreRoom).InitSpoils(spoils);
     }
 

@@ -67,9 +67,9 @@ public class ModelEditCastle : Model
             mCastleMap = template;
             // roomID, xPos and yPos are parallel lists; each room is read by the same index from
             // all three.
-            string[] templateIDs = template.roomID.ToStringArray();
-            int[] xs = template.xPos.ToIntArray();
-            int[] ys = template.yPos.ToIntArray();
+            string[] templateIDs = template.strRoomsId.ToStringArray();
+            int[] xs = template.strRoomsPosX.ToIntArray();
+            int[] ys = template.strRoomsPosY.ToIntArray();
             for (int i = 0; i < templateIDs.Length ;++ i)
             {
                 string templateID = templateIDs[i];
@@ -90,7 +90,7 @@ public class ModelEditCastle : Model
                     }
                 }
             }
-            InitInventoryNum(template.militaryInventory,template.missileInventory);
+            InitInventoryNum(template.roomMilitarys,template.missileCount);
         }
         else
         {
@@ -162,25 +162,25 @@ public class ModelEditCastle : Model
         {
             mCastleMap = new TemplateCastleMap();
         }
-        mCastleMap.roomID = string.Empty;
-        mCastleMap.xPos = string.Empty;
-        mCastleMap.yPos = string.Empty;
+        mCastleMap.strRoomsId = string.Empty;
+        mCastleMap.strRoomsPosX = string.Empty;
+        mCastleMap.strRoomsPosY = string.Empty;
         for (int i = 0; i < mRoomList.Count; ++ i)
         {
             model = mRoomList[i];
-            mCastleMap.roomID += model.textureName + ";";
-            mCastleMap.xPos += model.gridX + ";";
-            mCastleMap.yPos += model.gridY + ";";
+            mCastleMap.strRoomsId += model.textureName + ";";
+            mCastleMap.strRoomsPosX += model.gridX + ";";
+            mCastleMap.strRoomsPosY += model.gridY + ";";
         }
 
-        mCastleMap.playerID = mPlayerID.ToString();
+        mCastleMap.Id = mPlayerID.ToString();
         // Removes the trailing ';'. With an empty room list the string is empty and Substring(0,
         // -1) throws.
-        mCastleMap.roomID = mCastleMap.roomID.Substring(0, mCastleMap.roomID.Length - 1);
-        mCastleMap.xPos = mCastleMap.xPos.Substring(0, mCastleMap.xPos.Length - 1);
-        mCastleMap.yPos = mCastleMap.yPos.Substring(0, mCastleMap.yPos.Length - 1);
+        mCastleMap.strRoomsId = mCastleMap.strRoomsId.Substring(0, mCastleMap.strRoomsId.Length - 1);
+        mCastleMap.strRoomsPosX = mCastleMap.strRoomsPosX.Substring(0, mCastleMap.strRoomsPosX.Length - 1);
+        mCastleMap.strRoomsPosY = mCastleMap.strRoomsPosY.Substring(0, mCastleMap.strRoomsPosY.Length - 1);
 
-        mCastleMap.militaryInventory = string.Empty;
+        mCastleMap.roomMilitarys = string.Empty;
         foreach (var item in dicMilitary)
         {
             // Counts are kept as strings and must parse as ints; zero entries are not saved. For
@@ -189,25 +189,25 @@ public class ModelEditCastle : Model
             {
                 continue;
             }
-            mCastleMap.militaryInventory += string.Format("{0};{1};", item.Key, item.Value.count.value);
+            mCastleMap.roomMilitarys += string.Format("{0};{1};", item.Key, item.Value.count.value);
         }
-        mCastleMap.missileInventory = string.Empty;
+        mCastleMap.missileCount = string.Empty;
         foreach (var item in dicMissile)
         {
             if (int.Parse(item.Value.count.value) == 0)
             {
                 continue;
             }
-            mCastleMap.missileInventory += string.Format("{0};{1};", item.Key, item.Value.count.value);
+            mCastleMap.missileCount += string.Format("{0};{1};", item.Key, item.Value.count.value);
         }
 
-        if (mCastleMap.militaryInventory.Equals(string.Empty) == false)
+        if (mCastleMap.roomMilitarys.Equals(string.Empty) == false)
         {
-            mCastleMap.militaryInventory = mCastleMap.militaryInventory.Substring(0, mCastleMap.militaryInventory.Length - 1);
+            mCastleMap.roomMilitarys = mCastleMap.roomMilitarys.Substring(0, mCastleMap.roomMilitarys.Length - 1);
         }
-        if (mCastleMap.missileInventory.Equals(string.Empty) == false)
+        if (mCastleMap.missileCount.Equals(string.Empty) == false)
         {
-            mCastleMap.missileInventory = mCastleMap.missileInventory.Substring(0, mCastleMap.missileInventory.Length - 1);
+            mCastleMap.missileCount = mCastleMap.missileCount.Substring(0, mCastleMap.missileCount.Length - 1);
         }
         ToolFile.SaveDataToCSV(ref mCastleMap);
     }
@@ -431,16 +431,16 @@ public class ModelEditCastle : Model
         bool bMove = true;
         // The search covers only a smaller window than the 60x40 grid: x from 0 while width + x <
         // 44, y from 0 while height + y < 26.
-        for(int i = 0;i + tmpSelectRoom.gridWidth < 40 + 4; ++ i)
+        for(int i = 0;i + tmpSelectRoom.RoomWidth < 40 + 4; ++ i)
         {
-            for(int j = 0;j + tmpSelectRoom.gridHeight < 25 + 1; ++ j)
+            for(int j = 0;j + tmpSelectRoom.RoomHeight < 25 + 1; ++ j)
             {
                 if(mSpaveGrid[i, j] == null)
                 {
                     bMove = true;
-                    for(int w = 0;w < tmpSelectRoom.gridWidth && bMove; ++w)
+                    for(int w = 0;w < tmpSelectRoom.RoomWidth && bMove; ++w)
                     {
-                        for(int h = 0; h < tmpSelectRoom.gridHeight && bMove; ++h)
+                        for(int h = 0; h < tmpSelectRoom.RoomHeight && bMove; ++h)
                         {
                             if(mSpaveGrid[i + w, j + h] != null)
                             {
@@ -456,7 +456,7 @@ public class ModelEditCastle : Model
                         // just one.
                         if(j != 0)
                         {
-                            for(int s = 0;s < tmpSelectRoom.gridWidth; ++ s)
+                            for(int s = 0;s < tmpSelectRoom.RoomWidth; ++ s)
                             {
                                 if(mSpaveGrid[i + s, j - 1] == null)
                                 {

@@ -112,8 +112,8 @@ public class ModelEditRoom : Model
         mGridY = y;
         TemplateEditRoom templateEditRoom = CsvManager.Instance.GetData<TemplateEditRoom>(_roomID);
         tipID = templateEditRoom.tipID;
-        mGridWidth = templateEditRoom.gridWidth;
-        mGridHeight = templateEditRoom.gridHeight;
+        mGridWidth = templateEditRoom.RoomWidth;
+        mGridHeight = templateEditRoom.RoomHeight;
         _type = (BuildingTypes)templateEditRoom.type;
     }
 

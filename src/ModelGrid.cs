@@ -152,13 +152,13 @@ public class ModelGrid : Model
                 if (gridSpaceInfos[i,j].IsEmpty() == false)
                 {
                     UIManager.GetInstance().ShowErrorMessage("距离建筑物太近");
-                    if(ManagerBattlefield.instance)
+                    if(ManagerBattlefield.Instance)
                     {
-                        ManagerBattlefield.instance.ShowNonemptyGridAround(2);
+                        ManagerBattlefield.Instance.ShowNonemptyGridAround(2);
                     }
-                    else if(ManagerActivity.instance)
+                    else if(ManagerActivity.Instance)
                     {
-                        ManagerActivity.instance.ShowNonemptyGridAround(2);
+                        ManagerActivity.Instance.ShowNonemptyGridAround(2);
                     }
                     return true;
                 }

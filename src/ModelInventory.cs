@@ -78,8 +78,8 @@ public class ModelInventory : Core.MVC.Model
 
                 // Icon and description come from level 1 of the unit template.
                 TemplateMilitary militaryTemplate = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(roomInf[i],1);
-				dicInventoryIconName.Add(roomInf[i], militaryTemplate.icon);
-				dicInventoryDiscription.Add(roomInf[i], militaryTemplate.discribe);
+				dicInventoryIconName.Add(roomInf[i], militaryTemplate.IconID);
+				dicInventoryDiscription.Add(roomInf[i], militaryTemplate.Describe);
 			}
 		}
 

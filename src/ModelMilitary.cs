@@ -123,7 +123,7 @@ public class ModelMilitary : Core.MVC.Model
     {
         EffectProp castleProp = CsvDoubleKeyManager.Instance.GetData<EffectProp>(propId, PlayerPrefs.GetInt(propId.ToString(), 1));
 
-        string[] types = castleProp.effectList.Split(';');
+        string[] types = castleProp.closeEffect.Split(';');
         int type = int.Parse(types[0]);
         // Only effect type 3 is thrown, so only it needs the reach check.
         if (type == 3)

@@ -64,13 +64,13 @@ public class ModelMissile : Core.MVC.Model
         TemplateMissile missileTemplate = CsvManager.Instance.GetData<TemplateMissile>(missileId);
 		strMissileName = missileTemplate.strName;
 		// The template's powerRadius is stored as AttackCount.
-		AttackCount = missileTemplate.powerRadius;
-		AttackValue = missileTemplate.missilePower;
+		AttackCount = missileTemplate.Demage_range;
+		AttackValue = missileTemplate.Demage_num;
 		HandlerId = missileTemplate.attackEffect;
 		BombForce = missileTemplate.missileBomb;
 		// funcType must be 0 to 2 to match a named value; any other value still casts without
 		// error.
-		missileType = (MissileType)missileTemplate.funcType;
+		missileType = (MissileType)missileTemplate.MissileKind;
 		effectTime = missileTemplate.effectTime;
     }
 

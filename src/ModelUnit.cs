@@ -36,18 +36,18 @@ public class ModelUnit : Model {
 		// The level is stored per unit id under the key "<unitId>level" and defaults to 1. The
 		// unit id must parse as an int for the template lookup.
 		int level = PlayerPrefs.GetInt (_unitId + "level" , 1);
-		TemplateMilitary temp = CsvDoubleKeyManager.inst.GetData<TemplateMilitary> (int.Parse (_unitId) , level);
+		TemplateMilitary temp = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary> (int.Parse (_unitId) , level);
 
 		_prefabName = _unitId;
 		_name = temp._modelNamel;
-		_atk = temp._atkYl;
+		_atk = temp.Attack;
 		_maxAtk = temp._maxAtkYL;
 		_attackRange = temp._atkRange;
 		_isLife = true;
 		_blood = _maxBlood = temp._maxHp;
 		_speed = temp._speed;
 		_attackSpeed = temp._atkCD;
-		_defense = temp._dfsV;
+		_defense = temp.Defense;
 
 		string attribute = temp._attribute;
 		// An attribute of "0" means the unit has no bullet. In that case modelBullet is not
@@ -116,7 +116,7 @@ public class ModelUnit : Model {
 		// The bonus is a percent of base attack and does not stack. For example, atk 20 at 50
 		// gives a bonus of +10.
 		_plusAttack = (int)(_atk * percent);
-		ToolSingleton<ManagerTimer>.inst.addTimeCallBack (_time, SubAttack, null);
+		ToolSingleton<ManagerTimer>.Instance.addTimeCallBack (_time, SubAttack, null);
 		Refresh (UnitEvents.AddAttack , new object[]{_isPlusInCd});
 	}
 

@@ -14,7 +14,7 @@ public class PunchAttackState : AttackState {
 
 	protected override void AttackTarget () {
 		base.AttackTarget ();
-		ToolSingleton<ManagerTimer>.S.addTimeCallBack (1.5f, DelayAttack, null);
+		ToolSingleton<ManagerTimer>.Instance.addTimeCallBack (1.5f, DelayAttack, null);
 	}
 
 	protected override bool CheckTargetAvailable () {

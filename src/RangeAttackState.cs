@@ -39,14 +39,14 @@ public class RangeAttackState : AttackState {
 		// Units tagged "IcePenguin" wait 0.8 seconds before the bullet appears; all others wait
 		// 0.4.
 		if (owner.gameObject.tag.Equals ("IcePenguin")) {
-			ToolSingleton<ManagerTimer>.S.addTimeCallBack (0.8f, DelayFire, null);
+			ToolSingleton<ManagerTimer>.Instance.addTimeCallBack (0.8f, DelayFire, null);
 		} else {
-			ToolSingleton<ManagerTimer>.S.addTimeCallBack (0.4f, DelayFire, null);
+			ToolSingleton<ManagerTimer>.Instance.addTimeCallBack (0.4f, DelayFire, null);
 		}
 	}
 
 	public IEnumerator DelayFire (object param) {
-		GameObject bullet = ToolSingleton<AssetPrefabFactory>.S.GetAsset (modelBullet.url);
+		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset (modelBullet.url);
 		// 避免object的awake和start在inited设置之前就执行
 		bullet.SetActive (false);
 		ViewUnitBullet bulletView = bullet.GetComponent<ViewUnitBullet> ();

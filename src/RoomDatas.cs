@@ -18,4 +18,31 @@ public class RoomDatas
 		public float volume; //体积
 		public int showGuid;
 public int attackGtID;
+
+    // Columns parsed by DataManager.InitRoomsData, in order (keys: roomDoodadID = map coreId, designID = building id).
+    public int roomDoodadID;
+    public int designID;
+    public int roomDoodadType;
+    public int roomType;
+    public int posX;
+    public string posY;
+    public int width;
+    public string height;
+    public int itemType;
+    public string itemValue;
+    public int itemScale;
+    public float hp;
+    public int gold;                // spoils a room gives up as it is damaged
+    public int bulletType;          // TemplateBullet id of a defence
+
+    // Further columns, read after DataManager's.
+    public int HP;                  // core block
+    public int HP_Top;              // top wall
+    public int HP_Bottom;           // bottom wall
+    public int HP_Ground;           // ground block
+    public int Defence;
+    public string IcoName;          // core texture name(s), '<'-separated
+    public string WallName;         // wall texture name(s)
+    public string GroundName;       // ground texture name(s)
+    public float defLevel;          // a defence's attack range
 }

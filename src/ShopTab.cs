@@ -20,8 +20,8 @@ public class ShopTab : MonoBehaviour
 
 	public void Init(TemplateShop Cfg, bool bSelected)
 	{
-		this.m_nID = int.Parse(Cfg.prefabName);
-		this.lblCount.text = PlayerPrefs.GetInt(Cfg.prefabName).ToString();
+		this.m_nID = int.Parse(Cfg.ID);
+		this.lblCount.text = PlayerPrefs.GetInt(Cfg.ID).ToString();
 		this.selectedFrame.SetActive(bSelected);
 		this.texIcon.spriteName = Cfg.spriteName;
 		this._PrefabName = Cfg._PrefabName;

@@ -10,4 +10,17 @@ public class TemplateEditRoom : Core.CSV.BaseTemplate
     public int cash; //对象提示
     public int gold;//对象提示
     public string model;//模型
+
+    // Columns parsed by DataManager.InitEditRoom, in order.
+    public string Id;
+    public string Name;
+    public string Type;
+    public int RoomWidth;           // grid cells
+    public int RoomHeight;
+    public int Cost;
+    public string EditType;
+
+    // Further columns, read after DataManager's (model above is read from a column too).
+    public string tipID;
+    public int type;                // BuildingTypes
 }

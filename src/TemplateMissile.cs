@@ -14,4 +14,24 @@ public class TemplateMissile : Core.CSV.BaseTemplate
     public string component; // 构件
     public float groupingDuration; // 组投掷间隔
     public int specialAttack; //特殊攻击
+
+    // Columns parsed by DataManager.InitMissile, in order.
+    public string Id;
+    public string Type;
+    public int Temp_type;
+    public int Distance;
+    public string Hit_target;
+    public int Demage_num;          // damage
+    public int Demage_range;        // blast radius
+    public int Speed;
+    public string Speed_type;
+    public float Angle;
+    public int MissileKind;         // ModelMissile.MissileType: 1 attack, 2 frozen
+
+    // Further columns, read after DataManager's.
+    public string picturePath;      // icon sprite name
+    public string strName;          // prefab name under Missile/Prefab/ (ViewMissile)
+    public int attackEffect;
+    public int missileBomb;
+    public float effectTime;        // frozen time
 }

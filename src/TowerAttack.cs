@@ -48,7 +48,7 @@ public abstract class TowerAttack : StateBase<ViewBuilding>
     public override void Excute(ViewBuilding owner, float time)
     {
         // Outside active play nothing happens and no timers advance.
-        if(ManagerGameState.Instance.CurrentGameState != GameState.GS_Game_Play)
+        if(ManagerGameState.Instance.GameState != GameState.GS_Game_Play)
         {
             return;
         }

@@ -13,7 +13,7 @@ public class UIAbout : UIBaseWindow
     /// </summary>
     public override void InitWindowOnAwake()
     {
-        atx = WindowID.WindowID_About;
+        windowID = WindowID.WindowID_About;
         //初始化窗口数据 
         InitWindowData();
         // Here window data is set before base init, the reverse of the other windows.
@@ -22,7 +22,7 @@ public class UIAbout : UIBaseWindow
         btnClose = GameUtility.FindDeepChild(gameObject, "Close").gameObject;
         UIEventListener.Get(btnClose).onClick = (GameObject a) =>
         {
-            UIManager.GetInstance().HideWindow(atx);
+            UIManager.GetInstance().HideWindow(windowID);
         };
     }
 
@@ -33,9 +33,9 @@ public class UIAbout : UIBaseWindow
     {
         base.InitWindowData();
         //根据实际情况修改
-        this.windowData.windowType = UIWindowType.PopUp;
-        this.windowData.winShowMode = UIWindowShowMode.DoNothing;
-        this.windowData.winColliderMode = UIWindowColliderMode.WithBg;
+        this.windowData.WindowType = UIWindowType.PopUp;
+        this.windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        this.windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
     }
 
     /// <summary>
@@ -45,10 +45,10 @@ public class UIAbout : UIBaseWindow
     {
         // Activates itself directly instead of calling base.ShowWindow, then runs the enter tween.
         NGUITools.SetActive(gameObject, true);
-        bIsAniming = true;
+        isAnimationIng = true;
         EnterAnimation(new EventDelegate.Callback(() =>
         {
-            bIsAniming = false;
+            isAnimationIng = false;
         }));
     }
 
@@ -58,12 +58,12 @@ public class UIAbout : UIBaseWindow
     public override void HideWindow(Action closeCallback = null)
     {
         Action temp = closeCallback;
-        bIsAniming = true;
+        isAnimationIng = true;
         // The object is deactivated, and closeCallback runs, only after the reverse tween
         // finishes.
         QuitAnimation(new EventDelegate.Callback(() =>
         {
-            bIsAniming = false;  
+            isAnimationIng = false;  
             NGUITools.SetActive(this.gameObject, false);
             if (temp != null)
             {

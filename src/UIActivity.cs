@@ -64,12 +64,12 @@ public class DifficultItem : MonoBehaviour
 		}
 		else
 		{
-			ToolSingleton<ManagerGameState>.instance.CurActivityType = _levelType;
-			ToolSingleton<ManagerGameState>.instance.CurDifficultyType = _difficulyType;
+			ToolSingleton<ManagerGameState>.Instance.TeamID = _levelType;
+			ToolSingleton<ManagerGameState>.Instance.TeamLevel = _difficulyType;
 			// A preset battle map takes priority over the random pick from the config's map list.
-			if (ToolSingleton<ManagerGameState>.instance.BattleMapName != string.Empty)
+			if (ToolSingleton<ManagerGameState>.Instance.FightTeam != string.Empty)
 			{
-				NotifyManager.RaiseEvent(EventTypes.EnterActivity, ToolSingleton<ManagerGameState>.instance.BattleMapName, _levelType, _difficulyType);
+				NotifyManager.RaiseEvent(EventTypes.EnterActivity, ToolSingleton<ManagerGameState>.Instance.FightTeam, _levelType, _difficulyType);
 				return ;
 			}
 
@@ -146,7 +146,7 @@ public class DifficultItem : MonoBehaviour
 		if (type == 2)
 		{
 			// Progress is shifted by 1000 so it compares with level ids like 1005.
-			if (ToolSingleton<LevelManager>.instance.GetNormalAcLevel() + 1000 < value1)
+			if (ToolSingleton<LevelManager>.Instance.GetNormalAcLevel() + 1000 < value1)
 			{
 				return false;
 			}
@@ -304,11 +304,11 @@ public class UIActivity : UIBaseWindow
 	{
 		base.InitWindowData();
 
-		windowData.windowType = UIWindowType.Normal;
+		windowData.WindowType = UIWindowType.Normal;
 
-		windowData.showMode = UIWindowShowMode.HideOther;
+		windowData.WindowShowMode = UIWindowShowMode.HideOther;
 
-		windowData.colliderMode = UIWindowColliderMode.None;
+		windowData.WindowColliderMode = UIWindowColliderMode.None;
 	}
 
 	#endregion

@@ -66,11 +66,11 @@ public class UIActivityResult : UIBaseWindow, IWindowAnimation
 	{
 		base.InitWindowData();
 
-		windowData.windowType = UIWindowType.PopUp;
+		windowData.WindowType = UIWindowType.PopUp;
 
-		windowData.showMode = UIWindowShowMode.DoNothing;
+		windowData.WindowShowMode = UIWindowShowMode.DoNothing;
 
-		windowData.colliderMode = UIWindowColliderMode.WithBg;
+		windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
 
 
 	}
@@ -115,7 +115,7 @@ public class UIActivityResult : UIBaseWindow, IWindowAnimation
 			gameUi.HideCountdown();
 			Result(star);
 
-			_isInAnim = false;
+			isAnimationIng = false;
 		});
 	}
 
@@ -126,10 +126,10 @@ public class UIActivityResult : UIBaseWindow, IWindowAnimation
 		// The callback is copied into a local so the lambda captures it for when the quit tween
 		// ends.
 		System.Action _finishCallback = finishCallback;
-		_isInAnim = true;
+		isAnimationIng = true;
 		QuitAnimation(() =>
 		{
-			_isInAnim = false;
+			isAnimationIng = false;
 			NGUITools.SetActive(gameObject, false);
 			if (_finishCallback != null)
 			{
@@ -190,8 +190,8 @@ public class UIActivityResult : UIBaseWindow, IWindowAnimation
 			return ;
 		}
 
-		int type = ToolSingleton<ManagerGameState>.instance.CurActivityType;
-		int dif = ToolSingleton<ManagerGameState>.instance.CurDifficultyType;
+		int type = ToolSingleton<ManagerGameState>.Instance.TeamID;
+		int dif = ToolSingleton<ManagerGameState>.Instance.TeamLevel;
 
 		int count = PlayerPrefs.GetInt((type + dif).ToString(), 0);
 		// Only a better result is saved, so a replay with fewer stars never lowers the best.
@@ -239,13 +239,13 @@ public class UIActivityResult : UIBaseWindow, IWindowAnimation
 			_fail.SetActive(true);
 			_victory.SetActive(false);
 			_star.SetCount(0);
-			ToolSingleton<ManagerSound>.instance.PlaySound("Sound/battle/battle_lost",null);
+			ToolSingleton<ManagerSound>.Instance.PlaySound("Sound/battle/battle_lost",null);
 			_reward.SetActive(false);
 			return;
 
 		}
 
-		ToolSingleton<ManagerSound>.instance.PlaySound("Sound/battle/battle_win",null);
+		ToolSingleton<ManagerSound>.Instance.PlaySound("Sound/battle/battle_win",null);
 
 		_star.SetCount(percent);
 
@@ -264,7 +264,7 @@ public class UIActivityResult : UIBaseWindow, IWindowAnimation
 
 		// The win stamina cost is taken on victory only. The total is not clamped and can go below
 		// zero.
-		staminaCount -= ActivityConfig.Instance().getInt(ToolSingleton<ManagerGameState>.instance.CurActivityType, ToolSingleton<ManagerGameState>.instance.CurDifficultyType, "staminaByWin");
+		staminaCount -= ActivityConfig.Instance().getInt(ToolSingleton<ManagerGameState>.Instance.TeamID, ToolSingleton<ManagerGameState>.Instance.TeamLevel, "staminaByWin");
 		
 		PlayerPrefs.SetInt(acStaminaOwnCount.ToString(), staminaCount);
 		

@@ -26,7 +26,7 @@ public class UIDiamondExchange : UIBaseWindow, IWindowAnimation
     {
         base.InitWindowOnAwake();
         InitWindowData();
-        mWindowID = WindowID.WindowID_DiamondExchange;
+        windowID = WindowID.WindowID_DiamondExchange;
 
         _pop = GameUtility.FindDeepChild(gameObject, "Center").gameObject;
         _close = GameUtility.FindDeepChild(gameObject, "Center/Btns/Close").gameObject;
@@ -47,7 +47,7 @@ public class UIDiamondExchange : UIBaseWindow, IWindowAnimation
 
         UIEventListener.Get(_close).onClick = (go) =>
         {
-            UIManager.GetInstance().HideWindow(mWindowID);
+            UIManager.GetInstance().HideWindow(windowID);
         };
     }
 
@@ -101,18 +101,18 @@ public class UIDiamondExchange : UIBaseWindow, IWindowAnimation
     public override void InitWindowData()
     {
         base.InitWindowData();
-        windowData.mUIWindowType = UIWindowType.PopUp;
-        windowData.mUIWindowShowMode = UIWindowShowMode.DoNothing;
-        windowData.mUIWindowColliderMode = UIWindowColliderMode.WithBg;
+        windowData.WindowType = UIWindowType.PopUp;
+        windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
     }
 		
     public override void ShowWindow(object param = null)
     {
         NGUITools.SetActive(gameObject, true);
-        isPlaying = true;
+        isAnimationIng = true;
         EnterAnimation(() =>
         {
-            isPlaying = false;
+            isAnimationIng = false;
         });
     }
 
@@ -123,10 +123,10 @@ public class UIDiamondExchange : UIBaseWindow, IWindowAnimation
     public override void HideWindow(Action callback)
     {
         Action cb = callback;
-        isPlaying = true;
+        isAnimationIng = true;
         QuitAnimation(() =>
         {
-            isPlaying = false;
+            isAnimationIng = false;
             NGUITools.SetActive(gameObject, false);
             if (cb != null) cb();
         });

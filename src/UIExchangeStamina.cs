@@ -22,8 +22,8 @@ public class UIExchangeStamina : UIBaseWindow,IWindowAnimation
         base.InitWindowOnAwake();
         //初始化窗口数据 
         InitWindowData();
-        // atx is assigned after base init and InitWindowData in this window.
-        atx = WindowID.WindowID_StaminaExchange;
+        // windowID is assigned after base init and InitWindowData in this window.
+        windowID = WindowID.WindowID_StaminaExchange;
         _closeBtn = GameUtility.FindDeepChild(gameObject, "Close").gameObject;
         _sureBtn = GameUtility.FindDeepChild(gameObject, "BtnSure").gameObject;
         _diamondCount = GameUtility.FindDeepChild<UILabel>(gameObject, "message/diamondCount");
@@ -31,7 +31,7 @@ public class UIExchangeStamina : UIBaseWindow,IWindowAnimation
         _staminaSp = GameUtility.FindDeepChild<UISprite>(gameObject, "message/staminaIcon");
         UIEventListener.Get(_closeBtn).onClick = (GameObject a) =>
         {
-            UIManager.GetInstance().HideWindow(atx);
+            UIManager.GetInstance().HideWindow(windowID);
         };
     }
 
@@ -42,9 +42,9 @@ public class UIExchangeStamina : UIBaseWindow,IWindowAnimation
     {
         base.InitWindowData();
         //根据实际情况修改
-        this.windowData.windowType = UIWindowType.PopUp;
-        this.windowData.winShowMode = UIWindowShowMode.DoNothing;
-        this.windowData.winColliderMode = UIWindowColliderMode.WithBg;
+        this.windowData.WindowType = UIWindowType.PopUp;
+        this.windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        this.windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
     }
 
     /// <summary>
@@ -72,7 +72,7 @@ public class UIExchangeStamina : UIBaseWindow,IWindowAnimation
 
         EnterAnimation(new EventDelegate.Callback(() =>
         {
-            bIsAniming = false;
+            isAnimationIng = false;
         }));
     }
 
@@ -85,7 +85,7 @@ public class UIExchangeStamina : UIBaseWindow,IWindowAnimation
         // Deactivation and closeCallback wait for the reverse tween's onFinished.
         QuitAnimation(new EventDelegate.Callback(() =>
         {
-            bIsAniming = false;
+            isAnimationIng = false;
             NGUITools.SetActive(this.gameObject, false);
             if (temp != null)
             {

@@ -62,7 +62,7 @@ public class UIFirstRecharge : UIBaseWindow, IWindowAnimation
             UIManager.GetInstance().HideWindow(windowID);
             ShowWindowData showData = new ShowWindowData();
             // 50000 is passed to the shop as user data, as in the "go buy" path below.
-            showData.UserData = 50000;
+            showData.objUserData = 50000;
             UIManager.GetInstance().ShowWindow(WindowID.WindowID_Shop, showData);
         };
 
@@ -76,7 +76,7 @@ public class UIFirstRecharge : UIBaseWindow, IWindowAnimation
                 .ShowMessageBox("充值购买任意金额的钻石后即可领取奖励，是否要去购买钻石？", "是", (go) =>
                 {
                     ShowWindowData showData = new ShowWindowData();
-                    showData.UserData = 50000;
+                    showData.objUserData = 50000;
                     UIManager.GetInstance().ShowWindow(WindowID.WindowID_Shop, showData);
 
                     UIManager.GetInstance().HideWindow(windowID);
@@ -106,11 +106,11 @@ public class UIFirstRecharge : UIBaseWindow, IWindowAnimation
     {
         base.InitWindowData();
 
-        windowData.windowType = UIWindowType.PopUp;
+        windowData.WindowType = UIWindowType.PopUp;
 
-        windowData.showMode = UIWindowShowMode.DoNothing;
+        windowData.WindowShowMode = UIWindowShowMode.DoNothing;
 
-        windowData.colliderMode = UIWindowColliderMode.WithBg;
+        windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
     }
 
     public override void ShowWindow(object userData = null)
@@ -175,7 +175,7 @@ public class UIFirstRecharge : UIBaseWindow, IWindowAnimation
 
         foreach (var VARIABLE in dictionary)
         {
-            var name = VARIABLE.Value.name;
+            var name = VARIABLE.Value.ProductKey;
             // Each row's name is the PlayerPrefs key for that item, and its count is added to the
             // stored amount.
             PlayerPrefs.SetInt(name, PlayerPrefs.GetInt(name, 0) + VARIABLE.Value.count);

@@ -61,8 +61,8 @@ public class UIGame : UIBaseWindow
         UIEventListener.Get(btnPause).onClick = (GameObject go) =>
             {
                 ShowWindowData data = new ShowWindowData();
-                data.objUserData = ManagerGameState.GetInstance().GameState;
-                ManagerGameState.GetInstance().GameState = GameState.GS_Game_Pause;
+                data.objUserData = ManagerGameState.Instance.GameState;
+                ManagerGameState.Instance.State = GameState.GS_Game_Pause;
                 UIManager.GetInstance().ShowWindow(WindowID.WindowID_Pause, data);
             };
 
@@ -70,8 +70,8 @@ public class UIGame : UIBaseWindow
         // reports a selection for the current level. Otherwise the click does nothing.
         UIEventListener.Get(btnStart).onClick = delegate(GameObject go)
         {
-            int militaryCount = ModelBattlefield.GetInstance().ModelBattlefieldMilitaryList.GetCount(40000);
-            if(militaryCount > 0 || tableUI.IsSelectMilitary(ToolSingleton<LevelManager>.GetInstance().CurLevel))
+            int militaryCount = ModelBattlefield.Instance.modelInventory.GetCount(40000);
+            if(militaryCount > 0 || tableUI.IsSelectMilitary(ToolSingleton<LevelManager>.Instance.CurrentLevel))
                 StartGame();
         };
 
@@ -85,8 +85,8 @@ public class UIGame : UIBaseWindow
                 else
                     btn.normalSprite = "speed_01";
 
-                ManagerGameState.GetInstance().IsFastPlay = isFastPlay;
-                ManagerGameState.GetInstance().GameState = GameState.GS_Game_Play;
+                ManagerGameState.Instance.TimeAccelerate = isFastPlay;
+                ManagerGameState.Instance.State = GameState.GS_Game_Play;
             };
     }
 
@@ -97,7 +97,7 @@ public class UIGame : UIBaseWindow
     /// </summary>
     public void StartGame()
     {
-        TemplateCastleMap data = CsvManager.GetSingleton.GetData<TemplateCastleMap>(ModelBattlefield.GetInstance().BattlefieldID);
+        TemplateCastleMap data = CsvManager.Instance.GetData<TemplateCastleMap>(ModelBattlefield.Instance.CurEditBattlefield);
         int staminaCount = data.CostStamina;
         int totalStaminaCount = data.CostStamina + data.GetStaminaByWin;
 
@@ -105,12 +105,12 @@ public class UIGame : UIBaseWindow
         // level-begin call is skipped.
         if (ManagerActivity.Instance != null)
         {
-            staminaCount = ActivityConfig.Instance().getInt(ToolSingleton<ManagerGameState>.GetInstance().ActivityTableName, ToolSingleton<ManagerGameState>.GetInstance().ActivityID, "stamina");
-            totalStaminaCount = staminaCount + ActivityConfig.Instance().getInt(ToolSingleton<ManagerGameState>.GetInstance().ActivityTableName, ToolSingleton<ManagerGameState>.GetInstance().ActivityID, "staminaByWin");
+            staminaCount = ActivityConfig.Instance().getInt(ToolSingleton<ManagerGameState>.Instance.TeamID, ToolSingleton<ManagerGameState>.Instance.TeamLevel, "stamina");
+            totalStaminaCount = staminaCount + ActivityConfig.Instance().getInt(ToolSingleton<ManagerGameState>.Instance.TeamID, ToolSingleton<ManagerGameState>.Instance.TeamLevel, "staminaByWin");
         }
         else
         {
-            CallDeviceAPI.GetInStance().LevelBegin((ToolSingleton<LevelManager>.GetInstance().CurLevel + 1).ToString());
+            CallDeviceAPI.GetInStance().LevelBegin((ToolSingleton<LevelManager>.Instance.CurrentLevel + 1).ToString());
         }
 
         int stamina = PlayerPrefs.GetInt(55001.ToString(), 0);
@@ -131,8 +131,8 @@ public class UIGame : UIBaseWindow
             isFastPlay = false;
             speedBtn.GetComponent<UIButton>().normalSprite = "speed_01";
 
-            ManagerGameState.GetInstance().IsFastPlay = isFastPlay;
-            ManagerGameState.GetInstance().GameState = GameState.GS_Game_Play;
+            ManagerGameState.Instance.TimeAccelerate = isFastPlay;
+            ManagerGameState.Instance.State = GameState.GS_Game_Play;
 		
 		    missileBtn.SetActive(false);
 
@@ -142,14 +142,14 @@ public class UIGame : UIBaseWindow
             btnStart.SetActive(false);
             levelCount.transform.parent.gameObject.SetActive(false);
 
-            NotifyManager.RaiseEvent(EventTypes.StartGame, ToolSingleton<LevelManager>.GetInstance().CurLevel);
+            NotifyManager.RaiseEvent(EventTypes.StartGame, ToolSingleton<LevelManager>.Instance.CurrentLevel);
         }
     }
 
     public override void InitWindowData()
     {
         base.InitWindowData();
-        windowData.showMode = UIWindowShowMode.HideOther;
+        windowData.WindowShowMode = UIWindowShowMode.HideOther;
     }
 
     public void RemoveAttackItem(int index)
@@ -166,28 +166,28 @@ public class UIGame : UIBaseWindow
         speedBtn.SetActive(false);
         isGameStart = false;
         updateNum.Init(PlayerPrefs.GetInt(50001.ToString(), 0));
-        tableUI.Init(ModelBattlefield.GetInstance().ModelBattlefieldMilitaryList);
+        tableUI.Init(ModelBattlefield.Instance.modelInventory);
         tableUI.SetRemoveItemFun(RemoveAttackItem);
-        selectUI.Init(ModelBattlefield.GetInstance().ModelBattlefieldMilitaryList);
-        mTarget.Init(ModelBattlefield.GetInstance().ModelBattlefieldTargetList);
+        selectUI.Init(ModelBattlefield.Instance.modelInventory);
+        mTarget.Init(ModelBattlefield.Instance.ModelBattlefieldTargetList);
         mTarget.gameObject.SetActive(true);
 
-        TemplateCastleMap data = CsvManager.GetSingleton.GetData<TemplateCastleMap>(ModelBattlefield.GetInstance().BattlefieldID);
+        TemplateCastleMap data = CsvManager.Instance.GetData<TemplateCastleMap>(ModelBattlefield.Instance.CurEditBattlefield);
         // The label shows cost plus win amount, the same total that StartGame requires.
         int staminaCount = data.CostStamina + data.GetStaminaByWin;
         if (ManagerActivity.Instance != null)
         {
-            staminaCount = ActivityConfig.Instance().getInt(ToolSingleton<ManagerGameState>.GetInstance().ActivityTableName, ToolSingleton<ManagerGameState>.GetInstance().ActivityID, "stamina");
-            staminaCount += ActivityConfig.Instance().getInt(ToolSingleton<ManagerGameState>.GetInstance().ActivityTableName, ToolSingleton<ManagerGameState>.GetInstance().ActivityID, "staminaByWin");
+            staminaCount = ActivityConfig.Instance().getInt(ToolSingleton<ManagerGameState>.Instance.TeamID, ToolSingleton<ManagerGameState>.Instance.TeamLevel, "stamina");
+            staminaCount += ActivityConfig.Instance().getInt(ToolSingleton<ManagerGameState>.Instance.TeamID, ToolSingleton<ManagerGameState>.Instance.TeamLevel, "staminaByWin");
         }
         bottleCount.text = staminaCount.ToString();
 
-        Dictionary<int, RoomDatas> dic = CsvDoubleKeyManager.GetSingleton.GetDataByType<RoomDatas>(data.RoomType);
+        Dictionary<int, RoomDatas> dic = CsvDoubleKeyManager.Instance.GetDataByType<RoomDatas>(data.RoomType);
         if (dic != null)
         {
             Dictionary<int, RoomDatas>.Enumerator roomDatasEnumerator = dic.GetEnumerator();
             roomDatasEnumerator.MoveNext();
-            levelCount.text = roomDatasEnumerator.Current.Value.Id.ToString();
+            levelCount.text = roomDatasEnumerator.Current.Value.designID.ToString();
         }
         else
         {
@@ -195,7 +195,7 @@ public class UIGame : UIBaseWindow
             levelCount.text = "1";
         }
         // The level label is shown only when LookEnemy is null.
-        levelCount.transform.parent.gameObject.SetActive(ManagerBattlefield.GetInstance().LookEnemy == null );
+        levelCount.transform.parent.gameObject.SetActive(ManagerBattlefield.Instance.LookEnemy == null );
 
         selectUI.attackItemTable = tableUI;
 
@@ -203,19 +203,19 @@ public class UIGame : UIBaseWindow
 
         btnStart.SetActive(true);
 
-        itemGold.Init(ModelBattlefield.GetInstance().ModelBattlefieldPlayer, SourceTypes.Gold);
+        itemGold.Init(ModelBattlefield.Instance.ModelBattlefieldPlayer, SourceTypes.Gold);
 
         //boss通用血条
         bossHpBar.gameObject.SetActive(false);
-        int bossId = ModelBattlefield.GetInstance().ModelBattlefieldRoomDataManager.GetBossId();
+        int bossId = ModelBattlefield.Instance.ModelBattlefieldRoomDataManager.GetBossId();
         // The boss bar always uses the level-1 HP, and current and maximum start equal.
-        TemplateMilitary militaryData = CsvDoubleKeyManager.GetSingleton.GetData<TemplateMilitary>(bossId, 1);//boss取1级的血量
-        bossHpBar.InitBoosBar(militaryData.HP, militaryData.HP, militaryData.Name);
+        TemplateMilitary militaryData = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(bossId, 1);//boss取1级的血量
+        bossHpBar.InitBoosBar(militaryData._maxHp, militaryData._maxHp, militaryData.Name);
 
 
         // When the count is positive, the selection panel is hidden and the missile button shows
         // the count.
-        int currnrtCount = ModelBattlefield.GetInstance().ModelBattlefieldMilitaryList.GetCount(40000);
+        int currnrtCount = ModelBattlefield.Instance.modelInventory.GetCount(40000);
         if (currnrtCount > 0)
         {
             selectUI.Hide();
@@ -227,7 +227,7 @@ public class UIGame : UIBaseWindow
             missileBtn.SetActive(false);
         }
         
-        NotifyManager.RaiseEvent(EventTypes.SelectMilitary, ToolSingleton<LevelManager>.GetInstance().CurLevel);
+        NotifyManager.RaiseEvent(EventTypes.SelectMilitary, ToolSingleton<LevelManager>.Instance.CurrentLevel);
 	}
 
     public override void HideWindow(System.Action onClose = null)

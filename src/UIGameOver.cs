@@ -31,16 +31,16 @@ public class UIGameOver : UIBaseWindow
         // Leaves the battle and returns to level selection.
         UIEventListener.Get(btnDifficult).onClick = (GameObject go) =>
             {
-                ManagerBattlefield.GetInstance().ReturnUILevel();
+                ManagerBattlefield.Instance.ReturnUILevel();
             };
     }
 
     public override void InitWindowData()
     {
         base.InitWindowData();
-        windowData.windowType = UIWindowType.PopUp;
-        windowData.showMode = UIWindowShowMode.DoNothing;
-        windowData.colliderMode = UIWindowColliderMode.WithBg;
+        windowData.WindowType = UIWindowType.PopUp;
+        windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
     }
 
     public override void ShowWindow(System.Object showData = null)

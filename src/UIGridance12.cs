@@ -10,7 +10,7 @@ public class UIGridance12 : UIBaseWindow
     public override void InitWindowOnAwake()
     {
         base.InitWindowOnAwake();
-        mWindowID = WindowID.WindowID_Guidance12;
+        windowID = WindowID.WindowID_Guidance12;
         InitWindowData();
         btnGo = GameUtility.FindDeepChild(gameObject, "Center/Second/Button").gameObject;
 
@@ -22,8 +22,8 @@ public class UIGridance12 : UIBaseWindow
     public override void InitWindowData()
     {
         base.InitWindowData();
-        mWindowData.mWindowType = UIWindowType.Fixed;
-        mWindowData.mWindowShowMode = UIWindowShowMode.DoNothing;
-        mWindowData.mWindowColliderMode = UIWindowColliderMode.Normal;
+        windowData.WindowType = UIWindowType.Fixed;
+        windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        windowData.WindowColliderMode = UIWindowColliderMode.Normal;
     }
 }

@@ -23,7 +23,7 @@ public class UIGuidance10 : UIBaseWindow
     {
         base.InitWindowOnAwake();
 
-        mWindowID = WindowID.WindowID_Guidance10;
+        windowID = WindowID.WindowID_Guidance10;
         InitWindowData();
 
         //first
@@ -44,9 +44,9 @@ public class UIGuidance10 : UIBaseWindow
     public override void InitWindowData()
     {
         base.InitWindowData();
-        mWindowData.mWindowType = UIWindowType.Fixed;
-        mWindowData.mWindowShowMode = UIWindowShowMode.DoNothing;
-        mWindowData.mWindowColliderMode = UIWindowColliderMode.Normal;
+        windowData.WindowType = UIWindowType.Fixed;
+        windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        windowData.WindowColliderMode = UIWindowColliderMode.Normal;
     }
     public override void ShowWindow(object obj = null)
     {
@@ -95,7 +95,7 @@ public class UIGuidance10 : UIBaseWindow
     }
     void FourStep()
     {
-        UIManager.GetInstance().HideWindow(mWindowID, null);
+        UIManager.GetInstance().HideWindow(windowID, null);
     }
     void FiveStep()
     {

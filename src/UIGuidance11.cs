@@ -15,7 +15,7 @@ public class UIGuidance11 : UIBaseWindow
     GameObject btnGo;
     public override void InitWindowOnAwake()
     {
-        mWindowID = WindowID.WindowID_Guidance11;
+        windowID = WindowID.WindowID_Guidance11;
 
         base.InitWindowOnAwake();
         InitWindowData();
@@ -34,9 +34,9 @@ public class UIGuidance11 : UIBaseWindow
     public override void InitWindowData()
     {
         base.InitWindowData();
-        mWindowData.mWindowType = UIWindowType.Fixed;
-        mWindowData.mWindowShowMode = UIWindowShowMode.DoNothing;
-        mWindowData.mWindowColliderMode = UIWindowColliderMode.WithBg;
+        windowData.WindowType = UIWindowType.Fixed;
+        windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
     }
     public override void ShowWindow(object obj = null)
     {

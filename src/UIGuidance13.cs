@@ -14,7 +14,7 @@ public class UIGuidance13 : UIBaseWindow
     public override void InitWindowOnAwake()
     {
         base.InitWindowOnAwake();
-        mWindowID = WindowID.WindowID_Guidance13;
+        windowID = WindowID.WindowID_Guidance13;
         InitWindowData();
 
         firstBtn = GameUtility.FindDeepChild(gameObject, "first").gameObject;
@@ -23,9 +23,9 @@ public class UIGuidance13 : UIBaseWindow
     public override void InitWindowData()
     {
         base.InitWindowData();
-        mWindowData.mWindowType = UIWindowType.Fixed;
-        mWindowData.mWindowShowMode = UIWindowShowMode.DoNothing;
-        mWindowData.mWindowColliderMode = UIWindowColliderMode.Normal;
+        windowData.WindowType = UIWindowType.Fixed;
+        windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        windowData.WindowColliderMode = UIWindowColliderMode.Normal;
     }
     public override void ShowWindow(object obj = null)
     {
@@ -81,7 +81,7 @@ public class UIGuidance13 : UIBaseWindow
         UIEventListener.Get(itemBtn.gameObject).onClick = (GameObject obj) =>
             {
                 GameObject.DestroyObject(itemBtn.gameObject);
-                UIManager.GetInstance().HideWindow(mWindowID);
+                UIManager.GetInstance().HideWindow(windowID);
 
                 // The ActivityGuidance flag marks the event tutorial as done so that it is not
                 // shown again.

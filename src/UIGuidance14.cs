@@ -18,7 +18,7 @@ public class UIGuidance14 : UIBaseWindow
 
         base.InitWindowOnAwake();
         InitWindowData();
-        mWindowID = WindowID.WindowID_Guidance14;
+        windowID = WindowID.WindowID_Guidance14;
 
         firstBtn = GameUtility.FindDeepChild(gameObject, "first").gameObject;
         secondBtn = GameUtility.FindDeepChild(gameObject, "bottomRight/second").gameObject;
@@ -27,9 +27,9 @@ public class UIGuidance14 : UIBaseWindow
     public override void InitWindowData()
     {
         base.InitWindowData();
-        mWindowData.mWindowType = UIWindowType.PopUp;
-        mWindowData.mWindowShowMode = UIWindowShowMode.DoNothing;
-        mWindowData.mWindowColliderMode = UIWindowColliderMode.WithBg;
+        windowData.WindowType = UIWindowType.PopUp;
+        windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
     }
     public override void HideWindow(Action callback = null)
     {
@@ -80,7 +80,7 @@ public class UIGuidance14 : UIBaseWindow
 
         UIEventListener.Get(actorBtn.gameObject).onClick = (GameObject go) =>
         {
-            UIManager.GetInstance().HideWindow(mWindowID);
+            UIManager.GetInstance().HideWindow(windowID);
             UIManager.GetInstance().ShowWindow(WindowID.WindowID_Activity, null);
         };
     }

@@ -14,7 +14,7 @@ public class UIGuidance15 : UIBaseWindow
     public override void InitWindowOnAwake()
     {
         base.InitWindowOnAwake();
-        mWindowID = WindowID.WindowID_Guidance15;
+        windowID = WindowID.WindowID_Guidance15;
         InitWindowData();
 
         firstBtn = GameUtility.FindDeepChild(gameObject, "First").gameObject;
@@ -23,9 +23,9 @@ public class UIGuidance15 : UIBaseWindow
     public override void InitWindowData()
     {
         base.InitWindowData();
-        mWindowData.mWindowType = UIWindowType.Fixed;
-        mWindowData.mWindowShowMode = UIWindowShowMode.DoNothing;
-        mWindowData.mWindowColliderMode = UIWindowColliderMode.Normal;
+        windowData.WindowType = UIWindowType.Fixed;
+        windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        windowData.WindowColliderMode = UIWindowColliderMode.Normal;
     }
     public override void ShowWindow(object obj = null)
     {
@@ -51,7 +51,7 @@ public class UIGuidance15 : UIBaseWindow
 
             if (time >= 2)
                 
-                UIManager.GetInstance().HideWindow(mWindowID);
+                UIManager.GetInstance().HideWindow(windowID);
         }
     }
 

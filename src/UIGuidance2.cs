@@ -15,7 +15,7 @@ public class UIGuidance2 : UIBaseWindow
     public override void InitWindowOnAwake()
     {
         base.InitWindowOnAwake();
-        mWindowID = WindowID.WindowID_Guidance2;
+        windowID = WindowID.WindowID_Guidance2;
         InitWindowData();
         //second
         secondGoBtn = GameUtility.FindDeepChild(gameObject, "Center/second/Button").gameObject;
@@ -25,9 +25,9 @@ public class UIGuidance2 : UIBaseWindow
         UIEventListener.Get(secondGoBtn).onClick = (GameObject go) =>
         {
             // Each press makes a new teammate at a fixed field position.
-            int id = ModelBattlefield.msInstance.GetActorID();
+            int id = ModelBattlefield.Instance.AttackID;
             //通知ModelBatterField创建新队友
-            ModelBattlefield.msInstance.mActorFactory.CreateMilitary(id, new Vector3(40f, 12f, 0f));
+            ModelBattlefield.Instance.modelMilitary.CreateMilitary(id, new Vector3(40f, 12f, 0f));
 
             //引导索引
             if (++index > 3)
@@ -44,9 +44,9 @@ public class UIGuidance2 : UIBaseWindow
     public override void InitWindowData()
     {
         base.InitWindowData();
-        mWindowData.mWindowType = UIWindowType.Fixed;
-        mWindowData.mWindowShowMode = UIWindowShowMode.DoNothing;
-        mWindowData.mWindowColliderMode = UIWindowColliderMode.Normal;
+        windowData.WindowType = UIWindowType.Fixed;
+        windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        windowData.WindowColliderMode = UIWindowColliderMode.Normal;
     }
     public override void ShowWindow(object obj = null)
     {

@@ -9,7 +9,7 @@ public class UIGuidance3 : UIBaseWindow
     public override void InitWindowOnAwake()
     {
         // The ID is set before the base Awake runs.
-        mWindowID = WindowID.WindowID_Guidance3;
+        windowID = WindowID.WindowID_Guidance3;
 
         base.InitWindowOnAwake();
         InitWindowData();
@@ -24,8 +24,8 @@ public class UIGuidance3 : UIBaseWindow
     public override void InitWindowData()
     {
         base.InitWindowData();
-        mWindowData.mWindowType = UIWindowType.Fixed;
-        mWindowData.mWindowShowMode = UIWindowShowMode.DoNothing;
-        mWindowData.mWindowColliderMode = UIWindowColliderMode.Normal;
+        windowData.WindowType = UIWindowType.Fixed;
+        windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        windowData.WindowColliderMode = UIWindowColliderMode.Normal;
     }
 }

@@ -23,7 +23,7 @@ public class UIGuidance4 : UIBaseWindow
 
 	public override void InitWindowOnAwake()
 	{		
-		windowName = WindowID.WindowID_Guidance4;
+		windowID = WindowID.WindowID_Guidance4;
 		base.InitWindowOnAwake();
 		InitWindowData();
 		
@@ -55,9 +55,9 @@ public class UIGuidance4 : UIBaseWindow
 	public override void InitWindowData ()
 	{
 		base.InitWindowData();
-		windowData.windowshowtype = UIWindowType.Fixed; 
-		windowData.windowshowmode = UIWindowShowMode.DoNothing; 
-		windowData.windowcollidermode = UIWindowColliderMode.WithBg;
+		windowData.WindowType = UIWindowType.Fixed; 
+		windowData.WindowShowMode = UIWindowShowMode.DoNothing; 
+		windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
 	}
 
 	public override void ShowWindow(object r = null)

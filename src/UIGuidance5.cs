@@ -27,7 +27,7 @@ public class UIGuidance5 : UIBaseWindow {
 	
 	public override void InitWindowOnAwake()
 	{		
-		windowName = WindowID.WindowID_Guidance5;
+		windowID = WindowID.WindowID_Guidance5;
 		base.InitWindowOnAwake();
 		InitWindowData();
 		
@@ -53,13 +53,13 @@ public class UIGuidance5 : UIBaseWindow {
 				lastStep = 2;
 			}
 			
-			int id = ModelBattlefield.Instance.CurLevel;
-			bool ret = ModelBattlefield.Instance.createAction.CreateMilitary(id , new Vector3(39 , 7 , 0));
+			int id = ModelBattlefield.Instance.AttackID;
+			bool ret = ModelBattlefield.Instance.modelMilitary.CreateMilitary(id , new Vector3(39 , 7 , 0));
 				
 			// If a placement fails, the whole tutorial closes.
 			if(ret == false)
 			{
-				UIManager.GetInstance().HideWindow(windowName);
+				UIManager.GetInstance().HideWindow(windowID);
 			}
 		};
 	
@@ -68,12 +68,12 @@ public class UIGuidance5 : UIBaseWindow {
 			
 			m_GoodyFoucsBtn.transform.parent.gameObject.SetActive(false);
 			
-			int id = ModelBattlefield.Instance.CurLevel;
-			bool ret = ModelBattlefield.Instance.createAction.CreateMilitary(id , new Vector3(27.2f , 32 , 0));
+			int id = ModelBattlefield.Instance.AttackID;
+			bool ret = ModelBattlefield.Instance.modelMilitary.CreateMilitary(id , new Vector3(27.2f , 32 , 0));
 				
 			if(ret == false)
 			{
-				UIManager.GetInstance().HideWindow(windowName);
+				UIManager.GetInstance().HideWindow(windowID);
 			}
 		};
 		
@@ -81,20 +81,20 @@ public class UIGuidance5 : UIBaseWindow {
 			lastStep = 4;
 			m_AttackItem3.transform.parent.gameObject.SetActive(false);
 			
-			int id = ModelBattlefield.Instance.CurLevel;
-			bool ret = ModelBattlefield.Instance.createAction.CreateMilitary(id , new Vector3(39 , 7 , 0));
+			int id = ModelBattlefield.Instance.AttackID;
+			bool ret = ModelBattlefield.Instance.modelMilitary.CreateMilitary(id , new Vector3(39 , 7 , 0));
 				
 			if(ret == false)
 			{
-				UIManager.GetInstance().HideWindow(windowName );
+				UIManager.GetInstance().HideWindow(windowID );
 			}
 		};
 		
 		UIEventListener.Get(m_AttackItem4).onClick = delegate(GameObject obj) {
 			lastStep = 5;
-			int id = ModelBattlefield.Instance.CurLevel;
+			int id = ModelBattlefield.Instance.AttackID;
 			// The placement result is ignored here, and the window closes either way.
-			ModelBattlefield.Instance.createAction.CreateMilitary(id , new Vector3(56 , 12 , 0));
+			ModelBattlefield.Instance.modelMilitary.CreateMilitary(id , new Vector3(56 , 12 , 0));
 			UIManager.GetInstance().HideWindow(WindowID.WindowID_Guidance5);
 		};
 	}
@@ -102,9 +102,9 @@ public class UIGuidance5 : UIBaseWindow {
 	public override void InitWindowData ()
 	{
 		base.InitWindowData();
-		windowData.windowshowtype = UIWindowType.Fixed; 
-		windowData.windowshowmode = UIWindowShowMode.DoNothing; 
-		windowData.windowcollidermode = UIWindowColliderMode.Normal;
+		windowData.WindowType = UIWindowType.Fixed; 
+		windowData.WindowShowMode = UIWindowShowMode.DoNothing; 
+		windowData.WindowColliderMode = UIWindowColliderMode.Normal;
 	}
 	
 	public override void ShowWindow(object data = null)

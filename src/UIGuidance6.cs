@@ -18,7 +18,7 @@ public class UIGuidance6 : UIBaseWindow {
 
 	public override void InitWindowOnAwake()
 	{		
-		windowName = WindowID.WindowID_Guidance6;
+		windowID = WindowID.WindowID_Guidance6;
 		base.InitWindowOnAwake();
 		InitWindowData();
 		
@@ -53,9 +53,9 @@ public class UIGuidance6 : UIBaseWindow {
 	public override void InitWindowData ()
 	{
 		base.InitWindowData();
-		windowData.windowshowtype = UIWindowType.Fixed; 
-		windowData.windowshowmode = UIWindowShowMode.DoNothing; 
-		windowData.windowcollidermode = UIWindowColliderMode.Normal;
+		windowData.WindowType = UIWindowType.Fixed; 
+		windowData.WindowShowMode = UIWindowShowMode.DoNothing; 
+		windowData.WindowColliderMode = UIWindowColliderMode.Normal;
 	}
 	
 	public override void ShowWindow(object data = null)

@@ -17,7 +17,7 @@ public class UIGuidance7 : UIBaseWindow {
 
 	public override void InitWindowOnAwake()
 	{
-		windowName = WindowID.WindowID_Guidance7;
+		windowID = WindowID.WindowID_Guidance7;
 		base.InitWindowOnAwake();
 		m_FoucsBtn = GameUtility.FindDeepChild(gameObject, "Center/Second/Button").gameObject;
 		m_FoucsLabel = GameUtility.FindDeepChild<UILabel>(gameObject, "Center/Second/Button/head/Label");
@@ -33,9 +33,9 @@ public class UIGuidance7 : UIBaseWindow {
 	public override void InitWindowData ()
 	{
 		base.InitWindowData();
-		windowData.windowshowtype = UIWindowType.Fixed; 
-		windowData.windowshowmode = UIWindowShowMode.DoNothing; 
-		windowData.windowcollidermode = UIWindowColliderMode.Normal;
+		windowData.WindowType = UIWindowType.Fixed; 
+		windowData.WindowShowMode = UIWindowShowMode.DoNothing; 
+		windowData.WindowColliderMode = UIWindowColliderMode.Normal;
 	}
 	
 	/// <summary>

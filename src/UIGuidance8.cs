@@ -30,7 +30,7 @@ public class UIGuidance8 : UIBaseWindow
 	
 	public override void InitWindowOnAwake()
 	{		
-		windowName = WindowID.WindowID_Guidance8;
+		windowID = WindowID.WindowID_Guidance8;
 		base.InitWindowOnAwake();
 		InitWindowData();
 		
@@ -63,9 +63,9 @@ public class UIGuidance8 : UIBaseWindow
 	public override void InitWindowData ()
 	{
 		base.InitWindowData();
-		windowData.windowshowtype = UIWindowType.Fixed; 
-		windowData.windowshowmode = UIWindowShowMode.DoNothing; 
-		windowData.windowcollidermode = UIWindowColliderMode.WithBg;
+		windowData.WindowType = UIWindowType.Fixed; 
+		windowData.WindowShowMode = UIWindowShowMode.DoNothing; 
+		windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
 	}
 
 	public override void ShowWindow(object data = null)

@@ -16,7 +16,7 @@ public class UIGuidance9 : UIBaseWindow {
 	public override void InitWindowOnAwake()
 	{
 		base.InitWindowOnAwake();
-		windowName = WindowID.WindowID_Guidance9;
+		windowID = WindowID.WindowID_Guidance9;
 		InitWindowData();
 		
 		m_FoucsBtn = GameUtility.FindDeepChild(gameObject, "Center/Button").gameObject;
@@ -31,9 +31,9 @@ public class UIGuidance9 : UIBaseWindow {
 	public override void InitWindowData ()
 	{
 		base.InitWindowData();
-		windowData.windowshowtype = UIWindowType.Fixed; 
-		windowData.windowshowmode = UIWindowShowMode.DoNothing; 
-		windowData.windowcollidermode = UIWindowColliderMode.WithBg;
+		windowData.WindowType = UIWindowType.Fixed; 
+		windowData.WindowShowMode = UIWindowShowMode.DoNothing; 
+		windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
 	}
 	
 	/// <summary>

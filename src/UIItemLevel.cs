@@ -25,7 +25,7 @@ public class UIItemLevel : MonoBehaviour
         set
         {
             m_level = value;
-            if (ToolSingleton<LevelManager>.GetInstance().PassedID >= value)
+            if (ToolSingleton<LevelManager>.Instance.passMapLevel >= value)
             {
                 LevelLabel.gameObject.SetActive(true);
                 LockSprite.gameObject.SetActive(false);
@@ -65,12 +65,12 @@ public class UIItemLevel : MonoBehaviour
     /// </summary>
     public void OnLevelItemClick()
     {
-        ToolSingleton<LevelManager>.GetInstance().CurLevel = m_level;
-        if (ToolSingleton<LevelManager>.GetInstance().PassedID < m_level)
+        ToolSingleton<LevelManager>.Instance.CurrentLevel = m_level;
+        if (ToolSingleton<LevelManager>.Instance.passMapLevel < m_level)
         {
-            ToolSingleton<ManagerSound>.GetInstance().PlaySound(UISound.UI_Button_Click);
+            ToolSingleton<ManagerSound>.Instance.PlaySound(UISound.UI_Button_Click);
             // The message depends on whether the previous level has been passed.
-            if (ToolSingleton<LevelManager>.GetInstance().PassedID < m_level - 1)
+            if (ToolSingleton<LevelManager>.Instance.passMapLevel < m_level - 1)
             {
                 UIManager.GetInstance().ShowMessageBox("前一关尚未通关", "取消", delegate(GameObject go)
                 {
@@ -90,7 +90,7 @@ public class UIItemLevel : MonoBehaviour
         // Special levels are also limited by progress in the normal levels.
         if (!UILevelWindow.IsGeneral())
         {
-            int acLevel = ToolSingleton<LevelManager>.GetInstance().GetNormalAcLevel();
+            int acLevel = ToolSingleton<LevelManager>.Instance.GetNormalAcLevel();
             if (m_level > acLevel)
             {
                 UIManager.GetInstance().ShowMessageBox(string.Format("普通关第{0}关通过后才可继续", acLevel + 1), "取消", delegate(GameObject go)
@@ -116,8 +116,8 @@ public class UIItemLevel : MonoBehaviour
         levelId += AcLevelId;
         // Only the newest reachable level (PassedID == m_level) is checked against its unlock
         // conditions. If they fail, the lock dialog opens with the offset id.
-        if (ToolSingleton<LevelManager>.GetInstance().PassedID == m_level &&
-            ToolSingleton<LevelManager>.GetInstance().UnlockCondition(levelId) == false)
+        if (ToolSingleton<LevelManager>.Instance.passMapLevel == m_level &&
+            ToolSingleton<LevelManager>.Instance.UnlockCondition(levelId) == false)
         {
             ShowWindowData data = new ShowWindowData();
             data.objUserData = levelId;
@@ -125,7 +125,7 @@ public class UIItemLevel : MonoBehaviour
             return;
         }
 
-        ToolSingleton<ManagerSound>.GetInstance().PlaySound(UISound.UI_Click_Enter);
+        ToolSingleton<ManagerSound>.Instance.PlaySound(UISound.UI_Click_Enter);
         NotifyManager.RaiseEvent(EventTypes.EnterLevel, levelId);
     }
 

@@ -53,14 +53,14 @@ public class UILevelLock : UIBaseWindow, IWindowAnimation
         // Outside GS_Battle_Pre, the battlefield model, controllers and spawned prefabs are
         // released in that order before the scene change to the upgrade screen. Before battle, the
         // upgrade window opens directly with the unit id.
-        if (ManagerGameState.GetInstance().GameState != GameState.GS_Battle_Pre)
+        if (ManagerGameState.Instance.GameState != GameState.GS_Battle_Pre)
         {
             //销毁战场上的数据
-            ModelBattlefield.GetInstance().DestorySelf();
+            ModelBattlefield.Instance.DestorySelf();
             //释放战场上的数值
-            ManagerController.GetInstance().ReleaseCTR(1);
+            ManagerController.Instance.ReleaseCTR(1);
             //销毁实例化战场上的GameObject
-            ToolSingleton<AssetPrefabFactory>.GetInstance().Clean();
+            ToolSingleton<AssetPrefabFactory>.Instance.Clean();
             //开始安全的切换场景
             NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin, SceneNames.SceneLevel, "MilitaryUpgrade");
         }
@@ -76,9 +76,9 @@ public class UILevelLock : UIBaseWindow, IWindowAnimation
     public override void InitWindowData()
     {
         base.InitWindowData();
-        windowData.showMode = UIWindowShowMode.DoNothing;
-        windowData.windowType = UIWindowType.PopUp;
-        windowData.colliderMode = UIWindowColliderMode.WithBg;
+        windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        windowData.WindowType = UIWindowType.PopUp;
+        windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
     }
 
     public override void ShowWindow(System.Object a = null)
@@ -95,36 +95,36 @@ public class UILevelLock : UIBaseWindow, IWindowAnimation
         icon.spriteName = string.Empty;
 
         // The argument must not be null, because calling ToString on null throws.
-        TemplateCastleMap data = CsvManager.GetSingleton.GetData<TemplateCastleMap>(a.ToString());
+        TemplateCastleMap data = CsvManager.Instance.GetData<TemplateCastleMap>(a.ToString());
         if (data == null)
             return;
         bool isGoal1 = true;
         bool isGoal2 = true;
 
-        if (data.Score != string.Empty)
+        if (data.unlockAch != string.Empty)
         {
             int StarCount = 0;
             // Stars are summed over keys 0..PassedID, which are the general-mode star keys. For
             // example, PassedID 2 with stars 3, 2 and 1 gives 6.
-            for (int i = 0; i <= ToolSingleton<LevelManager>.GetInstance().PassedID; i++)
+            for (int i = 0; i <= ToolSingleton<LevelManager>.Instance.passMapLevel; i++)
             {
                 StarCount += PlayerPrefs.GetInt(i.ToString(), 0);
             }
-            isGoal1 = StarCount >= int.Parse(data.Score);
+            isGoal1 = StarCount >= int.Parse(data.unlockAch);
 
-            item1_txt.text = (isGoal1 ? ("1.收集  " + data.Score) : ("[ff0000]收集  " + data.Score));
+            item1_txt.text = (isGoal1 ? ("1.收集  " + data.unlockAch) : ("[ff0000]收集  " + data.unlockAch));
             item1_finish.SetActive(isGoal1);
         }
 
-        if (data.GoAround != string.Empty)
+        if (data.NeedGalaxyCastleCount != string.Empty)
         {
             // GoAround has the form "unitId;level". For example, "300;5" requires unit 300 at
             // level 5 or higher; the unit level is read from key "300level" and defaults to 1.
-            string[] goarround = data.GoAround.Split(';');
+            string[] goarround = data.NeedGalaxyCastleCount.Split(';');
             m_goId = int.Parse(goarround[0]);
-            TemplateMilitary militaryDat = CsvDoubleKeyManager.GetSingleton.GetData<TemplateMilitary>(m_goId, int.Parse(goarround[1]));
+            TemplateMilitary militaryDat = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(m_goId, int.Parse(goarround[1]));
             string militaryName = militaryDat.Name;
-            string militaryIcon = militaryDat.SpriteName;
+            string militaryIcon = militaryDat.IconID;
             isGoal2 = PlayerPrefs.GetInt(goarround[0]+"level", 1) >= int.Parse(goarround[1]);
 
             item2_txt.text = "2." + (isGoal2 ? (militaryName + "达到" + goarround[1] + "级") : (militaryName + "[ff0000]达到" + goarround[1] + "级"));

@@ -1,5 +1,4 @@
 using System;
-using Core.AssetManage;
 using Core.MVC;
 using UnityEngine;
 
@@ -113,7 +112,7 @@ public class UILevelWindow : UIBaseWindow
 		};
 		UIEventListener.Get (m_buttonActivity).onClick = delegate(GameObject go) {
 			// Needs GetNormalAcLevel() of at least 10, so 9 still shows the message box.
-			if(LevelManager.instance.GetNormalAcLevel() <10)
+			if(LevelManager.Instance.GetNormalAcLevel() <10)
 			{
 				UIManager manager = UIManager.GetInstance();
 				manager.ShowMessageBox("通关[32CD32]第10关[ffffff]后才能开启", "取消", delegate(GameObject message_go) {
@@ -152,9 +151,9 @@ public class UILevelWindow : UIBaseWindow
     public override void InitWindowData()
     {
         base.InitWindowData();
-        windowData.showMode = UIWindowShowMode.HideOther;
-        windowData.windowType = UIWindowType.Normal;
-        windowData.colliderMode = UIWindowColliderMode.None;
+        windowData.WindowShowMode = UIWindowShowMode.HideOther;
+        windowData.WindowType = UIWindowType.Normal;
+        windowData.WindowColliderMode = UIWindowColliderMode.None;
     }
 
     public override void ShowWindow(object param = null)
@@ -176,7 +175,7 @@ public class UILevelWindow : UIBaseWindow
 		m_topRightvip.SetActive(PlayerPrefs.GetInt ("VIP",0)==0);
 		// The guidance event fires on every show while ActivityGuidance is still 0 and the current
 		// level is 10.
-		if (PlayerPrefs.GetInt ("ActivityGuidance", 0) == 0 && LevelManager.instance.curLevelID == 10) {
+		if (PlayerPrefs.GetInt ("ActivityGuidance", 0) == 0 && LevelManager.Instance.passMapLevel == 10) {
 			NotifyManager.RaiseEvent (EventTypes.ShowGameResult, 2);
 		}
 		m_layerParent.gameObject.layer = LayerMask.NameToLayer (Layers.Military.ToString());
@@ -205,7 +204,7 @@ public class UILevelWindow : UIBaseWindow
         foreach (UIItemLevel level in arrLevels)
         {
             level.LevelID = i++;
-            if (LevelManager.instance.curLevelID == level.LevelID)
+            if (LevelManager.Instance.passMapLevel == level.LevelID)
             {
 				m_animalLevelWindow.transform.parent = level.gameObject.transform;
 				m_animalLevelWindow.transform.localPosition = Vector3.zero;
@@ -221,7 +220,7 @@ public class UILevelWindow : UIBaseWindow
         }
 		
         // With the current level at 30 and 60 items, the scroll bar sits at 0.5.
-        scrollBar.value = (float)LevelManager.instance.curLevelID / (float)arrLevels.Length;
+        scrollBar.value = (float)LevelManager.Instance.passMapLevel / (float)arrLevels.Length;
 		
 		m_titleSlider.text =  total.ToString();
 
@@ -229,7 +228,7 @@ public class UILevelWindow : UIBaseWindow
 		{
 			// A chapter stays active while (j+1)*10 > curLevelID. At level 25, chapters 0 and 1
 			// hide and chapter 2 and above show.
-			chapterRotates[j].SetActive((j + 1) * 10 > LevelManager.instance.curLevelID);
+			chapterRotates[j].SetActive((j + 1) * 10 > LevelManager.Instance.passMapLevel);
 		}
 		normalFlag.SetActive (!m_isGeneral);
 		ButtonModeSpr.spriteName = m_isGeneral ? "normal" : "difficult";
@@ -241,19 +240,19 @@ public class UILevelWindow : UIBaseWindow
 	bool UpdateUpgradeFlag()
 	{
 		for (int id = 10010001; id < 10010008+1; id ++) {
-			int max = CsvDoubleKeyManager.instance.GetDataByType<TemplateMilitary> (id).Count;
+			int max = CsvDoubleKeyManager.Instance.GetDataByType<TemplateMilitary> (id).Count;
 			int level = PlayerPrefs.GetInt (id.ToString () + "level", 1);
 			if (level >= max) {
 				continue;
 			}
-			TemplateMilitary data = CsvDoubleKeyManager.instance.GetData<TemplateMilitary> (id, level + 1);
-			int need_level = data.limit_unlock;
-			int need_get = data.get_num;
-			int need_use = data.EXP;
-			int need_star = data.need_star;
+			TemplateMilitary data = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary> (id, level + 1);
+			int need_level = data.UnLockLevel;
+			int need_get = data.Stuff;
+			int need_use = data.StuffCount;
+			int need_star = data.GoldCost;
 			// Compares limit_unlock with curLevelID + 1. At curLevelID 6, rows with limit_unlock
 			// up to 7 pass.
-			if(level < max && LevelManager.instance.curLevelID + 1 >= need_level)
+			if(level < max && LevelManager.Instance.passMapLevel + 1 >= need_level)
 			{
 				// The stored value under key 50001 must reach need_star, and the value stored
 				// under get_num must reach EXP.
@@ -273,13 +272,13 @@ public class UILevelWindow : UIBaseWindow
 	{
 		for(int i = 1; i < 4; i ++)
 		{
-			var datas = CsvDoubleKeyManager.instance.GetDataByType<TemplateAchievement> (i);
+			var datas = CsvDoubleKeyManager.Instance.GetDataByType<TemplateAchievement> (i);
 			
 			var enumertor = datas.GetEnumerator ();
 			// The loop stops at the smaller of Count and the enumerator's end.
 			for(int j = 0, len = datas.Count; j < len &&enumertor.MoveNext(); ++j)
 			{
-				if(PlayerPrefs.GetInt("Ach"+enumertor.Current.Value.id,0) >0)
+				if(PlayerPrefs.GetInt("Ach"+enumertor.Current.Value.Id,0) >0)
 				{
 					continue;
 				}
@@ -319,7 +318,7 @@ public class UILevelWindow : UIBaseWindow
 						int total = 0;
 						// Sums normal-mode stars for levels 0 through GetMaxLevel() inclusive.
 						// Case 5 does the same with the 2000 offset.
-						for( int level = 0; level <= LevelManager.instance.GetMaxLevel(); level ++)
+						for( int level = 0; level <= LevelManager.Instance.GetMaxLevel(); level ++)
 						{
 							total += PlayerPrefs.GetInt(level.ToString(),0);
 						}
@@ -334,7 +333,7 @@ public class UILevelWindow : UIBaseWindow
 					{
 						
 						int total = 0;
-						for( int level = 0; level <= LevelManager.instance.GetMaxLevel(); level ++)
+						for( int level = 0; level <= LevelManager.Instance.GetMaxLevel(); level ++)
 						{
 							total += PlayerPrefs.GetInt((level+2000).ToString(),0);
 						}
@@ -377,22 +376,22 @@ public class UILevelWindow : UIBaseWindow
 	/// </summary>
 	bool IsShowStudyFlag()
 	{
-		var datas = CsvDoubleKeyManager.instance.GetCsv<EffectProp>();
+		var datas = CsvDoubleKeyManager.Instance.GetCsv<EffectProp>();
 		
 		var enumertor = datas.GetEnumerator ();
 		while(enumertor.MoveNext())
 		{
 			int key = PlayerPrefs.GetInt(enumertor.Current.Key.ToString(), 1);
-			int max = CsvDoubleKeyManager.instance.GetDataByType<EffectProp>(enumertor.Current.Key).Count;
+			int max = CsvDoubleKeyManager.Instance.GetDataByType<EffectProp>(enumertor.Current.Key).Count;
 			if(key >= max)
 			{
 				continue;
 			}
-			EffectProp data = CsvDoubleKeyManager.instance.GetData<EffectProp>(enumertor.Current.Key, key);
+			EffectProp data = CsvDoubleKeyManager.Instance.GetData<EffectProp>(enumertor.Current.Key, key);
 			float sum = 0;
 			// condition_id holds "item;amount" pairs. An odd number of fields makes array[i+1]
 			// throw.
-			string[] array = data.condition_id.Split (new char[] { ';' });
+			string[] array = data.costItems.Split (new char[] { ';' });
 			for(int i = 0, len = array.Length; i <len; i+= 2)
 			{
 				int abc = int.Parse(array[i+1]);

@@ -1,4 +1,3 @@
-using Core.AssetManage;
 using Core.MVC;
 using UnityEngine;
 
@@ -19,7 +18,7 @@ public class UILoading : UIBaseWindow
     public override void InitWindowData()
     {
         base.InitWindowData();
-        windowData.showMode = UIWindowShowMode.NoNeedBack;
+        windowData.WindowShowMode = UIWindowShowMode.NoNeedBack;
     }
 
 }

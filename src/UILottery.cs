@@ -24,7 +24,7 @@ public class UILottery : UIBaseWindow, IWindowAnimation
     /// </summary>
     public override void InitWindowOnAwake()
     {
-        atx = WindowID.WindowID_Lottery;
+        windowID = WindowID.WindowID_Lottery;
         base.InitWindowOnAwake();
         //初始化窗口数据 
         InitWindowData();
@@ -60,11 +60,11 @@ public class UILottery : UIBaseWindow, IWindowAnimation
         };
         UIEventListener.Get(Close).onClick = (GameObject a) =>
         {
-            UIManager.GetInstance().HideWindow(atx);
+            UIManager.GetInstance().HideWindow(windowID);
         };
         UIEventListener.Get(CloseAni).onClick = (GameObject a) =>
         {
-            UIManager.GetInstance().HideWindow(atx);
+            UIManager.GetInstance().HideWindow(windowID);
         };
 
 
@@ -77,9 +77,9 @@ public class UILottery : UIBaseWindow, IWindowAnimation
     {
         base.InitWindowData();
         //根据实际情况修改
-        this.windowData.windowType = UIWindowType.PopUp;
-        this.windowData.winShowMode = UIWindowShowMode.DoNothing;
-        this.windowData.winColliderMode = UIWindowColliderMode.WithBg;
+        this.windowData.WindowType = UIWindowType.PopUp;
+        this.windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        this.windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
     }
 
     ///// <summary>
@@ -88,7 +88,7 @@ public class UILottery : UIBaseWindow, IWindowAnimation
     public override void ShowWindow(object showData = null)
     {
         base.ShowWindow(showData);
-        bIsAniming = true;
+        isAnimationIng = true;
         List<LotteryItem> t = itemList;
         t.ApplyAllItem(a => a.UpdateCount());
 
@@ -103,7 +103,7 @@ public class UILottery : UIBaseWindow, IWindowAnimation
         }
         EnterAnimation(new EventDelegate.Callback(() =>
         {
-            bIsAniming = false;
+            isAnimationIng = false;
         }));
         foreach (Transform ts in Effect.transform)
         {
@@ -119,11 +119,11 @@ public class UILottery : UIBaseWindow, IWindowAnimation
     public override void HideWindow(Action closeCallback = null)
     {
         Action temp = closeCallback;
-        bIsAniming = true;
+        isAnimationIng = true;
         UIManager.GetInstance().ShowWindow(WindowID.WindowID_TopBar);
         QuitAnimation(new EventDelegate.Callback(() =>
         {
-            bIsAniming = false;
+            isAnimationIng = false;
             NGUITools.SetActive(this.gameObject, false);
             if (temp != null)
             {
@@ -199,7 +199,7 @@ public class UILottery : UIBaseWindow, IWindowAnimation
         int resultCount = PlayerPrefs.GetInt(rewardId.ToString(), 0);
         // Reward = count * (level + 1)^xishu, so level 0 pays the base count. For example, count
         // 10, xishu 0.5 and level 3 give 10 * 4^0.5 = 20.
-        float count = LotteryConfig.Instance().getFloat(targetIndex, "count") * Mathf.Pow(ToolSingleton<LevelManager>.Instance.m_iCurLevel + 1, LotteryConfig.Instance().getFloat(targetIndex, "xishu"));
+        float count = LotteryConfig.Instance().getFloat(targetIndex, "count") * Mathf.Pow(ToolSingleton<LevelManager>.Instance.CurrentLevel + 1, LotteryConfig.Instance().getFloat(targetIndex, "xishu"));
         // The fractional part is dropped. Shown and saved amounts both use this truncated value.
         resultCount += (int)count;
         PlayerPrefs.SetInt(rewardId.ToString(), resultCount);
@@ -228,6 +228,6 @@ public class UILottery : UIBaseWindow, IWindowAnimation
     }
     void OnHideFishnish()
     {
-        bIsAniming = false;
+        isAnimationIng = false;
     }
 }

@@ -29,13 +29,13 @@ public class UIMainMenu : UIBaseWindow
         ButtonListenerStart.onClick = delegate(GameObject go)
         {
             ShowWindowData showParam = new ShowWindowData();
-            showParam.isOpenMusic = true;
+            showParam.objUserData = true;
             UIManager.GetInstance().ShowWindow(WindowID.WindowID_Level, showParam);
 			UIManager.GetInstance().ShowWindow(WindowID.WindowID_TopBar);
-            ManagerSound.instance.PlaySound(UISound.UI_Click_Enter);
+            ManagerSound.Instance.PlaySound(UISound.UI_Click_Enter);
 			// While GetNormalAcLevel() is 0, every press resets the value under key 55001 to the
 			// stamina maximum.
-			if(LevelManager.instance.GetNormalAcLevel() == 0)
+			if(LevelManager.Instance.GetNormalAcLevel() == 0)
 			{
 				PlayerPrefs.SetInt(55001.ToString(),StaminaConfig.Instance().getInt("max"));
 			}
@@ -62,9 +62,9 @@ public class UIMainMenu : UIBaseWindow
     public override void InitWindowData()
     {
         base.InitWindowData();
-        windowData.showMode = UIWindowShowMode.HideOther;
-        windowData.windowType = UIWindowType.Normal;
-        windowData.colliderMode = UIWindowColliderMode.None;
+        windowData.WindowShowMode = UIWindowShowMode.HideOther;
+        windowData.WindowType = UIWindowType.Normal;
+        windowData.WindowColliderMode = UIWindowColliderMode.None;
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ public class UIManhua2 : UIBaseWindow
     public override void InitWindowOnAwake()
     {
         base.InitWindowOnAwake();
-        atx = WindowID.WindowID_Guidance15;
+        windowID = WindowID.WindowID_Guidance15;
         //初始化窗口数据 
         InitWindowData();
     }
@@ -37,6 +37,6 @@ public class UIManhua2 : UIBaseWindow
     public void AniEnd()
     {
         UIManager.GetInstance().HideWindow(WindowID.WindowID_Guidance15);
-        ToolSingleton<ManagerGameState>.Instance.m_GameState = GameState.GS_Game_Over;
+        ToolSingleton<ManagerGameState>.Instance.State = GameState.GS_Game_Over;
     }
 }

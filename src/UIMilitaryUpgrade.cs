@@ -49,13 +49,13 @@ public class UIMilitaryUpgrade : UIBaseWindow
     {
         base.InitWindowOnAwake();
         InitWindowData();
-        mWindowID = WindowID.WindowID_MilitaryUpgrade;
+        windowID = WindowID.WindowID_MilitaryUpgrade;
         RegisterReturnLogic(RetrunPreLogic);
 
         _items = new List<GameObject>();
         _itemList = GameUtility.FindDeepChild<UIGrid>(gameObject, "Bottom/MilitaryList");
 
-        _upgradePrefab = ToolSingleton<AssetPrefabFactory>.GetInstance().GetAsset("Military/Prefab/Upgrade");
+        _upgradePrefab = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset("Military/Prefab/Upgrade");
         _upgradePrefab.transform.parent = transform;
         _animation = GameUtility.FindDeepChild<SkeletonAnimation>(_upgradePrefab, "SkeletonAnimation");
         _upgradeShowEffect = GameUtility.FindDeepChild(_upgradePrefab, "luoxuan01").gameObject;
@@ -104,9 +104,9 @@ public class UIMilitaryUpgrade : UIBaseWindow
             GameObject item = NGUITools.AddChild(_itemList.gameObject, TopItemPrefab);
             item.SetActive(true);
             UpgradeItem itemComp = item.GetComponent<UpgradeItem>();
-            TemplateMilitary template = CsvDoubleKeyManager.GetInstance().GetData<TemplateMilitary>(i, 1);
+            TemplateMilitary template = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(i, 1);
             int stuffId = template.Stuff;
-            itemComp.Init(i, 0, template.Icon, false,  template.UnLockLevel, stuffId);
+            itemComp.Init(i, 0, template.IconID, false,  template.UnLockLevel, stuffId);
             UIBtnListener btnListener = UIBtnListener.Get(item);
             btnListener.SetClickListener(BtnClick, i);
             _items.Add(item);
@@ -144,9 +144,9 @@ public class UIMilitaryUpgrade : UIBaseWindow
     public override void InitWindowData()
     {
         base.InitWindowData();
-        windowData.mUIWindowShowMode = UIWindowShowMode.HideOther;
-        windowData.mUIWindowType = UIWindowType.Normal;
-        windowData.mUIWindowColliderMode = UIWindowColliderMode.None;
+        windowData.WindowShowMode = UIWindowShowMode.HideOther;
+        windowData.WindowType = UIWindowType.Normal;
+        windowData.WindowColliderMode = UIWindowColliderMode.None;
     }
 
 
@@ -163,9 +163,9 @@ public class UIMilitaryUpgrade : UIBaseWindow
         // that lookup.
         int level = UpdateMilitaryInfo();
 
-        TemplateMilitary template = CsvDoubleKeyManager.GetInstance().GetData<TemplateMilitary>(_selectedMilitaryId, level);
+        TemplateMilitary template = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(_selectedMilitaryId, level);
         var stuffId = template.Stuff;
-        AttackIcon.spriteName = StuffExchange.Instance().Get(stuffId-50001, "attackIcon");
+        AttackIcon.spriteName = StuffExchange.Instance().get(stuffId-50001, "attackIcon");
         _upgradePrefab.SetActive(true);
 
         // The skeleton index is the offset from the first troop id. Example: 10010003 uses index
@@ -182,7 +182,7 @@ public class UIMilitaryUpgrade : UIBaseWindow
     /// </summary>
     public void UpgradeMilitary()
     {
-        int maxLevel = CsvDoubleKeyManager.GetInstance().GetDataByType<TemplateMilitary>(_selectedMilitaryId).Count;
+        int maxLevel = CsvDoubleKeyManager.Instance.GetDataByType<TemplateMilitary>(_selectedMilitaryId).Count;
         int curLevel = PlayerPrefs.GetInt(_selectedMilitaryId + "level", 1);
 
         if (curLevel >= maxLevel)
@@ -191,7 +191,7 @@ public class UIMilitaryUpgrade : UIBaseWindow
             return;
         }
 
-        TemplateMilitary template = CsvDoubleKeyManager.GetInstance().GetData<TemplateMilitary>(_selectedMilitaryId, curLevel+1);
+        TemplateMilitary template = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(_selectedMilitaryId, curLevel+1);
 
         int itemStuff = template.Stuff;
         int itemCount = PlayerPrefs.GetInt(itemStuff.ToString(), 0);
@@ -212,7 +212,7 @@ public class UIMilitaryUpgrade : UIBaseWindow
         }
 
         int goldItemCount = PlayerPrefs.GetInt(50001.ToString(), 0);
-        int diamondCount = template.UpgradeGold;
+        int diamondCount = template.GoldCost;
         if(goldItemCount < diamondCount)
         {
             int moreCount = diamondCount - goldItemCount;
@@ -242,7 +242,7 @@ public class UIMilitaryUpgrade : UIBaseWindow
                 if (diamondCost > diamondCountInPrefs)
                 {
                     var param = new ShowWindowData();
-                    param.vObject = itemId;
+                    param.objUserData = itemId;
                     UIManager.GetInstance().ShowWindow(WindowID.WindowID_Shop, param);
                 }
                 else
@@ -341,24 +341,24 @@ public class UIMilitaryUpgrade : UIBaseWindow
     /// </summary>
     private int UpdateMilitaryInfo()
     {
-        int maxLevel = CsvDoubleKeyManager.GetInstance().GetDataByType<TemplateMilitary>(_selectedMilitaryId).Count;
+        int maxLevel = CsvDoubleKeyManager.Instance.GetDataByType<TemplateMilitary>(_selectedMilitaryId).Count;
         int curLevel = PlayerPrefs.GetInt(_selectedMilitaryId + "level", 1);
-        TemplateMilitary template = CsvDoubleKeyManager.GetInstance().GetData<TemplateMilitary>(_selectedMilitaryId, curLevel);
+        TemplateMilitary template = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(_selectedMilitaryId, curLevel);
 
         int limitLevel = template.UnLockLevel;
-        _upgradeBtn.SetActive(curLevel < maxLevel && !(ToolSingleton<LevelManager>.GetInstance().GetNormalAcLevel()+1 < limitLevel));
+        _upgradeBtn.SetActive(curLevel < maxLevel && !(ToolSingleton<LevelManager>.Instance.GetNormalAcLevel()+1 < limitLevel));
 
         _name.text = template.Name;
         _level.text = "lv-" + curLevel;
-        _desc.text = template.Description;
-        _lifeNum.SetCount(template.Life);
+        _desc.text = template.Describe;
+        _lifeNum.SetCount(template._maxHp);
         _attackNum.SetCount(template.Attack);
         _defenseNum.SetCount(template.Defense);
 
         if (curLevel < maxLevel)
         {
-            TemplateMilitary nextLevelTemplate = CsvDoubleKeyManager.GetInstance().GetData<TemplateMilitary>(_selectedMilitaryId, curLevel + 1);
-            int lifeAddition = nextLevelTemplate.Life - template.Life;
+            TemplateMilitary nextLevelTemplate = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(_selectedMilitaryId, curLevel + 1);
+            int lifeAddition = nextLevelTemplate._maxHp - template._maxHp;
             _addtionLife.text = "+" + lifeAddition;
             int attackAddition = nextLevelTemplate.Attack - template.Attack;
             _addtionAttack.text = "+" + attackAddition;
@@ -367,9 +367,9 @@ public class UIMilitaryUpgrade : UIBaseWindow
 
             int itemId = nextLevelTemplate.Stuff;
             // Item ids count from 50001, so the StuffExchange row is the id minus 50001.
-            _upgradeStuffIcon.spriteName = StuffExchange.Instance().Get((int)itemId-50001, "icon");
+            _upgradeStuffIcon.spriteName = StuffExchange.Instance().get((int)itemId-50001, "icon");
             _upgradeStuffCount.text = nextLevelTemplate.StuffCount.ToString();
-            _upgradeGoldCount.text = nextLevelTemplate.UpgradeGold.ToString();
+            _upgradeGoldCount.text = nextLevelTemplate.GoldCost.ToString();
         }
         else
         {
@@ -397,7 +397,7 @@ public class UIMilitaryUpgrade : UIBaseWindow
     /// </summary>
     private void UpgradeSucceed()
     {
-        ToolSingleton<ManagerSound>.GetInstance().PlaySound(UISound.UI_Military_Upgrade);
+        ToolSingleton<ManagerSound>.Instance.PlaySound(UISound.UI_Military_Upgrade);
         int favourId = PlayerPrefs.GetInt(_selectedMilitaryId + "level", 1);
         _animation.animationName = "win";
         favourId++;

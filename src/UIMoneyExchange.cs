@@ -36,29 +36,29 @@ public class UIMoneyExchange : UIBaseWindow, IWindowAnimation
 
 		// Rows are looked up by keys "1", "2", "3", so the table must use those string keys; a
 		// missing key throws here.
-		Dictionary<string,TemplateMoney> dic = CsvManager.crypt.GetCsv<TemplateMoney> ();
+		Dictionary<string,TemplateMoney> dic = CsvManager.Instance.GetCsv<TemplateMoney> ();
 		// At most three rows are shown, matching the three label slots; fewer rows leave the
 		// remaining labels untouched.
 		for (int i=0,cnt=dic.Count; i<3 && i<cnt; i++)
 		{
 			string str = (i+1).ToString ();
-			numbers[i].text = dic[str].moneyId.ToString();
+			numbers[i].text = dic[str].Num.ToString();
 
 			// Each row adds three buttons, one per need type/amount pair, so the grid gets 3
 			// children per row (up to 9).
 			GameObject obj = NGUITools.AddChild(itemGrid.gameObject, itemPrefab);
 			ExchangeBtn eb = obj.GetComponent<ExchangeBtn>();
-			eb.Init(dic[str].needType1,dic[str].moneyId,dic[str].need1);
+			eb.Init(dic[str].needType1,dic[str].Num,dic[str].need1);
             list.Add(obj);
 
 			obj = NGUITools.AddChild(itemGrid.gameObject, itemPrefab);
 			eb = obj.GetComponent<ExchangeBtn>();
-			eb.Init(dic[str].needType2,dic[str].moneyId,dic[str].need2);
+			eb.Init(dic[str].needType2,dic[str].Num,dic[str].need2);
 			list.Add(obj);
 
 			obj = NGUITools.AddChild(itemGrid.gameObject, itemPrefab);
 			eb = obj.GetComponent<ExchangeBtn>();
-			eb.Init(dic[str].needType3,dic[str].moneyId,dic[str].need3); 
+			eb.Init(dic[str].needType3,dic[str].Num,dic[str].need3); 
             list.Add(obj);
 		}
 

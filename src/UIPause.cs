@@ -28,7 +28,7 @@ public class UIPause : UIBaseWindow, IWindowAnimation
         lv = GameUtility.FindDeepChild<UILabel>(gameObject, "Center/Level");
 
 		UIEventListener.Get (Continue).onClick = (GameObject go) => {
-			ManagerGameState.Instance.GameState = GameState.GS_Game_Play;
+			ManagerGameState.Instance.State = GameState.GS_Game_Play;
 			UIManager.GetInstance().HideWindow(WindowID.WindowID_Pause);
 		};
 
@@ -39,13 +39,13 @@ public class UIPause : UIBaseWindow, IWindowAnimation
             ManagerGameState.Instance.isPause = false;
 			// Restart goes to whichever manager exists, battlefield first; if neither exists the
 			// click does nothing.
-			if(ManagerBattlefield.ins)
+			if(ManagerBattlefield.Instance)
 			{
-				ManagerBattlefield.ins.Restart();
+				ManagerBattlefield.Instance.Restart();
 			}
-            else if(ManagerActivity.ins)
+            else if(ManagerActivity.Instance)
             {
-                ManagerActivity.ins.Restart();
+                ManagerActivity.Instance.Restart();
             }
 		};
 
@@ -103,9 +103,9 @@ public class UIPause : UIBaseWindow, IWindowAnimation
 		
 		UpdateSoundBtn ();
         // Levels are stored zero-based; currLevel 0 shows as level 1.
-        lv.text = string.Format("第{0}关",LevelManager.Instance.currLevel+1);
+        lv.text = string.Format("第{0}关",LevelManager.Instance.CurrentLevel+1);
         // The level label only makes sense in a battlefield, so it is hidden otherwise.
-        lv.gameObject.SetActive(ManagerBattlefield.ins != null);
+        lv.gameObject.SetActive(ManagerBattlefield.Instance != null);
 		EnterAnimation (() => {
             isAnimationIng = false;
 		});

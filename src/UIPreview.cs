@@ -32,7 +32,7 @@ public class UIPreview : UIBaseWindow, IWindowAnimation {
         EnterAnimation(() => {
             // The dialogue starts only after the fade completes, so it does not appear over a
             // half-faded screen.
-            Core.MVC.NotifyManager.RaiseEvent(Core.MVC.EventTypes.UnitStartTalk, "10000");
+            Core.MVC.NotifyManager.RaiseEvent(EventTypes.UnitStartTalk, "10000");
         });
     }
 

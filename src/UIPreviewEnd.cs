@@ -34,8 +34,8 @@ public class UIPreviewEnd : UIBaseWindow
         EnterAnimation(()=> {
             // The order matters: battlefield objects and controller go first, then cached prefabs
             // are cleaned, and only then is the scene change raised.
-            ModelBattlefield.ins.DestorySelf();
-            ManagerController.ins.ReleaseCTR(4);
+            ModelBattlefield.Instance.DestorySelf();
+            ManagerController.Instance.ReleaseCTR(4);
             ToolSingleton<Core.Asset.AssetPrefabFactory>.Instance.Clean();
             NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin, SceneNames.SceneLevel, "Level");
         });

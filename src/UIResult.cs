@@ -40,15 +40,15 @@ public class UIResult : UIBaseWindow, IWindowAnimation {
         btnStrategy = GameUtility.FindDeepChild(gameObject, "Battle/BtnStrategy").gameObject;
 
         UIEventListener.Get(btnReturn).onClick = delegate (GameObject go) {
-            ManagerBattlefield.ins.ReturnUILevel();
+            ManagerBattlefield.Instance.ReturnUILevel();
         };
 
         UIEventListener.Get(btnNextLevel).onClick = delegate (GameObject go) {
-            ManagerBattlefield.ins.NextLevel();
+            ManagerBattlefield.Instance.NextLevel();
         };
 
         UIEventListener.Get(btnRestart).onClick = delegate (GameObject go) {
-            ManagerBattlefield.ins.Restart();
+            ManagerBattlefield.Instance.Restart();
         };
 
         UIEventListener.Get(btnShare).onClick = delegate (GameObject go) {
@@ -57,7 +57,7 @@ public class UIResult : UIBaseWindow, IWindowAnimation {
 
         UIEventListener.Get(btnStrategy).onClick = delegate (GameObject go) {
             ShowWindowData data = new ShowWindowData();
-            data.Data = LevelManager.Instance.currLevel;
+            data.objUserData = LevelManager.Instance.CurrentLevel;
             UIManager.GetInstance().ShowWindow(WindowID.WindowID_Strategy, data);
         };
     }
@@ -90,7 +90,7 @@ public class UIResult : UIBaseWindow, IWindowAnimation {
 		result.Result (gameUI.UI_GameTarget.GetTargetFinishCount());
 		gameUI .HideCountdown();
 		// Next is offered only after a win below the max level.
-		bool isNext = (LevelManager.Instance.currLevel < LevelManager.Instance.GetMaxLevel()) && ModelBattlefield.ins.State.IsSucceed;
+		bool isNext = (LevelManager.Instance.CurrentLevel < LevelManager.Instance.GetMaxLevel()) && ModelBattlefield.Instance.State.IsSucceed;
         if (UILevelWindow.IsGeneral())
         {
 			btnNextLevel.SetActive(isNext);
@@ -99,13 +99,13 @@ public class UIResult : UIBaseWindow, IWindowAnimation {
         {
             // Outside general mode, next is also capped by the normal activity level reached.
             int acLv = LevelManager.Instance.GetNormalAcLevel();
-            btnNextLevel.SetActive(isNext&&LevelManager.Instance.currLevel < acLv);
+            btnNextLevel.SetActive(isNext&&LevelManager.Instance.CurrentLevel < acLv);
         }
 		// The previous copied target is destroyed so repeated shows don't stack copies.
 		if(OldCheck!=null){
 			GameObject.DestroyObject(OldCheck.gameObject);
 		}
-		if(ModelBattlefield.ins.State.IsSucceed)
+		if(ModelBattlefield.Instance.State.IsSucceed)
 		{
 			// The in-game target is cloned under this window's target node, copying the node's
 			// rotation and scale, so it shows with the result.
@@ -122,7 +122,7 @@ public class UIResult : UIBaseWindow, IWindowAnimation {
 
         // Strategy is offered only in general mode when next isn't available and the state allows
         // strategy.
-        btnStrategy.SetActive(UILevelWindow.IsGeneral() && !isNext && ModelBattlefield.ins.State.IsStrategy());
+        btnStrategy.SetActive(UILevelWindow.IsGeneral() && !isNext && ModelBattlefield.Instance.State.IsStrategy());
 
         EnterAnimation(() => {
             result.ShowReward();
@@ -132,9 +132,9 @@ public class UIResult : UIBaseWindow, IWindowAnimation {
             // The result event is raised only on a win while the "ActivityGuidance" flag is still
             // unset (0).
             int value = PlayerPrefs.GetInt ("ActivityGuidance", 0);
-            if (value == 0 && ModelBattlefield.ins.State.IsSucceed)
+            if (value == 0 && ModelBattlefield.Instance.State.IsSucceed)
             {
-                Core.MVC.NotifyManager.RaiseEvent(Core.MVC.EventTypes.ShowGameResult, 1);
+                Core.MVC.NotifyManager.RaiseEvent(EventTypes.ShowGameResult, 1);
             }
         });
     }

@@ -42,7 +42,7 @@ public class UIShop : UIBaseWindow, IWindowAnimation
 
 	public override void InitWindowOnAwake()
 	{
-		this.nWindow=(WindowID.WindowID_Shop);
+		this.windowID=(WindowID.WindowID_Shop);
 		base.InitWindowOnAwake();
 		this.InitWindowData();
 		this.m_btnClose = GameUtility.FindDeepChild(base.gameObject, "topLeft/Close").gameObject;
@@ -54,11 +54,11 @@ public class UIShop : UIBaseWindow, IWindowAnimation
 		this._GiftGrid = GameUtility.FindDeepChild<UIGrid>(base.gameObject, "Center/GiftGrid");
 		UIEventListener.Get(this.m_btnClose).onClick = delegate(GameObject go)
 		{
-			UIManager.GetInstance().HideWindow(this.nWindow, null);
+			UIManager.GetInstance().HideWindow(this.windowID, null);
 		};
 		UIEventListener.Get(this.m_Close2).onClick = delegate(GameObject go)
 		{
-			UIManager.GetInstance().HideWindow(this.nWindow, null);
+			UIManager.GetInstance().HideWindow(this.windowID, null);
 		};
 		this.topBtn = new List<GameObject>();
 		this.itemList = new List<GameObject>();
@@ -73,9 +73,9 @@ public class UIShop : UIBaseWindow, IWindowAnimation
 			ShopTab component = gameObject.GetComponent<ShopTab>();
 			component.Init(current.Value, false);
 			UIBtnListener uIBtnListener = UIBtnListener.Get(gameObject);
-			uIBtnListener.SetClickListener(new UIBtnListener.IntDelegate(this.BtnClick), int.Parse(current.Value.prefabName));
+			uIBtnListener.SetClickListener(new UIBtnListener.IntDelegate(this.BtnClick), int.Parse(current.Value.ID));
 			this.topBtn.Add(gameObject);
-			if (int.Parse(current.Value.prefabName) == 50005)
+			if (int.Parse(current.Value.ID) == 50005)
 			{
 				string[] array = current.Value._PrefabName.Split(new char[]
 				{
@@ -120,9 +120,9 @@ public class UIShop : UIBaseWindow, IWindowAnimation
 	public override void InitWindowData()
 	{
 		base.InitWindowData();
-		this.tWindowsData.bShowCenter=(UIWindowType.PopUp);
-		this.tWindowsData.bShowAnim=(UIWindowShowMode.DoNothing);
-		this.tWindowsData.bShowCollider=(UIWindowColliderMode.WithBg);
+		this.windowData.WindowType=(UIWindowType.PopUp);
+		this.windowData.WindowShowMode=(UIWindowShowMode.DoNothing);
+		this.windowData.WindowColliderMode=(UIWindowColliderMode.WithBg);
 	}
 
 	private void BtnClick(GameObject go, int id)
@@ -281,14 +281,14 @@ public class UIShop : UIBaseWindow, IWindowAnimation
 				Dictionary<int, FirstRechargeConfig> dataByType = CsvDoubleKeyManager.Instance.GetDataByType<FirstRechargeConfig>(this.diamondAmount);
 				foreach (KeyValuePair<int, FirstRechargeConfig> current in dataByType)
 				{
-					int @int = PlayerPrefs.GetInt(current.Value.pic);
-					PlayerPrefs.SetInt(current.Value.pic, @int + current.Value.count);
-					if (ConstantFun.IsMissile(int.Parse(current.Value.pic)) && ToolSingleton<ManagerGameState>.Instance.eCurState == GameState.GS_Game_Play)
+					int @int = PlayerPrefs.GetInt(current.Value.ProductKey);
+					PlayerPrefs.SetInt(current.Value.ProductKey, @int + current.Value.count);
+					if (ConstantFun.IsMissile(int.Parse(current.Value.ProductKey)) && ToolSingleton<ManagerGameState>.Instance.GameState == GameState.GS_Game_Play)
 					{
 						UIGame uIGame = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
 						if (uIGame != null)
 						{
-							uIGame.m_itemproppool.SetItemCount(int.Parse(current.Value.pic), PlayerPrefs.GetInt(current.Value.pic));
+							uIGame.m_itemproppool.SetItemCount(int.Parse(current.Value.ProductKey), PlayerPrefs.GetInt(current.Value.ProductKey));
 						}
 					}
 				}
@@ -341,10 +341,10 @@ public class UIShop : UIBaseWindow, IWindowAnimation
 	public override void HideWindow(Action preCallback)
 	{
 		Action callback = preCallback;
-		this.m_CanTouch = true;
+		this.isAnimationIng = true;
 		this.QuitAnimation(delegate
 		{
-			this.m_CanTouch = false;
+			this.isAnimationIng = false;
 			NGUITools.SetActive(base.gameObject, false);
 			if (callback != null)
 			{

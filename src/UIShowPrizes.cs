@@ -14,7 +14,7 @@ public class UIShowPrizes : UIBaseWindow
     /// </summary>
     public override void InitWindowOnAwake()
     {
-        atx = WindowID.WindowID_UIShowPrizes;
+        windowID = WindowID.WindowID_UIShowPrizes;
         base.InitWindowOnAwake();
         //初始化窗口数据 
         InitWindowData();
@@ -35,9 +35,9 @@ public class UIShowPrizes : UIBaseWindow
     {
         base.InitWindowData();
         //根据实际情况修改
-        this.windowData.windowType = UIWindowType.PopUp;
-        this.windowData.winShowMode = UIWindowShowMode.DoNothing;
-        this.windowData.winColliderMode = UIWindowColliderMode.WithBg;
+        this.windowData.WindowType = UIWindowType.PopUp;
+        this.windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+        this.windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
     }
 
     /// <summary>

@@ -15,46 +15,46 @@ public class UIStrategy : UIBaseWindow
 	public override void InitWindowOnAwake()
 	{
 		base.InitWindowOnAwake();
-		this.nWindow=(WindowID.WindowID_Strategy);
+		this.windowID=(WindowID.WindowID_Strategy);
 		this.InitWindowData();
 		this.m_btnClose = GameUtility.FindDeepChild(base.gameObject, "close").gameObject;
 		this.strategy_message = GameUtility.FindDeepChild<UISprite>(base.gameObject, "text");
 		this.strategy_picture = GameUtility.FindDeepChild<UISprite>(base.gameObject, "view");
 		UIEventListener.Get(this.m_btnClose).onClick = delegate(GameObject go)
 		{
-			UIManager.GetInstance().HideWindow(this.nWindow, null);
+			UIManager.GetInstance().HideWindow(this.windowID, null);
 		};
 	}
 
 	public override void InitWindowData()
 	{
 		base.InitWindowData();
-		this.tWindowsData.bShowCenter=(UIWindowType.PopUp);
-		this.tWindowsData.bShowAnim=(UIWindowShowMode.DoNothing);
-		this.tWindowsData.bShowCollider=(UIWindowColliderMode.WithBg);
+		this.windowData.WindowType=(UIWindowType.PopUp);
+		this.windowData.WindowShowMode=(UIWindowShowMode.DoNothing);
+		this.windowData.WindowColliderMode=(UIWindowColliderMode.WithBg);
 	}
 
 	public override void ShowWindow(object param = null)
 	{
 		NGUITools.SetActive(base.gameObject, true);
-		this.m_CanTouch = true;
+		this.isAnimationIng = true;
 		int num = (int)param + 1;
 		this.strategy_message.spriteName = "strategy_" + num.ToString("D2");
 		this.strategy_message.MakePixelPerfect();
 		this.strategy_picture.spriteName = "strategy" + num.ToString("D2");
 		this.EnterAnimation(delegate
 		{
-			this.m_CanTouch = false;
+			this.isAnimationIng = false;
 		});
 	}
 
 	public override void HideWindow(Action preCallback)
 	{
 		Action callback = preCallback;
-		this.m_CanTouch = true;
+		this.isAnimationIng = true;
 		this.QuitAnimation(delegate
 		{
-			this.m_CanTouch = false;
+			this.isAnimationIng = false;
 			NGUITools.SetActive(base.gameObject, false);
 			if (callback != null)
 			{

@@ -29,7 +29,7 @@ public class UIStudy : UIBaseWindow {
 		base.InitWindowOnAwake();
 		this.InitWindowData();
 
-		mWindowID = WindowID.WindowID_Study;
+		windowID = WindowID.WindowID_Study;
 
 		RegisterReturnLogic( RetrunPreLogic );
 
@@ -61,7 +61,7 @@ public class UIStudy : UIBaseWindow {
 			StudyItem item = robj.GetComponent<StudyItem>();
 			int cur = PlayerPrefs.GetInt( ele.Key.ToString(), 1 );
 			int max = CsvDoubleKeyManager.Instance.GetDataByType<EffectProp>(ele.Key).Count;
-			item.Init( ele.Key, cur.ToString() + "/" + max.ToString(), ele.Value[1].arg, false );
+			item.Init( ele.Key, cur.ToString() + "/" + max.ToString(), ele.Value[1].EffectIcon, false );
 
 			UIBtnListener listener = UIBtnListener.Get(robj);
 			listener.SetClickListener( ItemClick, ele.Key );
@@ -79,16 +79,16 @@ public class UIStudy : UIBaseWindow {
 	{
 		base.InitWindowData ();
 
-		windowData.ShowMode = UIWindowShowMode.HideOther;
+		windowData.WindowShowMode = UIWindowShowMode.HideOther;
 		windowData.WindowType = UIWindowType.Normal;
-		windowData.ColliderMode = UIWindowColliderMode.None;
+		windowData.WindowColliderMode = UIWindowColliderMode.None;
 	}
 	/// <summary>
 	/// 内部处理物理返回按钮
 	/// </summary>
 	bool RetrunPreLogic()
 	{
-		UIManager.Instance.ShowWindow( WindowID.WindowID_Level );
+		UIManager.GetInstance().ShowWindow( WindowID.WindowID_Level );
 		return true;
 	}
 
@@ -127,7 +127,7 @@ public class UIStudy : UIBaseWindow {
 	{
 		int curLevel = PlayerPrefs.GetInt(this.curSelecteID.ToString(), 1);
 		EffectProp ep = CsvDoubleKeyManager.Instance.GetData<EffectProp>(curSelecteID,curLevel);
-		string[] stuff = ep.cost.Split(';');
+		string[] stuff = ep.costItems.Split(';');
 		float allneed	= 0.0f;
 		List<int>	needList	= new List<int>();
 		List<string>iconList	= new List<string>();
@@ -159,17 +159,17 @@ public class UIStudy : UIBaseWindow {
 				allneed = 1;
 
 			int needDiamond = (int)allneed;
-			UIManager.Instance.ShowDiamondExchange(needDiamond, needList.ToArray(), iconList.ToArray(),
+			UIManager.GetInstance().ShowDiamondExchange(needDiamond, needList.ToArray(), iconList.ToArray(),
 			                                       delegate(GameObject obj) {
 				int diamondID = 50000;
 				int diamondNum = PlayerPrefs.GetInt(diamondID.ToString());
 
-				UIManager.Instance.HideWindow(WindowID.WindowID_DiamondExchange);
+				UIManager.GetInstance().HideWindow(WindowID.WindowID_DiamondExchange);
 				if( needDiamond > diamondNum )
 				{	//钻石不足
 					ShowWindowData data = new ShowWindowData();
-					data.param = diamondID;
-					UIManager.Instance.ShowWindow( WindowID.WindowID_Shop, data );
+					data.objUserData = diamondID;
+					UIManager.GetInstance().ShowWindow( WindowID.WindowID_Shop, data );
 				}
 				else
 				{	//进行兑换
@@ -177,7 +177,7 @@ public class UIStudy : UIBaseWindow {
 					PlayerPrefs.SetInt(diamondID.ToString(), diamondNum);
 
 					//刷新UI
-					UITopbar bar = UIManager.Instance.GetGameWindow (WindowID.WindowID_TopBar) as UITopbar;
+					UITopbar bar = UIManager.GetInstance().GetGameWindow (WindowID.WindowID_TopBar) as UITopbar;
 					if( bar != null )
 						bar.SetDiamondCount (diamondNum);
 
@@ -223,7 +223,7 @@ public class UIStudy : UIBaseWindow {
 		});
 
 		EffectProp ep = CsvDoubleKeyManager.Instance.GetData<EffectProp>(this.curSelecteID,curLevel);
-		string[] stuff = ep.cost.Split(';');
+		string[] stuff = ep.costItems.Split(';');
 		int j = 0;
 		for(int i = 0, max1 = stuff.Length; i < max1; i+=2)
 		{
@@ -231,8 +231,8 @@ public class UIStudy : UIBaseWindow {
 			this.stuffLabel[j].text 	= stuff[i+1];
 			j++;
 		}
-		this.item_name.text			= ep.name;
-		this.item_info_1.text		= ConstantFun.SplitLine(ep.info);
+		this.item_name.text			= ep.EffectName;
+		this.item_info_1.text		= ConstantFun.SplitLine(ep.EffectTips);
 		this.item_info_2.text		= ConstantFun.SplitLine(ep.upgradeTips);
 	}
 

@@ -15,7 +15,7 @@ public class UITopbar : UIBaseWindow
 	#region Public
 	override public void InitWindowOnAwake()
 	{
-		mWindowID = WindowID.WindowID_TopBar;
+		windowID = WindowID.WindowID_TopBar;
 
 		base.InitWindowOnAwake();
 		this.InitWindowData();
@@ -28,15 +28,15 @@ public class UITopbar : UIBaseWindow
 		this.staminaAdd		= GameUtility.FindDeepChild( gameObject, "topRight/Stamina/add" ).gameObject;
 
 		UIEventListener.Get(returnBtn).onClick	= delegate(GameObject obj) {
-			UIManager.Instance.ReturnWindow();
+			UIManager.GetInstance().ReturnWindow();
 		};
 		UIEventListener.Get(topupBtn).onClick	= delegate(GameObject obj) {
 			ShowWindowData data = new ShowWindowData();
-			data.param = 50000;
-			UIManager.Instance.ShowWindow( WindowID.WindowID_Shop, data );
+			data.objUserData = 50000;
+			UIManager.GetInstance().ShowWindow( WindowID.WindowID_Shop, data );
 		};
 		UIEventListener.Get(goldExchange).onClick = delegate(GameObject go){
-			UIManager.Instance.ShowWindow(WindowID.WindowID_MoneyExchange);
+			UIManager.GetInstance().ShowWindow(WindowID.WindowID_MoneyExchange);
 		};
 		UIEventListener.Get(staminaAdd).onClick = delegate(GameObject go){
 			int timeNow = PlayerPrefs.GetInt("55000", 0) + StaminaConfig.Instance().getInt("max");

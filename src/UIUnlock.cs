@@ -18,7 +18,7 @@ public class UIUnlock : UIBaseWindow, IWindowAnimation
 	#region 共有方法
 	override public void InitWindowOnAwake()
 	{
-		mWindowID = WindowID.WindowID_Unlock;
+		windowID = WindowID.WindowID_Unlock;
 
 		base.InitWindowOnAwake();
 		InitWindowData();
@@ -33,8 +33,8 @@ public class UIUnlock : UIBaseWindow, IWindowAnimation
 		this.btnShare			= GameUtility.FindDeepChild(gameObject, "ShareButton").gameObject;
 
 		UIEventListener.Get( btnOK ).onClick	= delegate(GameObject obj) {
-			UIManager.Instance.HideWindow(WindowID.WindowID_Unlock);
-			UIManager.Instance.ShowWindow(WindowID.WindowID_Result);
+			UIManager.GetInstance().HideWindow(WindowID.WindowID_Unlock);
+			UIManager.GetInstance().ShowWindow(WindowID.WindowID_Result);
 		};
 
 		UIEventListener.Get( btnShare ).onClick	= delegate(GameObject obj) {
@@ -50,17 +50,17 @@ public class UIUnlock : UIBaseWindow, IWindowAnimation
 	{
 		base.InitWindowData ();
 		windowData.WindowType = UIWindowType.PopUp;
-		windowData.ShowMode = UIWindowShowMode.DoNothing;
-		windowData.ColliderMode = UIWindowColliderMode.WithBg;
+		windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+		windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
 	}
 	
 	override public void ShowWindow(object data = null)
 	{
 		base.ShowWindow(data);
-		_isAnimation = true;
+		isAnimationIng = true;
 		this.EnterAnimation  (
 		                             delegate(){
-			_isAnimation = false;
+			isAnimationIng = false;
 
 		});
 	}
@@ -68,10 +68,10 @@ public class UIUnlock : UIBaseWindow, IWindowAnimation
 	public override void HideWindow (Action callBack)
 	{
 		Action CallBack = callBack;
-		_isAnimation = true;
+		isAnimationIng = true;
 		this.QuitAnimation (
 			delegate(){
-				_isAnimation = false;
+				isAnimationIng = false;
 				NGUITools.SetActive(gameObject, false);
 				if (CallBack != null)
 					CallBack.Invoke();
@@ -114,12 +114,12 @@ public class UIUnlock : UIBaseWindow, IWindowAnimation
 	{
 		TemplateMilitary militaryData = CsvDoubleKeyManager.Instance.GetData < TemplateMilitary >  (int.Parse(strMilitary), 1);
 		
-		this.thumbnail.spriteName		= militaryData.thumbnail + "2";
-		this.title.text					= militaryData.name;
-		this.description.text			= militaryData.militaryInfo;
-		this.baseLife.text				= militaryData.hp.ToString();
-		this.baseAttack.text			= militaryData.atk.ToString();
-		this.baseDefence.text			= militaryData.def.ToString();
+		this.thumbnail.spriteName		= militaryData.IconID + "2";
+		this.title.text					= militaryData.Name;
+		this.description.text			= militaryData.Describe;
+		this.baseLife.text				= militaryData._maxHp.ToString();
+		this.baseAttack.text			= militaryData.Attack.ToString();
+		this.baseDefence.text			= militaryData.Defense.ToString();
 	}
 
 	#endregion

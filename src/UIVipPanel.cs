@@ -14,7 +14,7 @@ public class UIVipPanel : UIBaseWindow,IWindowAnimation {
 		base.InitWindowOnAwake();
 
         ///窗体的ID
-		mWindowID = WindowID.WindowID_VipPanel;
+		windowID = WindowID.WindowID_VipPanel;
 		InitWindowData();
         ///得到按钮
         this.btnBuy = GameUtility.FindDeepChild(gameObject, "recharge").gameObject;
@@ -28,20 +28,20 @@ public class UIVipPanel : UIBaseWindow,IWindowAnimation {
 
             if (PlayerPrefs.GetInt("VIP",0) > 0)
                 return;
-            Msg.MsgCallBack.onCallBack = OnCallBack;
-            UIManager.Instance.ShowMessageBox("是否花费人民币8元购买VIP特权", "购买", delegate(GameObject go1) {
+            Msg.Instance.onCallBack = OnCallBack;
+            UIManager.GetInstance().ShowMessageBox("是否花费人民币8元购买VIP特权", "购买", delegate(GameObject go1) {
 
                 CallDeviceAPI.GetInStance().PayMoney("007", "8", 0);
-                UIManager.Instance.CloseMessageBox();
+                UIManager.GetInstance().CloseMessageBox();
             }, "取消", delegate(GameObject go1) {
-                UIManager.Instance.CloseMessageBox();
+                UIManager.GetInstance().CloseMessageBox();
             }, "VIP特权");
            
 
 		};
         ///关闭窗体的按钮
 		UIEventListener.Get (btnClose).onClick = delegate(GameObject go) {
-			UIManager.Instance.HideWindow (mWindowID);
+			UIManager.GetInstance().HideWindow (windowID);
 		};
 
         UIEventListener.Get(restoreBtn).onClick = delegate(GameObject go){
@@ -57,9 +57,9 @@ public class UIVipPanel : UIBaseWindow,IWindowAnimation {
             this.btnBuy.SetActive(PlayerPrefs.GetInt("VIP", 0) == 0);
             buySucceed.SetActive(PlayerPrefs.GetInt("VIP", 0) == 1);
             
-            if(ManagerGameState.Instance.currentState == GameState.GS_Select_AttackItem)
+            if(ManagerGameState.Instance.GameState == GameState.GS_Select_AttackItem)
             {
-                UIGame game = UIManager.Instance.GetGameWindow(WindowID.WindowID_Game) as UIGame;
+                UIGame game = UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game) as UIGame;
                 if (game)
                 {
                     game.attachInterface.UpdateVip();
@@ -75,8 +75,8 @@ public class UIVipPanel : UIBaseWindow,IWindowAnimation {
 	{
 		base.InitWindowData ();
 		windowData.WindowType = UIWindowType.PopUp;
-		windowData.ShowMode = UIWindowShowMode.DoNothing;
-		windowData.ColliderMode = UIWindowColliderMode.WithBg;
+		windowData.WindowShowMode = UIWindowShowMode.DoNothing;
+		windowData.WindowColliderMode = UIWindowColliderMode.WithBg;
 	}
 	
 	public override void ShowWindow(object data = null)

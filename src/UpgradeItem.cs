@@ -17,24 +17,24 @@ public class UpgradeItem : AttackSelect
 
     public void UpdateIcon()
     {
-        img.spriteName = StuffExchange.Instance().Get(_stuffId - 50001, "attackIcon");
-        int maxLevel = CsvDoubleKeyManager.GetInstance().GetDataByType<TemplateMilitary>(GetId()).Count;
+        img.spriteName = StuffExchange.Instance().get(_stuffId - 50001, "attackIcon");
+        int maxLevel = CsvDoubleKeyManager.Instance.GetDataByType<TemplateMilitary>(GetId()).Count;
         int curLevel = PlayerPrefs.GetInt(GetId() + "level", 1);
         // The lookup uses the next level, capped at max. At max level curLevel is not below
         // maxLevel, so the marker stays hidden.
         curLevel = curLevel + 1;
         if (curLevel > maxLevel) curLevel = maxLevel;
-        TemplateMilitary template = CsvDoubleKeyManager.GetInstance().GetData<TemplateMilitary>(GetId(), curLevel);
+        TemplateMilitary template = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(GetId(), curLevel);
 
         int stuffId = template.Stuff;
         int itemCount = template.StuffCount;
-        int goldCount = template.UpgradeGold;
+        int goldCount = template.GoldCost;
 
         mIcon.SetActive(false);
 
         int limitLevel = template.UnLockLevel;
-        objlock.SetActive((ToolSingleton<LevelManager>.GetInstance().GetNormalAcLevel() + 1 < limitLevel));
-        if (curLevel < maxLevel && ToolSingleton<LevelManager>.GetInstance().GetNormalAcLevel()+1 >= limitLevel)
+        objlock.SetActive((ToolSingleton<LevelManager>.Instance.GetNormalAcLevel() + 1 < limitLevel));
+        if (curLevel < maxLevel && ToolSingleton<LevelManager>.Instance.GetNormalAcLevel()+1 >= limitLevel)
         {
             int hasGold = PlayerPrefs.GetInt(50001.ToString(), 0);
             int itemCountInPrefs = PlayerPrefs.GetInt(stuffId.ToString(), 0);

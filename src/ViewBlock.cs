@@ -64,7 +64,7 @@ public class ViewBlock : Core.MVC.View {
 			}
 		}
 
-		GameObject lifebarPrefab = ToolSingleton<AssetPrefabFactory>.inst.GetAsset("Building/Prefab/lifebar");
+		GameObject lifebarPrefab = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset("Building/Prefab/lifebar");
 		_axis2DFromPointBase = this.gameObject.GetComponent<Axis2DFrom3D>();
 		// The lifebar is moved under the UI root, so it must be destroyed explicitly in BeRemoved.
 		_axis2DFromPointBase._target2D = lifebarPrefab.transform;
@@ -91,7 +91,7 @@ public class ViewBlock : Core.MVC.View {
 		_gridItem.type = _itemType;
 		foreach( Transform child in _gridNodes )
 		{
-			ModelBattlefield.inst.grid.AddItemAt( _gridItem , child.position);
+			ModelBattlefield.Instance.modelGrid.AddItemAt( _gridItem , child.position);
 		}
 	}
 
@@ -100,7 +100,7 @@ public class ViewBlock : Core.MVC.View {
 	{
 		foreach( Transform child in _gridNodes )
 		{
-			ModelBattlefield.inst.grid.RemoveItemAt( _gridItem , child.position);
+			ModelBattlefield.Instance.modelGrid.RemoveItemAt( _gridItem , child.position);
 		}
 	}
 
@@ -141,7 +141,7 @@ public class ViewBlock : Core.MVC.View {
 		//冻结动画
 		string frozenEffectPath = "Magic/prefab/";
 		frozenEffectPath += "FrozenEffect";
-		GameObject frozen = ToolSingleton<AssetPrefabFactory>.inst.GetInvisibleAsset(frozenEffectPath);
+		GameObject frozen = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(frozenEffectPath);
 		ViewFrozenEffect viewShow = frozen.GetComponent<ViewFrozenEffect>();
 		viewShow.Init( time , frozenEffectPath , this);
 		viewShow.transform.position = this.gameObject.transform.position;
@@ -221,12 +221,12 @@ public class ViewBlock : Core.MVC.View {
 		if (blood <= 0) {
 			string name = "Building/Prefab/";
 			name += "Box_effect";
-			GameObject effect = ToolSingleton<AssetPrefabFactory>.inst.GetInvisibleAsset (name);
+			GameObject effect = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset (name);
 			effect.transform.position = this.gameObject.transform.position;
 			// Toggling off and then on restarts a pooled effect. It is reclaimed after 2 seconds.
 			effect.SetActive (false);
 			effect.SetActive (true);
-			ToolSingleton<AssetPrefabFactory>.inst.ReclaimAsset (name, effect, 2);
+			ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset (name, effect, 2);
 		}
 	}
 }

@@ -60,7 +60,7 @@ public class ViewBuilding : View
         }
         // The model's SupportPointsRuined is registered as the callback for the monitored grid
         // cells.
-        ModelBattlefield.Current.Area.AddGridMonitor(_ListPos, ((ModelBuilding)_myModel).SupportPointsRuined);
+        ModelBattlefield.Instance.modelGrid.AddGridMonitor(_ListPos, ((ModelBuilding)_myModel).SupportPointsRuined);
 	}
 	#endregion
 

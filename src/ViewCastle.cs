@@ -42,7 +42,7 @@ public class ViewCastle : View
         });
 
         // 刷新城堡不能放置炸弹的格子信息
-        ModelBattlefield.Instance.castle.UpdateMonitorGrid();
+        ModelBattlefield.Instance.modelGrid.UpdateMonitorGrid();
     }
 
     /// <summary> 显示格子范围内周围无空格子
@@ -57,7 +57,7 @@ public class ViewCastle : View
         // the flag.
         if (alreadyShowGridAround)
             return;
-        ToolExtensionMethod.ApplyAllItem(ModelBattlefield.Instance.castle.GetIsNonemptyGridAroundAll(), delegate(System.Collections.Generic.KeyValuePair<int, Vector3> kvPair)
+        ToolExtensionMethod.ApplyAllItem(ModelBattlefield.Instance.modelGrid.GetIsNonemptyGridAroundAll(), delegate(System.Collections.Generic.KeyValuePair<int, Vector3> kvPair)
         {
 
             GameObject indicator = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset("Indicator/Prefab/NonemptyGridAround");

@@ -13,7 +13,7 @@ public class ViewMagic : ViewMissile
 	public override void Init(Model md)
 	{
 		_myModel = md;
-		string[] range = (_myModel as ModelMagic).upgradeStateDatas.rangeData.Split(new char[]{';'});
+		string[] range = (_myModel as ModelMagic).upgradeStateDatas.closeEffect.Split(new char[]{';'});
 		int rangeType  = int.Parse(range[0]);
 		if(rangeType == 3) {// 需要显示 丢苹果提示
 			isOnMove = true;

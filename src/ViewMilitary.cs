@@ -95,7 +95,7 @@ public class ViewMilitary : View
     IEnumerator FireEffect(ModelMagic instance)
     {
         string[] param;
-        param = instance.magicData.magicEffect.Split(new char[] { ';' });
+        param = instance.magicData.closeEffect.Split(new char[] { ';' });
         // magicEffect is ';'-separated. Only a first field of 3 plays the caster animation and
         // delay first. A non-numeric field throws.
         int tempNum = int.Parse(param[0]);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Core.Asset;
 using Core.MVC;
-using Boomlagoon.JSON;
 
 /// <summary>
 /// View tornado tower.

@@ -352,6 +352,131 @@ public enum SocketEvents
     SOCKET_DATA = 904
 }
 
+/// <summary>
+/// Global events on NotifyManager. ChangeAttackID keeps 106, the number CtrAttackIDChange registers.
+/// </summary>
+public enum EventTypes
+{
+    ActivityGuidance,
+    AttackBoss,
+    AttackItemClear,
+    CameraMoveToFarthest,
+    CameraMoveToLeft,
+    CameraMoveToRight,
+    ChangeSceneBegin,
+    ChangeSceneFinish,
+    ClickMouse,
+    CoreDestory,
+    DiamondChange,
+    EndGame,
+    EnterActivity,
+    EnterLevel,
+    ExitGame,
+    GoldUpdate,
+    GuideMouse,
+    InventoryExhausted,
+    LoadCastle,
+    LongPress,
+    MagicAttack,
+    MilitaryDie,
+    MilitaryUpgrade,
+    MilitaryUpgradeSucceed,
+    MissileExplode,
+    MouseStateChange,
+    ReturnMap,
+    SelectMilitary,
+    ShowGameResult,
+    SpoilsChange,
+    StaminaExchange,
+    StartGame,
+    TimeOut,
+    UnitAttack,
+    UnitAttackUnit,
+    UnitBeAttacked,
+    UnitBeRepel,
+    UnitByRangeDamage,
+    UnitFleeFinish,
+    UnitMilitaryFlee,
+    UnitPunchAttack,
+    UnitStartTalk,
+    UnitStopMove,
+    UnitSubAttackSpeed,
+    ChangeAttackID = 106,
+}
+
+public enum EditorEvents
+{
+    CameraMove,
+    ClickBuildingIcon,
+    EditClear,
+    EditDeleteBuiding,
+    EditDragBuiding,
+    EditDragEnd,
+    EditInventoryNum,
+    EditSave,
+    EditSelectBuiding,
+}
+
+public enum BlockEvents
+{
+    BeDestory,
+    BeFrozen,
+    Collapse,
+    GetAttack,
+}
+
+public enum EditBuildingEvents
+{
+    DestroyBuilding,
+    SelectBuiding,
+    UpdateGridPos,
+}
+
+public enum EditEvents
+{
+    CreateBuilding,
+    SaveResult,
+}
+
+public enum BuildingEvents
+{
+    Collapse,
+}
+
+/// <summary>
+/// Numbers come from the edit-room table's type column; 1, the core, ends a battle when destroyed.
+/// </summary>
+public enum BuildingTypes
+{
+    Defense = 0,
+    RoomCore = 1,
+    Military = 2,
+    Abstacle = 3,
+}
+
+/// <summary>
+/// Numbers are the first field of an achievement's condition, 1 to 7.
+/// </summary>
+public enum AchCondition
+{
+    ACondition_Null,
+    ACondition_Building_Destory,
+    ACondition_Military_Upgrade,
+    ACondition_Bomb_UseCount,
+    ACondition_Normal_AllStarCount,
+    ACondition_Difficult_AllStarCount,
+    ACondition_Appoint_Normal_StarCount,
+    ACondition_Appoint_Difficult_StarCount,
+}
+
+/// <summary>
+/// Level indexes with scene rules of their own.
+/// </summary>
+public enum SceneID
+{
+    SceneID_Child_01_01 = 0,
+}
+
 // -------------------------------------------
 // Spine
 // -------------------------------------------

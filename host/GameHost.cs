@@ -1,0 +1,264 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// Does the Unity player's part: boots the first scene, builds each scene's roots when it is
+/// loaded, runs frames and turns typed commands into touches, clicks and keys.
+/// </summary>
+public class GameHost
+{
+    private readonly StringBuilder output = new StringBuilder();
+    public bool Quit;
+
+    public GameHost(string assetsPath, string saveDir)
+    {
+        Player.Log = Print;
+        Player.Init(assetsPath, saveDir);
+        foreach (Layers layer in Enum.GetValues(typeof(Layers)))
+        {
+            if (layer != Layers.Default)
+            {
+                Player.SetLayerName((int)Math.Log2((int)layer), layer.ToString());
+            }
+        }
+        Player.SceneLoader = BuildScene;
+
+        GameObject uiRoot = new GameObject("UI Root");
+        uiRoot.layer = LayerMask.NameToLayer("UI");
+        GameObject uiCamera = new GameObject("Camera");
+        uiCamera.transform.parent = uiRoot.transform;
+        uiCamera.AddComponent<Camera>().orthographic = true;
+        UICamera.lastCamera = uiCamera.GetComponent<Camera>();
+        UIManager ui = uiRoot.AddComponent<UIManager>();
+        ui.TroopsSoundData = new SkeletonDataAsset[8];
+        for (int i = 0; i < ui.TroopsSoundData.Length; i++)
+        {
+            ui.TroopsSoundData[i] = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+            ui.TroopsSoundData[i].name = (10010001 + i).ToString();
+        }
+        new GameObject("ManagerMain").AddComponent<ManagerMain>();
+        Player.Run(1f);
+    }
+
+    private void Print(string line)
+    {
+        output.AppendLine(line);
+        Console.WriteLine(line);
+    }
+
+    /// <summary>
+    /// The roots and scripts each scene holds; only what the scripts look for, no art.
+    /// </summary>
+    private static void BuildScene(string scene)
+    {
+        switch (scene)
+        {
+            case "SceneBattlefield":
+            case "SceneActivity":
+                GameObject manager = new GameObject(scene == "SceneActivity" ? "ManagerActivity" : "ManagerBattlefield");
+                manager.AddComponent<ObjectShake>();
+                if (scene == "SceneActivity")
+                {
+                    manager.AddComponent<ManagerActivity>();
+                }
+                else
+                {
+                    manager.AddComponent<ManagerBattlefield>();
+                }
+                BattleCamera().AddComponent<ManagerBattleCamera>();
+                new GameObject("IndicatorManager").AddComponent<IndicatorManager>();
+                GameObject far = new GameObject("Far");
+                far.AddComponent<MeshRenderer>();
+                far.AddComponent<ManagerBackGroundMaterial>();
+                break;
+            case "SceneCastleEdit":
+                new GameObject("ManagerEdit").AddComponent<ManagerEdit>();
+                BattleCamera().AddComponent<ManagerEditCamera>();
+                new GameObject("Result").AddComponent<UILabel>();
+                break;
+            case "ScenePreview":
+                GameObject preview = new GameObject("PreviewManager");
+                preview.AddComponent<TextManager>();
+                preview.AddComponent<PreviewManager>();
+                BattleCamera().AddComponent<ManagerBattleCamera>();
+                break;
+        }
+    }
+
+    private static GameObject BattleCamera()
+    {
+        GameObject go = new GameObject("Main Camera");
+        go.tag = "MainCamera";
+        go.transform.position = new Vector3(-7f, 15f, -20f);
+        Camera camera = go.AddComponent<Camera>();
+        camera.fieldOfView = 60f;
+        BoxCollider collider = go.AddComponent<BoxCollider>();
+        collider.size = new Vector3(200f, 200f, 1f);
+        return go;
+    }
+
+    /// <summary>
+    /// Runs one command line and returns what it printed.
+    /// </summary>
+    public string Command(string line)
+    {
+        output.Clear();
+        string[] args = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (args.Length == 0 || args[0].StartsWith("#"))
+        {
+            return "";
+        }
+        switch (args[0])
+        {
+            case "click":
+                Click(line.Trim().Substring(6).Trim());
+                break;
+            case "tap":
+                Touch(Point(args, 1), Point(args, 1));
+                break;
+            case "drag":
+                Touch(Point(args, 1), Point(args, 3));
+                break;
+            case "back":
+                Player.PressKey(KeyCode.Escape);
+                Player.Frame();
+                break;
+            case "wait":
+                Player.Run(float.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture));
+                break;
+            case "tree":
+                Tree(args.Length > 1 ? line.Trim().Substring(5).Trim() : null);
+                break;
+            case "windows":
+                Windows();
+                break;
+            case "prefs":
+                foreach (KeyValuePair<string, string> pref in Player.Prefs)
+                {
+                    Print(pref.Key + " = " + pref.Value);
+                }
+                break;
+            case "quit":
+                Quit = true;
+                break;
+            default:
+                Print("unknown command: " + args[0]);
+                break;
+        }
+        Quit |= Player.QuitRequested;
+        return output.ToString();
+    }
+
+    private static Vector2 Point(string[] args, int index)
+    {
+        return new Vector2(float.Parse(args[index], System.Globalization.CultureInfo.InvariantCulture), float.Parse(args[index + 1], System.Globalization.CultureInfo.InvariantCulture));
+    }
+
+    private void Click(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null)
+        {
+            Print("no active object " + path);
+            return;
+        }
+        if (!UICamera.Click(go))
+        {
+            Print("not clickable: " + path);
+        }
+        Player.Frame();
+    }
+
+    /// <summary>
+    /// One finger on the battle camera: down at from, moved in steps to to, up.
+    /// </summary>
+    private void Touch(Vector2 from, Vector2 to)
+    {
+        GameObject camera = Camera.main == null ? null : Camera.main.gameObject;
+        if (camera == null)
+        {
+            Print("no camera");
+            return;
+        }
+        Player.SetTouch(from, TouchPhase.Began);
+        camera.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+        Player.Frame();
+        if (from != to)
+        {
+            for (int step = 1; step <= 10; step++)
+            {
+                Player.SetTouch(Vector2.Lerp(from, to, step / 10f), TouchPhase.Moved);
+                camera.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
+                Player.Frame();
+            }
+        }
+        Player.SetTouch(to, TouchPhase.Ended);
+        camera.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+        Player.Frame();
+        Player.ClearTouch();
+    }
+
+    private void Tree(string path)
+    {
+        if (path == null)
+        {
+            foreach (GameObject root in Player.Roots)
+            {
+                Tree(root.transform, 0);
+            }
+            return;
+        }
+        GameObject go = GameObject.Find(path);
+        if (go == null)
+        {
+            Print("no active object " + path);
+            return;
+        }
+        Tree(go.transform, 0);
+    }
+
+    private void Tree(Transform t, int depth)
+    {
+        if (!t.gameObject.activeSelf)
+        {
+            return;
+        }
+        StringBuilder line = new StringBuilder(new string(' ', depth * 2)).Append(t.name);
+        List<string> scripts = new List<string>();
+        foreach (MonoBehaviour script in t.GetComponents<MonoBehaviour>())
+        {
+            scripts.Add(script.GetType().Name);
+            if (script is UILabel && ((UILabel)script).text != null)
+            {
+                line.Append(" \"").Append(((UILabel)script).text.Replace("\n", "\\n")).Append('"');
+            }
+            if (script is UISprite && !string.IsNullOrEmpty(((UISprite)script).spriteName))
+            {
+                line.Append(" <").Append(((UISprite)script).spriteName).Append('>');
+            }
+        }
+        if (scripts.Count > 0)
+        {
+            line.Append(" [").Append(string.Join(", ", scripts)).Append(']');
+        }
+        Print(line.ToString());
+        foreach (Transform child in t)
+        {
+            Tree(child, depth + 1);
+        }
+    }
+
+    private void Windows()
+    {
+        foreach (UIBaseWindow window in UnityEngine.Object.FindObjectsOfType(typeof(UIBaseWindow)))
+        {
+            if (window.gameObject.activeInHierarchy)
+            {
+                Print(window.GetType().Name + " (" + window.windowID + ")");
+            }
+        }
+    }
+}
