@@ -107,6 +107,7 @@ public class DataManager : ToolSingleton<DataManager>
                     InitMilitary(csvReader);
                     break;
             }
+            Debug.Log("DataManager: loaded " + o.name);
         }
 
         // Unloading with false frees the bundle's packed data but keeps the objects already
