@@ -34,7 +34,7 @@ public class CtrGamePreview : Controller
         if (curCount == heroCount && isFinishCheck == true)
         {
             isFinishCheck = false;
-            PreviewManager.GetInstance().CurStep = PreviewManager.STEP.NEXT;
+            PreviewManager.GetInstance().targetStep = PreviewManager.STEP.NEXT;
         }
     }
 
@@ -46,7 +46,7 @@ public class CtrGamePreview : Controller
 
     private void UnitFleeFinish(object[] paramList)
     {
-        PreviewManager.GetInstance().CurStep = PreviewManager.STEP.NEXT;
+        PreviewManager.GetInstance().targetStep = PreviewManager.STEP.NEXT;
 
         // Only opens the end window if it isn't already shown.
         if (UIManager.GetInstance().GetGameWindow(WindowID.WindowID_PreviewEnd) == null)
@@ -58,27 +58,27 @@ public class CtrGamePreview : Controller
     private void ClickMouseHandle(object[] paramList)
     {
         // Clicks advance only while the step is waiting for input.
-        if (PreviewManager.GetInstance().Step == PreviewManager.STEP.WAIT_INPUT)
+        if (PreviewManager.GetInstance().curStep == PreviewManager.STEP.WAIT_INPUT)
         {
-            PreviewManager.GetInstance().CurStep = PreviewManager.STEP.NEXT;
+            PreviewManager.GetInstance().targetStep = PreviewManager.STEP.NEXT;
         }
     }
 
     private void CameraMoveToLeft(object[] paramList)
     {
         // The first left move after a talk runs MOVE_TO_LEFT; later ones go IDLE.
-        PreviewManager.GetInstance().CurStep = moveCount > 0 ? PreviewManager.STEP.IDLE : PreviewManager.STEP.MOVE_TO_LEFT;
+        PreviewManager.GetInstance().targetStep = moveCount > 0 ? PreviewManager.STEP.IDLE : PreviewManager.STEP.MOVE_TO_LEFT;
         ++moveCount;
     }
 
     private void CameraMoveToRight(object[] paramList)
     {
-        PreviewManager.GetInstance().CurStep = PreviewManager.STEP.NEXT;
+        PreviewManager.GetInstance().targetStep = PreviewManager.STEP.NEXT;
     }
 
     private void CameraMoveToFarthest(object[] paramList)
     {
-        PreviewManager.GetInstance().CurStep = PreviewManager.STEP.NEXT;
+        PreviewManager.GetInstance().targetStep = PreviewManager.STEP.NEXT;
     }
 
     private int moveCount = 0;

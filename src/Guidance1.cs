@@ -119,7 +119,7 @@ public class Guidance1 : UIBaseWindow
         // This local variable hides the describeGo field, which FourStep assigns later.
         Transform describeGo = GameObject.Find("BottomLeft/SelectUI/describe").transform;
         describeItem = GameObject.Instantiate(describeGo) as Transform;
-        milistyGo.parent = describeGo.parent;
+        describeItem.parent = describeGo.parent;
         describeItem.localPosition = describeGo.localPosition;
         describeItem.localRotation = describeGo.localRotation;
         describeItem.localScale = describeGo.localScale;

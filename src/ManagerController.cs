@@ -65,6 +65,7 @@ public class ManagerController {
 		// same controller instances.
 		this.m_dictController.Add((int)CtrIndex.CtrIndex_Battlefield, battleCtr);
 		this.m_dictController.Add((int)CtrIndex.CtrIndex_Activity, battleCtr);
+		this.m_dictController.Add((int)CtrIndex.CtrIndex_FightingField, new List<Core.MVC.Controller> { new CtrGamePreview() });
 	}
 
 	/// <summary>

@@ -185,20 +185,20 @@ public class ModelEditCastle : Model
         {
             // Counts are kept as strings and must parse as ints; zero entries are not saved. For
             // example {3:"5", 7:"0"} saves as "3;5".
-            if(int.Parse(item.Value.count.value) == 0)
+            if(int.Parse(item.Value.count.text) == 0)
             {
                 continue;
             }
-            mCastleMap.roomMilitarys += string.Format("{0};{1};", item.Key, item.Value.count.value);
+            mCastleMap.roomMilitarys += string.Format("{0};{1};", item.Key, item.Value.count.text);
         }
         mCastleMap.missileCount = string.Empty;
         foreach (var item in dicMissile)
         {
-            if (int.Parse(item.Value.count.value) == 0)
+            if (int.Parse(item.Value.count.text) == 0)
             {
                 continue;
             }
-            mCastleMap.missileCount += string.Format("{0};{1};", item.Key, item.Value.count.value);
+            mCastleMap.missileCount += string.Format("{0};{1};", item.Key, item.Value.count.text);
         }
 
         if (mCastleMap.roomMilitarys.Equals(string.Empty) == false)

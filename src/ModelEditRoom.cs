@@ -27,6 +27,7 @@ public class ModelEditRoom : Model
     private const int modifyUnitSize = 1;
 
     public string tipID;
+    public string modelPath;
     private string roomID;
     private int mGridWidth;
     private int mGridHeight;
@@ -112,6 +113,7 @@ public class ModelEditRoom : Model
         mGridY = y;
         TemplateEditRoom templateEditRoom = CsvManager.Instance.GetData<TemplateEditRoom>(_roomID);
         tipID = templateEditRoom.tipID;
+        modelPath = templateEditRoom.model;
         mGridWidth = templateEditRoom.RoomWidth;
         mGridHeight = templateEditRoom.RoomHeight;
         _type = (BuildingTypes)templateEditRoom.type;

@@ -17,6 +17,8 @@ public class PreviewManager : MonoBehaviour
 
         WAIT_EVENT,
         FLEE,
+        IDLE,
+        MOVE_TO_LEFT,
         NUM,
     }
     STEP _curStep = STEP.NONE;

@@ -87,8 +87,8 @@ public class UIGuidance11 : UIBaseWindow
     }
     /// <summary>
     /// Walks the grid in its row-major order to find the cell for id and moves the hint there. With
-    /// mMaxPerLine 3, the fifth child (index 4) is at column 1, row 1, which gives (mCellWidth,
-    /// -mCellHeight).
+    /// maxPerLine 3, the fifth child (index 4) is at column 1, row 1, which gives (cellWidth,
+    /// -cellHeight).
     /// </summary>
     public void NewMilitary(int id)
     {
@@ -102,7 +102,7 @@ public class UIGuidance11 : UIBaseWindow
             Transform child = militaryListGo.GetChild(i);
             // The names are swapped: rows counts columns and total counts rows. The y value is
             // negative because the grid fills downward.
-            Vector3 pos = new Vector3(uiGrid.mCellWidth * rows, -uiGrid.mCellHeight * total);
+            Vector3 pos = new Vector3(uiGrid.cellWidth * rows, -uiGrid.cellHeight * total);
 
             var attackSelect = child.gameObject.GetComponent<AttackSelect>();
                 if (attackSelect.GetId() == id)
@@ -115,8 +115,8 @@ public class UIGuidance11 : UIBaseWindow
                     break;
                 }
             rows++;
-            // An mMaxPerLine of 0 or less means a single unbroken row.
-            if (rows >= uiGrid.mMaxPerLine && uiGrid.mMaxPerLine > 0)
+            // A maxPerLine of 0 or less means a single unbroken row.
+            if (rows >= uiGrid.maxPerLine && uiGrid.maxPerLine > 0)
             {
                 rows = 0;
                 total++;

@@ -19,6 +19,7 @@ public class UIGuidance7 : UIBaseWindow {
 	{
 		windowID = WindowID.WindowID_Guidance7;
 		base.InitWindowOnAwake();
+		InitWindowData();
 		m_FoucsBtn = GameUtility.FindDeepChild(gameObject, "Center/Second/Button").gameObject;
 		m_FoucsLabel = GameUtility.FindDeepChild<UILabel>(gameObject, "Center/Second/Button/head/Label");
 		m_FoucsIcon = GameUtility.FindDeepChild<UISprite>(gameObject, "Center/Second/Button/icon");
