@@ -31,7 +31,7 @@ public class GameHost
         GameObject uiCamera = new GameObject("Camera");
         uiCamera.transform.parent = uiRoot.transform;
         uiCamera.AddComponent<Camera>().orthographic = true;
-        UICamera.lastCamera = uiCamera.GetComponent<Camera>();
+        uiCamera.AddComponent<UICamera>();
         UIManager ui = uiRoot.AddComponent<UIManager>();
         ui.TroopsSoundData = new SkeletonDataAsset[8];
         for (int i = 0; i < ui.TroopsSoundData.Length; i++)

@@ -34,6 +34,7 @@ namespace UnityEngine
             byName = new Dictionary<string, List<Type>>(StringComparer.OrdinalIgnoreCase);
             foreach (Assembly a in asms)
             {
+                if (a != typeof(Object).Assembly && Array.TrueForAll(a.GetReferencedAssemblies(), n => n.Name != "UnityEngine")) continue;
                 Type[] ts;
                 try { ts = a.GetTypes(); } catch (ReflectionTypeLoadException e) { ts = e.Types; }
                 foreach (Type t in ts)

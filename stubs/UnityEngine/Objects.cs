@@ -173,41 +173,60 @@ namespace UnityEngine
         internal readonly List<Transform> m_children = new List<Transform>();
         internal Vector3 m_localPosition, m_localScale = Vector3.one;
         internal Quaternion m_localRotation = Quaternion.identity;
+        // cached world pose; a dirty transform has only dirty descendants
+        bool m_dirty = true, m_invDirty = true;
+        Affine m_world, m_inv;
+        Quaternion m_wRot;
+        Vector3 m_wScale;
 
-        public Vector3 localPosition { get => m_localPosition; set => m_localPosition = value; }
-        public Quaternion localRotation { get => m_localRotation; set => m_localRotation = value; }
-        public Vector3 localScale { get => m_localScale; set => m_localScale = value; }
-        public Vector3 localEulerAngles { get => m_localRotation.eulerAngles; set => m_localRotation = Quaternion.Euler(value); }
+        internal void Dirty()
+        {
+            if (m_dirty) return;
+            m_dirty = true;
+            foreach (Transform c in m_children) c.Dirty();
+        }
+        ref Affine WorldM()
+        {
+            if (m_dirty)
+            {
+                Affine local = Affine.TRS(m_localPosition, m_localRotation, m_localScale);
+                if (m_parent == null) { m_world = local; m_wRot = m_localRotation; m_wScale = m_localScale; }
+                else { m_world = m_parent.WorldM().Mul(local); m_wRot = m_parent.m_wRot * m_localRotation; m_wScale = Vector3.Scale(m_parent.m_wScale, m_localScale); }
+                m_dirty = false;
+                m_invDirty = true;
+            }
+            return ref m_world;
+        }
+
+        public Vector3 localPosition { get => m_localPosition; set { m_localPosition = value; Dirty(); } }
+        public Quaternion localRotation { get => m_localRotation; set { m_localRotation = value; Dirty(); } }
+        public Vector3 localScale { get => m_localScale; set { m_localScale = value; Dirty(); } }
+        public Vector3 localEulerAngles { get => m_localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 position
         {
-            get => m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition);
-            set => m_localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value);
+            get => WorldM().t;
+            set => localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value);
         }
         public Quaternion rotation
         {
-            get => m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation;
-            set => m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value;
+            get { WorldM(); return m_wRot; }
+            set => localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 lossyScale { get { Vector3 s = m_localScale; for (Transform p = m_parent; p != null; p = p.m_parent) s = Vector3.Scale(s, p.m_localScale); return s; } }
+        public Vector3 lossyScale { get { WorldM(); return m_wScale; } }
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
-        public Vector3 TransformPoint(Vector3 p)
-        {
-            Vector3 w = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, p);
-            return m_parent == null ? w : m_parent.TransformPoint(w);
-        }
+        public Vector3 TransformPoint(Vector3 p) => WorldM().Point(p);
         public Vector3 InverseTransformPoint(Vector3 p)
         {
-            if (m_parent != null) p = m_parent.InverseTransformPoint(p);
-            return Div(Quaternion.Inverse(m_localRotation) * (p - m_localPosition), m_localScale);
+            ref Affine w = ref WorldM();
+            if (m_invDirty) { m_inv = w.Inverse(); m_invDirty = false; }
+            return m_inv.Point(p);
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        internal Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
-        internal Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
         static Vector3 Div(Vector3 a, Vector3 s) => new Vector3(s.x == 0 ? 0 : a.x / s.x, s.y == 0 ? 0 : a.y / s.y, s.z == 0 ? 0 : a.z / s.z);
 
         public Transform parent { get => m_parent; set => SetParent(value, true); }
@@ -223,6 +242,7 @@ namespace UnityEngine
             Quaternion rot = rotation;
             if (m_parent != null) m_parent.m_children.Remove(this); else World.roots.Remove(go);
             m_parent = parent;
+            Dirty();
             if (parent != null)
             {
                 parent.m_children.Add(this);
@@ -233,7 +253,7 @@ namespace UnityEngine
             {
                 position = pos;
                 rotation = rot;
-                m_localScale = parent == null ? scale : Div(scale, parent.lossyScale);
+                localScale = parent == null ? scale : Div(scale, parent.lossyScale);
             }
             bool now = go.activeInHierarchy;
             if (was != now) World.Propagate(go, now);
@@ -274,6 +294,28 @@ namespace UnityEngine
             if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp);
         }
         public void LookAt(Transform target) => LookAt(target.position);
+    }
+
+    struct Affine
+    {
+        Vector3 x, y, z;
+        internal Vector3 t;
+        internal static Affine TRS(Vector3 p, Quaternion r, Vector3 s) =>
+            new Affine { x = r * new Vector3(s.x, 0, 0), y = r * new Vector3(0, s.y, 0), z = r * new Vector3(0, 0, s.z), t = p };
+        internal Vector3 Point(Vector3 p) => new Vector3(
+            x.x * p.x + y.x * p.y + z.x * p.z + t.x, x.y * p.x + y.y * p.y + z.y * p.z + t.y, x.z * p.x + y.z * p.y + z.z * p.z + t.z);
+        Vector3 Vec(Vector3 p) => new Vector3(x.x * p.x + y.x * p.y + z.x * p.z, x.y * p.x + y.y * p.y + z.y * p.z, x.z * p.x + y.z * p.y + z.z * p.z);
+        internal Affine Mul(Affine b) => new Affine { x = Vec(b.x), y = Vec(b.y), z = Vec(b.z), t = Point(b.t) };
+        internal Affine Inverse()
+        {
+            // rows of the inverse are the cross products of the columns over the determinant; a zero scale maps to zero
+            Vector3 r0 = Vector3.Cross(y, z), r1 = Vector3.Cross(z, x), r2 = Vector3.Cross(x, y);
+            float det = Vector3.Dot(x, r0);
+            float k = Math.Abs(det) < 1e-20f ? 0f : 1f / det;
+            var inv = new Affine { x = new Vector3(r0.x, r1.x, r2.x) * k, y = new Vector3(r0.y, r1.y, r2.y) * k, z = new Vector3(r0.z, r1.z, r2.z) * k };
+            inv.t = -inv.Vec(t);
+            return inv;
+        }
     }
 
     public class Behaviour : Component

@@ -50,10 +50,14 @@ namespace UnityEngine
         }
 
         // Distance along the (normalized) ray to the surface, or -1; a ray starting inside does not hit.
-        internal float Raycast(Vector3 o, Vector3 d, out Vector3 normal)
+        internal float Raycast(Vector3 o, Vector3 d, out Vector3 normal, float maxDistance = float.PositiveInfinity)
         {
             Shape(out Vector3 a, out Vector3 b, out Vector3 ext, out float r);
             normal = Vector3.zero;
+            // bounding-sphere rejection
+            Vector3 mid = (a + b) * 0.5f, v = mid - o;
+            float br = (b - a).magnitude * 0.5f + r + ext.magnitude, tp = Vector3.Dot(v, d);
+            if (v.sqrMagnitude - tp * tp > br * br || tp - br > maxDistance) return -1;
             if (this is BoxCollider)
             {
                 Vector3 lo = o - a;
@@ -170,10 +174,12 @@ namespace UnityEngine
         float GroundBelow(Vector3 from, float length)
         {
             float best = -1;
-            foreach (Collider c in World.colliders.ToArray())
+            List<Collider> all = World.colliders;
+            for (int i = 0; i < all.Count; i++)
             {
-                if (!c.Usable || c.isTrigger || c.transform.IsChildOf(transform)) continue;
-                float t = c.Raycast(from, Vector3.down, out _);
+                Collider c = all[i];
+                if (c.isTrigger || !c.Usable || c.transform.IsChildOf(transform)) continue;
+                float t = c.Raycast(from, Vector3.down, out _, length);
                 if (t >= 0 && t <= length && (best < 0 || t < best)) best = t;
             }
             return best;
@@ -311,10 +317,12 @@ namespace UnityEngine
             var hits = new List<RaycastHit>();
             Vector3 d = direction.normalized;
             if (d == Vector3.zero) return hits;
-            foreach (Collider c in World.colliders.ToArray())
+            List<Collider> all = World.colliders;
+            for (int i = 0; i < all.Count; i++)
             {
-                if (!c.Usable || (layerMask & (1 << c.m_go.m_layer)) == 0) continue;
-                float t = c.Raycast(origin, d, out Vector3 n);
+                Collider c = all[i];
+                if ((layerMask & (1 << c.m_go.m_layer)) == 0 || !c.Usable) continue;
+                float t = c.Raycast(origin, d, out Vector3 n, maxDistance);
                 if (t >= 0 && t <= maxDistance) hits.Add(new RaycastHit { point = origin + d * t, normal = n, distance = t, collider = c });
             }
             hits.Sort((x, y) => x.distance.CompareTo(y.distance));
@@ -324,9 +332,13 @@ namespace UnityEngine
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
         {
             var result = new List<Collider>();
-            foreach (Collider c in World.colliders.ToArray())
-                if (c.Usable && (layerMask & (1 << c.m_go.m_layer)) != 0 && (c.ClosestPoint(position) - position).sqrMagnitude <= radius * radius)
+            List<Collider> all = World.colliders;
+            for (int i = 0; i < all.Count; i++)
+            {
+                Collider c = all[i];
+                if ((layerMask & (1 << c.m_go.m_layer)) != 0 && c.Usable && (c.ClosestPoint(position) - position).sqrMagnitude <= radius * radius)
                     result.Add(c);
+            }
             return result.ToArray();
         }
     }

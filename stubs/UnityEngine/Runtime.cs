@@ -46,22 +46,21 @@ namespace UnityEngine
 
     public static class Input
     {
-        static Touch? m_touch, m_pendingTouch;
+        static Touch? m_touch;
         static Vector3 m_mouse;
         internal static readonly HashSet<KeyCode> m_pressed = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> m_down = new HashSet<KeyCode>();
 
-        internal static void Reset() { m_touch = m_pendingTouch = null; m_mouse = Vector3.zero; m_pressed.Clear(); m_down.Clear(); }
+        internal static void Reset() { m_touch = null; m_mouse = Vector3.zero; m_pressed.Clear(); m_down.Clear(); }
         internal static void SetTouch(Vector2 pos, TouchPhase phase)
         {
-            Vector2 last = m_pendingTouch?.position ?? m_touch?.position ?? pos;
-            m_pendingTouch = new Touch { position = pos, phase = phase, deltaPosition = phase == TouchPhase.Began ? Vector2.zero : pos - last };
+            Vector2 last = m_touch?.position ?? pos;
+            m_touch = new Touch { position = pos, phase = phase, deltaPosition = phase == TouchPhase.Began ? Vector2.zero : pos - last };
             m_mouse = pos;
         }
-        internal static void ClearTouch() { m_touch = m_pendingTouch = null; }
+        internal static void ClearTouch() { m_touch = null; }
         internal static void BeginFrame()
         {
-            if (m_pendingTouch != null) { m_touch = m_pendingTouch; m_pendingTouch = null; }
             m_down.Clear();
             m_down.UnionWith(m_pressed);
             m_pressed.Clear();
@@ -141,10 +140,11 @@ namespace UnityEngine
         static readonly List<string> order = new List<string>();
         static string FilePath => string.IsNullOrEmpty(Application.persistentDataPath) ? null : Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 
-        internal static IEnumerable<KeyValuePair<string, object>> Entries()
+        internal static IEnumerable<KeyValuePair<string, string>> Entries()
         {
-            foreach (string k in order.ToArray()) yield return new KeyValuePair<string, object>(k, prefs[k]);
+            foreach (string k in order.ToArray()) yield return new KeyValuePair<string, string>(k, Text(prefs[k]));
         }
+        static string Text(object v) => v is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(v, CultureInfo.InvariantCulture);
         internal static void Load()
         {
             prefs.Clear(); order.Clear();
@@ -175,8 +175,7 @@ namespace UnityEngine
             {
                 object v = prefs[k];
                 string type = v is int ? "int" : v is float ? "float" : "string";
-                string s = v is float fl ? fl.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(v, CultureInfo.InvariantCulture);
-                sb.Append(Escape(k)).Append('\t').Append(type).Append('\t').Append(Escape(s)).Append('\n');
+                sb.Append(Escape(k)).Append('\t').Append(type).Append('\t').Append(Escape(Text(v))).Append('\n');
             }
             Directory.CreateDirectory(Path.GetDirectoryName(f));
             File.WriteAllText(f, sb.ToString(), new UTF8Encoding(false));

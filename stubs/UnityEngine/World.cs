@@ -34,7 +34,7 @@ namespace UnityEngine
         public static void ClearTouch() => Input.ClearTouch();
         public static void PressKey(KeyCode key) => Input.m_pressed.Add(key);
         public static List<GameObject> Roots => World.roots.FindAll(g => !g.m_destroyed);
-        public static IEnumerable<KeyValuePair<string, object>> Prefs => PlayerPrefs.Entries();
+        public static IEnumerable<KeyValuePair<string, string>> Prefs => PlayerPrefs.Entries();
         public static Type GameType(string className) => Types.Script(className);
     }
 
