@@ -8,7 +8,7 @@ public class ArchibaldTower : ViewDefense  {
 	public override void Init(Core.MVC.Model _model)
 	{
 		base.Init( _model );
-		viewBlock.Init( (_model as ModelDefense).modelBlock);
+		viewBlock.Init( (_model as ModelDefense).Core);
 		// The AI components are taken from the block object. The false argument is passed through
 		// to ToolExtensionMethod.Get.
 		DefenseAIArchibaldSearch search = ToolExtensionMethod.Get<DefenseAIArchibaldSearch>(viewBlock.gameObject, false);

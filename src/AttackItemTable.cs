@@ -323,10 +323,10 @@ public class AttackItemTable : UIView
         for (int i = 0; i < cnt; i++)
         {
             itemDict.Add(itemList[i].GetId(), itemList[i]);
-            // The summed counts of the chosen units are stored as costGold.
+            // The summed counts of the chosen units are the unit uses after which the inventory is exhausted.
             costGold += ModelBattlefield.Instance.modelInventory.GetCount(itemList[i].GetId());
         }
-        ModelBattlefield.Instance.modelInventory.costGold = costGold;
+        ModelBattlefield.Instance.modelInventory.InitCount = costGold;
         foreach(MissileItem item in missileList)
         {
             // Add throws if a missile or prop id equals a chosen unit id, so these id ranges must

@@ -22,8 +22,8 @@ public abstract class AttackState : StateBase<ViewUnit> /// 攻击状态
 	// 返回攻击状态
 	public override void Enter (ViewUnit owner, StateParam param)
 	{
-		attackSpeed = (owner.MyModel as ModelUnit).atkInterval;
-		distanceRange = (owner.MyModel as ModelUnit).attackRange;
+		attackSpeed = (owner.MyModel as ModelUnit).AttackSpeed;
+		distanceRange = (owner.MyModel as ModelUnit).AttackRange;
 		atnIdx = (owner.MyModel as ModelUnit).atnIndex;
 		atkType = (owner.MyModel as ModelUnit).attackType;
 		

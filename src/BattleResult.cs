@@ -151,7 +151,7 @@ public class BattleResult : MonoBehaviour {
         }
         grid.transform.gameObject.SetActive(false);
 		// Gold earned is costGold plus kda, added to the balance kept under key 50001.
-		int a = ModelBattlefield.Instance.modelStatistic.costGold;
+		int a = ModelBattlefield.Instance.modelBattle.costGold;
 		a += ModelBattlefield.Instance.modelBattle.reward.kda;
 		int id = 50001;
 		int b = PlayerPrefs.GetInt(id.ToString(), 0);

@@ -30,7 +30,7 @@ public class CtrGamePreview : Controller
     {
         //英雄死亡
         int heroCount = ManagerBattlefield.Instance.GetMilitaryLifeCount("10010001");
-        int curCount = ModelBattlefield.Instance.AttackItem.UnitCount();
+        int curCount = ModelBattlefield.Instance.modelMilitary.UnitCount();
         if (curCount == heroCount && isFinishCheck == true)
         {
             isFinishCheck = false;

@@ -23,7 +23,7 @@ public class CtrMagicAttack : Controller
         Vector3 _center = (Vector3)objs[0];
         ModelMagic _model = (ModelMagic)objs[1];
 
-        string[] _paramteters = _model.template.closeEffect.Split(';');
+        string[] _paramteters = _model.CastleProp.closeEffect.Split(';');
 
         int _type = int.Parse(_paramteters[0]);
 
@@ -32,19 +32,19 @@ public class CtrMagicAttack : Controller
             // The countdown shows showTime * value seconds. This assumes the timer fires the
             // callback value times, once every showTime seconds. For example, showTime 2 and value
             // 5 give 10 seconds.
-            CoroutineManager.StartCoroutine(StartEffect(_center, _model.attack_range, _model.template.showTime * _model.template.value, "Indicator/Prefab/PropEffect"));
-            ToolSingleton<ManagerTimer>.Instance.addCountTimeCallBack(_model.template.showTime, BloodReturn, _model.template.value, _center, _model.attack_range, int.Parse(_paramteters[1]));
+            CoroutineManager.StartCoroutine(StartEffect(_center, _model.attack_range, _model.CastleProp.showTime * _model.CastleProp.value, "Indicator/Prefab/PropEffect"));
+            ToolSingleton<ManagerTimer>.Instance.addCountTimeCallBack(_model.CastleProp.showTime, BloodReturn, _model.CastleProp.value, _center, _model.attack_range, int.Parse(_paramteters[1]));
         }
         else if (_type == 2)
         {
-            CoroutineManager.StartCoroutine(StartEffect(_center, _model.attack_range, _model.template.showTime * _model.template.value, "Indicator/Prefab/PropEffect2"));
-            ToolSingleton<ManagerTimer>.Instance.addCountTimeCallBack(_model.template.showTime, AddAttack, _model.template.value, _center, _model);
+            CoroutineManager.StartCoroutine(StartEffect(_center, _model.attack_range, _model.CastleProp.showTime * _model.CastleProp.value, "Indicator/Prefab/PropEffect2"));
+            ToolSingleton<ManagerTimer>.Instance.addCountTimeCallBack(_model.CastleProp.showTime, AddAttack, _model.CastleProp.value, _center, _model);
         }
         else if (_type == 3)
         {
             // Argument order: buildingDamage is used as the radius and param 1 as the damage,
             // matching AttackBuilding's (radius, dmg) signature.
-            CoroutineManager.StartCoroutine(AttackBuilding(_center, _model.template.buildingDamage, int.Parse(_paramteters[1])));
+            CoroutineManager.StartCoroutine(AttackBuilding(_center, _model.CastleProp.buildingDamage, int.Parse(_paramteters[1])));
         }
     }
 
@@ -70,10 +70,10 @@ public class CtrMagicAttack : Controller
             ModelBattlefield.Instance.modelMilitary.UnitGetAttack(_unit, _dmg);
 
             // Defence units have HP bars in the game UI, so those bars are refreshed here.
-            if (ConstantFun.IsDefenseMilitary(int.Parse(_unit.kind)))
+            if (ConstantFun.IsDefenseMilitary(int.Parse(_unit.Name)))
             {
                 UIGame _ui_game = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
-                _ui_game.UpdateHPBar(_unit.ID, _unit.curHP);
+                _ui_game.UpdateHPBar(_unit.HardBlood, _unit.MaxBlood);
             }
         }
 
@@ -149,7 +149,7 @@ public class CtrMagicAttack : Controller
     {
         Vector3 _center = (Vector3)objs[1];
         ModelMagic _model = (ModelMagic)objs[2];
-        string[] _paramteters = _model.template.closeEffect.Split(';');
+        string[] _paramteters = _model.CastleProp.closeEffect.Split(';');
 
         Collider[] units = Physics.OverlapSphere(_center, _model.attack_range, 1 << 10);
         foreach (Collider item in units)
@@ -158,7 +158,7 @@ public class CtrMagicAttack : Controller
             if (_unit == null)
                 continue;
 
-            ModelBattlefield.Instance.modelMilitary.UnitAddAttack(_unit, int.Parse(_paramteters[1]), _model.template.percent);
+            ModelBattlefield.Instance.modelMilitary.UnitAddAttack(_unit, int.Parse(_paramteters[1]), _model.CastleProp.percent);
         }
         yield break;
     }

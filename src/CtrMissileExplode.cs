@@ -35,33 +35,33 @@ public class CtrMissileExplode : Controller
 
         // A positive Range means a round blast; zero or less falls through to the cross-shaped
         // width and height test below.
-        if (model.Range > 0)                    // 范围伤害
+        if (model.AttackCount > 0)                    // 范围伤害
         {
-            gridInfoList = modelGrid.GetNonemptyGridAround(pos, model.Range);
+            gridInfoList = modelGrid.GetNonemptyGridAround(pos, model.AttackCount);
 
             // 2048 is the layer mask bit 11; only colliders on that layer are hit. Every hit
             // collider must carry a View component or GetComponent returns null and this throws.
-            Collider[] gos = Physics.OverlapSphere(pos, model.Range, 2048);
+            Collider[] gos = Physics.OverlapSphere(pos, model.AttackCount, 2048);
             foreach (Collider item in gos)
             {
                 ModelUnit modelUnit = item.gameObject.GetComponent<View>().MyModel as ModelUnit;
                 if (modelUnit == null)
                     continue;
 
-                if (model.CurMissileType == ModelMissile.MissileType.MT_Attack)
+                if (model.missileType == ModelMissile.MissileType.MT_Attack)
                 {
                     ModelBattlefield.Instance.modelMilitary.UnitGetAttack(modelUnit, model.AttackValue);
 
                     // 更新血条
-                    if(ConstantFun.IsDefenseMilitary(int.Parse(modelUnit.CsvID)))
+                    if(ConstantFun.IsDefenseMilitary(int.Parse(modelUnit.Name)))
                     {
                         UIGame uiGame = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
-                        uiGame.UpdateHPBar(modelUnit.UniqueID, modelUnit.Hp);
+                        uiGame.UpdateHPBar(modelUnit.HardBlood, modelUnit.MaxBlood);
                     }
                 }
-                else if (model.CurMissileType == ModelMissile.MissileType.MT_Frozen)
+                else if (model.missileType == ModelMissile.MissileType.MT_Frozen)
                 {
-                    modelUnit.StopMove(model.FrozenTime);
+                    modelUnit.StopMove(model.effectTime);
                 }
             }
         }
@@ -94,7 +94,7 @@ public class CtrMissileExplode : Controller
         Dictionary<GridItemInfo, int> gridItemInfoes = new Dictionary<GridItemInfo, int>();
         gridInfoList.ApplyAllItem(y =>
             {
-                y.GridItemInfoList.ApplyAllItem(b =>
+                y.listAttachBody.ApplyAllItem(b =>
                     {
                         if (!gridItemInfoes.ContainsKey(b))
                         {
@@ -103,15 +103,15 @@ public class CtrMissileExplode : Controller
                     });
             });
 
-        if (model.CurMissileType == ModelMissile.MissileType.MT_Attack)
+        if (model.missileType == ModelMissile.MissileType.MT_Attack)
         {
             // Every grid item is assumed to be a ModelBlock; any other type makes the cast null
             // and the call throws.
-            gridItemInfoes.ApplyAllItem(a => (a.Key.ModelItemBase as ModelBlock).GetAttack(a.Value));
+            gridItemInfoes.ApplyAllItem(a => (a.Key.mod as ModelBlock).GetAttack(a.Value));
         }
-        else if(model.CurMissileType == ModelMissile.MissileType.MT_Frozen)
+        else if(model.missileType == ModelMissile.MissileType.MT_Frozen)
         {
-            gridItemInfoes.ApplyAllItem(a => (a.Key.ModelItemBase as ModelBlock).Frozen(a.Value, model.FrozenTime));
+            gridItemInfoes.ApplyAllItem(a => (a.Key.mod as ModelBlock).Frozen(a.Value, model.effectTime));
         }
     }
 }

@@ -42,7 +42,7 @@ public class CtrScreenBeClick : Controller
         Vector3 targetPos = pos.ToScenePos();
         if (ManagerBattlefield.Instance != null)
         {
-            if (ManagerBattlefield.Instance.IsFinishBattle || ToolSingleton<ManagerGameState>.Instance.GameState != GameState.GS_Game_Play)
+            if (ManagerBattlefield.Instance.IsBattleOver || ToolSingleton<ManagerGameState>.Instance.GameState != GameState.GS_Game_Play)
                 return;
         }
         

@@ -56,7 +56,7 @@ public class CtrUnitAttack : Controller
         attackUnit.GetAttack(attackVal);
         UIGame game = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
         // No null check on the game window, unlike UnitDieHandle; this throws if it is closed.
-        game.UpdateHPBar(attackUnit.UniqueID,attackUnit.Hp);
+        game.UpdateHPBar(attackUnit.HardBlood,attackUnit.MaxBlood);
     }
 
     private void AttackBossHandle(object[] args)

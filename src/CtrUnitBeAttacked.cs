@@ -64,7 +64,7 @@ public class CtrUnitBeAttacked : Controller
 
         // 1024 is layer bit 10, a different layer from the missile blast; hit colliders must carry
         // a View.
-        Collider[] gos = Physics.OverlapSphere(pos, model.ExRange, 1024);
+        Collider[] gos = Physics.OverlapSphere(pos, model.splashRadius, 1024);
 
         foreach(Collider item in gos)
         {
@@ -72,7 +72,7 @@ public class CtrUnitBeAttacked : Controller
 
             if (modelUnit == null)
                 continue;
-            ModelBattlefield.Instance.modelMilitary.UnitGetAttack(modelUnit, model.ExAttack);
+            ModelBattlefield.Instance.modelMilitary.UnitGetAttack(modelUnit, model.splashDamage);
         }
     }
 }

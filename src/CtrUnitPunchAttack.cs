@@ -47,7 +47,7 @@ public class CtrUnitPunchAttack : Controller
         Dictionary<GridItemInfo, int> gridItemInfoes = new Dictionary<GridItemInfo, int>();
         gridInfoList.ApplyAllItem(item =>
             {
-                item.GridItemInfoList.ApplyAllItem(b =>
+                item.listAttachBody.ApplyAllItem(b =>
                     {
                         if (!gridItemInfoes.ContainsKey(b))
                         {
@@ -57,6 +57,6 @@ public class CtrUnitPunchAttack : Controller
                 
             });
 
-        gridItemInfoes.ApplyAllItem(a => (a.Key.ModelItemBase as ModelBlock).GetAttack(a.Value));
+        gridItemInfoes.ApplyAllItem(a => (a.Key.mod as ModelBlock).GetAttack(a.Value));
     }
 }

@@ -42,7 +42,7 @@ public class DefenseAIArcherAttack : DefenseAIAttack  {
 
 	protected override void AttackTarget()
 	{
-		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(_modelBullet.PrefabPath);
+		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(_modelBullet.BulletPath);
 		ViewDefenseBullet temp = bullet.GetComponent<ViewDefenseBullet>();
 		temp.Init( _modelBullet );
 		temp.transform.position = _creatNode.position;

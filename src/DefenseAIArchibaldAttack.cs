@@ -13,7 +13,7 @@ public class DefenseAIArchibaldAttack : DefenseAIAttack  {
 	{
 		
 		// A bullet is fired only when the target passes CheckTargetAvailable.
-		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(_modelBullet.PrefabPath);
+		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(_modelBullet.BulletPath);
 		ViewDefenseBullet temp = bullet.GetComponent<ViewDefenseBullet>();
 		temp.Init( _modelBullet );
 		temp.transform.position = _creatNode.position;

@@ -12,7 +12,7 @@ public class DefenseAIArtilleryAttack : DefenseAITargetsAttack  {
 	protected override void AttackTarget()
 	{
 		//发射炮弹，创建之
-		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(_modelBullet.PrefabPath);
+		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(_modelBullet.BulletPath);
 		ViewFireBullet temp = bullet.GetComponent<ViewFireBullet>();
 		temp.Init( _modelBullet );
 		temp.transform.position = _creatNode.position;

@@ -19,7 +19,7 @@ public class DefenseAIBombAttack : DefenseAITargetsAttack {
 			state._floatValue = _offsetx;
 			temp.ModelState.ChangeState (temp.GetState (StateEnum.State_Repel) , state);
 			// Damage goes through an event carrying the bullet's atk, not through a direct call.
-			Core.MVC.NotifyManager.RaiseEvent (EventTypes.UnitBeAttacked , new object[]{ temp.MyModel , _modelBullet._atk} );
+			Core.MVC.NotifyManager.RaiseEvent (EventTypes.UnitBeAttacked , new object[]{ temp.MyModel , _modelBullet.splashDamage} );
 		}
 		// Targets are cleared after the blast, so each unit is hit once.
 		_targets.Clear ();

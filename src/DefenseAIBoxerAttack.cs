@@ -72,7 +72,7 @@ public class DefenseAIBoxerAttack : DefenseAIAttack
         {
             return;
         }
-        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(DefenseBullet.ConfigId);
+        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(DefenseBullet.BulletPath);
         ViewBoxerBullet bulletView = bullet.GetComponent<ViewBoxerBullet>();
         bulletView.Init(DefenseBullet);
         bulletView.transform.position = fireAnchor.position;

@@ -38,7 +38,7 @@ public class DefenseAICannonAttack : DefenseAIAttack
 
     protected override void AttackTarget()
     {
-        GameObject bullet = AssetPrefabFactory.Instance.GetAsset(DefenseBullet.ConfigId);
+        GameObject bullet = AssetPrefabFactory.Instance.GetAsset(DefenseBullet.BulletPath);
         ViewDefenseBullet view_bullet = bullet.GetComponent<ViewDefenseBullet>();
         view_bullet.Init(DefenseBullet);
         view_bullet.transform.position = fireAnchor.position;

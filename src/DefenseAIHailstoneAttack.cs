@@ -32,7 +32,7 @@ public class DefenseAIHailstoneAttack : DefenseAIAttack
 
     protected override void AttackTarget()
     {
-        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(DefenseBullet.ConfigId);
+        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(DefenseBullet.BulletPath);
         ViewHailstoneBullet bulletView = bullet.GetComponent<ViewHailstoneBullet>();
         bulletView.Init(DefenseBullet);
         bulletView.transform.position = fireAnchor.position;

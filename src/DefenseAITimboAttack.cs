@@ -14,7 +14,7 @@ public class DefenseAITimboAttack : DefenseAITargetsAttack
 
     protected override void AttackTarget()
     {
-        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(bulletCfg.ConfigId);
+        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(bulletCfg.BulletPath);
         ViewTimboBullet bulletView = bullet.GetComponent<ViewTimboBullet>();
         bulletView.Init(bulletCfg);
         bulletView.transform.position = attackPivot.position;

@@ -14,7 +14,7 @@ public class DefenseAITornadoAttack : DefenseAITargetsAttack
 
     protected override void AttackTarget()
     {
-        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(bulletCfg.ConfigId);
+        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(bulletCfg.BulletPath);
         ViewTornadoBullet bulletView = bullet.GetComponent<ViewTornadoBullet>();
         bulletView.Init(bulletCfg);
         bulletView.transform.position = attackPivot.position;

@@ -31,7 +31,7 @@ public class FlyAttack : AttackState
 	public IEnumerator DelayFire(object o)
 	{
 		// 子弹对象池 只能是对象池生成
-		GameObject obj = AssetPrefabFactory.Instance.GetAsset(bulletModel.bulletPoolID);
+		GameObject obj = AssetPrefabFactory.Instance.GetAsset(bulletModel.BulletPath);
 		// Kept inactive while being set up so it does not update halfway through setup.
 		obj.SetActive(false);
 		ViewUnitBullet view= obj.GetComponent<ViewUnitBullet>();

@@ -19,7 +19,7 @@ public class FlyMove : MoveState
     {
         base.Enter(unit, param);
 
-        _searchRadius = (unit.MyModel as ModelUnit).range;
+        _searchRadius = (unit.MyModel as ModelUnit).AttackRange;
 
         SearchTarget();
     }

@@ -9,7 +9,7 @@ public class GameOverState : StateBase<ViewUnit>
     public override void Enter(ViewUnit unit, StateParam param)
     {
         // On a loss only the defending layer celebrates; on a win every unit plays the win pose.
-        if (!ModelBattlefield.Instance.m_battleResult.m_isWin)
+        if (!ModelBattlefield.Instance.modelBattle.CastleWin)
         {
             if (unit.gameObject.layer == LayerMask.NameToLayer(Layers.DefensMilitary.ToString()))
             {

@@ -33,8 +33,8 @@ public class GeBulinMoveState : MoveState
         // Rays are cast from the head-ray transform, not the unit root.
         m_tranUnit = unit.m_tranHeadRay;
         _maskBlock = 1024;
-        _speed = (unit.MyModel as ModelUnit).ratePlusDie;
-        _searchRadius = (unit.MyModel as ModelUnit).range;
+        _speed = (unit.MyModel as ModelUnit).Speed;
+        _searchRadius = (unit.MyModel as ModelUnit).AttackRange;
         _isForwardBlock = false;
 
         dir = UnitDirection.Right;

@@ -17,7 +17,7 @@ public class IcePenguinMove : MoveState
     {
         base.Enter(unit, param);
 
-        _searchRadius = (unit.MyModel as ModelUnit).range;
+        _searchRadius = (unit.MyModel as ModelUnit).AttackRange;
         dir = UnitDirection.Left;
 
         SearchTarget();

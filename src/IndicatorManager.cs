@@ -61,7 +61,7 @@ public class IndicatorManager : MonoBehaviour {
         ModelCoreDefense model = machine.MyModel as ModelCoreDefense;
 		// The attack range is treated as a radius, so circular shapes are scaled to 2 * range; for
 		// example, a range of 3 gives a 6 by 6 indicator.
-		float layerScale=model.attackRange;
+		float layerScale=model.AttackRange;
 
         // seek chooses the shape: 1 circle, 2 cone, 3 and 4 rectangle, 5 its own prefab; any other
         // value shows nothing.

@@ -14,6 +14,10 @@ public class ManagerBattlefield : BattleBase {
 
 	private int SaveSceneLevel;
 
+	// The enemy being looked over; UIGame hides the castle level label while it is set. Nothing
+	// sets it yet, so it stays null.
+	public GameObject LookEnemy;
+
 	#region Battle_API
 	private void Awake() {
 		_Instance = this;
@@ -63,7 +67,7 @@ public class ManagerBattlefield : BattleBase {
 		this.SaveSceneLevel++;
 		ToolSingleton<LevelManager>.Instance.CurrentLevel = this.SaveSceneLevel;
 		// Reset before rebuilding so the new battle's base-destroyed state starts fresh.
-		_BDestroyBaseEnd = false;
+		mIsBattleOver = false;
 
 		int scene = this.SaveSceneLevel + (UILevelWindow.IsGeneral() ? 1000 : 2000);
 
@@ -116,13 +120,13 @@ public class ManagerBattlefield : BattleBase {
 	public IEnumerator ShowResult(System.Object o) {
 		ManagerController.Instance.ReleaseCTR((int)ManagerController.CtrIndex.CtrIndex_Battlefield);
 
-		// The unlock reward window appears only when the map has a reward, names something to
+		// The unlock reward window appears only after a win, when the map names something to
 		// unlock, and the level played is the furthest reached. Replays get the plain result.
-		if(ModelBattlefield.Instance.MapData.HaveReward
-		   && ModelBattlefield.Instance.MapData.UnlockMilitary() != string.Empty
+		if(ModelBattlefield.Instance.modelBattle.CastleWin
+		   && ModelBattlefield.Instance.modelCastle.UnlockMilitary() != string.Empty
 		   && ToolSingleton<LevelManager>.Instance.CurrentLevel == ToolSingleton<LevelManager>.Instance.passMapLevel) {
 			UIManager.GetInstance().ShowWindow(WindowID.WindowID_Unlock, null);
-			string assetName = ModelBattlefield.Instance.MapData.UnlockMilitary();
+			string assetName = ModelBattlefield.Instance.modelCastle.UnlockMilitary();
 
 			UIUnlock UIU = UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Unlock) as UIUnlock;
 			UIU.SetIcon(assetName);

@@ -128,7 +128,7 @@ public class ManagerResource
     /// </summary>
     IEnumerator LoadResource_Impl(string path, CoroutineParam aa)
     {
-        aa.result = Resources.Load(path);
+        aa.myParam = Resources.Load(path);
         yield break;
     }
     #region  单例

@@ -101,7 +101,7 @@ public class ManagerSound : ToolSingleton<ManagerSound>
 			CoroutineParam cop = new CoroutineParam();
 			yield return ManagerResource.GetInstance().LoadResource(fileName, cop);
 
-			audioclip = (AudioClip)cop.result;
+			audioclip = (AudioClip)cop.myParam;
 			//未找到 加入不存在列表 跳出
 			if(audioclip == null)
 			{
@@ -115,7 +115,7 @@ public class ManagerSound : ToolSingleton<ManagerSound>
 			}
 		}
 		// On a miss aa.result stays null, which callers treat as no sound.
-		aa.result = audioclip;		
+		aa.myParam = audioclip;		
 	}
 
     #region  背景音乐
@@ -133,7 +133,7 @@ public class ManagerSound : ToolSingleton<ManagerSound>
         
         CoroutineParam cop = new CoroutineParam();
         yield return this.GetSound(fileName, cop);
-        backgroundMusic = (AudioClip)cop.result;
+        backgroundMusic = (AudioClip)cop.myParam;
 
         //未能读取
 		if(backgroundMusic == null)
@@ -180,7 +180,7 @@ public class ManagerSound : ToolSingleton<ManagerSound>
 
         CoroutineParam cop = new CoroutineParam();
         yield return this.GetSound(fileName, cop);
-        sound = (AudioClip)cop.result;
+        sound = (AudioClip)cop.myParam;
         //未读取到声音文件
         if(sound == null || !soundOn)
 		{		

@@ -20,6 +20,7 @@ public class ModelBattlefield : Core.MVC.Model
 	public ModelRecord modelRecord;
 	public ModelMilitary modelMilitary;
 	public ModelInventory modelInventory;
+	public ModelBattle modelBattle;
 
 	private string curEditBattlefield;
 
@@ -50,6 +51,7 @@ public class ModelBattlefield : Core.MVC.Model
         modelRecord = new ModelRecord();
         modelMilitary = new ModelMilitary();
         modelInventory = new ModelInventory();
+        modelBattle = new ModelBattle();
         curStarNum = 0;
 
         // Castle and inventory each load the same table row by battlefield key; grid is
@@ -71,6 +73,7 @@ public class ModelBattlefield : Core.MVC.Model
         modelRecord = null;
         modelMilitary = null;
         modelInventory = null;
+        modelBattle = null;
 	}
 
 	#endregion

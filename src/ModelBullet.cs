@@ -8,6 +8,8 @@ public class ModelBullet : Model
     public int splashDamage;
     public int promoteAngle;
     public float flyingSpeed;
+    public int Damage2;          // attack speed slowed by, in percent
+    public float RecoveryTime;   // seconds a slow or a paralysis lasts
 
     public ModelBullet()
     {
@@ -39,5 +41,7 @@ public class ModelBullet : Model
         splashDamage = template.Damage;
         promoteAngle = template.promoteAngle;
         flyingSpeed = template.Speed;
+        Damage2 = template.Damage2;
+        RecoveryTime = template.RecoveryTime;
     }
 }

@@ -201,7 +201,7 @@ public class ModelCastle : Core.MVC.Model
 		{
 			foreach (ModelUnit unit in militarys)
 			{
-				if (!unit.isExist)
+				if (!unit.IsLife)
 				{
 					continue;
 				}
@@ -336,9 +336,9 @@ public class ModelCastle : Core.MVC.Model
     {
         foreach (var item in militarys)
         {
-            if (int.Parse(item.ConfigList).IsDefenseMilitary())
+            if (int.Parse(item.Name).IsDefenseMilitary())
             {
-                return int.Parse(item.ConfigList);
+                return int.Parse(item.Name);
             }
         }
         return 0;

@@ -15,8 +15,13 @@ public class ModelDefense : ModelBuilding
         base.Init(buildingId, roomId,BuildingTypes.Defense);
         InitBlockData(playerId, templateId, templateDefense.Path_01);
         RoomDatas data = CsvDoubleKeyManager.Instance.GetData<RoomDatas>(playerId, int.Parse(templateId));
-        (mMCData as ModelCoreDefense).InitDefense(data.defLevel, templateDefense.maxLevel, data.bulletType.ToString(), templateDefense.Cost,
+        (Core as ModelCoreDefense).InitDefense(data.defLevel, templateDefense.maxLevel, data.bulletType.ToString(), templateDefense.Cost,
             templateDefense.missileItemNumber);
+        ModelCoreDefense core = Core as ModelCoreDefense;
+        core.seek = templateDefense.seek;
+        core._height = templateDefense._height;
+        core.min_distince = templateDefense.min_distince;
+        core.continueAttackInterval = templateDefense.continueAttackInterval;
     }
 }
 
@@ -36,8 +41,8 @@ public class ModelRoom : ModelBuilding
     /// </summary>
     public void Init(int playerId, string templateID,int buildingId,int roomId)
     {
-        _id = buildingId;
-        _roomID = roomId;
+        Col = buildingId;
+        Row = roomId;
         roomID = templateID;
         int spoils = 0;
         int room = int.Parse(templateID);
@@ -53,7 +58,7 @@ public class ModelRoom : ModelBuilding
         TemplateRoom template = CsvManager.Instance.GetData<TemplateRoom>(templateID);
         base.Init(buildingId, roomId, type);
         InitBlockData(playerId, templateID, template.Path_01);
-        (mMCData as ModelCoreRoom).InitSpoils(spoils);
+        (Core as ModelCoreRoom).InitSpoils(spoils);
     }
 
     public BuildingTypes RoomType

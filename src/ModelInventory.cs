@@ -316,6 +316,7 @@ public class ModelInventory : Core.MVC.Model
                 // The balance is not checked again here; CanUseInventory is expected to have been
                 // called first.
                 currentiron-=int.Parse(cost[useCount]);
+                ModelBattlefield.Instance.modelBattle.costGold += int.Parse(cost[useCount]);
                 int goldId = 50001;
                 PlayerPrefs.SetInt(goldId.ToString(),currentiron);
                 dicMissileUsedCount[id]++;

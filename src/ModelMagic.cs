@@ -16,6 +16,9 @@ public class ModelMagic : Core.MVC.Model
     private int magicId;
 	
     private EffectProp effectProp;
+
+    // Radius the spell reaches around its target.
+    public int attack_range;
 	#region Constructors
 
 	public ModelMagic()
@@ -56,6 +59,7 @@ public class ModelMagic : Core.MVC.Model
         // The table's cdTime doubles as this spell's duration.
         magicTime = effectProp.cdTime;
         magicId = effectProp.effectType;
+        attack_range = effectProp.buildingDamage;
     }
 
     public Vector3 Start

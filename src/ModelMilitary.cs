@@ -162,7 +162,7 @@ public class ModelMilitary : Core.MVC.Model
     /// <param name="attackValue"> The attack value.</param>
     public void UnitGetAttack(ModelUnit modelUnit, int attackValue)
     {
-        if (modelUnit == null || !modelUnit.isExist)
+        if (modelUnit == null || !modelUnit.IsLife)
         {
             return;
         }
@@ -170,10 +170,10 @@ public class ModelMilitary : Core.MVC.Model
 
 		// The unit count drops only when this hit kills the unit, so it is never decremented
 		// twice.
-		if (!modelUnit.isExist)
+		if (!modelUnit.IsLife)
 		{
 			unitCount--;
-			RaiseEvent(EventTypes.MilitaryDie, new object[]{ modelUnit.ConfigList});
+			RaiseEvent(EventTypes.MilitaryDie, new object[]{ modelUnit.Name});
 			if (EmptyMilitary)
 			{
 				RaiseEvent(EventTypes.AttackItemClear);
@@ -183,7 +183,7 @@ public class ModelMilitary : Core.MVC.Model
 
     public void UnitAddAttack(ModelUnit modelUnit, int time, float odds)
     {
-		if (modelUnit == null || !modelUnit.isExist)
+		if (modelUnit == null || !modelUnit.IsLife)
 		{
 			return;
 		}
@@ -195,7 +195,7 @@ public class ModelMilitary : Core.MVC.Model
     /// <param name="addBlood"> The add blood.</param>
     public void UnitBloodReturn(ModelUnit modelUnit, int addBlood)
     {
-		if (modelUnit == null || !modelUnit.isExist)
+		if (modelUnit == null || !modelUnit.IsLife)
 		{
 			return;
 		}
@@ -204,7 +204,7 @@ public class ModelMilitary : Core.MVC.Model
 
     public void UnitRepel(ModelUnit modelUnit, float distance, int effectType)
     {
-        if (!modelUnit.isExist)
+        if (!modelUnit.IsLife)
         {
             return;
         }
@@ -213,7 +213,7 @@ public class ModelMilitary : Core.MVC.Model
 
     public void SubAttackSpeed(ModelUnit modelUnit, int time, float per)
     {
-        if (!modelUnit.isExist)
+        if (!modelUnit.IsLife)
         {
             return;
         }
@@ -223,7 +223,7 @@ public class ModelMilitary : Core.MVC.Model
 
     public void StopMove(ModelUnit modelUnit, float time)
     {
-        if (!modelUnit.isExist)
+        if (!modelUnit.IsLife)
         {
             return;
         }

@@ -26,6 +26,10 @@ public class ModelMissile : Core.MVC.Model
 
 	public int BombForce;
 
+	// Half extents of the cross-shaped hit, used when the blast radius is 0.
+	public int ExplodeWidth;
+	public int ExplodeHeight;
+
 	private string strMissileName;
 	#endregion
 	#region Constructors
@@ -72,6 +76,8 @@ public class ModelMissile : Core.MVC.Model
 		// error.
 		missileType = (MissileType)missileTemplate.MissileKind;
 		effectTime = missileTemplate.effectTime;
+		ExplodeWidth = missileTemplate.ExplodeWidth;
+		ExplodeHeight = missileTemplate.ExplodeHeight;
     }
 
     public Vector3 Start

@@ -11,6 +11,10 @@ public class ModelUnit : Model {
 
 	public ModelBullet modelBullet;
 
+	// Attack animation index and attack type; no table column sets them, so both stay 0.
+	public int atnIndex;
+	public int attackType;
+
 	private float _speed;
 	private float _attackSpeed;
 	private float _attackRange;

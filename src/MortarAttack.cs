@@ -20,7 +20,7 @@ public class MortarAttack : TowerAttack
 
     protected override void AttackTarget()
     {
-        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(attach_bulletCfg.ConfigId);
+        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(attach_bulletCfg.BulletPath);
         ViewMortarBullet mortarView = bullet.GetComponent<ViewMortarBullet>();
         mortarView.Init(attach_bulletCfg);
         mortarView.transform.position = attach_firePos.position;

@@ -24,8 +24,8 @@ public class MoveState : StateBase<ViewUnit> {
 		// Layers 11 and 14 to 18 count as things to stop at; bit 17 is also probed alone and bits
 		// 16 and 17 are the blockers used for snapping back.
 		layerMask = (1 << 11) | (1 << 14) | (1 << 15) | (1 << 16) | (1 << 17) | (1 << 18);
-		speed = ((ModelUnit)owner.MyModel).moveSpeed;
-		attackRange = ((ModelUnit)owner.MyModel).moveRange;
+		speed = ((ModelUnit)owner.MyModel).Speed;
+		attackRange = ((ModelUnit)owner.MyModel).AttackRange;
 		owner.PlayAnim (UnitAnimStates.move, true);
 		this.FindDirection (owner);
 	}

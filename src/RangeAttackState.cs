@@ -46,7 +46,7 @@ public class RangeAttackState : AttackState {
 	}
 
 	public IEnumerator DelayFire (object param) {
-		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset (modelBullet.url);
+		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset (modelBullet.BulletPath);
 		// 避免object的awake和start在inited设置之前就执行
 		bullet.SetActive (false);
 		ViewUnitBullet bulletView = bullet.GetComponent<ViewUnitBullet> ();

@@ -34,7 +34,7 @@ public class SingleGridInfo
     {
         GridItemType type = gridItemType;
         // The lambda parameter shadows the field name but refers to each item.
-        return mAttachBodyList.Exists(mAttachBodyList => mAttachBodyList.belongType == type);
+        return mAttachBodyList.Exists(mAttachBodyList => mAttachBodyList.type == type);
     }
 
     public void AddItem(GridItemInfo gridItemInfo)

@@ -25,11 +25,11 @@ public abstract class TowerAttack : StateBase<ViewBuilding>
     public override void Enter(ViewBuilding owner, StateParam param)
     {
         attach_firePos = (owner as ViewDefense).attack.attach_bulletFirePosition;
-        var cfg = (owner.MyModel as ModelBuilding).attach_DefenseConfig as ModelCoreDefense;
-        attach_bulletCfg = cfg.attach_bulletCfg;
+        var cfg = (owner.MyModel as ModelBuilding).Core as ModelCoreDefense;
+        attach_bulletCfg = cfg.Bullet;
         // Despite the name, this stores max_distance unchanged, not squared.
-        attach_AttackRadiusSqrt = cfg.max_distance;
-        attach_CD = cfg.attack_interval;
+        attach_AttackRadiusSqrt = cfg.AttackRange;
+        attach_CD = cfg.AttackInterval;
 
         attach_target = owner.attach_StateMachine.GetTarget(0);
         // GetTarget(0) must not be null here, or this line throws.

@@ -19,10 +19,10 @@ public abstract class TowerSearch : StateBase<ViewBuilding>
         // The layer mask is fixed here and is not read from the configuration.
         attach_layerMask = 1024;
         attach_pivotTransform = (owner as ViewDefense).attack.attach_bulletFirePosition;
-        var cfg = (owner.MyModel as ModelBuilding).attach_DefenseConfig as ModelCoreDefense;
+        var cfg = (owner.MyModel as ModelBuilding).Core as ModelCoreDefense;
         // The search radius and cooldown are the same values as the attack's range and interval.
-        attach_SearchRadius = cfg.max_distance;
-        attach_SearchCD = cfg.attack_interval;
+        attach_SearchRadius = cfg.AttackRange;
+        attach_SearchCD = cfg.AttackInterval;
     }
 
     public override void Excute(ViewBuilding owner, float time)

@@ -93,7 +93,7 @@ public class UIActivityResult : UIBaseWindow, IWindowAnimation
 			Destroy(_cloneTarget.gameObject);
 		}
 
-		if (ModelBattlefield.Instance.BattleStatus.BattleIsVictory)
+		if (ModelBattlefield.Instance.modelBattle.CastleWin)
 		{
 			Transform target = GameObject.Find("TopRight/GameTarget").transform;
 			// The battle's goal panel is copied into this popup and reset to local origin so it
@@ -234,7 +234,7 @@ public class UIActivityResult : UIBaseWindow, IWindowAnimation
 
 	private void Result(int percent)
 	{
-		if (!ModelBattlefield.Instance.BattleStatus.BattleIsVictory)
+		if (!ModelBattlefield.Instance.modelBattle.CastleWin)
 		{
 			_fail.SetActive(true);
 			_victory.SetActive(false);

@@ -169,7 +169,7 @@ public class UIGame : UIBaseWindow
         tableUI.Init(ModelBattlefield.Instance.modelInventory);
         tableUI.SetRemoveItemFun(RemoveAttackItem);
         selectUI.Init(ModelBattlefield.Instance.modelInventory);
-        mTarget.Init(ModelBattlefield.Instance.ModelBattlefieldTargetList);
+        mTarget.Init(ModelBattlefield.Instance.modelCastle);
         mTarget.gameObject.SetActive(true);
 
         TemplateCastleMap data = CsvManager.Instance.GetData<TemplateCastleMap>(ModelBattlefield.Instance.CurEditBattlefield);
@@ -203,11 +203,11 @@ public class UIGame : UIBaseWindow
 
         btnStart.SetActive(true);
 
-        itemGold.Init(ModelBattlefield.Instance.ModelBattlefieldPlayer, SourceTypes.Gold);
+        itemGold.Init(ModelBattlefield.Instance.modelRecord, SourceTypes.Gold);
 
         //boss通用血条
         bossHpBar.gameObject.SetActive(false);
-        int bossId = ModelBattlefield.Instance.ModelBattlefieldRoomDataManager.GetBossId();
+        int bossId = ModelBattlefield.Instance.modelCastle.GetBossId();
         // The boss bar always uses the level-1 HP, and current and maximum start equal.
         TemplateMilitary militaryData = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(bossId, 1);//boss取1级的血量
         bossHpBar.InitBoosBar(militaryData._maxHp, militaryData._maxHp, militaryData.Name);

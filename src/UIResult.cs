@@ -90,7 +90,7 @@ public class UIResult : UIBaseWindow, IWindowAnimation {
 		result.Result (gameUI.UI_GameTarget.GetTargetFinishCount());
 		gameUI .HideCountdown();
 		// Next is offered only after a win below the max level.
-		bool isNext = (LevelManager.Instance.CurrentLevel < LevelManager.Instance.GetMaxLevel()) && ModelBattlefield.Instance.State.IsSucceed;
+		bool isNext = (LevelManager.Instance.CurrentLevel < LevelManager.Instance.GetMaxLevel()) && ModelBattlefield.Instance.modelBattle.CastleWin;
         if (UILevelWindow.IsGeneral())
         {
 			btnNextLevel.SetActive(isNext);
@@ -105,7 +105,7 @@ public class UIResult : UIBaseWindow, IWindowAnimation {
 		if(OldCheck!=null){
 			GameObject.DestroyObject(OldCheck.gameObject);
 		}
-		if(ModelBattlefield.Instance.State.IsSucceed)
+		if(ModelBattlefield.Instance.modelBattle.CastleWin)
 		{
 			// The in-game target is cloned under this window's target node, copying the node's
 			// rotation and scale, so it shows with the result.
@@ -122,7 +122,7 @@ public class UIResult : UIBaseWindow, IWindowAnimation {
 
         // Strategy is offered only in general mode when next isn't available and the state allows
         // strategy.
-        btnStrategy.SetActive(UILevelWindow.IsGeneral() && !isNext && ModelBattlefield.Instance.State.IsStrategy());
+        btnStrategy.SetActive(UILevelWindow.IsGeneral() && !isNext && ModelBattlefield.Instance.modelCastle.IsStrategy());
 
         EnterAnimation(() => {
             result.ShowReward();
@@ -132,7 +132,7 @@ public class UIResult : UIBaseWindow, IWindowAnimation {
             // The result event is raised only on a win while the "ActivityGuidance" flag is still
             // unset (0).
             int value = PlayerPrefs.GetInt ("ActivityGuidance", 0);
-            if (value == 0 && ModelBattlefield.Instance.State.IsSucceed)
+            if (value == 0 && ModelBattlefield.Instance.modelBattle.CastleWin)
             {
                 Core.MVC.NotifyManager.RaiseEvent(EventTypes.ShowGameResult, 1);
             }

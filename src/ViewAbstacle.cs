@@ -9,6 +9,6 @@ public class ViewAbstacle : ViewDefense
     {
         base.Init(model);
 
-        attack.Init((model as ModelDefense).attach_DefenseConfig);
+        attack.Init((model as ModelDefense).Core);
     }
 }

@@ -7,7 +7,7 @@ public class ViewArcherTower : ViewDefense
     {
         base.Init(model);
 
-        attack.Init((model as ModelDefense).attach_DefenseConfig);
+        attack.Init((model as ModelDefense).Core);
 
         // Get is called on the attack's object for both AI parts before they are handed to InitAI.
         var ai_search = attack.gameObject.Get<DefenseAIArcherSearch>();

@@ -21,7 +21,7 @@ public class ViewArtilleryDefense : ViewBlock  {
 		// The model must be a ModelCoreDefense. A different model makes temp null and the next
 		// line throws.
 		ModelCoreDefense temp = _myModel as ModelCoreDefense;
-		(_AI as DefenseAITargetsAttack).Init( _creatNode, temp.acctackBulletId, temp.alertRange, temp.attackSpeed, temp.continueAttackInterval);
+		(_AI as DefenseAITargetsAttack).Init( _creatNode, temp.Bullet, temp.AttackRange, temp.AttackInterval, temp.continueAttackInterval);
 		_AI.Active();
 		if (_anim) {
 			_anim.SetBool ("attack", true);

@@ -12,7 +12,7 @@ public class ViewArtilleryTower : ViewBuilding
     {
         base.Init(model);
 
-        artillery.Init((model as ModelDefense).attach_DefenseConfig);
+        artillery.Init((model as ModelDefense).Core);
 
         var ai_attack = artillery.gameObject.GetComponent<DefenseAIArtilleryAttack>();
         artillery.InitAI(ai_attack);

@@ -23,7 +23,7 @@ public class ViewBattlefield : View
         obj_castle = new GameObject("Castle");
         ViewCastle vCastle = obj_castle.AddComponent<ViewCastle>();
         vCastle.transform.parent = transform;
-        vCastle.Init((_myModel as ModelBattlefield).oCastle);
+        vCastle.Init((_myModel as ModelBattlefield).modelCastle);
     }
     // 刷新战场上的所有怪物状态
     private void InitMilitary()
@@ -31,7 +31,7 @@ public class ViewBattlefield : View
         obj_military = new GameObject("Military");
         ViewMilitary vMilitary = obj_military.AddComponent<ViewMilitary>();
         vMilitary.transform.parent = transform;
-        vMilitary.Init((_myModel as ModelBattlefield).oMilitary);
+        vMilitary.Init((_myModel as ModelBattlefield).modelMilitary);
     }
     // 游戏结束
     public void GameOver()
@@ -92,8 +92,8 @@ public class ViewBattlefield : View
             {
                 continue;
             }
-            // Counts units whose karmaArribute equals roleid.
-            if (((ModelUnit)(units[i].MyModel)).karmaArribute.Equals(roleid))
+            // Counts units whose Name equals roleid.
+            if (((ModelUnit)(units[i].MyModel)).Name.Equals(roleid))
             {
                 count++;
             }
@@ -120,7 +120,7 @@ public class ViewBattlefield : View
             {
                 continue;
             }
-            if (((ModelRoom)(units[i].MyModel)).roomType.Equals(roomType))
+            if (((ModelRoom)(units[i].MyModel)).RoomID.Equals(roomType))
             {
                 return units[i].gameObject.transform.position;
             }

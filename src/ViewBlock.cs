@@ -51,7 +51,7 @@ public class ViewBlock : Core.MVC.View {
 		_anim = this.gameObject.GetComponentInChildren<Animator> ();
 
 		//图片要单独设置
-		string[] names = (_model as ModelBlock).modelTextures.Split(new char[]{'<'}); 
+		string[] names = (_model as ModelBlock).IcoName.Split(new char[]{'<'}); 
 		// Texture names are picked by material slot index j. modelTextures needs at least as many
 		// '<'-separated names as the largest material count on any child renderer.
 		MeshRenderer[] temps = gameObject.GetComponentsInChildren<MeshRenderer>();
@@ -87,7 +87,7 @@ public class ViewBlock : Core.MVC.View {
 	protected void RegistToGrid( GridItemType _itemType )
 	{
 		_gridItem = new GridItemInfo();
-		_gridItem.model = _myModel;
+		_gridItem.mod = _myModel;
 		_gridItem.type = _itemType;
 		foreach( Transform child in _gridNodes )
 		{
@@ -117,7 +117,7 @@ public class ViewBlock : Core.MVC.View {
 	//被挤回去的话需要保持一会时间
 	protected void CollapseHandle( object[] args )
 	{
-		float time = (_myModel as ModelBlock).collapseTime;
+		float time = (_myModel as ModelBlock).Repair_HP;
 		// Grid cells are freed halfway through the collapse time, and the block is hidden at the
 		// end.
 		Invoke("UnRegistFromGrid" , time*0.5f);
@@ -215,7 +215,7 @@ public class ViewBlock : Core.MVC.View {
 		Transform back = _axis2DFromPointBase._target2D.GetChild (1);
 		// Child index 1 of the lifebar is scaled on x to the remaining fraction. For example,
 		// 30/120 gives 0.25.
-		back.gameObject.transform.localScale = new Vector3(((MyModel as ModelBlock).Blood / (float)(MyModel as ModelBlock).maxBlood), back.gameObject.transform.localScale.y , back.gameObject.transform.localScale.z );
+		back.gameObject.transform.localScale = new Vector3(((MyModel as ModelBlock).HP_Defensive / (float)(MyModel as ModelBlock).HP_DefensiveMax), back.gameObject.transform.localScale.y , back.gameObject.transform.localScale.z );
 		_axis2DFromPointBase.SetShow (true);
 		int blood = (int)args [0];
 		if (blood <= 0) {

@@ -17,7 +17,7 @@ public class ViewBlockLifebar : Core.MVC.View {
 	{
 		base.Init(_model);
 		BindEventHandler();
-		_maxBlood = (_model as ModelBlock).maxBlood;
+		_maxBlood = (_model as ModelBlock).HP_DefensiveMax;
 		// The bar hides after 5 seconds without hits.
 		_keepLifebarTime = 5.0f;
 		_lifeSlider = this.gameObject.GetComponentInChildren<UISlider> ();

@@ -25,8 +25,8 @@ public class ViewBombBlock : ViewBlock {
 		_attackAI = _attack;
 		ModelCoreDefense temp = _myModel as ModelCoreDefense;
 		// 1 << 10 limits the search to physics layer 10.
-		_searchAI.Init( _creatNode, temp.alertRange, temp.attackSpeed, 1 << 10 );
-		_attackAI.Init( _creatNode, temp.acctackBulletId, temp.alertRange, temp.attackSpeed, temp.continueAttackInterval );
+		_searchAI.Init( _creatNode, temp.AttackRange, temp.AttackInterval, 1 << 10 );
+		_attackAI.Init( _creatNode, temp.Bullet, temp.AttackRange, temp.AttackInterval, temp.continueAttackInterval );
 		_searchAI.AddFinishAction(SearchFinish);
 		_attackAI.AddFinishAction(AttackFinish);
 		// Both AIs stay off until the block is first hit.

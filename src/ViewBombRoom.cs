@@ -14,10 +14,10 @@ public class ViewBombRoom : ViewBombDefense
     public override void Init(Model model)
     {
         base.Init(model);
-        bomb.Init((model as ModelDefense).attach_DefenseConfig);
-        ceiling.Init((model as ModelDefense).ceiling);
-        side_right.Init((model as ModelDefense).side_right);
-        side_left.Init((model as ModelDefense).side_left);
+        bomb.Init((model as ModelDefense).Core);
+        ceiling.Init((model as ModelDefense).Ground);
+        side_right.Init((model as ModelDefense).WallBottom);
+        side_left.Init((model as ModelDefense).WallTop);
 
         var ai_search = bomb.gameObject.Get<DefenseAIBombSearch>();
         var ai_boom = bomb.gameObject.Get<DefenseAIBombAttack>();
@@ -28,18 +28,18 @@ public class ViewBombRoom : ViewBombDefense
 
     void BombCoreDestory()
     {
-        (MyModel as ModelDefense).attach_DefenseConfig.GetAttack(10000);
+        (MyModel as ModelDefense).Core.GetAttack(10000);
         if (ceiling.isCreate)
         {
-            (MyModel as ModelDefense).ceiling.GetAttack(10000);
+            (MyModel as ModelDefense).Ground.GetAttack(10000);
         }
         if (side_right.isCreate)
         {
-            (MyModel as ModelDefense).side_right.GetAttack(10000);
+            (MyModel as ModelDefense).WallBottom.GetAttack(10000);
         }
         if (side_left.isCreate)
         {
-            (MyModel as ModelDefense).side_left.GetAttack(10000);
+            (MyModel as ModelDefense).WallTop.GetAttack(10000);
         }
 
         GameObject collapse = AssetPrefabFactory.Instance.GetAsset("Building/Prefab/CollapseSmoke");

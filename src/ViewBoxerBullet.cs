@@ -46,7 +46,7 @@ public class ViewBoxerBullet : View {
 		}
 
 			m_t.LookAt (m_targetPos);
-			m_t.position = Vector3.MoveTowards(m_t.position,m_targetPos,((ModelBullet)_myModel).Speed*Time.deltaTime);
+			m_t.position = Vector3.MoveTowards(m_t.position,m_targetPos,((ModelBullet)_myModel).flyingSpeed*Time.deltaTime);
 			
 			// A hit counts within 1 unit, so a fast bullet lands on the target without having to
 			// reach the exact point.
@@ -105,8 +105,8 @@ public class ViewBoxerBullet : View {
                 }
             }
             m_target.transform.position = _V;
-            if (((ModelBullet)_myModel).Damage > 0)
-                NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked, _M, ((ModelBullet)_myModel).Damage);
+            if (((ModelBullet)_myModel).splashDamage > 0)
+                NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked, _M, ((ModelBullet)_myModel).splashDamage);
             // The repel event is raised even when damage is zero and carries the final distance
             // and x direction.
             NotifyManager.RaiseEvent(EventTypes.UnitBeRepel, _M, fDis, (int)_dir.x);
@@ -122,7 +122,7 @@ public class ViewBoxerBullet : View {
 		ball.SetActive (false);
 		eff.Stop();
 		yield return new WaitForSeconds(delay);
-		ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset(((ModelBullet)_myModel).PrefabPath, gameObject);
+		ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset(((ModelBullet)_myModel).BulletPath, gameObject);
 		BeReclaimed();
 	}
 	

@@ -10,7 +10,7 @@ public class ViewBoxerTower : ViewDefense
     {
         base.Init(model);
 
-        attack.Init((model as ModelDefense).attach_DefenseConfig);
+        attack.Init((model as ModelDefense).Core);
 
         var ai_search = attack.gameObject.Get<DefenseAIBoxerSearch>();
         var ai_attack = attack.gameObject.Get<DefenseAIBoxerAttack>();

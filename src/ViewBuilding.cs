@@ -36,7 +36,7 @@ public class ViewBuilding : View
 		base.Init(m);
 		BindEventHandler();
 		
-		transform.position = ((ModelBuilding)m).BuildingPosition;
+		transform.position = ((ModelBuilding)m).Pos;
 		// 加入監視器.
         AddMonitor();
 		
@@ -80,7 +80,7 @@ public class ViewBuilding : View
         CollapseObj.SetActive(true);
         // The building returns itself to the pool here, so nothing on this view should run after
         // this call.
-        ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset(((ModelBuilding)_myModel).PrefabPath, gameObject, ((ModelBuilding)_myModel).ResourcesID);
+        ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset(((ModelBuilding)_myModel).BuildingPrefabName, gameObject, ((ModelBuilding)_myModel).Weaken);
         ToolSingleton<ManagerSound>.Instance.PlaySound("Sound/battle/building_destroyed_01", null);
         // The smoke object is handed back to the pool with a 1.0 second delay so the effect can
         // finish first.

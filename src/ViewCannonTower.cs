@@ -13,11 +13,11 @@ public class ViewCannonTower : ViewDefense
     public override void Init(Model model)
     {
         base.Init(model);
-        attack.Init((model as ModelDefense).attach_DefenseConfig);
+        attack.Init((model as ModelDefense).Core);
         attack.SetDestoryAction(CoreDestoryAction);
-        ceiling.Init((model as ModelDefense).ceiling);
-        side_right.Init((model as ModelDefense).side_right);
-        side_left.Init((model as ModelDefense).side_left);
+        ceiling.Init((model as ModelDefense).Ground);
+        side_right.Init((model as ModelDefense).WallBottom);
+        side_left.Init((model as ModelDefense).WallTop);
 
         var ai_search = attack.gameObject.Get<DefenseAICannonSearch>();
         var ai_attack = attack.gameObject.Get<DefenseAICannonAttack>();

@@ -17,25 +17,25 @@ public class ViewCastle : View
         alreadyShowGridAround = false;
 
         // 构造房间视图
-        ToolExtensionMethod.ApplyAllItem((model as ModelCastle).openningLock, delegate(ModelRoom model_room)
+        ToolExtensionMethod.ApplyAllItem((model as ModelCastle).rooms, delegate(ModelRoom model_room)
         {
-            GameObject obj_room = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(model_room.prefabName);
+            GameObject obj_room = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(model_room.BuildingPrefabName);
             obj_room.transform.parent = transform;
             ViewRoom vRoom = obj_room.GetComponent<ViewRoom>();
             vRoom.Init(model_room);
         });
         // 构造建筑物视图
-        ToolExtensionMethod.ApplyAllItem((model as ModelCastle).buildLock, delegate(ModelDefense model_build)
+        ToolExtensionMethod.ApplyAllItem((model as ModelCastle).defenses, delegate(ModelDefense model_build)
         {
-            GameObject obj_build = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(model_build.prefabName);
+            GameObject obj_build = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(model_build.BuildingPrefabName);
             obj_build.transform.parent = transform;
             ViewBuilding vBuilding = obj_build.GetComponent<ViewBuilding>();
             vBuilding.Init(model_build);
         });
         // 构造城堡守军
-        ToolExtensionMethod.ApplyAllItem((model as ModelCastle).guardLock, delegate(ModelUnit model_guard)
+        ToolExtensionMethod.ApplyAllItem((model as ModelCastle).militarys, delegate(ModelUnit model_guard)
         {
-            GameObject obj_guard = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(model_guard.prefabName);
+            GameObject obj_guard = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(model_guard.PrefabPath);
             obj_guard.transform.parent = transform;
             ViewUnit vGuard = obj_guard.GetComponent<ViewUnit>();
             vGuard.Init(model_guard);

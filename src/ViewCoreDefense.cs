@@ -16,8 +16,8 @@ public class ViewCoreDefense : ViewBlock {
 		_searchAI = _search;
 		_AI = _attack;
 		ModelCoreDefense temp = _myModel as ModelCoreDefense;
-		(_searchAI as DefenseAISearch).Init( _creatNode, temp.alertRange, temp.attackSpeed, 1 << 10 );
-		(_AI as DefenseAIAttack).Init( _creatNode, temp.acctackBulletId, temp.alertRange, temp.attackSpeed);
+		(_searchAI as DefenseAISearch).Init( _creatNode, temp.AttackRange, temp.AttackInterval, 1 << 10 );
+		(_AI as DefenseAIAttack).Init( _creatNode, temp.Bullet, temp.AttackRange, temp.AttackInterval);
 		_searchAI.AddFinishAction(SearchFinish);
 		_AI.AddFinishAction(AttackFinish);
 		// The search starts first. The attack AI is switched on only through SearchFinish.

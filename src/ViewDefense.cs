@@ -10,7 +10,7 @@ public class ViewDefense : ViewBuilding
     /// </summary>
     void Update()
     {
-        if (attack.MyModel == null || !(attack.MyModel as ModelCoreDefense).defenseAlive)
+        if (attack.MyModel == null || !(attack.MyModel as ModelCoreDefense).IAlive)
         {
             return;
         }

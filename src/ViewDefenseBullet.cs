@@ -40,7 +40,7 @@ public class ViewDefenseBullet : View
 		}
 		
 		m_t.LookAt (m_targetPos);
-		m_t.position = Vector3.MoveTowards(m_t.position,m_targetPos,((ModelBullet)_myModel).Speed*Time.deltaTime);
+		m_t.position = Vector3.MoveTowards(m_t.position,m_targetPos,((ModelBullet)_myModel).flyingSpeed*Time.deltaTime);
 		
 		// A hit counts within 1 unit of the target point.
 		if(Vector3.Distance(m_t.position,m_targetPos) <=1)
@@ -57,7 +57,7 @@ public class ViewDefenseBullet : View
 		if(m_bTrack)
 		{
 			Model _M = m_target.transform.GetComponent<View> ().MyModel;
-			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).Damage);
+			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).splashDamage);
 		}
 		StartCoroutine(DelayReclaimed(1.0f));
 	}
@@ -71,7 +71,7 @@ public class ViewDefenseBullet : View
 		// The hit effect is switched off before the bullet returns to the pool, so a reused bullet
 		// starts without it.
 		HitEff.SetActive (false);//Ani
-		ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset(((ModelBullet)_myModel).PrefabPath, gameObject);
+		ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset(((ModelBullet)_myModel).BulletPath, gameObject);
 		BeReclaimed();
 	}
 	

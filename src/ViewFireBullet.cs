@@ -28,7 +28,7 @@ public class ViewFireBullet : View
 	void Update () 
 	{
 		m_t.LookAt (m_targetPos);
-		m_t.position = Vector3.MoveTowards(m_t.position,m_targetPos,((ModelBullet)_myModel).Speed*Time.deltaTime);
+		m_t.position = Vector3.MoveTowards(m_t.position,m_targetPos,((ModelBullet)_myModel).flyingSpeed*Time.deltaTime);
 		
 		// The length swept so far is the planned distance minus the distance still left; until
 		// that is positive, nothing is hit.
@@ -63,7 +63,7 @@ public class ViewFireBullet : View
 				continue;
 			
 			Model _M = hits[i].transform.gameObject.transform.GetComponent<View> ().MyModel;
-			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).Damage);
+			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).splashDamage);
 		}
 
 		hits = Physics.RaycastAll(m_pos0,Vector3.right * dir,length,1024);
@@ -76,7 +76,7 @@ public class ViewFireBullet : View
 				continue;
 			
 			Model _M = hits[i].transform.gameObject.transform.GetComponent<View> ().MyModel;
-			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).Damage);
+			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).splashDamage);
 		}
 
 		hits = Physics.RaycastAll(m_pos2,Vector3.right * dir,length,1024);
@@ -89,7 +89,7 @@ public class ViewFireBullet : View
 				continue;
 			
 			Model _M = hits[i].transform.gameObject.transform.GetComponent<View> ().MyModel;
-			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).Damage);
+			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).splashDamage);
 		}
 		
 	}
@@ -99,7 +99,7 @@ public class ViewFireBullet : View
 		this.enabled = false;
 		eff.Stop();
 		yield return new WaitForSeconds(delay);
-		ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset(((ModelBullet)_myModel).PrefabPath, gameObject);
+		ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset(((ModelBullet)_myModel).BulletPath, gameObject);
 		BeReclaimed();
 	}
 	

@@ -40,7 +40,7 @@ public class ViewHailstoneBullet : View
 		}
 		
 		m_t.LookAt (m_targetPos);
-		m_t.position = Vector3.MoveTowards(m_t.position,m_targetPos,((ModelBullet)_myModel).Speed*Time.deltaTime);
+		m_t.position = Vector3.MoveTowards(m_t.position,m_targetPos,((ModelBullet)_myModel).flyingSpeed*Time.deltaTime);
 		
 		if(Vector3.Distance(m_t.position,m_targetPos) <=1)
 		{
@@ -54,7 +54,7 @@ public class ViewHailstoneBullet : View
 		if(m_bTrack)
 		{
 			Model _M = m_target.transform.GetComponent<View> ().MyModel;
-			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).Damage);
+			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).splashDamage);
 			NotifyManager.RaiseEvent(EventTypes.UnitSubAttackSpeed,_M,((ModelBullet)_myModel).Damage2,((ModelBullet)_myModel).RecoveryTime);
 		}
 		StartCoroutine(DelayReclaimed(1.0f));
@@ -67,7 +67,7 @@ public class ViewHailstoneBullet : View
 		eff.Stop();
 		yield return new WaitForSeconds(delay);
 		HitEff.SetActive (false);//Ani
-		ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset(((ModelBullet)_myModel).PrefabPath, gameObject);
+		ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset(((ModelBullet)_myModel).BulletPath, gameObject);
 		BeReclaimed();
 	}
 	

@@ -7,7 +7,7 @@ public class ViewHailstoneTower : ViewDefense
     {
         base.Init(model);
 
-        attack.Init((model as ModelDefense).attach_DefenseConfig);
+        attack.Init((model as ModelDefense).Core);
 
         // Wires the hailstone search and attack into the core defense.
         var ai_search = attack.gameObject.Get<DefenseAIHailstoneSearch>();

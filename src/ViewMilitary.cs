@@ -39,7 +39,7 @@ public class ViewMilitary : View
     void CreateUnit(params object[] objs)
     {
         ModelUnit ins = objs[0] as ModelUnit;
-        GameObject obj = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(ins.prefabName);
+        GameObject obj = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(ins.PrefabPath);
         obj.transform.parent = transform;
         ViewUnit unit = obj.GetComponent<ViewUnit>();
         unit.Init(ins);
@@ -64,7 +64,7 @@ public class ViewMilitary : View
         // The projectile appears 0.2666 s into the attack animation. Idle is queued 1 s after
         // that.
         yield return new WaitForSeconds(0.2666f);
-        GameObject obj = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(instance.weaponName);
+        GameObject obj = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(instance.MissileName);
         obj.GetComponent<ViewMissile>().Init(instance);
     }
 
@@ -76,7 +76,7 @@ public class ViewMilitary : View
     /// <returns></returns>
     IEnumerator StartCreateUnit(ModelUnit instance)
     {
-        GameObject obj = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(instance.prefabName);
+        GameObject obj = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(instance.PrefabPath);
         obj.transform.parent = transform;
         ViewUnit unit = obj.GetComponent<ViewUnit>();
         unit.Init(instance);
@@ -95,7 +95,7 @@ public class ViewMilitary : View
     IEnumerator FireEffect(ModelMagic instance)
     {
         string[] param;
-        param = instance.magicData.closeEffect.Split(new char[] { ';' });
+        param = instance.CastleProp.closeEffect.Split(new char[] { ';' });
         // magicEffect is ';'-separated. Only a first field of 3 plays the caster animation and
         // delay first. A non-numeric field throws.
         int tempNum = int.Parse(param[0]);
@@ -106,7 +106,7 @@ public class ViewMilitary : View
             yield return new WaitForSeconds(0.2666f);
         }
 
-        GameObject obj = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(instance.prefabName);
+        GameObject obj = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(instance.strMagicName);
         obj.GetComponent<ViewMagic>().Init(instance);
     }
 }

@@ -18,7 +18,7 @@ public class ViewMissile : View
 		indicator.SetActive(true);
 		trailParticle.Play();
 		ToolSingleton<ManagerSound>.Instance.PlaySound("Sound/battle/apple_drop");
-		CalculateAngle((_myModel as ModelMissile).basePoint, (_myModel as ModelMissile).targetPoint);
+		CalculateAngle((_myModel as ModelMissile).Start, (_myModel as ModelMissile).Dist);
 	}
 	
 	/// <summary>
@@ -75,12 +75,12 @@ public class ViewMissile : View
 			ManagerActivity.Instance.EnableShake();
 		}
 		
-		string effId = (_myModel as ModelMissile).explodeEffResID;
+		string effId = (_myModel as ModelMissile).MissileEffectName;
 		GameObject obj = AssetPrefabFactory.Instance.GetAsset(effId);
 		obj.transform.position = transform.position;
 		AssetPrefabFactory.Instance.ReclaimAsset(effId, obj, 1f);
 		
-		AssetPrefabFactory.Instance.ReclaimAsset((_myModel as ModelMissile).missileResID, gameObject, 1.5f);
+		AssetPrefabFactory.Instance.ReclaimAsset((_myModel as ModelMissile).MissileName, gameObject, 1.5f);
 		
 		// 通知表现主体苹果爆炸 爆炸范围检测由表现主体控制
 		NotifyManager.RaiseEvent(EventTypes.MissileExplode, new object[]{transform.position, _myModel});

@@ -91,7 +91,7 @@ public class ViewMortarBullet : View
 		GameObject _MissileEft = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset (_AssetPath);
 		_MissileEft.transform.position = transform.position;
 		ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset (_AssetPath, _MissileEft,1.0f);
-		ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset(((ModelBullet)_myModel).PrefabPath, gameObject);
+		ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset(((ModelBullet)_myModel).BulletPath, gameObject);
 		// The area damage event carries the explosion position and this bullet's model.
 		NotifyManager.RaiseEvent(EventTypes.UnitByRangeDamage,transform.position,_myModel);
 		ToolSingleton<ManagerSound>.Instance.PlaySound("Sound/battle/apple_bomb", null);

@@ -8,7 +8,7 @@ public class ViewMortarTower : ViewDefense
     {
         base.Init(model);
 
-        attack.Init((model as ModelDefense).attach_DefenseConfig);
+        attack.Init((model as ModelDefense).Core);
         // Add throws if these state keys were already registered by base.Init.
         m_States.Add(StateEnum.State_Search, new MortarSearch());
         // attack_point must be assigned; its position is captured once here.

@@ -18,13 +18,13 @@ public class ViewRoom : ViewBuilding
 	public override void Init(Model m)
     {
         base.Init(m);
-        VCore.Init(((ModelRoom)m).MCore);
+        VCore.Init(((ModelRoom)m).Core);
         // Destroying the core triggers CoreDestoryAction, which may bring down the side walls.
         VCore.SetDestoryAction(CoreDestoryAction);
-        VCeiling.Init(((ModelRoom)m).MCeiling);
-        VLWall.Init(((ModelRoom)m).MLWall);
-        VRWall.Init(((ModelRoom)m).MRWall);
-        Type = ((ModelRoom)m).BuildingType;
+        VCeiling.Init(((ModelRoom)m).Ground);
+        VLWall.Init(((ModelRoom)m).WallTop);
+        VRWall.Init(((ModelRoom)m).WallBottom);
+        Type = ((ModelRoom)m).RoomType;
     }
     
     /// <summary>

@@ -16,8 +16,8 @@ public class ViewTargetsDefens : ViewBlock {
 		_searchAI = _search;
 		_AI = _attack;
 		ModelCoreDefense temp = _myModel as ModelCoreDefense;
-		(_searchAI as DefenseAITargetsSearch).Init( _creatNode, temp.alertRange, temp.attackSpeed, 1 << 10 );
-		(_AI as DefenseAITargetsAttack).Init( _creatNode, temp.acctackBulletId, temp.alertRange, temp.attackSpeed, temp.continueAttackInterval);
+		(_searchAI as DefenseAITargetsSearch).Init( _creatNode, temp.AttackRange, temp.AttackInterval, 1 << 10 );
+		(_AI as DefenseAITargetsAttack).Init( _creatNode, temp.Bullet, temp.AttackRange, temp.AttackInterval, temp.continueAttackInterval);
 		_searchAI.AddFinishAction(SearchFinish);
 		(_AI as DefenseAITargetsAttack).AddFinishAction(_searchAI.Active);
 		_searchAI.Active ();

@@ -17,7 +17,7 @@ public class ViewTimboTower : ViewBuilding {
 	/// </summary>
 	public override void Init(Model m) {
 		base.Init (m);
-		AD.Init (((ModelDefense)m).AT);
+		AD.Init (((ModelDefense)m).Core);
 		DefenseAITimboAttack _AI = ToolExtensionMethod.Get<DefenseAITimboAttack>(AD.gameObject, false);
 		AD.InitAI(_AI);
 	}

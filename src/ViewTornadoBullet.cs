@@ -46,8 +46,8 @@ public class ViewTornadoBullet : ViewFireBullet
 			// see the new position.
 			hitInfoAry[i].transform.position = pos;
 			// Zero damage still repels but raises no attack event.
-			if((_myModel as ModelBullet).damage > 0) {
-				NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked, new object[]{model, (int)(_myModel as ModelBullet).damage});
+			if((_myModel as ModelBullet).splashDamage > 0) {
+				NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked, new object[]{model, (int)(_myModel as ModelBullet).splashDamage});
 			}
 			NotifyManager.RaiseEvent(EventTypes.UnitBeRepel, new object[]{model, range2, angle});
 		}
@@ -79,8 +79,8 @@ public class ViewTornadoBullet : ViewFireBullet
 			}
 
 			hitInfoAry[i].transform.position = pos;
-			if((_myModel as ModelBullet).damage > 0) {
-				NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked, new object[]{model, (int)(_myModel as ModelBullet).damage});
+			if((_myModel as ModelBullet).splashDamage > 0) {
+				NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked, new object[]{model, (int)(_myModel as ModelBullet).splashDamage});
 			}
 			NotifyManager.RaiseEvent(EventTypes.UnitBeRepel, new object[]{model, range2, angle});
 		}

@@ -16,7 +16,7 @@ public class ViewTornadoTower : ViewBuilding {
 	/// </summary>
 	public override void Init(Model m) {
 		base.Init (m);
-		AD.Init (((ModelDefense)m).AT);
+		AD.Init (((ModelDefense)m).Core);
 		DefenseAITornadoAttack _AI = AD.gameObject.GetComponent<DefenseAITornadoAttack>();
 		AD.InitAI(_AI);
 	}

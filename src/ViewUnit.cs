@@ -99,7 +99,7 @@ public class ViewUnit : View
         {
             mController = GetComponent<CharacterController>();
         }
-        prefabName = (_myModel as ModelUnit).prefabName;
+        prefabName = (_myModel as ModelUnit).PrefabPath;
         //通知绑定事件
         BindEventHandler();
 

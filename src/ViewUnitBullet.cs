@@ -57,9 +57,9 @@ public class ViewUnitBullet : View
 	public override void Init(Model md)
 	{
 		base.Init(md);
-		damage = (_myModel as ModelBullet).damage;
-		effId = (_myModel as ModelBullet).bulletPoolID;
-		speed = (_myModel as ModelBullet).bulletSpeed;
+		damage = (_myModel as ModelBullet).splashDamage;
+		effId = (_myModel as ModelBullet).BulletPath;
+		speed = (_myModel as ModelBullet).flyingSpeed;
 		crossEffId = "Bullet/Prefab/BulletCrossWall";
 	}
 	
