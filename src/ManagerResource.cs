@@ -124,7 +124,7 @@ public class ManagerResource
     }
     /// <summary>
     /// Loads synchronously; the coroutine wrapper only lets callers yield on it, with the result
-    /// placed in aa.result.
+    /// placed in aa.myParam.
     /// </summary>
     IEnumerator LoadResource_Impl(string path, CoroutineParam aa)
     {

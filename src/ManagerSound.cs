@@ -114,7 +114,7 @@ public class ManagerSound : ToolSingleton<ManagerSound>
                 _dicAudioClip.Add(fileName, audioclip);
 			}
 		}
-		// On a miss aa.result stays null, which callers treat as no sound.
+		// On a miss aa.myParam stays null, which callers treat as no sound.
 		aa.myParam = audioclip;		
 	}
 
