@@ -37,7 +37,7 @@ public class CtrGameOver : Controller
 		// Remembers the exhaustion, so a later AttackItemClear can end the game if bullets remain
 		// now.
 		this.m_isItemCount = true;
-		if (ModelBattlefield.Instance.modelBattle.NoBullet)
+		if (ModelBattlefield.Instance.modelMilitary.EmptyMilitary)
 		GameOver();
 	}
 	

@@ -45,22 +45,6 @@ public class ModelBattle : Core.MVC.Model
 		}
 	}
 
-	/// <summary> True when no missile can be thrown any more, from the level's or the kept stock. </summary>
-	public bool NoBullet
-	{
-		get
-		{
-			foreach (TemplateMissile missile in CsvManager.Instance.GetCsv<TemplateMissile>().Values)
-			{
-				if (ModelBattlefield.Instance.modelInventory.CanUseInventory(int.Parse(missile.Id)))
-				{
-					return false;
-				}
-			}
-			return true;
-		}
-	}
-
 	public void GetStarReward(int curStarNum, int num)
 	{
 		ModelBattlefield.Instance.modelCastle.GetStarReward(curStarNum, num);
