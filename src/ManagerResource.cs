@@ -124,11 +124,11 @@ public class ManagerResource
     }
     /// <summary>
     /// Loads synchronously; the coroutine wrapper only lets callers yield on it, with the result
-    /// placed in aa.result.
+    /// placed in aa.myParam.
     /// </summary>
     IEnumerator LoadResource_Impl(string path, CoroutineParam aa)
     {
-        aa.result = Resources.Load(path);
+        aa.myParam = Resources.Load(path);
         yield break;
     }
     #region  单例
