@@ -144,6 +144,8 @@ public class DataManager : ToolSingleton<DataManager>
             data.Speed = float.Parse(csv[i++]);
             data.resID = csv[i++];
             data.promoteAngle = int.Parse(empty2number(csv[i++]));
+            data.Damage2 = int.Parse(empty2number(csv[i++]));
+            data.RecoveryTime = float.Parse(empty2number(csv[i++]));
 
             // Dictionary.Add throws on a duplicate Id, so every Id in the sheet must be unique.
             bullets.Add(data.Id, data);
@@ -253,6 +255,10 @@ public class DataManager : ToolSingleton<DataManager>
             data.Level = int.Parse(csv[i++]);
             data.maxLevel = float.Parse(csv[i++]);
             data.missileItemNumber = int.Parse(empty2number(csv[i++]));
+            data.seek = int.Parse(empty2number(csv[i++]));
+            data._height = float.Parse(empty2number(csv[i++]));
+            data.min_distince = int.Parse(empty2number(csv[i++]));
+            data.continueAttackInterval = float.Parse(empty2number(csv[i++]));
 
             defenses.Add(data.Id, data);
 
@@ -288,6 +294,8 @@ public class DataManager : ToolSingleton<DataManager>
             data.attackEffect = int.Parse(empty2number(csv[i++]));
             data.missileBomb = int.Parse(empty2number(csv[i++]));
             data.effectTime = float.Parse(empty2number(csv[i++]));
+            data.ExplodeWidth = int.Parse(empty2number(csv[i++]));
+            data.ExplodeHeight = int.Parse(empty2number(csv[i++]));
             missiles.Add(data.Id, data);
         }
         CsvManager.Instance.Register<TemplateMissile>(missiles);

@@ -1,6 +1,6 @@
 /// <summary>
 /// One bullet type, keyed by Id (a unit's attribute or a defence's bulletType). The first six fields
-/// are DataManager's columns in order; resID and promoteAngle are read after them.
+/// are DataManager's columns in order; resID, promoteAngle, Damage2 and RecoveryTime are read after them.
 /// </summary>
 public class TemplateBullet
 {
@@ -15,4 +15,6 @@ public class TemplateBullet
     // Further columns, read after DataManager's.
     public string resID;            // prefab name under Bullet/Prefab/
     public int promoteAngle;
+    public int Damage2;             // attack speed slowed by, in percent
+    public float RecoveryTime;      // seconds a slow or a paralysis lasts
 }

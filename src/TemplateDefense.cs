@@ -1,6 +1,6 @@
 /// <summary>
 /// One defence building (20000-29999), keyed by Id. The first six fields are DataManager's columns in
-/// order; maxLevel and missileItemNumber are read after them.
+/// order; the others are read after them.
 /// </summary>
 public class TemplateDefense
 {
@@ -15,4 +15,8 @@ public class TemplateDefense
     // Further columns, read after DataManager's.
     public float maxLevel;          // handed to the defence core as its attack interval
     public int missileItemNumber;   // handed to the defence core as the resources needed
+    public int seek;                // range indicator shape, 1-5
+    public float _height;           // indicator height
+    public int min_distince;        // nearest distance a mortar fires at
+    public float continueAttackInterval;
 }

@@ -34,4 +34,6 @@ public class TemplateMissile : Core.CSV.BaseTemplate
     public int attackEffect;
     public int missileBomb;
     public float effectTime;        // frozen time
+    public int ExplodeWidth;        // cells a cross-shaped blast reaches sideways
+    public int ExplodeHeight;       // and up and down
 }

@@ -445,12 +445,13 @@ public enum BuildingEvents
 
 /// <summary>
 /// Numbers come from the edit-room table's type column; 1, the core, ends a battle when destroyed.
+/// A room that sets no type is an ordinary room, 0.
 /// </summary>
 public enum BuildingTypes
 {
-    Defense = 0,
+    Military = 0,
     RoomCore = 1,
-    Military = 2,
+    Defense = 2,
     Abstacle = 3,
 }
 
