@@ -13,6 +13,7 @@ public class AttackSelect : MonoBehaviour
     public GameObject objlock;
     private System.Action<int> click;
     private int selfId;
+    protected int count;
     private UILabel levelText;//等级标签
 
     void Awake()
@@ -26,9 +27,10 @@ public class AttackSelect : MonoBehaviour
     /// <summary>
     /// With addCount &gt; 0 the label shows a green "count+addCount". A count of 0 hides the label.
     /// </summary>
-    public void Init(int id, int count, string icon, bool showFrame, int openLevelMilitary, int addCount=0)
+    public void Init(int id, int count, string icon, bool showFrame, int openLevelMilitary=0, int addCount=0)
     {
         selfId = id;
+        this.count = count;
         if (addCount > 0)
         {
             lblCount.text = string.Format("{0}+{1}", count, addCount);
@@ -61,6 +63,7 @@ public class AttackSelect : MonoBehaviour
 
     public void SetCount(int count)
     {
+        this.count = count;
         lblCount.text = count.ToString();
     }
 
@@ -127,6 +130,7 @@ public class AttackSelect : MonoBehaviour
     public void Clear()
     {
         selfId = 0;
+        count = 0;
         lblCount.text = string.Empty;
         selectedFrame.SetActive(false);
         texIcon.spriteName = string.Empty;

@@ -18,7 +18,7 @@ public class CtrGameOver : Controller
 	{
 		ModelBattlefield.Instance.modelCastle.CoreDestory((string)paramList[0], (BuildingTypes)((int)paramList[1]));
 		UIGame gameWindow = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
-		gameWindow.stateHead_Obj.UpdateCastleInfo();
+		gameWindow.GameTarget.UpdateCastleInfo();
 		// A building type of 1 ends the game and empties the HP bar.
 		if ((int)paramList[1] == 1)
 		{

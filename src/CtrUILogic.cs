@@ -55,12 +55,12 @@ public class CtrUILogic : Core.MVC.Controller
         UITopbar top = (UITopbar)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_TopBar);
         if (top != null)
         {
-            top.GoldCount = countPlus.ToString();
+            top.gold = countPlus.ToString();
         }
         UIMoneyExchange shop = (UIMoneyExchange)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_MoneyExchange);
         if (shop != null)
         {
-            shop.GoldCount = countPlus.ToString();
+            shop.moneyNum = countPlus.ToString();
         }
 
         UIMilitaryUpgrade upgrade = (UIMilitaryUpgrade)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_MilitaryUpgrade);
@@ -72,7 +72,7 @@ public class CtrUILogic : Core.MVC.Controller
         UIGame game = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
         if(game != null)
         {
-            game.GoldStore = countPlus.ToString();
+            game.GoldStr = countPlus.ToString();
         }
     }
 

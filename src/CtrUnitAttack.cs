@@ -40,7 +40,7 @@ public class CtrUnitAttack : Controller
         {
             return;
         }
-        game.GamePannel.UpdateUnitLifeCount((string)args[0]);
+        game.GameTarget.UpdateUnitLifeCount((string)args[0]);
     }
 
     // 单位攻击单位

@@ -108,7 +108,7 @@ public class Guidance1 : UIBaseWindow
         attackSelect.Selected(true);
 
         UIGame uiGame = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
-        uiGame.attackUpgrade.BtnClick(go, id);
+        uiGame.selectUI.BtnClick(go, id);
         ThirdStep();
     }
     void ThirdStep()

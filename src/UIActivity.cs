@@ -12,9 +12,9 @@ public class DifficultItem : MonoBehaviour
 	public GameObject[] _starArray;
 	public GameObject _disableIcon;
 
-	private int _levelType;
+	public int _levelType;
 
-	private int _difficulyType;
+	public int _difficulyType;
 
 	private bool _isUnLock;
 

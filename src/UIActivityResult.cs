@@ -110,7 +110,7 @@ public class UIActivityResult : UIBaseWindow, IWindowAnimation
 		EnterAnimation(() =>
 		{
 			UIGame gameUi = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
-			int star = gameUi.BattleShow.GetTargetFinishCount();
+			int star = gameUi.GameTarget.GetTargetFinishCount();
 
 			gameUi.HideCountdown();
 			Result(star);

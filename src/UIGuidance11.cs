@@ -69,10 +69,10 @@ public class UIGuidance11 : UIBaseWindow
         attackSelect.Selected(true);
 
         UIGame uiGame = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
-        uiGame.attackUpgrade.BtnClick(go, id);
+        uiGame.selectUI.BtnClick(go, id);
         // SelectItem is called in addition to BtnClick so that the real list also marks the unit
         // as chosen.
-        uiGame.attackUpgrade.SelectItem(id);
+        uiGame.selectUI.SelectItem(id);
 
         Transform describeGo = GameObject.Find("BottomLeft/SelectUI/describe").transform;
         this.describeGo = GameObject.Instantiate(describeGo) as Transform;

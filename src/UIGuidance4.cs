@@ -134,8 +134,8 @@ public class UIGuidance4 : UIBaseWindow
 		attackItem.Selected(true);
 			
 		UIGame ui = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
-		ui.m_GameLeft2.BtnClick(p1, p2);
-		ui.m_GameLeft2.SelectItem(p2);
+		ui.selectUI.BtnClick(p1, p2);
+		ui.selectUI.SelectItem(p2);
 	}
 	
 	public override void HideWindow (System.Action ac = null)

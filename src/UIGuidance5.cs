@@ -161,7 +161,7 @@ public class UIGuidance5 : UIBaseWindow {
 		attackItem.Selected(true);
 			
 		UIGame ui = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
-		ui.m_GameLeft1.BtnClick(id);
+		ui.tableUI.BtnClick(id);
 	}
 	
 	/// <summary>

@@ -96,7 +96,7 @@ public class UIGuidance6 : UIBaseWindow {
 		attackItem.Selected(true);
 			
 		UIGame ui = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
-		ui.m_GameLeft1.BtnClick(p1);
+		ui.tableUI.BtnClick(p1);
 	}
 	
 	public override void HideWindow (System.Action ac = null)

@@ -145,8 +145,8 @@ public class UIGuidance8 : UIBaseWindow
 		attackItem.Selected(true);
 		
 		UIGame ui = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
-		ui.m_GameLeft2.BtnClick(p1, p2);
-		ui.m_GameLeft2.SelectItem(p2);
+		ui.selectUI.BtnClick(p1, p2);
+		ui.selectUI.SelectItem(p2);
 	}
 	
 	

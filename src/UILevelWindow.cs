@@ -203,8 +203,8 @@ public class UILevelWindow : UIBaseWindow
 		int total = 0;
         foreach (UIItemLevel level in arrLevels)
         {
-            level.LevelID = i++;
-            if (LevelManager.Instance.passMapLevel == level.LevelID)
+            level.Level = i++;
+            if (LevelManager.Instance.passMapLevel == level.Level)
             {
 				m_animalLevelWindow.transform.parent = level.gameObject.transform;
 				m_animalLevelWindow.transform.localPosition = Vector3.zero;
@@ -212,9 +212,9 @@ public class UILevelWindow : UIBaseWindow
 			int key;
 			if (IsGeneral ())
 			{
-				key = level.LevelID;
+				key = level.Level;
 			} else {
-				key = 2000 + level.LevelID;
+				key = 2000 + level.Level;
 			}
 			total += PlayerPrefs.GetInt(key.ToString (), 0);
         }

@@ -87,7 +87,7 @@ public class UIResult : UIBaseWindow, IWindowAnimation {
 		// The game window must be open and be a UIGame, or this cast fails.
 		UIGame gameUI = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
 
-		result.Result (gameUI.UI_GameTarget.GetTargetFinishCount());
+		result.Result (gameUI.GameTarget.GetTargetFinishCount());
 		gameUI .HideCountdown();
 		// Next is offered only after a win below the max level.
 		bool isNext = (LevelManager.Instance.CurrentLevel < LevelManager.Instance.GetMaxLevel()) && ModelBattlefield.Instance.State.IsSucceed;
@@ -118,7 +118,7 @@ public class UIResult : UIBaseWindow, IWindowAnimation {
     }
 
         // The in-game target is hidden after cloning so it isn't shown twice.
-        gameUI.UI_GameTarget.gameObject.SetActive(false);
+        gameUI.GameTarget.gameObject.SetActive(false);
 
         // Strategy is offered only in general mode when next isn't available and the state allows
         // strategy.

@@ -207,7 +207,7 @@ public class UIShop : UIBaseWindow, IWindowAnimation
 				UIGame uIGame = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
 				if (uIGame != null)
 				{
-					uIGame.m_itemproppool.SetItemCount(component.GetItemId(), num4);
+					uIGame.tableUI.SetItemCount(component.GetItemId(), num4);
 				}
 				num3 -= component.GetMoney();
 				PlayerPrefs.SetInt(num2.ToString(), num3);
@@ -288,7 +288,7 @@ public class UIShop : UIBaseWindow, IWindowAnimation
 						UIGame uIGame = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
 						if (uIGame != null)
 						{
-							uIGame.m_itemproppool.SetItemCount(int.Parse(current.Value.ProductKey), PlayerPrefs.GetInt(current.Value.ProductKey));
+							uIGame.tableUI.SetItemCount(int.Parse(current.Value.ProductKey), PlayerPrefs.GetInt(current.Value.ProductKey));
 						}
 					}
 				}

@@ -62,8 +62,8 @@ public class UIVipPanel : UIBaseWindow,IWindowAnimation {
                 UIGame game = UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game) as UIGame;
                 if (game)
                 {
-                    game.attachInterface.UpdateVip();
-                    game.heroInterface.UpdateItemList();
+                    game.selectUI.UpdateVip();
+                    game.tableUI.UpdateItemList();
                 }
             }
             CallDeviceAPI.GetInStance().PayStat(8, 0);
