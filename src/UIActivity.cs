@@ -12,9 +12,9 @@ public class DifficultItem : MonoBehaviour
 	public GameObject[] _starArray;
 	public GameObject _disableIcon;
 
-	public int _levelType;
+	private int _levelType;
 
-	public int _difficulyType;
+	private int _difficulyType;
 
 	private bool _isUnLock;
 
@@ -253,7 +253,7 @@ public class UIActivity : UIBaseWindow
 
 		InitWindowData();
 
-		windowID = WindowID.WindowID_Level;
+		windowID = WindowID.WindowID_Activity;
 
 
         _typeItemList = new List<TypeItem>();

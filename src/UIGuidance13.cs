@@ -76,7 +76,7 @@ public class UIGuidance13 : UIBaseWindow
         DifficultItem temp = father.GetComponent<DifficultItem>();
         // The copy is given the real item's level and type, which Instantiate does not restore on
         // its own.
-        itemBtn.GetComponent<DifficultItem>().Init(temp._levelType, temp._difficulyType);
+        itemBtn.GetComponent<DifficultItem>().Init(temp.LevelType, temp.DifficultyType);
 
         UIEventListener.Get(itemBtn.gameObject).onClick = (GameObject obj) =>
             {
