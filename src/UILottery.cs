@@ -211,7 +211,7 @@ public class UILottery : UIBaseWindow, IWindowAnimation
         {
             // Diamonds raise their own event with the amount. Gold only signals a refresh, and
             // other rewards raise nothing.
-            NotifyManager.RaiseEvent(EventTypes.DiamondChange, (int)count, true, (int)(rewardId), count);
+            NotifyManager.RaiseEvent(EventTypes.DiamondChange, (int)count, true, (int)(rewardId), (int)count);
         }
 
         if (countUdapte.ContainsKey(rewardId))

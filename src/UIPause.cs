@@ -52,15 +52,15 @@ public class UIPause : UIBaseWindow, IWindowAnimation
 		UIEventListener.Get (Return).onClick = (GameObject go) => {
 			Time.timeScale = 1f;
             ManagerGameState.Instance.isPause = false;
-            // fromWhere is passed so the map knows where the pause came from; it stays 0 unless a
-            // show passed 2.
+            // fromWhere is passed so the map knows where the pause came from; it is 1 when the game
+            // was paused during play.
             Core.MVC.NotifyManager.RaiseEvent(EventTypes.ReturnMap, fromWhere);
 		};
 
 		UIEventListener.Get (musicBtn.gameObject).onClick = (GameObject go) => {
-			// No default here, so an unset key reads 0 and the first click sets 1; UpdateSoundBtn
-			// treats unset as 1, so the first click can leave the icon unchanged.
-			var value = PlayerPrefs.GetInt ("MusicSet");
+			// An unset key reads as 1 (on), as in UpdateSoundBtn and ManagerSound, so the first
+			// click turns it off.
+			var value = PlayerPrefs.GetInt ("MusicSet",1);
 			if(value>0)
 				value = 0;
 			else
@@ -70,7 +70,7 @@ public class UIPause : UIBaseWindow, IWindowAnimation
 		};
 
 		UIEventListener.Get (soundBtn.gameObject).onClick = (GameObject go) => {
-			var value = PlayerPrefs.GetInt ("SoundSet");
+			var value = PlayerPrefs.GetInt ("SoundSet",1);
 			if(value>0)
 				value = 0;
 			else
@@ -94,9 +94,9 @@ public class UIPause : UIBaseWindow, IWindowAnimation
 		base.ShowWindow (data);
         isAnimationIng = true;
 
-        // data is unboxed as int, so a null or non-int argument throws; fromWhere is never reset
+        // data is the game state when paused, so a null argument throws; fromWhere is never reset
         // back to 0 once set.
-        if((int)data == 2)
+        if((GameState)data == GameState.GS_Game_Play)
         {
             fromWhere = 1;
         }
