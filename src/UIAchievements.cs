@@ -49,7 +49,6 @@ public class UIAchievements : UIBaseWindow
 		base.ShowWindow(data);
 		foreach (AchvItem item in items)
 		{
-			item.gameObject.SetActive(true);
 			item.UpdateProgressBar();
 		}
 		grid.Reposition();
