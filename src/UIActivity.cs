@@ -253,7 +253,7 @@ public class UIActivity : UIBaseWindow
 
 		InitWindowData();
 
-		windowID = WindowID.WindowID_Level;
+		windowID = WindowID.WindowID_Activity;
 
 
         _typeItemList = new List<TypeItem>();
