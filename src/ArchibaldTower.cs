@@ -8,11 +8,11 @@ public class ArchibaldTower : ViewDefense  {
 	public override void Init(Core.MVC.Model _model)
 	{
 		base.Init( _model );
-		viewBlock.Init( (_model as ModelDefense).modelBlock);
+		this.attack.Init( (_model as ModelDefense).modelBlock);
 		// The AI components are taken from the block object. The false argument is passed through
 		// to ToolExtensionMethod.Get.
-		DefenseAIArchibaldSearch search = ToolExtensionMethod.Get<DefenseAIArchibaldSearch>(viewBlock.gameObject, false);
-		DefenseAIArchibaldAttack attack = ToolExtensionMethod.Get<DefenseAIArchibaldAttack>(viewBlock.gameObject, false);
-		viewBlock.InitAI( search , attack);
+		DefenseAIArchibaldSearch search = ToolExtensionMethod.Get<DefenseAIArchibaldSearch>(this.attack.gameObject, false);
+		DefenseAIArchibaldAttack attack = ToolExtensionMethod.Get<DefenseAIArchibaldAttack>(this.attack.gameObject, false);
+		this.attack.InitAI( search , attack);
 	}
 }

@@ -11,6 +11,8 @@ public abstract class AttackState : StateBase<ViewUnit> /// 攻击状态
 	protected ViewBlock vb;
 	protected ViewUnit vu;
 	protected Vector3 lastTargetPos;
+	protected int _fMin; // 伤害随机范围(含攻击加成)
+	protected int _fMax;
 
 	bool isAttackSpeedSlow;
 	float subSlowTime;
@@ -26,8 +28,10 @@ public abstract class AttackState : StateBase<ViewUnit> /// 攻击状态
 		distanceRange = (owner.MyModel as ModelUnit).attackRange;
 		atnIdx = (owner.MyModel as ModelUnit).atnIndex;
 		atkType = (owner.MyModel as ModelUnit).attackType;
+		_fMin = (owner.MyModel as ModelUnit).Atk;
+		_fMax = (owner.MyModel as ModelUnit).MaxAtk;
 		
-		target = owner.brain.GetTarget(0);
+		target = owner.mStateMachine.GetTarget(0);
 		vb = target.GetComponent<ViewBlock>();
 		vu = target.GetComponent<ViewUnit>();
 		lastTargetPos = param.targetPos;
@@ -46,7 +50,7 @@ public abstract class AttackState : StateBase<ViewUnit> /// 攻击状态
 			if(CheckTargetAvailable()) {
 				AttackTarget();
 			} else { // 寻找敌人
-				owner.brain.ChangeState(owner.GetState(StateEnum.State_Move), null);
+				owner.mStateMachine.ChangeState(owner.GetState(StateEnum.State_Move), null);
 			}
 		}
 		
@@ -54,7 +58,7 @@ public abstract class AttackState : StateBase<ViewUnit> /// 攻击状态
 			if(Time.time - subSlowTime > subSpeedVal) {
 				isAttackSpeedSlow = false;
 				subTime = 0;
-				owner.animator.speed = 1;// 攻速减慢是通过调整动画速率完成的
+				owner.skeletonAnimation.timeScale = 1;// 攻速减慢是通过调整动画速率完成的
 			}
 		}
 	}
@@ -64,6 +68,8 @@ public abstract class AttackState : StateBase<ViewUnit> /// 攻击状态
 		lastAttackTime = Time.time;
 		atkType = (owner.MyModel as ModelUnit).attackType;
 		atnIdx = (owner.MyModel as ModelUnit).atnIndex;
+		_fMin = (owner.MyModel as ModelUnit).Atk;
+		_fMax = (owner.MyModel as ModelUnit).MaxAtk;
 		
 		// Toggling off then on restarts the tag's activation.
 		if(owner.orderTag) {
@@ -87,7 +93,7 @@ public abstract class AttackState : StateBase<ViewUnit> /// 攻击状态
 		// Example: interval 2 with percent 0.5 gives subTime 3, so attacks come every 5 seconds,
 		// and the animation runs at half speed.
 		subTime = attackSpeed + attackSpeed * percent;// 降低的攻击速度时间
-		owner.animator.speed =  1 - percent;// 攻速减慢是通过调整动画速率完成的
+		owner.skeletonAnimation.timeScale =  1 - percent;// 攻速减慢是通过调整动画速率完成的
 	}
 	
 	public bool IsSubSpeed 

@@ -18,78 +18,78 @@ public class CatMoveState : MoveState
 	protected void SearchTarget() /// 寻找敌人
 	{
 		float blockRange = 0, militaryRange = 0, airRange = 0;
-		attackTarget = Vector3.zero;
+		_vecTarget = Vector3.zero;
 		
 		//防卫建筑 障碍物的需要特殊处理
-		if(Physics.Raycast(myPos.position, Vector3.right * (int)nowDirection, out hitInfo, owner.searchRange, 51200)) {
-			blockRange = Vector3.Distance(hitInfo.point, myPos.position);
+		if(Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, owner.attackRadius, 51200)) {
+			blockRange = Vector3.Distance(hitInfo.point, m_tranUnit.position);
 		}
 		if(blockRange != 0) {// 寻找到了防卫建筑
 			if(hitInfo.transform.gameObject.GetComponent<ViewUnit>()) {
-				attackTargetObj = hitInfo.transform.gameObject;
+				_goTarget = hitInfo.transform.gameObject;
 			}else {
-				attackTargetObj = hitInfo.transform.parent.gameObject;
+				_goTarget = hitInfo.transform.parent.gameObject;
 			}
-			attackTarget = hitInfo.point;
+			_vecTarget = hitInfo.point;
 		}
 		
-		if(Physics.Raycast(myPos.position, Vector3.right * (int)nowDirection, out hitInfo, owner.searchRange, 65536)) {
-			militaryRange = Vector3.Distance(hitInfo.point, myPos.position);
+		if(Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, owner.attackRadius, 65536)) {
+			militaryRange = Vector3.Distance(hitInfo.point, m_tranUnit.position);
 		}
 		if(militaryRange != 0) {
-			if(blockRange - (militaryRange - owner.militaryRadius) > distanceWithAtkObj || blockRange <= 0) {
-				attackTargetObj = hitInfo.transform.parent.gameObject;
-				attackTarget = hitInfo.point;
+			if(blockRange - (militaryRange - owner.radius) > attackRange || blockRange <= 0) {
+				_goTarget = hitInfo.transform.parent.gameObject;
+				_vecTarget = hitInfo.point;
 			}
 		}
 		
 		// 胶囊碰撞的空中单位
-		if(Physics.Raycast(myPos.position, Vector3.right * (int)nowDirection, out hitInfo, 200, 131072)) {
-			airRange = Vector3.Distance(hitInfo.point, myPos.position);
+		if(Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, 200, 131072)) {
+			airRange = Vector3.Distance(hitInfo.point, m_tranUnit.position);
 		}
 		
 		if(airRange > 0) {
 			// An air unit farther than the target already chosen is ignored.
-			if(attackTargetObj != null && airRange > Vector3.Distance(attackTarget, myPos.position)) {
+			if(_goTarget != null && airRange > Vector3.Distance(_vecTarget, m_tranUnit.position)) {
 				return;
 			}
-			attackTargetObj = hitInfo.transform.parent.gameObject;
-			attackTarget = hitInfo.point;
+			_goTarget = hitInfo.transform.parent.gameObject;
+			_vecTarget = hitInfo.point;
 			// A ground unit in front of the air target is preferred.
-			if(Physics.Raycast(myPos.position, Vector3.right * (int)nowDirection, out hitInfo, airRange, 65536)) {
-				attackTargetObj = hitInfo.transform.parent.gameObject;
-				attackTarget = hitInfo.point;
+			if(Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, airRange, 65536)) {
+				_goTarget = hitInfo.transform.parent.gameObject;
+				_vecTarget = hitInfo.point;
 			}
 		}
 		
 		//什么都没找到的情况
 		if(blockRange < 0.00001f && militaryRange < 0.00001f && airRange < 0.00001f) {
-			attackTargetObj = null;
+			_goTarget = null;
 		}
 	}
 	
 	public override void Excute (ViewUnit owner, float time)
 	{
 		// Does nothing in the air, so a falling unit neither searches nor moves.
-		if(!owner.controller.isGrounded) {
+		if(!owner.CController.isGrounded) {
 			return;
 		}
 		
 		// A target that has been deactivated triggers a new search.
-		if(attackTargetObj != null && !attackTargetObj.activeSelf) {
+		if(_goTarget != null && !_goTarget.activeSelf) {
 			SearchTarget();
 		}
 		
 		// The target is handed to the attack state through the brain's target list and targetPos.
-		if(attackTargetObj != null && Vector3.Distance(owner.transform.position, attackTarget) <= distanceWithAtkObj) {
-			owner.brain.SetTargets(new GameObject[]{attackTargetObj});
+		if(_goTarget != null && Vector3.Distance(owner.transform.position, _vecTarget) <= attackRange) {
+			owner.mStateMachine.SetTargets(new GameObject[]{_goTarget});
 			StateParam param = new StateParam();
-			param.targetPos = attackTarget;
-			owner.brain.ChangeState(owner.GetState(StateEnum.State_Attack), param);
+			param.targetPos = _vecTarget;
+			owner.mStateMachine.ChangeState(owner.GetState(StateEnum.State_Attack), param);
 		} else {
-			velocity = Vector3.zero;
-			velocity.x = (int)nowDirection * moveSpeed * Time.deltaTime;
-			owner.controller.Move(velocity);
+			_direction = Vector3.zero;
+			_direction.x = (int)dir * _speed * Time.deltaTime;
+			owner.CController.Move(_direction);
 		}
 	}
 }

@@ -55,7 +55,7 @@ public class DefenseAIArcherAttack : DefenseAIAttack  {
 		if( _closetGameObject == null ) {
 			return false;
 		}
-		if( !_closetGameObject.GetComponent<ViewUnit>().IsLife ) {
+		if( !_closetGameObject.GetComponent<ViewUnit>().isAlive ) {
 			return false;
 		}
 		// This checks the distance from the muzzle to the position recorded at the last shot, not

@@ -27,7 +27,7 @@ public class DefenseAIArchibaldAttack : DefenseAIAttack  {
 		if( _closetGameObject == null ) {
 			return false;
 		}
-		if( !_closetGameObject.GetComponent<ViewUnit>().IsLife ) {
+		if( !_closetGameObject.GetComponent<ViewUnit>().isAlive ) {
 			return false;
 		}
 		// This uses the aim point recorded at the last shot, not the live position.

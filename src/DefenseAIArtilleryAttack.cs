@@ -12,18 +12,18 @@ public class DefenseAIArtilleryAttack : DefenseAITargetsAttack  {
 	protected override void AttackTarget()
 	{
 		//发射炮弹，创建之
-		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(_modelBullet.PrefabPath);
+		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(bulletCfg.PrefabPath);
 		ViewFireBullet temp = bullet.GetComponent<ViewFireBullet>();
-		temp.Init( _modelBullet );
-		temp.transform.position = _creatNode.position;
-		Vector3 tempVector3 = _creatNode.position;
-		// The shell lands _offsetx to the left or right, depending on the sign of _dirction.
-		if( _dirction > 0 ) {
-			tempVector3.x += _offsetx;
+		temp.Init( bulletCfg );
+		temp.transform.position = attackPivot.position;
+		Vector3 tempVector3 = attackPivot.position;
+		// The shell lands maxAttackRadius to the left or right, depending on the sign of fireDirection.
+		if( fireDirection > 0 ) {
+			tempVector3.x += maxAttackRadius;
 		} else {
-			tempVector3.x -= _offsetx;
+			tempVector3.x -= maxAttackRadius;
 		}
-		temp.SetTarget( _dirction , tempVector3 , _offsetx , _range);
+		temp.SetTarget( fireDirection , tempVector3 , maxAttackRadius , attackStartRadius);
 		bullet.SetActive( true );
 	}
 

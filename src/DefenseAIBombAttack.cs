@@ -11,18 +11,18 @@ public class DefenseAIBombAttack : DefenseAITargetsAttack {
 	protected override void AttackTarget()
 	{
 		//攻击周围的目标
-		for (int i = 0; i < _targets.Count; ++i) {
-			ViewUnit temp = _targets [i].GetComponent<ViewUnit> ();
-			// Each target is pointed at the mine and pushed back by _offsetx.
-			temp.ModelState.SetTargets (new GameObject[]{ this.gameObject });
+		for (int i = 0; i < targets.Count; ++i) {
+			ViewUnit temp = targets [i].GetComponent<ViewUnit> ();
+			// Each target is pointed at the mine and pushed back by maxAttackRadius.
+			temp.mStateMachine.SetTargets (new GameObject[]{ this.gameObject });
 			StateParam state = new StateParam();
-			state._floatValue = _offsetx;
-			temp.ModelState.ChangeState (temp.GetState (StateEnum.State_Repel) , state);
+			state.targetObj = maxAttackRadius;
+			temp.mStateMachine.ChangeState (temp.GetState (StateEnum.State_Repel) , state);
 			// Damage goes through an event carrying the bullet's atk, not through a direct call.
-			Core.MVC.NotifyManager.RaiseEvent (EventTypes.UnitBeAttacked , new object[]{ temp.MyModel , _modelBullet._atk} );
+			Core.MVC.NotifyManager.RaiseEvent (EventTypes.UnitBeAttacked , new object[]{ temp.MyModel , bulletCfg._atk} );
 		}
 		// Targets are cleared after the blast, so each unit is hit once.
-		_targets.Clear ();
+		targets.Clear ();
 		ToolSingleton<ManagerSound>.Instance.PlaySound ("Sound/battle/apple_bomb", null);
 	}
 

@@ -30,17 +30,17 @@ public class DefenseAIBoxerAttack : DefenseAIAttack
     {
         // The z component is overwritten with a fixed value one unit behind the pivot, so the look
         // direction keeps a constant depth component instead of the true z offset.
-        dir = m_target.position - pivot_service_3.position;
+        dir = _attackTarget.position - pivot_service_3.position;
         dir.z = pivot_service_3.position.z - 1;
         quaternion = Quaternion.LookRotation(dir);
 
-        dir_service_1 = m_target.position - pivot_service_2.position;
+        dir_service_1 = _attackTarget.position - pivot_service_2.position;
         dir_service_1.z = pivot_service_2.position.z - 1;
         quaternion_service_1 = Quaternion.LookRotation(dir_service_1);
 
         // Flattening y makes this pivot turn only about the vertical axis, so it swings left or
         // right without pitching.
-        dir_service_2 = m_target.position - pivot_service_1.position;
+        dir_service_2 = _attackTarget.position - pivot_service_1.position;
         dir_service_2.y = 0;
         quaternion_service_2 = Quaternion.LookRotation(dir_service_2);
 
@@ -60,7 +60,7 @@ public class DefenseAIBoxerAttack : DefenseAIAttack
 
     protected override void AttackTarget()
     {
-        Vector3 dir = target.transform.position - fireAnchor.position;
+        Vector3 dir = _closetGameObject.transform.position - _creatNode.position;
         // Only the x component is kept, so the ray runs purely horizontally toward the target's
         // side.
         dir.y = dir.z = 0;
@@ -68,15 +68,15 @@ public class DefenseAIBoxerAttack : DefenseAIAttack
         RaycastHit hit;
         // Any hit on the masked layers within the distance to the target cancels the shot; the
         // cooldown timer is not reset by this return.
-        if (Physics.Raycast(fireAnchor.position, dir, out hit, Vector3.Distance(target.transform.position, fireAnchor.position), 196608))
+        if (Physics.Raycast(_creatNode.position, dir, out hit, Vector3.Distance(_closetGameObject.transform.position, _creatNode.position), 196608))
         {
             return;
         }
-        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(DefenseBullet.ConfigId);
+        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(_modelBullet.ConfigId);
         ViewBoxerBullet bulletView = bullet.GetComponent<ViewBoxerBullet>();
-        bulletView.Init(DefenseBullet);
-        bulletView.transform.position = fireAnchor.position;
-        bulletView.SetTarget(target, maxAttackRadius);
+        bulletView.Init(_modelBullet);
+        bulletView.transform.position = _creatNode.position;
+        bulletView.SetTarget(_closetGameObject, _alertRange);
         bullet.SetActive(true);
     }
 

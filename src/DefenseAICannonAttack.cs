@@ -19,10 +19,10 @@ public class DefenseAICannonAttack : DefenseAIAttack
 
     protected override bool AimTarget()
     {
-        dir = m_target.position - m_Pivot_0.position;
+        dir = _attackTarget.position - m_Pivot_0.position;
         quaternion = Quaternion.LookRotation(dir);
         // Same vector as dir but flattened, so m_Pivot_1 turns only about the vertical axis.
-        dir_1 = m_target.position - m_Pivot_0.position;
+        dir_1 = _attackTarget.position - m_Pivot_0.position;
         dir_1.y = 0;
         quaternion_1 = Quaternion.LookRotation(dir_1);
 
@@ -38,11 +38,11 @@ public class DefenseAICannonAttack : DefenseAIAttack
 
     protected override void AttackTarget()
     {
-        GameObject bullet = AssetPrefabFactory.Instance.GetAsset(DefenseBullet.ConfigId);
+        GameObject bullet = AssetPrefabFactory.Instance.GetAsset(_modelBullet.ConfigId);
         ViewDefenseBullet view_bullet = bullet.GetComponent<ViewDefenseBullet>();
-        view_bullet.Init(DefenseBullet);
-        view_bullet.transform.position = fireAnchor.position;
-        view_bullet.SetTarget(target);
+        view_bullet.Init(_modelBullet);
+        view_bullet.transform.position = _creatNode.position;
+        view_bullet.SetTarget(_closetGameObject);
         ManagerSound.Instance.PlaySound("Sound/military/cat_shooting_01", null);
     }
 
@@ -50,10 +50,10 @@ public class DefenseAICannonAttack : DefenseAIAttack
     {
         // 0.47 matches the search hitSlope, so a target found by the search stays valid until it
         // leaves that cone.
-        bool inAngleRange = Mathf.Abs(towerTop.y - fireAnchor.position.y) / Mathf.Abs(towerTop.x - fireAnchor.position.x) <= 0.47f;
-        // The null check must come first; the cone and range tests use towerTop, not the target
+        bool inAngleRange = Mathf.Abs(_alertPoint.y - _creatNode.position.y) / Mathf.Abs(_alertPoint.x - _creatNode.position.x) <= 0.47f;
+        // The null check must come first; the cone and range tests use _alertPoint, not the target
         // transform.
-        return target != null && target.GetComponent<ViewUnit>().isActive && Vector3.Distance(towerTop, fireAnchor.position) < maxAttackRadius
+        return _closetGameObject != null && _closetGameObject.GetComponent<ViewUnit>().isAlive && Vector3.Distance(_alertPoint, _creatNode.position) < _alertRange
                     && inAngleRange;
     }
 

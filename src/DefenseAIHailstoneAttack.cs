@@ -17,7 +17,7 @@ public class DefenseAIHailstoneAttack : DefenseAIAttack
 
     protected override bool AimTarget()
     {
-        dir = m_target.position - pivot_service_1.position;
+        dir = _attackTarget.position - pivot_service_1.position;
         // z is forced to one unit behind the pivot, as in the boxer tower.
         dir.z = pivot_service_1.position.z - 1;
         quaternion = Quaternion.LookRotation(dir);
@@ -32,11 +32,11 @@ public class DefenseAIHailstoneAttack : DefenseAIAttack
 
     protected override void AttackTarget()
     {
-        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(DefenseBullet.ConfigId);
+        GameObject bullet = AssetPrefabFactory.Instance.GetInvisibleAsset(_modelBullet.ConfigId);
         ViewHailstoneBullet bulletView = bullet.GetComponent<ViewHailstoneBullet>();
-        bulletView.Init(DefenseBullet);
-        bulletView.transform.position = fireAnchor.position;
-        bulletView.SetTarget(target);
+        bulletView.Init(_modelBullet);
+        bulletView.transform.position = _creatNode.position;
+        bulletView.SetTarget(_closetGameObject);
         bullet.SetActive(true);
     }
 

@@ -15,8 +15,8 @@ public class FallState : StateBase<ViewUnit> /// 摔倒 恢复 状态
 	
 	public override void Excute (ViewUnit owner, float time)
 	{
-		if(owner.controller.isGrounded) {
-			owner.brain.ChangeState(owner.GetState(StateEnum.State_Move), null);
+		if(owner.CController.isGrounded) {
+			owner.mStateMachine.ChangeState(owner.GetState(StateEnum.State_Move), null);
 		}
 	}
 }

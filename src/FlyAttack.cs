@@ -17,7 +17,7 @@ public class FlyAttack : AttackState
 	protected override bool CheckTargetAvailable()
 	{
 		// The half-unit slack keeps small position drift from ending the attack.
-		return target != null && (vb && vb.isAlreadyPlaced || vu && vu.IsAlive) && Vector3.Distance(lastTargetPos, owner.transform.position) <= distanceRange + 0.5f;
+		return target != null && (vb && vb._isLive || vu && vu.isAlive) && Vector3.Distance(lastTargetPos, owner.transform.position) <= distanceRange + 0.5f;
 	}
 	
 	/// <summary> 攻击目标 /// </summary>

@@ -79,13 +79,13 @@ public class FlyMove : MoveState
     {
         // If nothing was found, _direction keeps whatever it held before, so the unit may drift or
         // stand still.
-        unit.MyCC.Move(_direction * _speed * deltaTime);
+        unit.CController.Move(_direction * _speed * deltaTime);
         if (Vector3.Distance(m_tranUnit.position, _vecTarget) <= 1f)
         {
-            unit.myFSM.SetTargets(new GameObject[] { _goTarget });
+            unit.mStateMachine.SetTargets(new GameObject[] { _goTarget });
             StateParam stateParam = new StateParam();
-            stateParam.vecTarget = _vecTarget;
-            unit.myFSM.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
+            stateParam.targetPos = _vecTarget;
+            unit.mStateMachine.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
         }
     }
 }

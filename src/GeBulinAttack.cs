@@ -19,12 +19,12 @@ public class GeBulinAttack : AttackState
     /// </summary>
     protected override bool CheckTargetAvailable()
     {
-        return m_csUnit != null && m_csUnit_Unit.m_isAlive;
+        return target != null && vu.isAlive;
     }
 
     protected override void AttackTarget()
     {
-        _enterTime = Time.time;
+        lastAttackTime = Time.time;
         owner.PlayAnim(UnitAnimStates.attack, false);
         // Damage lands 0.667 s after the swing starts so the hit lines up with the animation.
         ToolSingleton<ManagerTimer>.Instance.addTimeCallBack(0.667f, new ManagerTimer.OnTimeCallBack(DelayAttack), null);
@@ -32,9 +32,9 @@ public class GeBulinAttack : AttackState
 
     public IEnumerator DelayAttack(object obj)
     {
-        // Reads m_csUnit_Unit when the timer fires, not when it was set, so the hit goes to
+        // Reads vu when the timer fires, not when it was set, so the hit goes to
         // whatever target is held at that moment.
-        NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked, m_csUnit_Unit.MyModel, Random.Range(_fMin, _fMax));
+        NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked, vu.MyModel, Random.Range(_fMin, _fMax));
         yield break;
     }
 }

@@ -13,7 +13,7 @@ public class GeBulinDieState : StateBase<ViewUnit>
     {
         // Clears the global state first so gravity or other global logic cannot pull the dying
         // unit into another state.
-        unit.myFSM.SetGlobalState(null);
+        unit.mStateMachine.SetGlobalState(null);
         _tweenRotation = unit.gameObject.Get<TweenRotation>(false);
         // One full turn every 0.2 s, looped, gives the spin; it only plays for permanent units.
         _tweenRotation.from.Set(0, 0, 0);
@@ -49,7 +49,7 @@ public class GeBulinDieState : StateBase<ViewUnit>
             moveDir.z = 8.5f * deltaTime * 2;
             moveDir.x = 3.5f * deltaTime * 2;
             moveDir.y = 15.5f * deltaTime * 2;
-            unit.MyCC.Move(moveDir);
+            unit.CController.Move(moveDir);
         }
     }
 }

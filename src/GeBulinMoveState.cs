@@ -34,7 +34,7 @@ public class GeBulinMoveState : MoveState
         m_tranUnit = unit.m_tranHeadRay;
         _maskBlock = 1024;
         _speed = (unit.MyModel as ModelUnit).ratePlusDie;
-        _searchRadius = (unit.MyModel as ModelUnit).range;
+        attackRange = (unit.MyModel as ModelUnit).range;
         _isForwardBlock = false;
 
         dir = UnitDirection.Right;
@@ -68,18 +68,18 @@ public class GeBulinMoveState : MoveState
     public override void Excute(ViewUnit unit, float deltaTime)
     {
         // Does nothing while airborne; gravity handles falling.
-        if (!unit.MyCC.isGrounded)
+        if (!unit.CController.isGrounded)
             return;
-        if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, _searchRadius, _maskBlock))
+        if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, attackRange, _maskBlock))
         {
             _goTarget = hitInfo.transform.gameObject;
             _vecTarget = hitInfo.point;
             _isForwardBlock = false;
 
-            unit.myFSM.SetTargets(new GameObject[] { _goTarget });
+            unit.mStateMachine.SetTargets(new GameObject[] { _goTarget });
             StateParam stateParam = new StateParam();
-            stateParam.vecTarget = _vecTarget;
-            unit.myFSM.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
+            stateParam.targetPos = _vecTarget;
+            unit.mStateMachine.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else
         {
@@ -114,7 +114,7 @@ public class GeBulinMoveState : MoveState
             _direction = Vector3.zero;
             // Uses Time.deltaTime rather than the deltaTime parameter.
             _direction.x = (int)dir * _speed * Time.deltaTime;
-            unit.MyCC.Move(_direction);
+            unit.CController.Move(_direction);
         }
     }
 }

@@ -18,16 +18,16 @@ public class GravityState : StateBase<ViewUnit>
     {
         _dirGravity += _gravity * deltaTime;
 
-        unit.MyCC.Move(_dirGravity * deltaTime);
-        if (unit.MyCC.isGrounded)
+        unit.CController.Move(_dirGravity * deltaTime);
+        if (unit.CController.isGrounded)
         {
             _dirGravity = _gravity;
         }
         else
 		{
             StateBase<ViewUnit> curState = unit.GetState(StateEnum.State_Fall);
-            if (unit.myFSM.GetCurState() != curState)
-                unit.myFSM.ChangeState(unit.GetState(StateEnum.State_Fall), null);   
+            if (unit.mStateMachine.GetCurState() != curState)
+                unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Fall), null);   
             
 		}
     }

@@ -18,8 +18,8 @@ public class HedgehogAttack : AttackState
     public override void Enter(ViewUnit unit, StateParam param)
     {
         base.Enter(unit, param);
-        _gos[0] = unit.myFSM.GetTarget(0);
-        _gos[1] = unit.myFSM.GetTarget(1);
+        _gos[0] = unit.mStateMachine.GetTarget(0);
+        _gos[1] = unit.mStateMachine.GetTarget(1);
         _isSecondTarget = _gos[1] != null;
     }
 
@@ -29,25 +29,25 @@ public class HedgehogAttack : AttackState
         // valid.
         if(_isSecondTarget && _gos[1].GetComponent<ViewBlock>())
         {
-            if(!_gos[1].GetComponent<ViewBlock>().m_isAlive)
+            if(!_gos[1].GetComponent<ViewBlock>()._isLive)
             {
                 return false;
             }
         }
 
         bool isAvailable = false;
-        // Available as soon as one target is alive. A live unit target further than attackAdius +
+        // Available as soon as one target is alive. A live unit target further than distanceRange +
         // 1 away makes the whole check fail at once.
         for (int i = 0; i < _gos.Length; i++)
         {
             if (_gos[i] == null || isAvailable)
                 continue;
             if (_gos[i].GetComponent<ViewBlock>())
-                isAvailable = _gos[i].GetComponent<ViewBlock>().m_isAlive;
+                isAvailable = _gos[i].GetComponent<ViewBlock>()._isLive;
             else if (_gos[i].GetComponent<ViewUnit>())
             {
-                isAvailable = _gos[i].GetComponent<ViewUnit>().m_isAlive;
-                if (isAvailable && Vector3.Distance(_gos[i].transform.position, owner.transform.position) > attackAdius + 1)
+                isAvailable = _gos[i].GetComponent<ViewUnit>().isAlive;
+                if (isAvailable && Vector3.Distance(_gos[i].transform.position, owner.transform.position) > distanceRange + 1)
                 {
                     isAvailable = false;
                     break;

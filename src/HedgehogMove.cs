@@ -40,10 +40,10 @@ public class HedgehogMove : MoveState
 
     public override void Excute(ViewUnit unit, float deltaTime)
     {
-        if (!unit.MyCC.isGrounded)
+        if (!unit.CController.isGrounded)
             return;
 
-        if (_gos[0] != null && Vector3.Distance(m_tranUnit.position, _vecTarget) <= _searchRadius)
+        if (_gos[0] != null && Vector3.Distance(m_tranUnit.position, _vecTarget) <= attackRange)
         {
             _gos[1] = null;
             // A target straight up within 5 units takes priority over the diagonal ray.
@@ -76,16 +76,16 @@ public class HedgehogMove : MoveState
 
             // The array itself is passed, and _gos[1] may be null; the attack state reads slot 1
             // to decide whether there is a second target.
-            unit.myFSM.SetTargets(_gos);
+            unit.mStateMachine.SetTargets(_gos);
             StateParam stateParam = new StateParam();
-            stateParam.vecTarget = _vecTarget;
-            unit.myFSM.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
+            stateParam.targetPos = _vecTarget;
+            unit.mStateMachine.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else
         {
             _direction = Vector3.zero;
             _direction.x = (int)dir * _speed * Time.deltaTime;
-            unit.MyCC.Move(_direction);
+            unit.CController.Move(_direction);
         }
     }
 

@@ -132,7 +132,7 @@ public class IcePenguinMove : MoveState
 
     public override void Excute(ViewUnit unit, float deltaTime)
     {
-        if (!unit.MyCC.isGrounded)
+        if (!unit.CController.isGrounded)
             return;
         //搜索过的不再搜索
         if (_goTarget == null || (_goTarget != null && !_goTarget.activeSelf))
@@ -141,24 +141,24 @@ public class IcePenguinMove : MoveState
         }
         if (_goTarget != null && Vector3.Distance(m_tranUnit.position, _vecTarget) <= _searchRadius)
         {
-            unit.myFSM.SetTargets(new GameObject[] { _goTarget });
+            unit.mStateMachine.SetTargets(new GameObject[] { _goTarget });
             StateParam stateParam = new StateParam();
-            stateParam.vecTarget = _vecTarget;
-            unit.myFSM.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
+            stateParam.targetPos = _vecTarget;
+            unit.mStateMachine.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else if (SphereSearch())
         {
-            unit.myFSM.SetTargets(new GameObject[] { _goTarget });
+            unit.mStateMachine.SetTargets(new GameObject[] { _goTarget });
             StateParam stateParam = new StateParam();
-            stateParam.vecTarget = _vecTarget;
-            unit.myFSM.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
+            stateParam.targetPos = _vecTarget;
+            unit.mStateMachine.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else
         {
             _direction = Vector3.zero;
             // Uses Time.deltaTime rather than the deltaTime parameter.
             _direction.x = (int)dir * _speed * Time.deltaTime;
-            unit.MyCC.Move(_direction);
+            unit.CController.Move(_direction);
         }
     }
 }

@@ -73,7 +73,7 @@ public class IndicatorManager : MonoBehaviour {
 								_selected = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/RangeIndicator").transform;
 								_selected.parent = transform;
 						}
-						_selected.position = machineParam.PositionCenter.position;
+						_selected.position = machineParam._creatNode.position;
 						_selected.localScale = new Vector3 (2 * layerScale, 2 * layerScale, 1);
 						_selected.gameObject.SetActive (true);
 		} 
@@ -83,7 +83,7 @@ public class IndicatorManager : MonoBehaviour {
 				incator1 = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/RangeIndicatorCone").transform;
 				incator1.parent = transform;
 			}
-			incator1.position = machineParam.PositionCenter.position;
+			incator1.position = machineParam._creatNode.position;
 			incator1.localScale = new Vector3 (2 * layerScale, 2 * layerScale, 1);
 			incator1.gameObject.SetActive (true);
 		} 
@@ -107,7 +107,7 @@ public class IndicatorManager : MonoBehaviour {
 			}
 			float multiple = integer;
 
-			incator2.position = new Vector3 (machineParam.PositionCenter.position.x - (layerScale/2)*multiple, machineParam.transform.position.y,machineParam.transform.position.z);
+			incator2.position = new Vector3 (machineParam._creatNode.position.x - (layerScale/2)*multiple, machineParam.transform.position.y,machineParam.transform.position.z);
 			incator2.localScale = new Vector3 (layerScale, model._height, 1);
 			incator2.gameObject.SetActive (true);
 		}
@@ -118,7 +118,7 @@ public class IndicatorManager : MonoBehaviour {
 				incator4.parent = transform;
 			}
 			
-			incator4.position = machineParam.PositionCenter.position;
+			incator4.position = machineParam._creatNode.position;
 			incator4.localScale = new Vector3 (2 * layerScale, 2 * layerScale, 1);
 			incator4.gameObject.SetActive (true);
 		}

@@ -19,22 +19,22 @@ public class PunchAttackState : AttackState {
 
 	protected override bool CheckTargetAvailable () {
 		// Target stays valid while it exists, is a moving controller or a live unit, and is within
-		// attackRange plus 0.5.
-		return targetGameObject != null && 
-			((targetController != null
-			&& targetController.isMoving) ||
-				(targetUnit != null
-			&& targetUnit.alive)) &&
-			Vector3.Distance (targetPosition, owner.transform.position) <= attackRange + 0.5f;
+		// distanceRange plus 0.5.
+		return target != null && 
+			((vb != null
+			&& vb._isLive) ||
+				(vu != null
+			&& vu.isAlive)) &&
+			Vector3.Distance (lastTargetPos, owner.transform.position) <= distanceRange + 0.5f;
 	}
 
 	public IEnumerator DelayAttack (object param) {
 		// A controller target takes damage at its position; a unit target takes it through its
-		// model. Damage is a random value in the atkMin to atkMax range.
-		if (targetController != null) {
-			NotifyManager.RaiseEvent (EventTypes.UnitPunchAttack, targetPosition, Random.Range (atkMin, atkMax));
-		} else if (targetUnit != null) {
-			NotifyManager.RaiseEvent (EventTypes.UnitAttackUnit, targetUnit.MyModel, Random.Range (atkMin, atkMax));
+		// model. Damage is a random value in the _fMin to _fMax range.
+		if (vb != null) {
+			NotifyManager.RaiseEvent (EventTypes.UnitPunchAttack, lastTargetPos, Random.Range (_fMin, _fMax));
+		} else if (vu != null) {
+			NotifyManager.RaiseEvent (EventTypes.UnitAttackUnit, vu.MyModel, Random.Range (_fMin, _fMax));
 		}
 		yield break;
 	}

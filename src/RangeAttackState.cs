@@ -17,7 +17,7 @@ public class RangeAttackState : AttackState {
 
 	public override void Enter (ViewUnit owner, StateParam param) {
 		base.Enter (owner, param);
-		myTrans = owner.gameTransform;
+		myTrans = owner.transform;
 		modelBullet = ((ModelUnit)owner.MyModel).modelBullet;
 		// Fires straight away on entering, so the first shot does not wait for the attack cycle.
 		AttackTarget ();
@@ -25,13 +25,13 @@ public class RangeAttackState : AttackState {
 
 	protected override bool CheckTargetAvailable () {
 		// An airborne shooter drops its target.
-		if (!this.owner.controller.isGrounded) return false;
-		return targetGameObject != null && 
-			((targetController != null
-			&& targetController.isMoving) ||
-				(targetUnit != null
-			&& targetUnit.alive)) &&
-			Vector3.Distance (this.targetPosition, this.myTrans.position) <= attackRange + 1;
+		if (!this.owner.CController.isGrounded) return false;
+		return target != null && 
+			((vb != null
+			&& vb._isLive) ||
+				(vu != null
+			&& vu.isAlive)) &&
+			Vector3.Distance (this.lastTargetPos, this.myTrans.position) <= distanceRange + 1;
 	}
 
 	protected override void AttackTarget () {
@@ -52,8 +52,8 @@ public class RangeAttackState : AttackState {
 		ViewUnitBullet bulletView = bullet.GetComponent<ViewUnitBullet> ();
 		bulletView.Init (modelBullet);
 		bulletView.transform.position = myTrans.position;
-		// Reads targetGameObject when the timer fires, not when the attack began.
-		bulletView.SetTarget (targetGameObject.transform, targetPosition);
+		// Reads target when the timer fires, not when the attack began.
+		bulletView.SetTarget (target.transform, lastTargetPos);
 		bullet.SetActive (true);
 		yield break;
 	}

@@ -17,17 +17,17 @@ public class RepelState : StateBase<ViewUnit> {
 	}
 
 	public override void Enter (ViewUnit owner, StateParam param) {
-		// A zero movePos means push straight away from target 0 along x only.
-		if (param.movePos != Vector3.zero) {
-			direction = param.movePos;
+		// A zero targetPos means push straight away from target 0 along x only.
+		if (param.targetPos != Vector3.zero) {
+			direction = param.targetPos;
 		} else {
-			direction = owner.transform.position - owner.unitStateMachine.GetTarget (0).transform.position;
+			direction = owner.transform.position - owner.mStateMachine.GetTarget (0).transform.position;
 			direction.z = 0;
 			direction.y = 0;
             direction.Normalize();
 		}
-		// param.time carries the push distance here, not a duration.
-		distance = (float)param.time;
+		// param.targetObj carries the push distance here, not a duration.
+		distance = (float)param.targetObj;
 		RaycastHit hit;
 		// A blocker on layer 16 or 17 cuts the push short at the hit point.
 		if (Physics.Raycast (owner.transform.position, direction, out hit, distance, (1 << 16) | (1 << 17))) {
@@ -40,11 +40,11 @@ public class RepelState : StateBase<ViewUnit> {
 	public override void Excute (ViewUnit owner, float dealtaTime) {
 		time -= dealtaTime;
 		if (time < 0) {
-			owner.unitStateMachine.ChangeState (owner.GetState (StateEnum.State_Move), null);
+			owner.mStateMachine.ChangeState (owner.GetState (StateEnum.State_Move), null);
 		} else {
 			dir0 = Vector3.zero;
 			dir0 = direction * speed * dealtaTime;
-			owner.controller.Move (dir0);
+			owner.CController.Move (dir0);
 		}
 	}
 }

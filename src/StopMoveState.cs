@@ -2,7 +2,7 @@ using UnityEngine;
 using Core.Asset;
 
 /// <summary>
-/// Freeze: stops the animation for param.time seconds with an effect shown over the unit, then
+/// Freeze: stops the animation for param.targetObj seconds with an effect shown over the unit, then
 /// returns to walking.
 /// </summary>
 public class StopMoveState : StateBase<ViewUnit> {
@@ -14,12 +14,12 @@ public class StopMoveState : StateBase<ViewUnit> {
 	}
 
 	public override void Enter (ViewUnit owner, StateParam param) {
-		time = (float)param.time;
+		time = (float)param.targetObj;
 		// Exit sets the animation speed back to 1, so any way out of this state resumes it.
-		owner.ani.speed = 0;
+		owner.skeletonAnimation.timeScale = 0;
 		string url = "Bullet/Prefab/";
 		url += "effect_duyepao";
-		GameObject effectObject = ToolSingleton<AssetPrefabFactory> .S.GetInvisibleAsset (url);
+		GameObject effectObject = ToolSingleton<AssetPrefabFactory> .Instance.GetInvisibleAsset (url);
 		ViewFrozenEffect viewEffect = effectObject.GetComponent<ViewFrozenEffect> ();
 		// The effect receives the same duration, so it lasts as long as the freeze.
 		viewEffect.Init (time, url, null);
@@ -28,13 +28,13 @@ public class StopMoveState : StateBase<ViewUnit> {
 	}
 
 	public override void Exit (ViewUnit owner) {
-		owner.ani.speed = 1;
+		owner.skeletonAnimation.timeScale = 1;
 	}
 	
 	public override void Excute(ViewUnit owner, float dealtaTime) {
 		time -= dealtaTime;
 		if (time < 0) {
-			owner.unitStateMachine.ChangeState(owner.GetState(StateEnum.State_Move), null);
+			owner.mStateMachine.ChangeState(owner.GetState(StateEnum.State_Move), null);
 		}
 	}
 }

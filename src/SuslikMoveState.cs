@@ -34,10 +34,10 @@ public class SuslikMoveState : StateBase<ViewUnit> {
 			}
 			targetPos = hit.point;
 
-			owner.unitStateMachine.SetTargets (new GameObject[]{ target });
+			owner.mStateMachine.SetTargets (new GameObject[]{ target });
 			StateParam param = new StateParam ();
-			param.movePos = targetPos;
-			owner.unitStateMachine.ChangeState (owner.GetState (StateEnum.State_Attack), param);
+			param.targetPos = targetPos;
+			owner.mStateMachine.ChangeState (owner.GetState (StateEnum.State_Attack), param);
 			return true;
 		}
 		return false;
@@ -57,7 +57,7 @@ public class SuslikMoveState : StateBase<ViewUnit> {
 	}
 
 	public override void Excute(ViewUnit owner, float dealtaTime) {
-		if (!owner.controller.isGrounded) return;
+		if (!owner.CController.isGrounded) return;
 
 		// Keeps searching every grounded frame until a target is found.
 		if (target == null) {

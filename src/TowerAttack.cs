@@ -24,7 +24,7 @@ public abstract class TowerAttack : StateBase<ViewBuilding>
 
     public override void Enter(ViewBuilding owner, StateParam param)
     {
-        attach_firePos = (owner as ViewDefense).attack.attach_bulletFirePosition;
+        attach_firePos = (owner as ViewDefense).attack._creatNode;
         var cfg = (owner.MyModel as ModelBuilding).attach_DefenseConfig as ModelCoreDefense;
         attach_bulletCfg = cfg.attach_bulletCfg;
         // Despite the name, this stores max_distance unchanged, not squared.

@@ -18,7 +18,7 @@ public abstract class TowerSearch : StateBase<ViewBuilding>
     {
         // The layer mask is fixed here and is not read from the configuration.
         attach_layerMask = 1024;
-        attach_pivotTransform = (owner as ViewDefense).attack.attach_bulletFirePosition;
+        attach_pivotTransform = (owner as ViewDefense).attack._creatNode;
         var cfg = (owner.MyModel as ModelBuilding).attach_DefenseConfig as ModelCoreDefense;
         // The search radius and cooldown are the same values as the attack's range and interval.
         attach_SearchRadius = cfg.max_distance;

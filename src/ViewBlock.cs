@@ -67,8 +67,8 @@ public class ViewBlock : Core.MVC.View {
 		GameObject lifebarPrefab = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset("Building/Prefab/lifebar");
 		_axis2DFromPointBase = this.gameObject.GetComponent<Axis2DFrom3D>();
 		// The lifebar is moved under the UI root, so it must be destroyed explicitly in BeRemoved.
-		_axis2DFromPointBase._target2D = lifebarPrefab.transform;
-		_axis2DFromPointBase._target2D.parent = UIManager.GetInstance().uiRoot;
+		_axis2DFromPointBase.ui = lifebarPrefab.transform;
+		_axis2DFromPointBase.ui.parent = UIManager.GetInstance().uiRoot;
 		_axis2DFromPointBase.SetShow (false);
 		_keepLifebarTime = 2.0f;
 		_lastShowLifebarTime = 268435456f;
@@ -152,7 +152,7 @@ public class ViewBlock : Core.MVC.View {
 	{
 		_isLive = false;
 		this.gameObject.SetActive( false );
-		GameObject.Destroy (_axis2DFromPointBase._target2D.gameObject);
+		GameObject.Destroy (_axis2DFromPointBase.ui.gameObject);
 	}
 
 	public void Update()
@@ -212,7 +212,7 @@ public class ViewBlock : Core.MVC.View {
 		}
 
 		_lastShowLifebarTime = Time.time;
-		Transform back = _axis2DFromPointBase._target2D.GetChild (1);
+		Transform back = _axis2DFromPointBase.ui.GetChild (1);
 		// Child index 1 of the lifebar is scaled on x to the remaining fraction. For example,
 		// 30/120 gives 0.25.
 		back.gameObject.transform.localScale = new Vector3(((MyModel as ModelBlock).Blood / (float)(MyModel as ModelBlock).maxBlood), back.gameObject.transform.localScale.y , back.gameObject.transform.localScale.z );

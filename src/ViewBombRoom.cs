@@ -29,15 +29,15 @@ public class ViewBombRoom : ViewBombDefense
     void BombCoreDestory()
     {
         (MyModel as ModelDefense).attach_DefenseConfig.GetAttack(10000);
-        if (ceiling.isCreate)
+        if (ceiling._isLive)
         {
             (MyModel as ModelDefense).ceiling.GetAttack(10000);
         }
-        if (side_right.isCreate)
+        if (side_right._isLive)
         {
             (MyModel as ModelDefense).side_right.GetAttack(10000);
         }
-        if (side_left.isCreate)
+        if (side_left._isLive)
         {
             (MyModel as ModelDefense).side_left.GetAttack(10000);
         }

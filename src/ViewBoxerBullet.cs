@@ -31,9 +31,9 @@ public class ViewBoxerBullet : View {
 		if (!m_target)
 			return;
 
-		// Tracking stops once the target is no longer flying, and the bullet then finishes at the
+		// Tracking stops once the target is no longer alive, and the bullet then finishes at the
 		// last recorded position.
-		if (!m_enemyView.m_bIsFly)
+		if (!m_enemyView.isAlive)
 		{
 			m_bTrack = false;
 

@@ -14,8 +14,8 @@ public class ViewBuilding : View
     /// <summary>
     /// 狀態機.
     /// </summary>
-	protected StateMachine<ViewBuilding>		
-                                    CurrentState = null; /// 當前機器狀態.
+	public StateMachine<ViewBuilding>		
+                                    attach_StateMachine = null; /// 當前機器狀態.
 	/// <summary>
 	/// 下層建築狀態集合.
 	/// </summary>
@@ -41,7 +41,7 @@ public class ViewBuilding : View
         AddMonitor();
 		
 
-		CurrentState	= new StateMachine<ViewBuilding>(this);
+		attach_StateMachine	= new StateMachine<ViewBuilding>(this);
 		States			= new Dictionary<StateEnum, global::StateBase<ViewBuilding>>();
 	}
 
@@ -117,7 +117,7 @@ public class ViewBuilding : View
     /// <value>The current state.</value>
     public StateMachine<ViewBuilding> CurState
     {
-        get { return CurrentState; }
+        get { return attach_StateMachine; }
     }
 
     /// <summary>

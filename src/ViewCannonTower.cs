@@ -26,13 +26,13 @@ public class ViewCannonTower : ViewDefense
 
     public void CoreDestoryAction()
     {
-        SingleGridInfo m_Tile = ModelBattlefield.Instance.modelGrid.GetGridInfoByPos(side_right.view_pivot.position);
+        SingleGridInfo m_Tile = ModelBattlefield.Instance.modelGrid.GetGridInfoByPos(side_right.transform.position);
         // A missing cell or an occupied one leaves that wall standing.
         if (m_Tile != null && m_Tile.IsEmpty())
         {
             (side_right.MyModel as ModelBlock).Collapse();
         }
-        m_Tile = ModelBattlefield.Instance.modelGrid.GetGridInfoByPos(side_left.view_pivot.position);
+        m_Tile = ModelBattlefield.Instance.modelGrid.GetGridInfoByPos(side_left.transform.position);
         if (m_Tile != null && m_Tile.IsEmpty())
         {
             (side_left.MyModel as ModelBlock).Collapse();

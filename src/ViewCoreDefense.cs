@@ -30,7 +30,7 @@ public class ViewCoreDefense : ViewBlock {
 
 	private void SearchFinish()
 	{
-		(_AI as DefenseAIAttack).Active((_searchAI as DefenseAISearch)._closetGameObject );
+		(_AI as DefenseAIAttack).Active((_searchAI as DefenseAISearch).target );
 		if (_anim) {
 			_anim.SetBool ("attack", true);
 		}

@@ -29,7 +29,7 @@ public class ViewDefenseBullet : View
 		if (!m_target)
 			return;
 		
-		if (!m_enemyView.m_bIsFly)
+		if (!m_enemyView.isAlive)
 		{
 			m_bTrack = false;
 		}	
@@ -52,7 +52,7 @@ public class ViewDefenseBullet : View
 	private void OnHitTarget()
 	{
 		HitEff.SetActive (true); //Ani
-		// Damage applies only while tracking; after the target lands, the bullet just plays the
+		// Damage applies only while tracking; after the target dies, the bullet just plays the
 		// hit effect.
 		if(m_bTrack)
 		{

@@ -16,7 +16,7 @@ public class ViewFireBullet : View
 	protected Vector3 m_pos0;
 	protected Vector3 m_pos1;
 	protected Vector3 m_pos2;
-	protected int dir; //方向
+	protected int angle; //方向
 	protected float eachDistance;
 	protected float acrossDistance;
 	
@@ -53,7 +53,7 @@ public class ViewFireBullet : View
 		
 		RaycastHit[] hits;
 		
-		hits = Physics.RaycastAll(m_pos1,Vector3.right * dir,length,1024);
+		hits = Physics.RaycastAll(m_pos1,Vector3.right * angle,length,1024);
 		
 		for(int i = 0;i < hits.Length ;i++)
 		{
@@ -66,7 +66,7 @@ public class ViewFireBullet : View
 			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).Damage);
 		}
 
-		hits = Physics.RaycastAll(m_pos0,Vector3.right * dir,length,1024);
+		hits = Physics.RaycastAll(m_pos0,Vector3.right * angle,length,1024);
 		
 		for(int i = 0;i < hits.Length ;i++)
 		{
@@ -79,7 +79,7 @@ public class ViewFireBullet : View
 			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).Damage);
 		}
 
-		hits = Physics.RaycastAll(m_pos2,Vector3.right * dir,length,1024);
+		hits = Physics.RaycastAll(m_pos2,Vector3.right * angle,length,1024);
 		
 		for(int i = 0;i < hits.Length ;i++)
 		{
@@ -106,7 +106,7 @@ public class ViewFireBullet : View
 	public void SetTarget(int dir,Vector3 _targetPos,float distance,float length)
 	{
 		eachDistance = distance;
-		this.dir = dir;
+		this.angle = dir;
 		m_targetPos = _targetPos;
 		acrossDistance = length;
 		

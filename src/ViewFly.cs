@@ -11,14 +11,14 @@ public class ViewFly : ViewUnit {
 
 	public override void Init (Core.MVC.Model model) {
 		base.Init (model);
-		stateMachine.Add (StateEnum.State_Move, new FlyMove());
-		stateMachine.Add (StateEnum.State_Attack, new FlyAttack());
-		stateMachine.Add (StateEnum.State_GameOver, new GameOverState());
-		stateMachine.Add (StateEnum.State_Die, new DieState());
-		stateMachine.Add (StateEnum.State_StopMove, new StopMoveState());
-		hashSound.Add (UnitAnimStates.attack, "Sound/military/fly_attack_01");
-		hashSound.Add (UnitAnimStates.die, "Sound/military/fly_death");
+		mStateDic.Add (StateEnum.State_Move, new FlyMove());
+		mStateDic.Add (StateEnum.State_Attack, new FlyAttack());
+		mStateDic.Add (StateEnum.State_GameOver, new GameOverState());
+		mStateDic.Add (StateEnum.State_Die, new DieState());
+		mStateDic.Add (StateEnum.State_StopMove, new StopMoveState());
+		mSound.Add (UnitAnimStates.attack, "Sound/military/fly_attack_01");
+		mSound.Add (UnitAnimStates.die, "Sound/military/fly_death");
 		// No global state is set, so nothing pulls this unit down.
-		unitStateMachine.SetCurrentState (GetState (StateEnum.State_Move));
+		mStateMachine.SetCurrentState (GetState (StateEnum.State_Move));
 	}
 }

@@ -29,7 +29,7 @@ public class ViewFrozenEffect : View
 		if (enabled) {
 			// Ends when the time runs out or when the frozen block is no longer placed; a null
 			// block means only time ends it.
-			if (Time.time - t2 > time || (viewBlock && viewBlock.isAlreadyPlaced == false)) {
+			if (Time.time - t2 > time || (viewBlock && viewBlock._isLive == false)) {
 				enabled = false;
 				part.Stop();
 				// The half second lets the stopped particles fade before the object is recycled.

@@ -11,18 +11,18 @@ public class ViewGeBulin : ViewUnit {
 
 	public override void Init (Core.MVC.Model model) {
 		base.Init (model);
-		stateMachine.Add (StateEnum.State_Gravity, new GravityState());
-		stateMachine.Add (StateEnum.State_Fall, new FallState());
+		mStateDic.Add (StateEnum.State_Gravity, new GravityState());
+		mStateDic.Add (StateEnum.State_Fall, new FallState());
 		// The move state gets this view in its constructor.
-		stateMachine.Add (StateEnum.State_Move, new GeBulinMoveState (this));
-		stateMachine.Add (StateEnum.State_Attack, new GeBulinAttack());
-		stateMachine.Add (StateEnum.State_GameOver, new GameOverState());
-		stateMachine.Add (StateEnum.State_Die, new GeBulinDieState());
-		stateMachine.Add (StateEnum.State_StopMove, new StopMoveState());
-		hashSound.Add (UnitAnimStates.drop, "Sound/military/gebulin_drop");
-		hashSound.Add (UnitAnimStates.attack, "Sound/military/gebulin_attack_01");
-		hashSound.Add (UnitAnimStates.die, "Sound/military/gebulin_death");
-		unitStateMachine.SetCurrentState (GetState (StateEnum.State_Fall));
-		unitStateMachine.SetGlobalState (GetState (StateEnum.State_Gravity));
+		mStateDic.Add (StateEnum.State_Move, new GeBulinMoveState (this));
+		mStateDic.Add (StateEnum.State_Attack, new GeBulinAttack());
+		mStateDic.Add (StateEnum.State_GameOver, new GameOverState());
+		mStateDic.Add (StateEnum.State_Die, new GeBulinDieState());
+		mStateDic.Add (StateEnum.State_StopMove, new StopMoveState());
+		mSound.Add (UnitAnimStates.drop, "Sound/military/gebulin_drop");
+		mSound.Add (UnitAnimStates.attack, "Sound/military/gebulin_attack_01");
+		mSound.Add (UnitAnimStates.die, "Sound/military/gebulin_death");
+		mStateMachine.SetCurrentState (GetState (StateEnum.State_Fall));
+		mStateMachine.SetGlobalState (GetState (StateEnum.State_Gravity));
 	}
 }

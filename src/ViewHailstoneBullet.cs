@@ -29,7 +29,7 @@ public class ViewHailstoneBullet : View
 		if (!m_target)
 			return;
 		
-		if (!m_enemyView.m_bIsFly)
+		if (!m_enemyView.isAlive)
 		{
 			m_bTrack = false;
 		}

@@ -10,9 +10,9 @@ public class ViewMortarTower : ViewDefense
 
         attack.Init((model as ModelDefense).attach_DefenseConfig);
         // Add throws if these state keys were already registered by base.Init.
-        m_States.Add(StateEnum.State_Search, new MortarSearch());
+        States.Add(StateEnum.State_Search, new MortarSearch());
         // attack_point must be assigned; its position is captured once here.
-        m_States.Add(StateEnum.State_Attack, new MortarAttack(attack_point.position));
+        States.Add(StateEnum.State_Attack, new MortarAttack(attack_point.position));
 
         // The tower starts in the search state.
         attach_StateMachine.SetCurrentState(GetState(StateEnum.State_Search));

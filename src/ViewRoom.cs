@@ -34,7 +34,7 @@ public class ViewRoom : ViewBuilding
     {
         // Each wall collapses only when its grid cell is found and reports empty; a null cell
         // leaves the wall standing.
-        SingleGridInfo _Info = ModelBattlefield.Instance.modelGrid.GetGridInfoByPos(VLWall.CachedTransform.position);
+        SingleGridInfo _Info = ModelBattlefield.Instance.modelGrid.GetGridInfoByPos(VLWall.transform.position);
         if (_Info != null)
         {
             if (_Info.IsEmpty())
@@ -42,7 +42,7 @@ public class ViewRoom : ViewBuilding
                 ((ModelBlock)VLWall.MyModel).Collapse();
             }
         }
-        _Info = ModelBattlefield.Instance.modelGrid.GetGridInfoByPos(VRWall.CachedTransform.position);
+        _Info = ModelBattlefield.Instance.modelGrid.GetGridInfoByPos(VRWall.transform.position);
         if (_Info != null)
         {
             if (_Info.IsEmpty())

@@ -25,6 +25,6 @@ public class ViewTargetsDefens : ViewBlock {
 
 	private void SearchFinish()
 	{
-		(_AI as DefenseAITargetsAttack).Active((_searchAI as DefenseAITargetsSearch)._targets , (_searchAI as DefenseAITargetsSearch)._searchNum );
+		(_AI as DefenseAITargetsAttack).Active((_searchAI as DefenseAITargetsSearch).targets , (_searchAI as DefenseAITargetsSearch).searchDirection );
 	}
 }

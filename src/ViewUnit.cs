@@ -30,6 +30,32 @@ public class ViewUnit : View
     /// </summary>
     public bool isSmallMonster;
     /// <summary>
+    /// 是否永久单位(死亡时旋转飞出)
+    /// </summary>
+    public bool m_isPermanent;
+    // 左右找路的探测距离
+    public float searchDistance;
+    // 索敌的射线距离
+    public float attackRadius;
+    // 单位自身半径
+    public float radius;
+    // 前方有阻挡时保持的距离
+    public float frontDistance;
+    // 朝向左右时身体的欧拉角(MoveState)
+    public Vector3 leftRotateY;
+    public Vector3 rightRotateY;
+    // 朝向左右时墓碑节点的欧拉角
+    public Vector3 vecLeftTombAngle;
+    public Vector3 vecRightTombAngle;
+    // 转向的节点
+    public Transform umgTomb;
+    // 头部射线的起点
+    public Transform m_tranHeadRay;
+    // 子弹发射点
+    public Transform onMountPoint;
+    // 攻击时显示的标记
+    public Transform orderTag;
+    /// <summary>
     /// 角色控制器
     /// </summary>
     private CharacterController mController;
@@ -67,7 +93,7 @@ public class ViewUnit : View
     /// <summary>
     /// 状态机
     /// </summary>
-    protected StateMachine<ViewUnit> mStateMachine;
+    public StateMachine<ViewUnit> mStateMachine;
     /// <summary>
     /// 各种状态
     /// </summary>
@@ -207,8 +233,8 @@ public class ViewUnit : View
     {
         StateParam param = new StateParam();
         // args are (float duration, int x offset). The casts throw if the boxed types differ.
-        param.flt = (float)args[0];
-        param.vec = new Vector3((int)args[1], 0, 0);
+        param.targetObj = (float)args[0];
+        param.targetPos = new Vector3((int)args[1], 0, 0);
         mStateMachine.ChangeState(GetState(StateEnum.State_Repel), param);
     }
 
@@ -234,7 +260,7 @@ public class ViewUnit : View
         StateBase<ViewUnit> state = GetState(StateEnum.State_Attack);
         if (mStateMachine.GetCurState() == state)
         {
-            return (mStateMachine.GetCurState() as AttackState).isSubAttackSpeed;
+            return (mStateMachine.GetCurState() as AttackState).IsSubSpeed;
         }
         return false;
     }
@@ -247,7 +273,7 @@ public class ViewUnit : View
             return;
         }
         StateParam param = new StateParam();
-        param.flt = (float)args[0];
+        param.targetObj = (float)args[0];
         mStateMachine.ChangeState(GetState(StateEnum.State_StopMove), param);
     }
 

@@ -71,10 +71,10 @@ public class ViewUnitBullet : View
 	{
 		ViewBlock vb = target.GetComponent<ViewBlock>();
 		ViewUnit vu = target.GetComponent<ViewUnit>();
-		if(vb != null && vb.isAlreadyPlaced) {// 建筑
+		if(vb != null && vb._isLive) {// 建筑
 			Model tmpModel = vb.MyModel;
 			NotifyManager.RaiseEvent(EventTypes.UnitAttack, new object[]{tmpModel, damage});
-		}else if(vu != null && vu.IsAlive) {// 单位
+		}else if(vu != null && vu.isAlive) {// 单位
 			NotifyManager.RaiseEvent(EventTypes.UnitAttackUnit, new object[]{vu.MyModel, damage});
 		}
 		
