@@ -29,15 +29,15 @@ public class ViewBombRoom : ViewBombDefense
     void BombCoreDestory()
     {
         (MyModel as ModelDefense).Core.GetAttack(10000);
-        if (ceiling.isCreate)
+        if (ceiling._isLive)
         {
             (MyModel as ModelDefense).Ground.GetAttack(10000);
         }
-        if (side_right.isCreate)
+        if (side_right._isLive)
         {
             (MyModel as ModelDefense).WallBottom.GetAttack(10000);
         }
-        if (side_left.isCreate)
+        if (side_left._isLive)
         {
             (MyModel as ModelDefense).WallTop.GetAttack(10000);
         }
