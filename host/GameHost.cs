@@ -72,7 +72,12 @@ public class GameHost
                 new GameObject("IndicatorManager").AddComponent<IndicatorManager>();
                 GameObject far = new GameObject("Far");
                 far.AddComponent<MeshRenderer>();
-                far.AddComponent<ManagerBackGroundMaterial>();
+                Material[] materials = new Material[8];
+                for (int i = 0; i < materials.Length; i++)
+                {
+                    materials[i] = new Material(Shader.Find("Diffuse"));
+                }
+                far.AddComponent<ManagerBackGroundMaterial>().materials = materials;
                 break;
             case "SceneCastleEdit":
                 new GameObject("ManagerEdit").AddComponent<ManagerEdit>();
@@ -101,17 +106,12 @@ public class GameHost
     }
 
     /// <summary>
-    /// Runs one command line and returns what it printed.
+    /// Runs one command line and returns what was printed since the last command.
     /// </summary>
     public string Command(string line)
     {
-        output.Clear();
         string[] args = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-        if (args.Length == 0 || args[0].StartsWith("#"))
-        {
-            return "";
-        }
-        switch (args[0])
+        switch (args.Length == 0 || args[0].StartsWith("#") ? "#" : args[0])
         {
             case "click":
                 Click(line.Trim().Substring(6).Trim());
@@ -141,6 +141,8 @@ public class GameHost
                     Print(pref.Key + " = " + pref.Value);
                 }
                 break;
+            case "#":
+                break;
             case "quit":
                 Quit = true;
                 break;
@@ -149,7 +151,9 @@ public class GameHost
                 break;
         }
         Quit |= Player.QuitRequested;
-        return output.ToString();
+        string text = output.ToString();
+        output.Clear();
+        return text;
     }
 
     private static Vector2 Point(string[] args, int index)

@@ -86,6 +86,11 @@ namespace UnityEngine
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 Type ft = f.FieldType;
+                if (!f.IsInitOnly && f.GetValue(c) == null && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+                {
+                    f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+                    continue;
+                }
                 if (f.IsInitOnly || !(ft == typeof(GameObject) || GameObject.AutoAddable(ft) || ft == typeof(Transform))) continue;
                 if (f.GetValue(c) != null) continue;
                 Transform child = null;

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
+
+/// <summary>
+/// One game as the program runs it: the host's GameHost, booted in its own load context (so each
+/// run has a fresh engine and fresh game statics) on a temporary save folder.
+/// </summary>
+public sealed class GameRun : IDisposable
+{
+    private static readonly string[] Own = { "Host", "Game", "UnityEngine", "CsvHelper" };
+    private readonly Context context = new Context();
+    private readonly object host;
+    private readonly MethodInfo command;
+    public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    public readonly string Boot;
+
+    private class Context : AssemblyLoadContext
+    {
+        public Context() : base(true) { }
+
+        protected override Assembly Load(AssemblyName name)
+        {
+            return Array.IndexOf(Own, name.Name) < 0 ? null : LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
+        }
+    }
+
+    /// <summary>Boots with the given saved ints (key, value) already in PlayerPrefs.</summary>
+    public GameRun(params object[] prefs)
+    {
+        Directory.CreateDirectory(SaveDir);
+        List<string> lines = new List<string>();
+        for (int i = 0; i < prefs.Length; i += 2)
+        {
+            lines.Add(prefs[i] + "\tint\t" + prefs[i + 1]);
+        }
+        File.WriteAllLines(Path.Combine(SaveDir, "PlayerPrefs.txt"), lines);
+        Type type = context.LoadFromAssemblyName(new AssemblyName("Host")).GetType("GameHost");
+        host = Activator.CreateInstance(type, Path.Combine(Root(), "Assets"), SaveDir);
+        command = type.GetMethod("Command");
+        Boot = Do("wait 0.1");
+    }
+
+    private static string Root()
+    {
+        for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+        {
+            if (Directory.Exists(Path.Combine(d.FullName, "Assets", "StreamingAssets")))
+            {
+                return d.FullName;
+            }
+        }
+        throw new DirectoryNotFoundException("Assets");
+    }
+
+    /// <summary>Runs the commands and returns what they printed.</summary>
+    public string Do(params string[] commands)
+    {
+        string output = "";
+        foreach (string line in commands)
+        {
+            output += (string)command.Invoke(host, new object[] { line });
+        }
+        return output;
+    }
+
+    /// <summary>The saved PlayerPrefs, as the host's prefs command prints them.</summary>
+    public Dictionary<string, string> Prefs()
+    {
+        Dictionary<string, string> prefs = new Dictionary<string, string>();
+        foreach (string line in Do("prefs").Split('\n', StringSplitOptions.RemoveEmptyEntries))
+        {
+            int at = line.IndexOf(" = ", StringComparison.Ordinal);
+            prefs[line.Substring(0, at)] = line.Substring(at + 3).TrimEnd('\r');
+        }
+        return prefs;
+    }
+
+    public int Pref(string key, int otherwise = 0)
+    {
+        string value;
+        return Prefs().TryGetValue(key, out value) ? int.Parse(value) : otherwise;
+    }
+
+    public void Dispose()
+    {
+        context.Unload();
+        try
+        {
+            Directory.Delete(SaveDir, true);
+        }
+        catch (IOException)
+        {
+        }
+    }
+}
