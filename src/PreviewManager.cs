@@ -61,6 +61,8 @@ public class PreviewManager : MonoBehaviour
         _curTalkId = 1;
         // Entering preview switches the global game state into play.
         ManagerGameState.Instance.State = GameState.GS_Game_Play;
+        // The preview's controller; UIPreviewEnd releases index 4 when the preview ends.
+        ManagerController.Instance.InitCTR((int)ManagerController.CtrIndex.CtrIndex_FightingField);
     }
 
     private void ReadFinish()

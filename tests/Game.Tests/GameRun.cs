@@ -84,6 +84,27 @@ public sealed class GameRun : IDisposable
         return Prefs().TryGetValue(key, out value) ? int.Parse(value) : otherwise;
     }
 
+    /// <summary>A type of this run's game or engine code, for what no command reaches.</summary>
+    public Type Type(string name)
+    {
+        foreach (Assembly assembly in context.Assemblies)
+        {
+            Type type = assembly.GetType(name);
+            if (type != null)
+            {
+                return type;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>Raises a game event such as "EventTypes.EndGame" on this run's bus, where no command or file raises it.</summary>
+    public void Raise(string evt, params object[] args)
+    {
+        int dot = evt.LastIndexOf('.');
+        Type("Core.MVC.NotifyManager").GetMethod("RaiseEvent").Invoke(null, new object[] { Enum.Parse(Type(evt.Substring(0, dot)), evt.Substring(dot + 1)), args });
+    }
+
     public void Dispose()
     {
         context.Unload();

@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using Xunit;
+
+public class EditorTests
+{
+    /// <summary>Selects the building at a world point and drags it dx cells right, as the editor's input did.</summary>
+    private static void Drag(GameRun game, float x, float y, float dx)
+    {
+        Type vector = game.Type("UnityEngine.Vector3");
+        game.Raise("EditorEvents.EditSelectBuiding", Activator.CreateInstance(vector, x, y, 0f));
+        game.Raise("EditorEvents.EditDragBuiding", Activator.CreateInstance(vector, dx, 0f, 0f), null);
+        game.Raise("EditorEvents.EditDragEnd");
+    }
+
+    [Fact]
+    public void EditorBuildsAMapsCastleMovesABuildingAndSavesOnlyValidPlacements()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Raise("EventTypes.ChangeSceneBegin", "SceneCastleEdit", "");
+            game.Do("wait 1");
+            game.Raise("EventTypes.LoadCastle", 1000);
+            string castle = game.Do("tree ViewEidtCastle");
+            Assert.Contains("EditRoom10000(Clone)", castle);
+            Assert.Contains("EditRoom20001(Clone)", castle);
+            Assert.Contains("EditRoom10020001(Clone)", castle);
+
+            game.Raise("EditorEvents.ClickBuildingIcon", "20002");   // first free spot: on the core, at (0, 3)
+            Drag(game, 27.5f, 3.5f, 2f);                             // to (2, 3), still on the core
+            game.Raise("EditorEvents.EditSave");
+            Assert.Contains("Result \"数据已保存\"", game.Do("tree Result"));
+            string file = Path.Combine(game.SaveDir, "TemplateCastleMap.csv");
+            Assert.Contains(",10000;20001;10020001;20002,0;4;8;2,0;0;0;3,", File.ReadAllText(file));
+
+            Drag(game, 29.5f, 3.5f, 2f);                             // to (4, 3): nothing under it
+            game.Do("wait 4");
+            game.Raise("EditorEvents.EditSave");
+            Assert.Contains("Result \"建筑摆放不合理，无法保存数据\"", game.Do("tree Result"));
+            Assert.Contains(";8;2,0;0;0;3,", File.ReadAllText(file));    // the refused save wrote nothing
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using Xunit;
+
+public class TableTests
+{
+    private static object Row(GameRun game, string registry, string row, params object[] keys)
+    {
+        Type type = game.Type(registry);
+        object instance = type.GetProperty("Instance").GetValue(null);
+        return type.GetMethod("GetData").MakeGenericMethod(game.Type(row)).Invoke(instance, keys);
+    }
+
+    private static string Field(object row, string name)
+    {
+        return row.GetType().GetField(name).GetValue(row).ToString();
+    }
+
+    [Fact]
+    public void BootedTablesAnswerTheGamesLookups()
+    {
+        using (GameRun game = new GameRun())
+        {
+            object level = Row(game, "CsvManager", "TemplateCastleMap", "1000");
+            Assert.Equal("10000;20001;10020001", Field(level, "strRoomsId"));
+            Assert.Equal("0;4;8", Field(level, "strRoomsPosX"));
+            Assert.Equal("3;50001;50", Field(level, "starReward1"));
+            Assert.Equal("10010001;5", Field(level, "roomMilitarys"));
+            object core = Row(game, "CsvDoubleKeyManager", "RoomDatas", int.Parse(Field(level, "coreId")), 10000);
+            Assert.Equal("room_core", Field(core, "IcoName"));
+            Assert.Equal("ViewRoom", Field(Row(game, "CsvManager", "TemplateRoom", "10000"), "Path_01"));
+
+            object troop = Row(game, "CsvDoubleKeyManager", "TemplateMilitary", 10010001, 2);
+            Assert.Equal("ViewPenguinWarrior", Field(troop, "_modelNamel"));
+            Assert.Equal("120", Field(troop, "_maxHp"));
+            object prop = Row(game, "CsvDoubleKeyManager", "EffectProp", 60001, 1);
+            Assert.Equal("ViewMagic", Field(prop, "propName"));
+            Assert.Equal("50;100;200", Field(prop, "goldCount"));
+            Assert.Null(Row(game, "CsvManager", "TemplateCastleMap", "999"));
+        }
+    }
+}
