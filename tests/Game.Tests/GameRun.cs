@@ -78,6 +78,17 @@ public sealed class GameRun : IDisposable
         return prefs;
     }
 
+    /// <summary>
+    /// Raises a game event in this run, as the game's own code raises it (Core.MVC.NotifyManager), for
+    /// what a user cannot bring about yet (e.g. a core that troops cannot reach with placeholders).
+    /// </summary>
+    public void Raise(string evt, params object[] args)
+    {
+        Assembly game = context.LoadFromAssemblyName(new AssemblyName("Game"));
+        object value = Enum.Parse(game.GetType("EventTypes"), evt);
+        game.GetType("Core.MVC.NotifyManager").GetMethod("RaiseEvent").Invoke(null, new object[] { value, args });
+    }
+
     public int Pref(string key, int otherwise = 0)
     {
         string value;
