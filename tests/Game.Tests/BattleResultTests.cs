@@ -6,25 +6,29 @@ public class BattleResultTests
     [Fact]
     public void ABattleLeftToItsTimerEndsLostThenRestartAndReturn()
     {
-        using (GameRun game = new GameRun("AC_Small_Level", 3, "55001", 20))
+        using (GameRun game = new GameRun("AC_Small_Level", 5, "55001", 20))
         {
-            game.Do("click Start", "wait 1", "click DragBackground/Level2", "wait 3", "click MilitoryList/Military1", "click StartGame", "wait 1", "tap 200 300");
+            string start = "click MilitoryList/Military1|click MilitoryList/Military2|click StartGame|wait 1|tap 200 300";
+            game.Do("click Start", "wait 1", "click DragBackground/Level4", "wait 3");
+            game.Do(start.Split('|'));
             string over = game.Do("wait 185", "windows", "tree UIResult(Clone)");
-            Assert.Contains("Device: LevelFail(2, 失败)", over);
+            Assert.Contains("Device: LevelFail(4, 失败)", over);
             Assert.Contains("UIResult (WindowID_Result)", over);
             Assert.Contains("    Fail", over);
             Assert.DoesNotContain("NextLevel", over);
             Assert.DoesNotContain("Victory", over);
             // A loss saves no stars and no progress; only the start's stamina was taken.
-            Assert.DoesNotContain("1", game.Prefs().Keys);
-            Assert.Equal(3, game.Pref("AC_Small_Level"));
+            Assert.DoesNotContain("3", game.Prefs().Keys);
+            Assert.Equal(5, game.Pref("AC_Small_Level"));
             Assert.Equal(19, game.Pref("55001"));
-            string again = game.Do("click Battle/Restart", "wait 3", "windows", "tree GameTarget/Time", "tree StartGame");
+            // Map 1003 has a strategy hint.
+            Assert.Contains("<strategy_04>", game.Do("click Battle/BtnStrategy", "wait 2", "tree UIStrategy(Clone)"));
+            string again = game.Do("click UIStrategy(Clone)/close", "wait 2", "click Battle/Restart", "wait 3", "windows", "tree GameTarget/Time", "tree StartGame");
             Assert.Equal("UIGame (WindowID_Game)", again.Split('\n')[0]);
             Assert.Contains("\"03:00\"", again);
             Assert.Contains("Stamina", again);
-            game.Do("click MilitoryList/Military1", "click StartGame", "wait 1", "tap 200 300", "wait 185");
-            string levels = game.Do("click Battle/BtnReturn", "wait 3", "windows");
+            game.Do(start.Split('|'));
+            string levels = game.Do("wait 185", "click Battle/BtnReturn", "wait 3", "windows");
             Assert.Contains("UILevelWindow", levels);
             Assert.DoesNotContain("UIGame", levels);
             Assert.Equal(18, game.Pref("55001"));
@@ -82,7 +86,7 @@ public class BattleResultTests
     }
 
     [Fact]
-    public void StarsAreKeptOnlyIfBetterAndTheWinRewardComesOnce()
+    public void StarsAreKeptOnlyIfBetterAndFirstClearsGiveTheirRewards()
     {
         using (GameRun game = new GameRun("AC_Small_Level", 9, "Difficult_Level", 2, "2002", 3, "55001", 20))
         {
@@ -110,6 +114,15 @@ public class BattleResultTests
             game.Do("wait 4");
             Assert.Equal(200, game.Pref("50001"));
             Assert.Equal(5, game.Pref("AC_Small_Level"));
+        }
+        using (GameRun game = new GameRun("AC_Small_Level", 9, "55001", 20))
+        {
+            // The first clear of level 10 (map 1009) unlocks the hedgehog before the result.
+            game.Do("click Start", "wait 1", "click DragBackground/Level10", "wait 3", "click MilitoryList/Military1", "click MilitoryList/Military2", "click MilitoryList/Military3", "click StartGame", "wait 1");
+            game.Raise("CoreDestory", "10000", 1);
+            Assert.Contains("Label \"刺猬\"", game.Do("wait 4", "tree UIUnlock(Clone)"));
+            Assert.Contains("UIResult", game.Do("click UIUnlock(Clone)/Button", "wait 2", "windows"));
+            Assert.Equal(10, game.Pref("AC_Small_Level"));
         }
     }
 
