@@ -194,7 +194,8 @@ public class UIGame : UIBaseWindow
             // Used when there is no room data for this room type.
             levelCount.text = "1";
         }
-        // The level label is shown only when LookEnemy is null; the activity scene has no ManagerBattlefield.
+        // The level label is shown only when LookEnemy is null.
+        // The activity scene has no ManagerBattlefield.
         levelCount.transform.parent.gameObject.SetActive(ManagerBattlefield.Instance == null || ManagerBattlefield.Instance.LookEnemy == null );
 
         selectUI.attackItemTable = tableUI;
