@@ -195,12 +195,14 @@ public class UICamera : MonoBehaviour
 
     // Stand-in helper (not NGUI): the click the host's `click` command makes, as NGUI's UICamera
     // delivers it after its raycast. Refused (false, nothing sent) unless go is active in the hierarchy
-    // and any UIButton on it is enabled; else OnClick goes to all of go's scripts.
+    // and any UIButton on it is enabled; else OnPress(true), OnPress(false) and OnClick go to all of go's scripts.
     public static bool Click(GameObject go)
     {
         if (go == null || !go.activeInHierarchy) return false;
         UIButton button = NGUITools.FindComponent<UIButton>(go);
         if (button != null && !button.isEnabled) return false;
+        Notify(go, "OnPress", true);
+        Notify(go, "OnPress", false);
         Notify(go, "OnClick", null);
         return true;
     }
