@@ -68,7 +68,7 @@ public class GameHost
                 {
                     manager.AddComponent<ManagerBattlefield>();
                 }
-                BattleCamera().AddComponent<ManagerBattleCamera>();
+                BattleControlCamera();
                 new GameObject("IndicatorManager").AddComponent<IndicatorManager>();
                 GameObject far = new GameObject("Far");
                 far.AddComponent<MeshRenderer>();
@@ -88,9 +88,26 @@ public class GameHost
                 GameObject preview = new GameObject("PreviewManager");
                 preview.AddComponent<TextManager>();
                 preview.AddComponent<PreviewManager>();
-                BattleCamera().AddComponent<ManagerBattleCamera>();
+                BattleControlCamera();
                 break;
         }
+    }
+
+    /// <summary>
+    /// The battle camera and its inspector values. It starts over the hero (x 12) and the castle
+    /// (grid column 0 at x 40, ground at y 0), 20.8 pixels a unit: screen (x, y) from the bottom
+    /// left is world (30 + (x - 640) / 20.8, 15 + (y - 360) / 20.8). Zoom runs from z -20 to -45,
+    /// where the whole field, x 0 to 105 (offsetX 52.5) and y -3 to 51 (offsetY 24), is in view.
+    /// </summary>
+    private static void BattleControlCamera()
+    {
+        GameObject go = BattleCamera();
+        go.transform.position = new Vector3(30f, 15f, -30f);
+        ManagerBattleCamera control = go.AddComponent<ManagerBattleCamera>();
+        control.scrollNear = -20f;
+        control.scrollFar = -45f;
+        control.offsetX = 52.5f;
+        control.offsetY = 24f;
     }
 
     private static GameObject BattleCamera()

@@ -207,7 +207,7 @@ namespace UnityEngine
                         bool add = eq > 0 && line[eq - 1] == '+';
                         string lhs = line.Substring(0, add ? eq - 1 : eq).Trim();
                         assigns.Add((n + 1, go, lhs, add, line.Substring(eq + 1).Trim()));
-                        if (lhs != "active") ComponentOf(go, lhs.Substring(0, lhs.IndexOf('.')));
+                        if (lhs != "active" && lhs != "layer" && lhs != "placeholder") ComponentOf(go, lhs.Substring(0, lhs.IndexOf('.')));
                     }
                     catch (Exception e) { Debug.LogError(file + ":" + (n + 1) + ": " + e.Message); }
                 }
@@ -249,6 +249,8 @@ namespace UnityEngine
         static void Assign(GameObject root, GameObject go, string lhs, bool add, string rhs)
         {
             if (lhs == "active") { go.m_activeSelf = bool.Parse(rhs); return; }
+            if (lhs == "layer") { go.layer = LayerMask.NameToLayer(rhs) is int l && l >= 0 ? l : throw new FormatException("unknown layer " + rhs); return; }
+            if (lhs == "placeholder") { go.m_placeholder = bool.Parse(rhs); return; }
             int dot = lhs.IndexOf('.');
             Component comp = ComponentOf(go, lhs.Substring(0, dot));
             string member = lhs.Substring(dot + 1);

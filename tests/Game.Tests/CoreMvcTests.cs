@@ -2,6 +2,7 @@ using Core.MVC;
 using UnityEngine;
 using Xunit;
 
+[Collection("engine")]
 public class CoreMvcTests
 {
     private class CountingController : Controller

@@ -43,7 +43,7 @@ public sealed class GameRun : IDisposable
         Boot = Do("wait 0.1");
     }
 
-    private static string Root()
+    internal static string Root()
     {
         for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
         {

@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Core.Asset;
+using Core.MVC;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// One game booted in this process (the engine and the game's statics allow one) and started in
+/// level 3, so the battle's controllers, models and HUD are the game's own.
+/// </summary>
+public sealed class BattleFixture
+{
+    public readonly GameHost Host;
+
+    public BattleFixture()
+    {
+        string save = Path.Combine(Path.GetTempPath(), "game-engine-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(save);
+        File.WriteAllLines(Path.Combine(save, "PlayerPrefs.txt"), new[] { "AC_Small_Level\tint\t3", "55001\tint\t60" });
+        Host = new GameHost(Path.Combine(GameRun.Root(), "Assets"), save);
+        foreach (string line in new[] { "click Start", "wait 1", "click DragBackground/Level3", "wait 3", "click Military1", "click Military2", "click BottomRight/StartGame", "wait 1" })
+        {
+            Host.Command(line);
+        }
+    }
+}
+
+[CollectionDefinition("engine")]
+public class EngineCollection : ICollectionFixture<BattleFixture>
+{
+}
+
+/// <summary>
+/// The controllers' damage and status rules, raised on their events with real models. Each test
+/// builds its own units and rooms right of the castle, in grid columns no other test uses (x = 40 +
+/// column); they leave the field when it ends.
+/// </summary>
+[Collection("engine")]
+public class CombatRuleTests : IDisposable
+{
+    private readonly GameHost host;
+    private readonly List<GameObject> made = new List<GameObject>();
+
+    public CombatRuleTests(BattleFixture battle)
+    {
+        host = battle.Host;
+    }
+
+    public void Dispose()
+    {
+        made.ForEach(go => go.SetActive(false));
+    }
+
+    /// <summary>A unit standing on the ground at x, made as ViewMilitary and ViewCastle make them.</summary>
+    private ViewUnit Unit(string id, float x)
+    {
+        ModelUnit unit = new ModelUnit();
+        unit.Init(id, new Vector3(x, 0f, 0f));
+        ViewUnit view = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(unit.PrefabPath).GetComponent<ViewUnit>();
+        view.Init(unit);
+        made.Add(view.gameObject);
+        return view;
+    }
+
+    private static ModelUnit Model(ViewUnit view)
+    {
+        return (ModelUnit)view.MyModel;
+    }
+
+    /// <summary>A room (4 x 3 cells) at grid column col on the ground, made as ViewCastle makes them.</summary>
+    private ModelRoom Room(string id, int col)
+    {
+        ModelRoom room = new ModelRoom();
+        room.Init(1, id, col, 0);
+        GameObject go = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(room.BuildingPrefabName);
+        go.GetComponent<ViewRoom>().Init(room);
+        made.Add(go);
+        return room;
+    }
+
+    [Fact]
+    public void UnitAttackHitsABlockAndUnitAttackUnitAUnitByAttackLessDefenceAtLeastOne()
+    {
+        ModelWall wall = new ModelWall();
+        wall.Init(50, 0.5f, 10, "wall_wood", null);
+        Raise(EventTypes.UnitAttack, wall, 14);
+        Raise(EventTypes.UnitAttack, wall, 3);
+        Assert.Equal(45, wall.HP_Defensive);
+
+        ModelUnit troop = Model(Unit("10010001", 62f));          // level 1: 100 HP, defence 2
+        Raise(EventTypes.UnitAttackUnit, troop, 12);
+        Raise(EventTypes.UnitAttackUnit, troop, 1);
+        Assert.Equal(89, troop.HardBlood);
+        Assert.Equal(0.89f, GameObject.Find("Top/BossHp/HPBar").GetComponent<UIProgressBar>().value, 3);
+    }
+
+    [Fact]
+    public void BeAttackedRepelStopMoveSlowAndSplashReachTheUnits()
+    {
+        ViewUnit troop = Unit("10010001", 62f);
+        host.Command("wait 0.1");
+        Raise(EventTypes.UnitBeAttacked, Model(troop), 12);
+        Assert.Equal(90, Model(troop).HardBlood);
+
+        float x = troop.transform.position.x;
+        Raise(EventTypes.UnitBeRepel, Model(troop), 3f, -1);       // 3 units to the left at 10 a second
+        Assert.IsType<RepelState>(troop.UnitFsm.GetCurState());
+        host.Command("wait 0.3");
+        Assert.True(troop.transform.position.x < x - 2.5f, troop.transform.position.ToString());
+
+        Raise(EventTypes.UnitStopMove, Model(troop), 1f);
+        x = troop.transform.position.x;
+        host.Command("wait 0.5");
+        Assert.IsType<StopMoveState>(troop.UnitFsm.GetCurState());
+        Assert.Equal(0f, troop.skeletonAnimation.timeScale);
+        Assert.Equal(x, troop.transform.position.x);
+        host.Command("wait 0.6");
+        Assert.IsType<MoveState>(troop.UnitFsm.GetCurState());
+
+        Raise(EventTypes.UnitSubAttackSpeed, Model(troop), 50, 2f);   // only an attacking unit slows
+        Assert.False(troop.isSubAttackSpeed());
+        Room("10000", 30);
+        ViewUnit attacker = Unit("10010001", 68.5f);
+        host.Command("wait 1");
+        Assert.IsType<MeleeAttack>(attacker.UnitFsm.GetCurState());
+        Raise(EventTypes.UnitSubAttackSpeed, Model(attacker), 50, 2f);
+        Assert.True(attacker.isSubAttackSpeed());
+        Assert.Equal(0.5f, attacker.skeletonAnimation.timeScale);
+
+        ModelBullet shell = new ModelBullet();
+        shell.Init("30002");                                       // splash: radius 1, 20 damage
+        ModelUnit near = Model(Unit("10010001", 80.5f));
+        ModelUnit far = Model(Unit("10010001", 83f));
+        Raise(EventTypes.UnitByRangeDamage, new Vector3(80f, 1f, 0f), shell);
+        Assert.Equal(82, near.HardBlood);
+        Assert.Equal(100, far.HardBlood);
+
+        UILabel dead = GameObject.Find("GameTarget/UnitLife").GetComponent<UILabel>();
+        int before = int.Parse(dead.text);
+        Raise(EventTypes.UnitBeAttacked, near, 500);             // its death reaches the HUD's count
+        Assert.False(near.IsLife);
+        Assert.Equal((before + 1).ToString(), dead.text);
+    }
+
+    [Fact]
+    public void PunchHitsEachBlockOfThreeByTwoCellsOnce()
+    {
+        ModelRoom room = Room("10000", 45);                        // walls in columns 45 and 48, core 46-47, ceiling 47 above
+        Raise(EventTypes.UnitPunchAttack, new Vector3(86.5f, 1.5f, 0f), 30);
+        Assert.Equal(30, room.WallTop.HP_Defensive);
+        Assert.Equal(70, room.Core.HP_Defensive);
+        Assert.Equal(50, room.Ground.HP_Defensive);
+        Assert.Equal(60, room.WallBottom.HP_Defensive);
+    }
+
+    [Fact]
+    public void MissileBlastHitsGuardsAndBlocksInRangeAndTheIceBombFreezes()
+    {
+        ModelRoom room = Room("10000", 55);                        // x 95 to 99
+        ModelUnit guard = Model(Unit("10020001", 97f));           // 150 HP, defence 1
+        ModelUnit troop = Model(Unit("10010001", 97.5f));
+        ModelMissile bomb = new ModelMissile();
+        bomb.Init("40000", Vector3.zero);                          // 60 damage, radius 3
+        Raise(EventTypes.MissileExplode, new Vector3(96f, 1f, 0f), bomb);
+        Assert.Equal(91, guard.HardBlood);
+        Assert.Equal(100, troop.HardBlood);
+        Assert.Equal(40, room.Core.HP_Defensive);
+        Assert.False(room.WallTop.IAlive);
+
+        ViewUnit frozen = Unit("10020001", 103f);
+        ModelRoom iced = Room("10000", 61);
+        ModelMissile ice = new ModelMissile();
+        ice.Init("40001", Vector3.zero);
+        host.Command("wait 0.1");
+        Raise(EventTypes.MissileExplode, new Vector3(102f, 1f, 0f), ice);
+        Assert.IsType<StopMoveState>(frozen.UnitFsm.GetCurState());
+        Assert.Equal(100, iced.Core.HP_Defensive);
+    }
+
+    [Fact]
+    public void MagicHealsBoostsAndStrikes()
+    {
+        Room("10000", 25);                                         // the troop stays, hitting its wall at x 65
+        ModelUnit troop = Model(Unit("10010001", 63.5f));
+        Raise(EventTypes.UnitBeAttacked, troop, 62);                // 100 - 60
+        ModelMagic heal = new ModelMagic();
+        heal.Init(60001, Vector3.zero);                           // 10 a second for 5 seconds, radius 3
+        Raise(EventTypes.MagicAttack, new Vector3(64f, 1f, 0f), heal);
+        host.Command("wait 2.5");
+        Assert.Equal(60, troop.HardBlood);
+        host.Command("wait 3");
+        Assert.Equal(90, troop.HardBlood);
+
+        ModelMagic boost = new ModelMagic();
+        boost.Init(60002, Vector3.zero);                          // +30% attack
+        Raise(EventTypes.MagicAttack, new Vector3(64f, 1f, 0f), boost);
+        host.Command("wait 1.5");
+        Assert.Equal(15, troop.Atk);
+
+        ModelRoom room = Room("10000", 35);
+        ModelUnit guard = Model(Unit("10020001", 77f));
+        ModelMagic strike = new ModelMagic();
+        strike.Init(60003, Vector3.zero);                         // 50 damage, radius 3
+        Raise(EventTypes.MagicAttack, new Vector3(77f, 1f, 0f), strike);
+        Assert.Equal(101, guard.HardBlood);
+        Assert.Equal(50, room.Core.HP_Defensive);
+        Assert.Equal(80, room.Ground.HP_Defensive);
+    }
+
+    [Fact]
+    public void SpoilsFollowAMineCoresHpIntoTheRecord()
+    {
+        ModelRoom mine = Room("10001", 40);                        // core 80 HP holding 200 gold
+        ModelRecord record = ModelBattlefield.Instance.modelRecord;
+        int gold = record.selfCurGold;
+        Raise(EventTypes.UnitAttack, mine.Core, 20);
+        Assert.Equal(gold + 50, record.selfCurGold);
+        Raise(EventTypes.UnitAttack, mine.Core, 100);
+        Assert.Equal(gold + 200, record.selfCurGold);
+    }
+
+    private static void Raise(EventTypes evt, params object[] args)
+    {
+        NotifyManager.RaiseEvent(evt, args);
+    }
+}
