@@ -177,6 +177,9 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { m_done = true };
     }
 
+    // Besides "<path> active = false": "<path> layer = <layer name>" sets the object's layer, and
+    // "<path> placeholder = false" makes it answer like an object code made (no made-up children or
+    // components), as a collider or unit the game inspects must.
     static class PrefabFile
     {
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
