@@ -16,7 +16,7 @@ public class LevelTests
             Assert.Contains("UIGame (WindowID_Game)", battle);
             // Map 1000: core room 10000, archer tower 20001, boss 10020001.
             Assert.Contains("ViewRoom(Clone) [ViewRoom]", battle);
-            Assert.Contains("ViewArcherTower(Clone)", battle);
+            Assert.Contains("ArcherTower(Clone) [ViewArcherTower]", battle);
             Assert.Contains("ViewGeBulin(Clone)", battle);
             Assert.Contains("count \"2\"", game.Do("tree StartGame"));
             Assert.Contains("LevelBegin(1)", game.Do("click MilitoryList/Military1", "click StartGame", "wait 1"));
