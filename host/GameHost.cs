@@ -161,9 +161,25 @@ public class GameHost
         return new Vector2(float.Parse(args[index], System.Globalization.CultureInfo.InvariantCulture), float.Parse(args[index + 1], System.Globalization.CultureInfo.InvariantCulture));
     }
 
+    /// <summary>
+    /// Clicks the object at path; "path#n" clicks the n-th active sibling of that name (list items).
+    /// </summary>
     private void Click(string path)
     {
-        GameObject go = GameObject.Find(path);
+        int hash = path.LastIndexOf('#'), nth;
+        GameObject go = GameObject.Find(hash < 0 ? path : path.Substring(0, hash));
+        if (go != null && go.transform.parent != null && hash >= 0 && int.TryParse(path.Substring(hash + 1), out nth))
+        {
+            GameObject first = go;
+            go = null;
+            foreach (Transform sibling in first.transform.parent)
+            {
+                if (sibling.gameObject.activeSelf && sibling.name == first.name && --nth == 0)
+                {
+                    go = sibling.gameObject;
+                }
+            }
+        }
         if (go == null)
         {
             Print("no active object " + path);

@@ -239,7 +239,7 @@ public class UIMilitaryUpgrade : UIBaseWindow
                 int diamondCountInPrefs = PlayerPrefs.GetInt(itemId.ToString());
 
                 UIManager.GetInstance().HideWindow(WindowID.WindowID_DiamondExchange);
-                if (diamondCost > diamondCountInPrefs)
+                if ((int)diamondCost > diamondCountInPrefs)
                 {
                     var param = new ShowWindowData();
                     param.objUserData = itemId;

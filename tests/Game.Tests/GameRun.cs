@@ -27,14 +27,14 @@ public sealed class GameRun : IDisposable
         }
     }
 
-    /// <summary>Boots with the given saved ints (key, value) already in PlayerPrefs.</summary>
+    /// <summary>Boots with the given saved ints or strings (key, value) already in PlayerPrefs.</summary>
     public GameRun(params object[] prefs)
     {
         Directory.CreateDirectory(SaveDir);
         List<string> lines = new List<string>();
         for (int i = 0; i < prefs.Length; i += 2)
         {
-            lines.Add(prefs[i] + "\tint\t" + prefs[i + 1]);
+            lines.Add(prefs[i] + (prefs[i + 1] is string ? "\tstring\t" : "\tint\t") + prefs[i + 1]);
         }
         File.WriteAllLines(Path.Combine(SaveDir, "PlayerPrefs.txt"), lines);
         Type type = context.LoadFromAssemblyName(new AssemblyName("Host")).GetType("GameHost");
@@ -76,6 +76,12 @@ public sealed class GameRun : IDisposable
             prefs[line.Substring(0, at)] = line.Substring(at + 3).TrimEnd('\r');
         }
         return prefs;
+    }
+
+    /// <summary>Sets whether the device's store pays the next purchases (only a test sets it).</summary>
+    public bool StorePays
+    {
+        set { context.LoadFromAssemblyName(new AssemblyName("UnityEngine")).GetType("UnityEngine.Player").GetField("StorePays").SetValue(null, value); }
     }
 
     public int Pref(string key, int otherwise = 0)
