@@ -46,4 +46,16 @@ public class UpgradeTests
             Assert.Contains("第7关", game.Do("tree Message"));
         }
     }
+
+    [Fact]
+    public void LevelLockNamesTheTroopLevelNeededAndGoesToItsUpgrade()
+    {
+        using (GameRun game = new GameRun("AC_Small_Level", 20))
+        {
+            string lockText = game.Do("click Start", "wait 1", "click DragBackground/Level21", "wait 1", "tree item2");
+            Assert.Contains("企鹅战士[ff0000]达到2级", lockText);
+            Assert.Contains("UIMilitaryUpgrade", game.Do("click item2/Button", "wait 1", "windows"));
+            Assert.Contains("name \"企鹅战士\"", game.Do("tree Center/name"));
+        }
+    }
 }
