@@ -166,9 +166,10 @@ public class GameHost
     /// </summary>
     private void Click(string path)
     {
-        int hash = path.LastIndexOf('#'), nth;
-        GameObject go = GameObject.Find(hash < 0 ? path : path.Substring(0, hash));
-        if (go != null && go.transform.parent != null && hash >= 0 && int.TryParse(path.Substring(hash + 1), out nth))
+        int hash = path.LastIndexOf('#'), nth = 0;
+        bool listed = hash > 0 && int.TryParse(path.Substring(hash + 1), out nth);
+        GameObject go = GameObject.Find(listed ? path.Substring(0, hash) : path);
+        if (listed && go != null && go.transform.parent != null)
         {
             GameObject first = go;
             go = null;
