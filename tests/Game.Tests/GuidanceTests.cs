@@ -7,14 +7,6 @@ public class GuidanceTests
 {
     private const string Pick3 = "click MilitoryList/Military1|click MilitoryList/Military2|click MilitoryList/Military3|click StartGame|wait 1";
 
-    /// <summary>Calls a method by name on an active object (what a collision or the engine would do).</summary>
-    private static void Send(GameRun game, string path, string method)
-    {
-        object go = game.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { path });
-        Type options = game.Type("UnityEngine.SendMessageOptions");
-        go.GetType().GetMethod("SendMessage", new[] { typeof(string), options }).Invoke(go, new object[] { method, Enum.ToObject(options, 0) });
-    }
-
     [Fact]
     public void ANewPlayerIsLedThroughTheFirstLevel()
     {
