@@ -24,9 +24,9 @@ public class ActivityTests
             Assert.Contains("count \"6\"", battle);
             Assert.InRange(int.Parse(Map(game)), 5001, 5020);
             game.Do(Fight.Split('|'));
-            game.Raise("EventTypes.SpoilsChange", 200);
-            game.Raise("EventTypes.CoreDestory", "10000", 1);
-            string result = game.Do("wait 4", "windows", "tree UIActivityResult(Clone)");
+            // Troops dropped over open ground walk to the castle and break it.
+            game.Do("tap 480 400", "tap 520 400", "tap 560 400", "click Table/Item2", "tap 500 400", "tap 540 400");
+            string result = game.Do("wait 60", "windows", "tree UIActivityResult(Clone)");
             Assert.Contains("UIActivityResult (WindowID_ActivityResult)", result);
             // Two stars: 70% of 324 gold and of 61 of material 50002.
             Assert.Contains("StarWin [BattleStatisticStar]\n    Star1\n    Star2\n  ", result);

@@ -41,11 +41,9 @@ public class BattleResultTests
         using (GameRun game = new GameRun("AC_Small_Level", 7, "55001", 20, "50001", 1000))
         {
             game.Do("click Start", "wait 1", "click DragBackground/Level8", "wait 3", "click MilitoryList/Military1", "click MilitoryList/Military2", "click MilitoryList/Military3", "click StartGame", "wait 1");
-            // Troops cannot reach the core with placeholders: the core room's own events stand in for
-            // its fall (the gold it lets go, then the core destroyed).
-            game.Raise("EventTypes.SpoilsChange", 200);
-            game.Raise("EventTypes.CoreDestory", "10000", 1);
-            string result = game.Do("wait 4", "tree UIResult(Clone)");
+            // Five troops dropped over open ground walk to the castle and break it.
+            game.Do("tap 480 400", "tap 520 400", "tap 560 400", "click Table/Item2", "tap 500 400", "tap 540 400");
+            string result = game.Do("wait 60", "tree UIResult(Clone)");
             Assert.Contains("Device: LevelWin(8)", result);
             // Two targets of map 1007 met: the core, and half of its four buildings (the boss killed by the
             // core's fall counts it again); rewards 50 gold and 2 of material 50002, and the 200 robbed.

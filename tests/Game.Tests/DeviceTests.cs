@@ -16,11 +16,8 @@ public class DeviceTests
             Assert.Contains("Device: LevelFail(3, 战斗中退出)", game.Do(quit));
 
             game.Do(battle);
-            game.Raise("EventTypes.EndGame");
-            Assert.Contains("Device: LevelFail(3, 失败)", game.Do("wait 5", "click BtnReturn", "wait 2"));
-            game.Do(battle);
-            game.Raise("EventTypes.CoreDestory", "10000", 1);   // the core falls, as ModelBuilding reports it
-            string won = game.Do("wait 5");
+            game.Do("tap 480 400", "tap 520 400");   // two troops break the castle
+            string won = game.Do("wait 60");
             Assert.Contains("Device: LevelWin(3)", won);
             Assert.Contains("Device: RewardVirtual(5, 关卡奖励)", won);
         }

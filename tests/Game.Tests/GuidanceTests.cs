@@ -134,9 +134,9 @@ public class GuidanceTests
         {
             game.Do("click Start", "wait 1", "click DragBackground/Level10", "wait 3", "click UIGuidance9(Clone)/Center/Button");
             game.Do(Pick3.Split('|'));
-            game.Raise("EventTypes.CoreDestory", "10000", 1);
+            game.Do("tap 480 400", "tap 520 400", "tap 560 400", "click Table/Item2", "tap 500 400", "tap 540 400");
             // The won result points at its copied return button, the level window at the activity button.
-            Assert.Contains("BtnReturn(Clone) [UIEventListener]\n    first", game.Do("wait 4", "click UIUnlock(Clone)/Button", "wait 2", "tree UIGuidance14(Clone)"));
+            Assert.Contains("BtnReturn(Clone) [UIEventListener]\n    first", game.Do("wait 60", "click UIUnlock(Clone)/Button", "wait 2", "tree UIGuidance14(Clone)"));
             Assert.Contains("second\n    BtnActivity(Clone)", game.Do("click UIGuidance14(Clone)/BtnReturn(Clone)", "wait 3", "tree UIGuidance14(Clone)"));
             string activity = game.Do("click UIGuidance14(Clone)/bottomRight/BtnActivity(Clone)", "wait 1", "windows");
             Assert.Contains("UIActivity", activity);
