@@ -80,9 +80,8 @@ public class ActivityTests
             // A two-star win under a three-star record pays its share and keeps the record.
             game.Do("click Restart", "wait 3");
             game.Do(Fight.Split('|'));
-            game.Raise("EventTypes.SpoilsChange", 200);
-            game.Raise("EventTypes.CoreDestory", "10000", 1);
-            Assert.Contains("percent \"70%\"", game.Do("wait 4", "tree UIActivityResult(Clone)"));
+            game.Do("tap 480 400", "tap 520 400", "tap 560 400", "click Table/Item2", "tap 500 400", "tap 540 400");
+            Assert.Contains("percent \"70%\"", game.Do("wait 60", "tree UIActivityResult(Clone)"));
             Assert.Equal(3, game.Pref("70001"));
             Assert.Equal(1226, game.Pref("50001"));
             Assert.Equal(12, game.Pref("55001"));
