@@ -207,8 +207,8 @@ public class BattleResult : MonoBehaviour {
         }
         GameObject go = NGUITools.AddChild(grid.gameObject, itemPrefab);
         go.SetActive(true);
-        RewardItem item = go.GetComponent<RewardItem>();
-        item.Init(data.picturePath, count);
+        RechargeItem item = go.GetComponent<RechargeItem>();
+        item.Init(data.picturePath, count.ToString());
     }
 
     /// <summary>
