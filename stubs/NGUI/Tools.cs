@@ -43,7 +43,6 @@ public static class NGUITools
         for (int i = 0; i < t.childCount; i++) Activate(t.GetChild(i));
     }
 
-    public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
 
     // Plays the clip once on an AudioSource of the main camera (or of a "NGUITools.PlaySound" object).
     public static AudioSource PlaySound(AudioClip clip) { return PlaySound(clip, 1f); }

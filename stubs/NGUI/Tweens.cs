@@ -31,7 +31,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
 
     // A tween whose from and to still hold the class defaults starts from the current value (as NGUI
     // does when a tween is added in the editor), so a placeholder's tween does not snap its object.

@@ -91,19 +91,6 @@ public class UIScrollBar : UIProgressBar { }
 public class UIScrollView : MonoBehaviour
 {
     public UIProgressBar horizontalScrollBar;
-    public UIProgressBar verticalScrollBar;
-    Vector3 mStart;
-    bool mHasStart;
-
-    void Awake() { mStart = transform.localPosition; mHasStart = true; }
-
-    // Back to the top-left: the content goes back where it started and the bars to 0.
-    public void ResetPosition()
-    {
-        if (mHasStart) transform.localPosition = mStart;
-        if (horizontalScrollBar != null) horizontalScrollBar.value = 0f;
-        if (verticalScrollBar != null) verticalScrollBar.value = 0f;
-    }
 }
 
 public class UIDragScrollView : MonoBehaviour

@@ -82,7 +82,6 @@ namespace Spine
             tracks[trackIndex] = null;
         }
 
-        public void ClearTracks() { for (int i = 0; i < tracks.Count; i++) ClearTrack(i); }
 
         // Advances every track as Spine's Update then Apply do: Complete fires when the entry reaches its
         // end (once per loop); the next frame a finished one-shot entry ends, or a queued one starts once

@@ -18,7 +18,6 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool mute { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public AudioRolloffMode rolloffMode { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
@@ -34,12 +33,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public float speed { get; set; } = 1f;
-        public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool b) && b;
-        public void SetTrigger(string name) { }
-        public void Play(string stateName) { }
+        public void SetBool(string name, bool value) { }
     }
 
     public class Animation : Behaviour

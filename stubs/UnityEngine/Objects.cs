@@ -23,7 +23,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !Dead(o);
         public override bool Equals(object o) => o is Object u ? this == u : o == null && m_destroyed;
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
-        public int GetInstanceID() => RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, null);
@@ -33,7 +32,6 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t) => World.Destroy(obj, t);
         public static void DestroyObject(Object obj) => World.Destroy(obj, 0f);
         public static void DestroyObject(Object obj, float t) => World.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => World.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.m_go;
@@ -225,8 +223,6 @@ namespace UnityEngine
             if (m_invDirty) { m_inv = w.Inverse(); m_invDirty = false; }
             return m_inv.Point(p);
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
         static Vector3 Div(Vector3 a, Vector3 s) => new Vector3(s.x == 0 ? 0 : a.x / s.x, s.y == 0 ? 0 : a.y / s.y, s.z == 0 ? 0 : a.z / s.z);
 
         public Transform parent { get => m_parent; set => SetParent(value, true); }

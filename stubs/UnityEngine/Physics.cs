@@ -224,7 +224,6 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
-        public float mass { get; set; } = 1f;
         readonly HashSet<Collider> contacts = new HashSet<Collider>();
 
         internal void Step(float dt)
@@ -349,12 +348,8 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
         public float aspect => (float)Screen.width / Screen.height;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
 
         public static Camera main
         {

@@ -32,7 +32,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; internal set; }
         public Vector2 position { get; internal set; }
         public Vector2 deltaPosition { get; internal set; }
         public TouchPhase phase { get; internal set; }
@@ -82,11 +81,7 @@ namespace UnityEngine
             return m_touch.Value;
         }
         public static Vector3 mousePosition => m_mouse;
-        public static bool GetMouseButton(int button) => button == 0 && m_touch != null && m_touch.Value.phase != TouchPhase.Ended && m_touch.Value.phase != TouchPhase.Canceled;
-        public static bool GetMouseButtonDown(int button) => button == 0 && m_touch?.phase == TouchPhase.Began;
-        public static bool GetMouseButtonUp(int button) => button == 0 && m_touch?.phase == TouchPhase.Ended;
         public static bool GetKeyDown(KeyCode key) => m_down.Contains(key);
-        public static bool GetKey(KeyCode key) => m_down.Contains(key);
     }
 
     public static class Application
@@ -131,7 +126,6 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? names[layer] ?? "" : "";
     }
 
     public static class PlayerPrefs
@@ -194,16 +188,9 @@ namespace UnityEngine
 
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => Put(key, value, true);
-        public static void SetFloat(string key, float value) => Put(key, value, true);
         public static void SetString(string key, string value) => Put(key, value ?? "", true);
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteKey(string key) { if (prefs.Remove(key)) { order.Remove(key); Save(); } }
-        public static void DeleteAll() { prefs.Clear(); order.Clear(); Save(); }
     }
 
     public class YieldInstruction { }

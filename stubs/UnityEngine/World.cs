@@ -23,7 +23,6 @@ namespace UnityEngine
             PlayerPrefs.Load();
         }
         public static void SetLayerName(int index, string name) => LayerMask.names[index] = name;
-        public static void SetScreenSize(int width, int height) { Screen.m_width = width; Screen.m_height = height; }
         public static void Frame() => World.Frame();
         public static void Run(float seconds)
         {
@@ -35,7 +34,6 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) => Input.m_pressed.Add(key);
         public static List<GameObject> Roots => World.roots.FindAll(g => !g.m_destroyed);
         public static IEnumerable<KeyValuePair<string, string>> Prefs => PlayerPrefs.Entries();
-        public static Type GameType(string className) => Types.Script(className);
     }
 
     sealed class InvokeEntry
