@@ -59,7 +59,8 @@ public class GameHost
             case "SceneBattlefield":
             case "SceneActivity":
                 GameObject manager = new GameObject(scene == "SceneActivity" ? "ManagerActivity" : "ManagerBattlefield");
-                manager.AddComponent<ObjectShake>();
+                // The scene's ObjectShake shakes the battle camera, not the manager that holds the ground.
+                manager.AddComponent<ObjectShake>().camTransform = BattleControlCamera().transform;
                 if (scene == "SceneActivity")
                 {
                     manager.AddComponent<ManagerActivity>();
@@ -68,8 +69,14 @@ public class GameHost
                 {
                     manager.AddComponent<ManagerBattlefield>();
                 }
-                BattleControlCamera();
                 new GameObject("IndicatorManager").AddComponent<IndicatorManager>();
+                // The ground is a root of the scene (SuslikMoveState takes a parentless hit for it):
+                // its top is y 0 from x 0 to 105, under the troops, the castle and the missiles.
+                GameObject ground = new GameObject("Ground");
+                ground.layer = LayerMask.NameToLayer("Ground");
+                BoxCollider box = ground.AddComponent<BoxCollider>();
+                box.center = new Vector3(52.5f, -1f, 0f);
+                box.size = new Vector3(105f, 2f, 10f);
                 GameObject far = new GameObject("Far");
                 far.AddComponent<MeshRenderer>();
                 Material[] materials = new Material[8];
@@ -99,7 +106,7 @@ public class GameHost
     /// left is world (30 + (x - 640) / 20.8, 15 + (y - 360) / 20.8). Zoom runs from z -20 to -45,
     /// where the whole field, x 0 to 105 (offsetX 52.5) and y -3 to 51 (offsetY 24), is in view.
     /// </summary>
-    private static void BattleControlCamera()
+    private static GameObject BattleControlCamera()
     {
         GameObject go = BattleCamera();
         go.transform.position = new Vector3(30f, 15f, -30f);
@@ -108,6 +115,7 @@ public class GameHost
         control.scrollFar = -45f;
         control.offsetX = 52.5f;
         control.offsetY = 24f;
+        return go;
     }
 
     private static GameObject BattleCamera()

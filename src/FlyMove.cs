@@ -63,9 +63,8 @@ public class FlyMove : MoveState
                 else { return a; }
             });
 
-            // The target is always the collider's parent, even when the distance test above used
-            // the collider itself.
-            _goTarget = col.gameObject.transform.parent.gameObject;
+            // As in the distance test above, a collider on a ViewUnit is the target itself.
+            _goTarget = col.gameObject.GetComponent<ViewUnit>() ? col.gameObject : col.gameObject.transform.parent.gameObject;
             _vecTarget = _goTarget.transform.position;
             // Aims range units above the target, so with range 3 and a target at y=2 the unit
             // flies toward y=5.

@@ -4,12 +4,13 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
-    MonoBehaviour mTarget;
-    string mMethodName;
+    [SerializeField] MonoBehaviour mTarget;
+    [SerializeField] string mMethodName;
     Callback mCallback;
     public bool oneShot;
 
@@ -129,8 +130,8 @@ public class UIButton : MonoBehaviour
 {
     public static UIButton current;
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    bool mEnabled = true;
-    string mNormalSprite;
+    [SerializeField] bool mEnabled = true;
+    [SerializeField] string mNormalSprite;
 
     // False greys the button out in NGUI (its collider is switched off): UICamera.Click refuses it.
     public bool isEnabled { get { return enabled && mEnabled; } set { mEnabled = value; } }

@@ -10,7 +10,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-    protected Color mColor = Color.white;
+    [SerializeField] protected Color mColor = Color.white;
     public int depth;
     public int width = 100;
     public int height = 100;
@@ -31,32 +31,32 @@ public class UIWidget : UIRect
 
 public abstract class UIBasicSprite : UIWidget
 {
-    float mFillAmount = 1f;
+    [SerializeField] float mFillAmount = 1f;
     public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 }
 
 public class UISprite : UIBasicSprite
 {
-    public string spriteName { get; set; }
+    [field: SerializeField] public string spriteName { get; set; }
 }
 
 public class UILabel : UIWidget
 {
-    string mText = "";
+    [SerializeField] string mText = "";
     public string text { get { return mText; } set { mText = value ?? ""; } }
 }
 
 public class UITexture : UIBasicSprite
 {
-    public Texture mainTexture { get; set; }
+    [field: SerializeField] public Texture mainTexture { get; set; }
 }
 
 public class UIPanel : UIRect
 {
-    float mAlpha = 1f;
+    [SerializeField] float mAlpha = 1f;
     public int depth;
     public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
-    public Vector4 clipRange { get; set; }
+    [field: SerializeField] public Vector4 clipRange { get; set; }
 }
 
 public class UIProgressBar : MonoBehaviour
@@ -64,7 +64,7 @@ public class UIProgressBar : MonoBehaviour
     public static UIProgressBar current;
     public UIWidget foregroundWidget;
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    protected float mValue = 1f;
+    [SerializeField] protected float mValue = 1f;
 
     // Clamped to 0..1; a change runs onChange once (NGUI: not while another bar's onChange runs).
     public float value

@@ -150,7 +150,7 @@ public class SkeletonAnimation : SkeletonRenderer
     public Spine.AnimationState state;
     public bool loop;
     public float timeScale = 1f;
-    string mAnimationName;
+    [SerializeField] string mAnimationName;
 
     // Setting it plays that animation on track 0 with `loop` (empty clears the track).
     public string animationName

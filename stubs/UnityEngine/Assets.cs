@@ -411,71 +411,46 @@ namespace UnityEngine
             return g;
         }
 
-        // Copies the fields declared below `stop`: Object references into the copied hierarchy are remapped,
-        // lists and arrays are copied, [Serializable] classes of the game are deep-copied, other non-public
-        // objects keep the copy's own initial value.
+        // Copies what the engine serializes, declared below `stop`: every field of its own components;
+        // of scripts, the public or [SerializeField] fields (not [NonSerialized]) holding values,
+        // Object references (into the copied hierarchy remapped), arrays, lists and [Serializable]
+        // classes of those. Delegates and other objects keep the copy's own initial value.
         static void CopyFields(object src, object dst, Type stop, Dictionary<object, object> map)
         {
             for (Type t = src.GetType(); t != null && t != stop && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Declared))
-                {
-                    if (f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute))) continue;
-                    if (Copy(f.GetValue(src), f.IsPublic || f.IsDefined(typeof(SerializeField)), map, out object v)) f.SetValue(dst, v);
-                }
+                    if (!f.IsLiteral && (t.Assembly == typeof(Object).Assembly || Serialized(f)) && Copy(f.GetValue(src), map, out object v)) f.SetValue(dst, v);
         }
-        static bool Copy(object v, bool serialized, Dictionary<object, object> map, out object r)
+        static bool Serialized(FieldInfo f) => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute));
+        static bool Copy(object v, Dictionary<object, object> map, out object r)
         {
             r = v;
             if (v == null || v is string || v.GetType().IsValueType) return true;
             if (v is Object o) { if (map.TryGetValue(o, out object m)) r = m; return true; }
-            if (v is Delegate d) { r = Remap(d, map); return true; }
+            Type t = v.GetType();
             if (v is Array a)
             {
-                Array na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++) { Copy(a.GetValue(i), true, map, out object e); na.SetValue(e, i); }
+                Array na = Array.CreateInstance(t.GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++) if (Copy(a.GetValue(i), map, out object e)) na.SetValue(e, i);
                 r = na;
                 return true;
             }
-            Type t = v.GetType();
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var nl = (IList)Activator.CreateInstance(t);
-                foreach (object e in (IList)v) { Copy(e, true, map, out object ce); nl.Add(ce); }
+                foreach (object e in (IList)v) nl.Add(Copy(e, map, out object ce) ? ce : null);
                 r = nl;
                 return true;
             }
-            bool user = t.Assembly != typeof(object).Assembly && !(t.Namespace ?? "").StartsWith("System");
-            if (user && (t.IsDefined(typeof(SerializableAttribute), false) || PointsInto(v, map)))
-            {
-                if (map.TryGetValue(v, out object done)) { r = done; return true; }
-                object copy = RuntimeHelpers.GetUninitializedObject(t);
-                map[v] = copy;
-                for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
-                    foreach (FieldInfo f in bt.GetFields(Declared))
-                        if (!f.IsLiteral && Copy(f.GetValue(v), true, map, out object fv)) f.SetValue(copy, fv);
-                r = copy;
-                return true;
-            }
-            return serialized;
-        }
-        // a plain object holding a reference into the copied hierarchy (e.g. an EventDelegate's target)
-        static bool PointsInto(object v, Dictionary<object, object> map)
-        {
-            for (Type bt = v.GetType(); bt != null && bt != typeof(object); bt = bt.BaseType)
+            if (!t.IsDefined(typeof(SerializableAttribute), false) || v is Delegate || t.Assembly == typeof(object).Assembly) return false;
+            if (map.TryGetValue(v, out object done)) { r = done; return true; }
+            object copy = t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : RuntimeHelpers.GetUninitializedObject(t);
+            map[v] = copy;
+            for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
                 foreach (FieldInfo f in bt.GetFields(Declared))
-                {
-                    object x = f.IsLiteral ? null : f.GetValue(v);
-                    if ((x is Object o && map.ContainsKey(o)) || (x is Delegate d && d.Target != null && map.ContainsKey(d.Target))) return true;
-                }
-            return false;
-        }
-        static Delegate Remap(Delegate d, Dictionary<object, object> map)
-        {
-            Delegate[] list = d.GetInvocationList();
-            if (list.Length > 1) { Delegate r = null; foreach (Delegate x in list) r = Delegate.Combine(r, Remap(x, map)); return r; }
-            if (d.Target != null && map.TryGetValue(d.Target, out object m))
-                try { return Delegate.CreateDelegate(d.GetType(), m, d.Method); } catch (ArgumentException) { }
-            return d;
+                    if (!f.IsLiteral && Serialized(f) && Copy(f.GetValue(v), map, out object fv)) f.SetValue(copy, fv);
+            r = copy;
+            return true;
         }
     }
 

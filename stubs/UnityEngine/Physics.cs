@@ -164,39 +164,59 @@ namespace UnityEngine
     [Flags]
     public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
+    // Collides with solid colliders that are neither another controller nor a thrown body, and
+    // rests its skin width (the engine's default, 0.08) above what it stands on, as the engine's does.
     public class CharacterController : Collider
     {
+        const float Skin = 0.08f;
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         internal override void Shape(out Vector3 a, out Vector3 b, out Vector3 ext, out float r) => CapsuleCollider.Capsule(this, center, radius, height, 1, out a, out b, out ext, out r);
         Vector3 Bottom { get { Shape(out Vector3 a, out _, out _, out float r); return a - Vector3.up * r; } }
-        float GroundBelow(Vector3 from, float length)
+        // Distance along the ray to the nearest solid collider, or -1.
+        float Cast(Vector3 from, Vector3 direction, float length)
         {
             float best = -1;
             List<Collider> all = World.colliders;
             for (int i = 0; i < all.Count; i++)
             {
                 Collider c = all[i];
-                if (c.isTrigger || !c.Usable || c.transform.IsChildOf(transform)) continue;
-                float t = c.Raycast(from, Vector3.down, out _, length);
+                if (c.isTrigger || !c.Usable || c is CharacterController || c.attachedRigidbody != null || c.transform.IsChildOf(transform)) continue;
+                float t = c.Raycast(from, direction, out _, length);
                 if (t >= 0 && t <= length && (best < 0 || t < best)) best = t;
             }
             return best;
         }
-        public bool isGrounded => GroundBelow(Bottom + Vector3.up * 0.05f, 0.1f) >= 0;
+        public bool isGrounded => Cast(Bottom + Vector3.up * 0.05f, Vector3.down, Skin + 0.1f) >= 0;
+        // Sideways the body stops at what its lower, middle or upper part meets; downwards it lands
+        // on what lies under its middle, which also lifts it out of what it has sunk into.
         public CollisionFlags Move(Vector3 motion)
         {
             Transform t = transform;
-            t.position += motion;
-            if (motion.y > 0) return CollisionFlags.None;
-            float probe = -motion.y + 0.05f;
-            Vector3 bottom = Bottom;
-            float hit = GroundBelow(bottom + Vector3.up * probe, probe + 0.01f);
-            if (hit < 0) return CollisionFlags.None;
-            float rise = probe - hit;
-            if (rise > 0) t.position += Vector3.up * rise;
-            return CollisionFlags.Below;
+            CollisionFlags flags = CollisionFlags.None;
+            Vector3 side = new Vector3(motion.x, 0f, motion.z);
+            float length = side.magnitude;
+            if (length > 0)
+            {
+                Shape(out Vector3 a, out Vector3 b, out _, out float r);
+                Vector3 d = side / length;
+                float free = length;
+                foreach (Vector3 from in new[] { a, (a + b) * 0.5f, b })
+                {
+                    float hit = Cast(from, d, length + r);
+                    if (hit >= 0 && hit - r < free) { free = Math.Max(0f, hit - r); flags = CollisionFlags.Sides; }
+                }
+                t.position += d * free;
+            }
+            Vector3 middle = t.TransformPoint(center);
+            t.position += Vector3.up * motion.y;
+            if (motion.y > 0) return flags;
+            float drop = middle.y - Bottom.y;
+            float ground = Cast(middle, Vector3.down, drop + Skin);
+            if (ground < 0) return flags;
+            t.position += Vector3.up * (drop + Skin - ground);
+            return flags | CollisionFlags.Below;
         }
     }
 

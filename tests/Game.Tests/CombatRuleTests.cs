@@ -53,12 +53,13 @@ public class CombatRuleTests : IDisposable
         made.ForEach(go => go.SetActive(false));
     }
 
-    /// <summary>A unit standing on the ground at x, made as ViewMilitary and ViewCastle make them.</summary>
-    private ViewUnit Unit(string id, float x)
+    /// <summary>A unit at x, on the ground or dropped from y, at depth z, made as ViewMilitary and ViewCastle make them.</summary>
+    private ViewUnit Unit(string id, float x, float y = 0f, float z = 0f)
     {
         ModelUnit unit = new ModelUnit();
-        unit.Init(id, new Vector3(x, 0f, 0f));
+        unit.Init(id, new Vector3(x, y, z));
         ViewUnit view = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(unit.PrefabPath).GetComponent<ViewUnit>();
+        view.transform.parent = GameObject.Find(ConstantFun.IsDefenseMilitary(int.Parse(id)) ? "Castle" : "Military").transform;
         view.Init(unit);
         made.Add(view.gameObject);
         return view;
@@ -80,6 +81,78 @@ public class CombatRuleTests : IDisposable
         return room;
     }
 
+    private static int Hp(ModelRoom room)
+    {
+        return room.WallTop.HP_Defensive + room.WallBottom.HP_Defensive + room.Core.HP_Defensive + room.Ground.HP_Defensive;
+    }
+
+    [Fact]
+    public void EveryTroopKindFindsTheRoomBesideItFromEitherSideAndDamagesIt()
+    {
+        for (int kind = 1; kind <= 8; kind++)
+        {
+            // Mines, not core rooms: breaking a core room would end the battle.
+            Room("10001", 40);                                     // x 80 to 84: what a troop left of the other room has behind it
+            ModelRoom room = Room("10001", 50);                    // x 90 to 94
+            // The suslik holds its ground: it hits what it lands on.
+            float[,] drops = kind == 7 ? new float[,] { { 92f, 5f } } : new float[,] { { 88f, 0f }, { 96f, 0f } };
+            for (int i = 0; i < drops.GetLength(0); i++)
+            {
+                int before = Hp(room);
+                ViewUnit troop = Unit("1001000" + kind, drops[i, 0], drops[i, 1]);
+                host.Command("wait 6");
+                Assert.True(Hp(room) < before, "troop " + kind + " dropped at x " + drops[i, 0]);
+                troop.gameObject.SetActive(false);
+                host.Command("wait 2");                                 // what it threw lands before the next one comes
+            }
+            made.ForEach(go => go.SetActive(false));
+        }
+    }
+
+    [Fact]
+    public void TroopsAtEitherEndOfTheDepthTheyAreDroppedOverAndFliesMeetTheGuard()
+    {
+        Unit("10020001", 100f);
+        // ModelMilitary.CreateUnit spreads troops over z -2 to 1.5; the guard stands at 0.
+        ViewUnit front = Unit("10010001", 103.5f, 0f, -2f);
+        ViewUnit back = Unit("10010001", 103.5f, 0f, 1.5f);
+        ViewUnit fly = Unit("10010006", 104f, 3f);
+        host.Command("wait 3");
+        Assert.IsType<MeleeAttack>(front.UnitFsm.GetCurState());
+        Assert.IsType<MeleeAttack>(back.UnitFsm.GetCurState());
+        Assert.IsType<FlyAttack>(fly.UnitFsm.GetCurState());
+    }
+
+    [Fact]
+    public void ThrownBombsLandShakingTheCameraNotTheFieldAndTheAppleBombHitsWhatIsInRange()
+    {
+        ViewUnit troop = Unit("10010007", 3f);                     // a suslik holding its ground behind the thrower
+        host.Command("wait 0.5");
+        ModelMissile missile = new ModelMissile();
+        missile.Init("40000", new Vector3(40f, 0.5f, 0f));
+        ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(missile.MissileName).GetComponent<ViewMissile>().Init(missile);
+        Transform camera = Camera.main.transform;
+        Vector3 view = camera.position;
+        bool shook = false;
+        for (int i = 0; i < 60; i++)
+        {
+            host.Command("wait 0.05");
+            shook |= camera.position != view;
+            Assert.Equal(Vector3.zero, ManagerBattlefield.Instance.transform.position);
+            Assert.True(troop.CController.isGrounded, troop.transform.position.ToString());
+        }
+        Assert.True(shook);
+        Assert.Equal(view, camera.position);
+
+        ModelRoom room = Room("10001", 39);                        // x 79 to 83
+        ModelMagic apple = new ModelMagic();
+        apple.Init(60003, new Vector3(81f, 3f, 0f));              // 50 damage to the nearest block, radius 3
+        ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(apple.strMagicName).GetComponent<ViewMagic>().Init(apple);
+        host.Command("wait 4");
+        Assert.Equal(10, room.Ground.HP_Defensive);                // the mine's ceiling, 60 HP, where it lands
+        Assert.Equal(190, Hp(room));
+    }
+
     [Fact]
     public void UnitAttackHitsABlockAndUnitAttackUnitAUnitByAttackLessDefenceAtLeastOne()
     {
@@ -99,7 +172,7 @@ public class CombatRuleTests : IDisposable
     [Fact]
     public void BeAttackedRepelStopMoveSlowAndSplashReachTheUnits()
     {
-        ViewUnit troop = Unit("10010001", 62f);
+        ViewUnit troop = Unit("10010001", 100f);                    // far right of everything: it walks left
         host.Command("wait 0.1");
         Raise(EventTypes.UnitBeAttacked, Model(troop), 12);
         Assert.Equal(90, Model(troop).HardBlood);
@@ -122,7 +195,7 @@ public class CombatRuleTests : IDisposable
         Raise(EventTypes.UnitSubAttackSpeed, Model(troop), 50, 2f);   // only an attacking unit slows
         Assert.False(troop.isSubAttackSpeed());
         Room("10000", 30);
-        ViewUnit attacker = Unit("10010001", 68.5f);
+        ViewUnit attacker = Unit("10010001", 75.5f);                // right of the room (x 70 to 74)
         host.Command("wait 1");
         Assert.IsType<MeleeAttack>(attacker.UnitFsm.GetCurState());
         Raise(EventTypes.UnitSubAttackSpeed, Model(attacker), 50, 2f);
@@ -147,8 +220,8 @@ public class CombatRuleTests : IDisposable
     [Fact]
     public void PunchHitsEachBlockOfThreeByTwoCellsOnce()
     {
-        ModelRoom room = Room("10000", 45);                        // walls in columns 45 and 48, core 46-47, ceiling 47 above
-        Raise(EventTypes.UnitPunchAttack, new Vector3(86.5f, 1.5f, 0f), 30);
+        ModelRoom room = Room("10000", 45);                        // walls in columns 45 and 48, core 46-47, ceiling 45-48 above
+        Raise(EventTypes.UnitPunchAttack, new Vector3(85.5f, 1.5f, 0f), 30);
         Assert.Equal(30, room.WallTop.HP_Defensive);
         Assert.Equal(70, room.Core.HP_Defensive);
         Assert.Equal(50, room.Ground.HP_Defensive);
@@ -182,12 +255,12 @@ public class CombatRuleTests : IDisposable
     [Fact]
     public void MagicHealsBoostsAndStrikes()
     {
-        Room("10000", 25);                                         // the troop stays, hitting its wall at x 65
-        ModelUnit troop = Model(Unit("10010001", 63.5f));
+        Room("10000", 25);                                         // the troop stays, hitting its wall at x 69
+        ModelUnit troop = Model(Unit("10010001", 70.5f));
         Raise(EventTypes.UnitBeAttacked, troop, 62);                // 100 - 60
         ModelMagic heal = new ModelMagic();
         heal.Init(60001, Vector3.zero);                           // 10 a second for 5 seconds, radius 3
-        Raise(EventTypes.MagicAttack, new Vector3(64f, 1f, 0f), heal);
+        Raise(EventTypes.MagicAttack, new Vector3(70f, 1f, 0f), heal);
         host.Command("wait 2.5");
         Assert.Equal(60, troop.HardBlood);
         host.Command("wait 3");
@@ -195,7 +268,7 @@ public class CombatRuleTests : IDisposable
 
         ModelMagic boost = new ModelMagic();
         boost.Init(60002, Vector3.zero);                          // +30% attack
-        Raise(EventTypes.MagicAttack, new Vector3(64f, 1f, 0f), boost);
+        Raise(EventTypes.MagicAttack, new Vector3(70f, 1f, 0f), boost);
         host.Command("wait 1.5");
         Assert.Equal(15, troop.Atk);
 

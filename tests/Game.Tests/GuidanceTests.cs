@@ -97,6 +97,8 @@ public class GuidanceTests
             // around the castle's cells and Guidance12.
             string list = "UIGuidance11(Clone)/BottomLeft/SelectUI/MilitoryList(Clone)/Military";
             game.Do("click Start", "wait 1", "click DragBackground/Level11", "wait 3");
+            // The copies of the other troops carry no handler: clicking one changes nothing.
+            Assert.DoesNotContain("<icon_military", game.Do("click " + list + "2", "tree AttackItem/Table/Item1"));
             Assert.Contains("\"一次攻击两个目标。\"", game.Do("click " + list + "4", "tree UIGuidance11(Clone)"));
             Assert.Contains("<icon_military_4>", game.Do("click UIGuidance11(Clone)/BottomLeft/Second/Button", "tree AttackItem/Table/Item1"));
             string start = game.Do("click MilitoryList/Military1", "click MilitoryList/Military2", "click StartGame", "wait 1", "windows", "tree Castle");
