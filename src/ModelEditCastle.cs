@@ -174,11 +174,13 @@ public class ModelEditCastle : Model
         }
 
         mCastleMap.Id = mPlayerID.ToString();
-        // Removes the trailing ';'. With an empty room list the string is empty and Substring(0,
-        // -1) throws.
-        mCastleMap.strRoomsId = mCastleMap.strRoomsId.Substring(0, mCastleMap.strRoomsId.Length - 1);
-        mCastleMap.strRoomsPosX = mCastleMap.strRoomsPosX.Substring(0, mCastleMap.strRoomsPosX.Length - 1);
-        mCastleMap.strRoomsPosY = mCastleMap.strRoomsPosY.Substring(0, mCastleMap.strRoomsPosY.Length - 1);
+        // Removes the trailing ';'. With an empty room list the strings stay empty.
+        if (mCastleMap.strRoomsId.Equals(string.Empty) == false)
+        {
+            mCastleMap.strRoomsId = mCastleMap.strRoomsId.Substring(0, mCastleMap.strRoomsId.Length - 1);
+            mCastleMap.strRoomsPosX = mCastleMap.strRoomsPosX.Substring(0, mCastleMap.strRoomsPosX.Length - 1);
+            mCastleMap.strRoomsPosY = mCastleMap.strRoomsPosY.Substring(0, mCastleMap.strRoomsPosY.Length - 1);
+        }
 
         mCastleMap.roomMilitarys = string.Empty;
         foreach (var item in dicMilitary)
@@ -466,9 +468,12 @@ public class ModelEditCastle : Model
                             }
                         }
                         //下面位置是防御塔
-                        if(j > 0 && mSpaveGrid[i, j - 1] != null && mSpaveGrid[i, j - 1].roomType == BuildingTypes.Defense)
+                        for(int s = 0;j > 0 && s < tmpSelectRoom.RoomWidth; ++ s)
                         {
-                            bHasSpace = false;
+                            if(mSpaveGrid[i + s, j - 1] != null && mSpaveGrid[i + s, j - 1].roomType == BuildingTypes.Defense)
+                            {
+                                bHasSpace = false;
+                            }
                         }
 
                         if(bHasSpace)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Core.MVC;
 
@@ -16,6 +17,7 @@ public class ViewEditRoom : View
 
 
     public Material CurMaterial = null;
+    private List<Material> mMaterials = new List<Material>();
 
 	public ViewEditRoom () : base()
 	{   
@@ -23,8 +25,8 @@ public class ViewEditRoom : View
 	
 	public override void Init(Model m)
     {
-        // Each preview gets its own material instance, so the red tint does not spread to other
-        // renderers that use the shared asset.
+        // Each renderer of the preview gets its own copy of this material, so the red tint does not
+        // spread to other renderers that use the shared asset.
         CurMaterial = new Material(Shader.Find("Diffuse"));
         CurMaterial.color = Color.white;
         base.Init(m);
@@ -48,6 +50,11 @@ public class ViewEditRoom : View
 
     protected override void OnDestroy()
     {
+        foreach (Material material in mMaterials)
+        {
+            Destroy(material);
+        }
+        Destroy(CurMaterial);
         CurMaterial = null;
         base.OnDestroy();
     }
@@ -83,7 +90,11 @@ public class ViewEditRoom : View
             // The texture is read before the material is swapped and then put back, so only the
             // color changes.
             Texture tex = temp[i].sharedMaterial.mainTexture;
-            temp[i].sharedMaterial = CurMaterial;
+            if (!mMaterials.Contains(temp[i].sharedMaterial))
+            {
+                temp[i].sharedMaterial = new Material(CurMaterial);
+                mMaterials.Add(temp[i].sharedMaterial);
+            }
             if (!_Can)
             {
                 temp[i].sharedMaterial.color = Color.red;

@@ -40,4 +40,49 @@ public class EditorTests
             Assert.Contains(";8;2,0;0;0;3,", File.ReadAllText(file));    // the refused save wrote nothing
         }
     }
+
+    [Fact]
+    public void EditorSavesACastleClearedOfRoomsAndPutsNoNewRoomOnADefence()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Raise("EventTypes.ChangeSceneBegin", "SceneCastleEdit", "");
+            game.Do("wait 1");
+            game.Raise("EventTypes.LoadCastle", 1000);
+            game.Raise("EditorEvents.EditClear");
+            game.Raise("EditorEvents.EditSave");
+            string file = Path.Combine(game.SaveDir, "TemplateCastleMap.csv");
+            Assert.Contains(",0,,,,1,3;50001;50,", File.ReadAllText(file));    // MapHp 0, no rooms, coreId 1
+
+            foreach (string room in new[] { "10020001", "10020001", "20001", "20002" })
+            {
+                game.Raise("EditorEvents.ClickBuildingIcon", room);   // goblins at (0, 0) and (0, 1), the tower at (1, 0)
+            }
+            game.Raise("EditorEvents.EditSave");
+            Assert.Contains(",10020001;10020001;20001;20002,0;0;1;3,0;1;0;0,", File.ReadAllText(file));    // the cannon beside, not half on the tower
+        }
+    }
+
+    [Fact]
+    public void EditorTintLeavesEachPartOfARoomItsOwnTexture()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Raise("EventTypes.ChangeSceneBegin", "SceneCastleEdit", "");
+            game.Do("wait 1");
+            game.Raise("EventTypes.LoadCastle", 1000);
+            dynamic core = game.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { "ViewEidtCastle/EditRoom10000(Clone)" });
+            dynamic[] renderers = new dynamic[2], textures = new dynamic[2];
+            for (int i = 0; i < 2; i++)
+            {
+                dynamic part = Activator.CreateInstance(game.Type("UnityEngine.GameObject"), "Part" + i);
+                part.transform.parent = core.transform;
+                renderers[i] = part.AddComponent(game.Type("UnityEngine.MeshRenderer"));
+                renderers[i].sharedMaterial.mainTexture = textures[i] = Activator.CreateInstance(game.Type("UnityEngine.Texture2D"));
+            }
+            Drag(game, 27.5f, 0.5f, 2f);    // the core is tinted as it moves and again as the drag ends
+            Assert.Same(textures[0], renderers[0].sharedMaterial.mainTexture);
+            Assert.Same(textures[1], renderers[1].sharedMaterial.mainTexture);
+        }
+    }
 }
