@@ -4,6 +4,7 @@ using System.Text;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using LumenWorks.Framework.IO.Csv;
 
 /// <summary>
@@ -113,6 +114,7 @@ public class DataManager : ToolSingleton<DataManager>
         // Unloading with false frees the bundle's packed data but keeps the objects already
         // loaded, whose bytes were copied into the tables above.
         www.assetBundle.Unload(false);
+        www.Dispose();
         // LoadFinish is set only after every table is registered, so callers polling it can use
         // the managers right away.
         LoadFinish = true;
@@ -138,14 +140,14 @@ public class DataManager : ToolSingleton<DataManager>
             data.Name = csv[i++];
             // float.Parse and int.Parse throw on an empty or non-numeric cell, which aborts the
             // whole loading coroutine; only cells wrapped in empty2number accept blanks.
-            data.RangeBlockCount = float.Parse(csv[i++]);
+            data.RangeBlockCount = float.Parse(csv[i++], CultureInfo.InvariantCulture);
             data.Damage = int.Parse(csv[i++]);
             data.Missile = int.Parse(csv[i++]);
-            data.Speed = float.Parse(csv[i++]);
+            data.Speed = float.Parse(csv[i++], CultureInfo.InvariantCulture);
             data.resID = csv[i++];
             data.promoteAngle = int.Parse(empty2number(csv[i++]));
             data.Damage2 = int.Parse(empty2number(csv[i++]));
-            data.RecoveryTime = float.Parse(empty2number(csv[i++]));
+            data.RecoveryTime = float.Parse(empty2number(csv[i++]), CultureInfo.InvariantCulture);
 
             // Dictionary.Add throws on a duplicate Id, so every Id in the sheet must be unique.
             bullets.Add(data.Id, data);
@@ -253,12 +255,12 @@ public class DataManager : ToolSingleton<DataManager>
             data.Cost = int.Parse(csv[i++]);
             data.Damage = int.Parse(csv[i++]);
             data.Level = int.Parse(csv[i++]);
-            data.maxLevel = float.Parse(csv[i++]);
+            data.maxLevel = float.Parse(csv[i++], CultureInfo.InvariantCulture);
             data.missileItemNumber = int.Parse(empty2number(csv[i++]));
             data.seek = int.Parse(empty2number(csv[i++]));
-            data._height = float.Parse(empty2number(csv[i++]));
+            data._height = float.Parse(empty2number(csv[i++]), CultureInfo.InvariantCulture);
             data.min_distince = int.Parse(empty2number(csv[i++]));
-            data.continueAttackInterval = float.Parse(empty2number(csv[i++]));
+            data.continueAttackInterval = float.Parse(empty2number(csv[i++]), CultureInfo.InvariantCulture);
 
             defenses.Add(data.Id, data);
 
@@ -287,13 +289,13 @@ public class DataManager : ToolSingleton<DataManager>
             data.Demage_range = int.Parse(csv[i++]);
             data.Speed = int.Parse(csv[i++]);
             data.Speed_type = csv[i++];
-            data.Angle = float.Parse(csv[i++]);
+            data.Angle = float.Parse(csv[i++], CultureInfo.InvariantCulture);
             data.MissileKind = int.Parse(csv[i++]);
             data.picturePath = csv[i++];
             data.strName = csv[i++];
             data.attackEffect = int.Parse(empty2number(csv[i++]));
             data.missileBomb = int.Parse(empty2number(csv[i++]));
-            data.effectTime = float.Parse(empty2number(csv[i++]));
+            data.effectTime = float.Parse(empty2number(csv[i++]), CultureInfo.InvariantCulture);
             data.ExplodeWidth = int.Parse(empty2number(csv[i++]));
             data.ExplodeHeight = int.Parse(empty2number(csv[i++]));
             missiles.Add(data.Id, data);
@@ -418,7 +420,7 @@ public class DataManager : ToolSingleton<DataManager>
             data.itemType = int.Parse(csv[i++]);
             data.itemValue = csv[i++];
             data.itemScale = int.Parse(csv[i++]);
-            data.hp = float.Parse(empty2number(csv[i++]));
+            data.hp = float.Parse(empty2number(csv[i++]), CultureInfo.InvariantCulture);
             data.gold = int.Parse(empty2number(csv[i++]));
             data.bulletType = int.Parse(empty2number(csv[i++]));
             data.HP = int.Parse(csv[i++]);
@@ -429,7 +431,7 @@ public class DataManager : ToolSingleton<DataManager>
             data.IcoName = csv[i++];
             data.WallName = csv[i++];
             data.GroundName = csv[i++];
-            data.defLevel = float.Parse(empty2number(csv[i++]));
+            data.defLevel = float.Parse(empty2number(csv[i++]), CultureInfo.InvariantCulture);
             // The inner dictionary is created the first time its outer key appears, so rows for
             // one key need not be adjacent in the sheet.
             if (!roomsDatas.ContainsKey(data.roomDoodadID))
@@ -501,24 +503,24 @@ public class DataManager : ToolSingleton<DataManager>
             data.AttributeId = csv[i++];
             data.AttributeName = csv[i++];
             data.IsPercent = int.Parse(csv[i++]);
-            data.AttributeNum = float.Parse(csv[i++]);
-            data.LastTime = float.Parse(csv[i++]);
+            data.AttributeNum = float.Parse(csv[i++], CultureInfo.InvariantCulture);
+            data.LastTime = float.Parse(csv[i++], CultureInfo.InvariantCulture);
             data.SpawnFrequency = int.Parse(csv[i++]);
             data.TowerIdList = csv[i++];
-            data.DamageNum = float.Parse(empty2number(csv[i++]));
+            data.DamageNum = float.Parse(empty2number(csv[i++]), CultureInfo.InvariantCulture);
             data.EffectIcon = csv[i++];
             data.EffectTips = csv[i++];
             data.goldCount = csv[i++];
-            data.cdTime = float.Parse(empty2number(csv[i++]));
+            data.cdTime = float.Parse(empty2number(csv[i++]), CultureInfo.InvariantCulture);
             data.closeEffect = csv[i++];
             data.propName = csv[i++];
             data.effectType = int.Parse(empty2number(csv[i++]));
             data.upgradeTips = csv[i++];
             data.costItems = csv[i++];
-            data.showTime = float.Parse(empty2number(csv[i++]));
+            data.showTime = float.Parse(empty2number(csv[i++]), CultureInfo.InvariantCulture);
             data.value = int.Parse(empty2number(csv[i++]));
             data.buildingDamage = int.Parse(empty2number(csv[i++]));
-            data.percent = float.Parse(empty2number(csv[i++]));
+            data.percent = float.Parse(empty2number(csv[i++]), CultureInfo.InvariantCulture);
             if (!temps.ContainsKey(data.DamageType))
             {
                 temps.Add(data.DamageType, new Dictionary<int, EffectProp>());
@@ -574,14 +576,14 @@ public class DataManager : ToolSingleton<DataManager>
             data.Type = int.Parse(csv[i++]);
             data.Part = int.Parse(csv[i++]);
             data.Describe = csv[i++];
-            data.Reward = float.Parse(csv[i++]);
+            data.Reward = float.Parse(csv[i++], CultureInfo.InvariantCulture);
             data.EXPName = csv[i++];
             data.EXPType = int.Parse(csv[i++]);
             data.MissionID = int.Parse(csv[i++]);
             data.Level = int.Parse(csv[i++]);
             data.Num = int.Parse(csv[i++]);
-            data.Star = float.Parse(csv[i++]);
-            data.GoldReward = float.Parse(csv[i++]);
+            data.Star = float.Parse(csv[i++], CultureInfo.InvariantCulture);
+            data.GoldReward = float.Parse(csv[i++], CultureInfo.InvariantCulture);
             data.Item = csv[i++];
             data.StarIndex = int.Parse(csv[i++]);
             data.IconID = csv[i++];
@@ -592,15 +594,15 @@ public class DataManager : ToolSingleton<DataManager>
             data._modelNamel = csv[i++];
             data.Attack = int.Parse(csv[i++]);
             data._maxAtkYL = int.Parse(csv[i++]);
-            data._atkRange = float.Parse(csv[i++]);
+            data._atkRange = float.Parse(csv[i++], CultureInfo.InvariantCulture);
             data._maxHp = int.Parse(csv[i++]);
-            data._speed = float.Parse(csv[i++]);
-            data._atkCD = float.Parse(csv[i++]);
+            data._speed = float.Parse(csv[i++], CultureInfo.InvariantCulture);
+            data._atkCD = float.Parse(csv[i++], CultureInfo.InvariantCulture);
             data.Defense = int.Parse(empty2number(csv[i++]));
             data._attribute = csv[i++];
             data.Stuff = int.Parse(empty2number(csv[i++]));
             data.StuffCount = int.Parse(empty2number(csv[i++]));
-            data.CostDiamond = float.Parse(empty2number(csv[i++]));
+            data.CostDiamond = float.Parse(empty2number(csv[i++]), CultureInfo.InvariantCulture);
             data.UnLockLevel = int.Parse(empty2number(csv[i++]));
             data.kind = csv[i++];
             if (!temps.ContainsKey(data.Type))

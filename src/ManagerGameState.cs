@@ -56,23 +56,22 @@ public class ManagerGameState : ToolSingleton<ManagerGameState> {
 		}
 	}
 
-	private Dictionary<int, string> Fight;
+	private Dictionary<string, string> Fight;
 	public string FightTeam {
 		get {
-			// Entries are keyed by team id plus team level, so pairs with the same sum (1 and 2, 2
-			// and 1) share one entry.
-			if(!Fight.ContainsKey(this._TeamId + this._TeamLevel)) {
+			// Entries are keyed by team id and team level, as "id|level".
+			if(!Fight.ContainsKey(this._TeamId + "|" + this._TeamLevel)) {
 				return string.Empty;
 			}
-			return Fight[this._TeamId + this._TeamLevel];
+			return Fight[this._TeamId + "|" + this._TeamLevel];
 		}
 
 		set {
 			// Setting adds the key if missing, then assigns.
-			if(!Fight.ContainsKey(this._TeamId + this._TeamLevel)) {
-				Fight.Add(this._TeamId + this._TeamLevel, value);
+			if(!Fight.ContainsKey(this._TeamId + "|" + this._TeamLevel)) {
+				Fight.Add(this._TeamId + "|" + this._TeamLevel, value);
 			}
-			Fight[this._TeamId + this._TeamLevel] = value;
+			Fight[this._TeamId + "|" + this._TeamLevel] = value;
 		}
 	}
 
@@ -82,7 +81,7 @@ public class ManagerGameState : ToolSingleton<ManagerGameState> {
 	{
 		base.Awake ();
 
-		this.Fight = new Dictionary<int, string>();
+		this.Fight = new Dictionary<string, string>();
 	}
 
 	public GameState State {
@@ -111,7 +110,7 @@ public class ManagerGameState : ToolSingleton<ManagerGameState> {
 				}
 
 				if((ManagerActivity.Instance))
-					Fight[this._TeamId + this._TeamLevel] = string.Empty;
+					Fight[this._TeamId + "|" + this._TeamLevel] = string.Empty;
 				break;
 			case GameState.GS_Game_Over: 
 				if(this._BTimeAccelerate) {

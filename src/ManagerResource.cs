@@ -7,7 +7,7 @@ using LumenWorks.Framework.IO.Csv;
 
 /// <summary>
 /// Singleton wrapper around Resources and WWW loading; every WWW started through LoadWWW is cached
-/// by its full path and kept for the life of the process.
+/// by its full path and kept for the life of the process, unless it fails.
 /// </summary>
 public class ManagerResource
 {
@@ -64,6 +64,11 @@ public class ManagerResource
             // Cached before yielding so concurrent calls for this path find the pending request.
             m_mapWWW.Add(full_path, www);
             yield return www;
+            if (www.error != null)
+            {
+                // A failed request is dropped so the next call for this path tries again.
+                m_mapWWW.Remove(full_path);
+            }
             callback(www);
         }
     }
@@ -83,7 +88,7 @@ public class ManagerResource
         return LoadWWW(full_path, (www) =>
         {
             AssetBundle assetBundle = www.assetBundle;
-            T obj = (T)assetBundle.Load(name, typeof(T));
+            T obj = assetBundle != null ? (T)assetBundle.Load(name, typeof(T)) : null;
             callback(obj);
         });
     }

@@ -29,6 +29,8 @@ public class ManagerSocket : UnityEngine.MonoBehaviour{
 	}
 	void LateUpdate()
 	{
+		// Start threw before the stream was open: there is nothing to read.
+		if (stream == null) return;
 		while(stream.DataAvailable)
 		{
 			if (byte_count<buffer.Length)
@@ -75,6 +77,10 @@ public class ManagerSocket : UnityEngine.MonoBehaviour{
             Array.Copy(buffer, start, buffer, 0, byte_count - start);
             byte_count -= start;
         }
+    }
+    void OnDestroy()
+    {
+        client.Close();
     }
     public void Send(byte[] data)
     {

@@ -235,9 +235,8 @@ public class ManagerTimer : ToolSingleton<ManagerTimer>
     }
     public void removeTimeCallBack(int key)
     {
-        // A key still waiting in _pendingAdd is not yet in the dictionary, so removing it in the
-        // same frame does nothing.
-        if (_dicTimeCallBack.ContainsKey(key))
+        // A key still waiting in _pendingAdd is queued too; update adds before it removes.
+        if (_dicTimeCallBack.ContainsKey(key) || _pendingAdd.Exists(t => t.m_key == key))
         {
             _pendingRmv.Add(key);
         }

@@ -148,7 +148,7 @@ public class ModelCastle : Core.MVC.Model
             // Flat triples of type, id, count; with 7 numbers only the first two triples are read,
             // and fewer than 3 numbers give none. The struct is copied on Add, so reusing one
             // variable is fine.
-            for (int i = 0; i < rewardInfos.Length && rewardInfos.Length > 2; i += 3)
+            for (int i = 0; i + 2 < rewardInfos.Length; i += 3)
             {
                 reward.type = rewardInfos[i];
                 reward.id = rewardInfos[i + 1];
@@ -168,7 +168,7 @@ public class ModelCastle : Core.MVC.Model
 		int[] rewardInfos = strReward.ToIntArray();
 
 		// Same triple layout as the win reward: "1,100,0,2,7,3" yields two entries.
-		for (int i = 0; i < rewardInfos.Length && rewardInfos.Length > 2; i += 3)
+		for (int i = 0; i + 2 < rewardInfos.Length; i += 3)
 		{
 			reward.type = rewardInfos[i];
 			reward.id = rewardInfos[i + 1];
@@ -258,6 +258,10 @@ public class ModelCastle : Core.MVC.Model
 
         for (int i = curStarNum; i < 3 && i < num; i++)
 		{
+			if (dicStarReward[i] == null)
+			{
+				continue;
+			}
 			foreach (StarReward starReward in dicStarReward[i])
 			{
 				GetReward(starReward.type, starReward.id, starReward.count);

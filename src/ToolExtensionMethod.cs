@@ -39,15 +39,17 @@ public static class ToolExtensionMethod
     /// <returns></returns>
     public static string ArrayToString(this int[] array)
     {
-        // Builds "a;b;" and then strips the last separator. An empty array has no ';', and
-        // Remove(-1) throws.
+        // Builds "a;b;" and then strips the last separator; an empty array gives "".
         string result = string.Empty;
         for(int i =0;i<array.Length;i++)
         {
             result += array[i];
             result += ";";
         }
-        result = result.Remove(result.LastIndexOf(";"));
+        if (array.Length > 0)
+        {
+            result = result.Remove(result.LastIndexOf(";"));
+        }
         return result;
     }
 

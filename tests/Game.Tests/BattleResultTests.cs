@@ -149,4 +149,22 @@ public class BattleResultTests
             Assert.Contains("LevelFail", game.Do("wait 4", "windows"));
         }
     }
+
+    [Fact]
+    public void AnEmptyStarTierGivesNothingAndTheOtherRewardsStillCome()
+    {
+        using (GameRun game = new GameRun("AC_Small_Level", 4, "55001", 20))
+        {
+            // Level 5 (map 1004) with no second-star reward, won with 2 stars: 50 gold for the
+            // first star and 100 for the first clear.
+            object map = TableTests.Row(game, "CsvManager", "TemplateCastleMap", "1004");
+            map.GetType().GetField("starReward2").SetValue(map, "");
+            game.Do("click Start", "wait 1", "click DragBackground/Level5", "wait 3", "click MilitoryList/Military1", "click MilitoryList/Military2", "click MilitoryList/Military3", "click StartGame", "wait 1");
+            game.Raise("EventTypes.CoreDestory", "10000", 1);
+            game.Do("wait 4");
+            Assert.Equal(2, game.Pref("4"));
+            Assert.Equal(150, game.Pref("50001"));
+            Assert.Equal(0, game.Pref("50002"));
+        }
+    }
 }

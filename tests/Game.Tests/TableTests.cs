@@ -1,9 +1,10 @@
 using System;
+using System.Globalization;
 using Xunit;
 
 public class TableTests
 {
-    private static object Row(GameRun game, string registry, string row, params object[] keys)
+    internal static object Row(GameRun game, string registry, string row, params object[] keys)
     {
         Type type = game.Type(registry);
         object instance = type.GetProperty("Instance").GetValue(null);
@@ -37,5 +38,39 @@ public class TableTests
             Assert.Equal("50;100;200", Field(prop, "goldCount"));
             Assert.Null(Row(game, "CsvManager", "TemplateCastleMap", "999"));
         }
+    }
+
+    public class Cell
+    {
+        public int Id;
+        public float Speed;
+    }
+
+    [Fact]
+    public void DecimalCellsReadTheSameUnderACommaLocaleAndCellsPastTheHeaderAreSkipped()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            // Data starts at row 3; this row ends in a trailing comma.
+            Assert.Equal(1.5f, Core.CSV.CSVParser<Cell>.Parse("Id,Speed\n-\n-\n7,1.5,\n")[7].Speed);
+            using (GameRun game = new GameRun())
+            {
+                object tower = Row(game, "CsvManager", "TemplateDefense", "20001");
+                Assert.Equal(1.5f, (float)tower.GetType().GetField("maxLevel").GetValue(tower));
+            }
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
+    public void IntArraysJoinWithSemicolonsAndAnEmptyOneGivesAnEmptyString()
+    {
+        Assert.Equal("3;5", new[] { 3, 5 }.ArrayToString());
+        Assert.Equal("", new int[0].ArrayToString());
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 
@@ -68,7 +69,7 @@ namespace Core.CSV
         {
             Type t = obj.GetType();
 
-            for (int i = 0, count = record.Length; i < count; i++)
+            for (int i = 0, count = Math.Min(record.Length, p.Length); i < count; i++)
             {
                 string name = p[i];
 
@@ -106,7 +107,7 @@ namespace Core.CSV
             }
             else if (type.Equals(typeof(float)))
             {
-                return float.Parse(value);
+                return float.Parse(value, CultureInfo.InvariantCulture);
             }
 
             return value;
