@@ -3,7 +3,7 @@ using System;
 
 /// <summary>
 /// First placement tutorial: a greeting panel, then a copy of the troop list, then the unit
-/// description, then a copy of the start button; hiding it opens Guidance2.
+/// description, then a copy of the start button; hiding it from that step opens Guidance2.
 /// </summary>
 public class Guidance1 : UIBaseWindow 
 {
@@ -170,8 +170,12 @@ public class Guidance1 : UIBaseWindow
     public override void HideWindow(Action callback = null)
     {
         base.HideWindow(callback);
-        // milistyGo and describeGo are only set once SecondStep and FourStep have run.
-        GameObject.DestroyObject(milistyGo.gameObject);
+        // milistyGo and describeGo are only set once SecondStep and FourStep have run; hidden
+        // before FourStep (the battle is left), the window opens no Guidance2.
+        if (milistyGo)
+            GameObject.DestroyObject(milistyGo.gameObject);
+        if (!describeGo)
+            return;
         GameObject.DestroyObject(describeGo.gameObject);
 
         UIManager.GetInstance().ShowWindow(WindowID.WindowID_Guidance2);

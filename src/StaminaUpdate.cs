@@ -35,12 +35,14 @@ public class StaminaUpdate : MonoBehaviour
         int rewardId = 55001;
         int curStamina = PlayerPrefs.GetInt(rewardId.ToString(), 0);
 
-        // At or above max, the timer is hidden and no refill happens.
+        // At or above max, the timer is hidden, no refill happens and the timer restarts, as in
+        // Start, so refill time never builds up while full.
         bool isShow = curStamina < maxStamina;
         _curTime.transform.gameObject.SetActive(isShow);
         _curStamina.text = curStamina.ToString() + "/" + maxStamina;
         if (!isShow)
         {
+            PlayerPrefs.SetString("StaminaTime", System.DateTime.Now.ToFileTime().ToString());
             return;
         }
         string time = PlayerPrefs.GetString("StaminaTime", "0");
@@ -63,6 +65,8 @@ public class StaminaUpdate : MonoBehaviour
             }
             PlayerPrefs.SetInt(rewardId.ToString(), upCount);
             _curStamina.text = PlayerPrefs.GetInt(rewardId.ToString(), 0).ToString() + "/" + maxStamina;
+            // The countdown shows the new period, not the overdue time.
+            ShengYuTime = coldTime * 60;
         }
 
 

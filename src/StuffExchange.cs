@@ -148,7 +148,7 @@ public class StuffExchange : csvDataParent {
 	public override float getFloat(int row, string keyName){
 		string val = get ( row, keyName );
 
-		return float.Parse( val );
+		return float.Parse( val, System.Globalization.CultureInfo.InvariantCulture );
 	}
 
 

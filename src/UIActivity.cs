@@ -25,8 +25,7 @@ public class DifficultItem : MonoBehaviour
 
 	/// <summary>
 	/// The condition strings are '&lt;'-separated triples of kind, value1 and value2. An empty
-	/// string leaves the field unset, so a later Init with an empty condition keeps the previous
-	/// split array.
+	/// string gives an empty array, a condition that is met.
 	/// </summary>
 	public void Init(int type, int difficulyType)
 	{
@@ -35,12 +34,14 @@ public class DifficultItem : MonoBehaviour
 		this._difficulyType = difficulyType;
 
 		string condition1 = ActivityConfig.Instance().get(type, difficulyType, "lockCondition1");
+		_condition1 = new string[0];
 		if (condition1 != string.Empty)
 		{
 			_condition1 = condition1.Split('<');
 		}
 
 		string condition2 = ActivityConfig.Instance().get(type, difficulyType, "lockCondition2");
+		_condition2 = new string[0];
 		if (condition2 != string.Empty)
 		{
 			_condition2 = condition2.Split('<');

@@ -75,6 +75,9 @@ public class UIGuidance11 : UIBaseWindow
         uiGame.selectUI.SelectItem(id);
 
         Transform describeGo = GameObject.Find("BottomLeft/SelectUI/describe").transform;
+        // A later click replaces the copy an earlier click made.
+        if (this.describeGo)
+            GameObject.DestroyObject(this.describeGo.gameObject);
         this.describeGo = GameObject.Instantiate(describeGo) as Transform;
         this.describeGo.parent = bottomLeftSelectUITra;
         this.describeGo.localPosition = describeGo.localPosition;
@@ -128,7 +131,9 @@ public class UIGuidance11 : UIBaseWindow
         base.HideWindow(callback);
 
         GameObject.DestroyObject(militaryListGo.gameObject);
-        GameObject.DestroyObject(describeGo.gameObject);
+        // describeGo exists only once the new unit has been clicked.
+        if (describeGo)
+            GameObject.DestroyObject(describeGo.gameObject);
 
     }
 

@@ -47,8 +47,8 @@ public class UIGuidance8 : UIBaseWindow
 			
 			m_First2.SetActive(false);
 			m_Second2.SetActive(true);
-			// The selection list is copied only at this point. HideWindow expects the copy to
-			// exist.
+			// The selection list is copied only at this point. HideWindow removes the copy if it
+			// exists.
 			SecondStep();
 		};
 		
@@ -182,7 +182,11 @@ public class UIGuidance8 : UIBaseWindow
 	public override void HideWindow (System.Action ac = null)
 	{
 		base.HideWindow (ac);
-		// m_SelectTran exists only after the first button has run SecondStep.
-		Object.DestroyObject(m_SelectTran.gameObject);
+		// m_SelectTran exists only after the first button has run SecondStep, and m_Describe from
+		// the third entry until the second entry is picked.
+		if (m_SelectTran)
+			Object.DestroyObject(m_SelectTran.gameObject);
+		if (m_Describe)
+			Object.DestroyObject(m_Describe.gameObject);
 	}
 }

@@ -13,10 +13,9 @@ public class UILevelWindow : UIBaseWindow
     UIScrollBar scrollBar;
     GameObject ButtonSet;
     /// <summary>
-    /// Static, so the clip and scroll-bar setup below runs once per process, not once per window
-    /// instance.
+    /// Per window, so each new instance gets the clip and scroll-bar setup below.
     /// </summary>
-    static bool isInit = false;
+    bool isInit = false;
 	GameObject m_buttonMilitary;
 	GameObject m_topRightShouchong;
 

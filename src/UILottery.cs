@@ -177,14 +177,14 @@ public class UILottery : UIBaseWindow, IWindowAnimation
         float targetAngle = UnityEngine.Random.Range(LotteryConfig.Instance().getFloat(targetIndex, "leftAngle"), LotteryConfig.Instance().getFloat(targetIndex, "rightAngle"));
         TweenRotation srcRot = Needle.GetComponent<TweenRotation>();
         // Adds a fresh TweenRotation on every spin and copies its easing from the first one, so
-        // the original tween's settings are left as they are.
+        // the original tween's settings are left as they are; the fresh one goes when it ends.
         TweenRotation tween = Needle.AddComponent<TweenRotation>();
         tween.from = new Vector3(0, 0, srcRot.transform.localEulerAngles.z);
         // Subtracts ten full turns before the target, giving a long spin that lands on
         // targetAngle. For example, 40 gives -3560.
         tween.to = new Vector3(0, 0, (0 - 3600) + targetAngle);
         tween.duration = 5f;
-        tween.onFinished.Add(new EventDelegate(OnFinish));
+        tween.onFinished.Add(new EventDelegate(() => { OnFinish(); Destroy(tween); }));
         tween.method = srcRot.method;
         tween.Play(true);
         // The cooldown clock starts when the spin starts, not when it ends. It is stored as a

@@ -94,8 +94,9 @@ public class UIPause : UIBaseWindow, IWindowAnimation
 		base.ShowWindow (data);
         isAnimationIng = true;
 
-        // data is the game state when paused, so a null argument throws; fromWhere is never reset
-        // back to 0 once set.
+        // data is the game state when paused, so a null argument throws; fromWhere is 0 for any
+        // other state.
+        fromWhere = 0;
         if((GameState)data == GameState.GS_Game_Play)
         {
             fromWhere = 1;

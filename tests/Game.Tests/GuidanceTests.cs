@@ -155,4 +155,19 @@ public class GuidanceTests
             Assert.DoesNotContain("Guidance", shown);
         }
     }
+
+    [Fact]
+    public void LeavingTheBattleBeforeATutorialsFirstStepClosesItCleanly()
+    {
+        foreach (int level in new[] { 0, 5, 10 })
+        {
+            using (GameRun game = new GameRun("AC_Small_Level", level, "55001", 20))
+            {
+                string left = game.Do("click Start", "wait 1", "click DragBackground/Level" + (level + 1), "wait 3", "click PauseGame", "wait 1", "click Center/Return", "wait 3", "windows");
+                Assert.DoesNotContain("Error", left);
+                Assert.Contains("UILevelWindow", left);
+                Assert.DoesNotContain("UIGuidance2", left);
+            }
+        }
+    }
 }

@@ -44,4 +44,18 @@ public class StaminaTests
             Assert.Contains("\"12/60\"", game.Do("tree topRight"));
         }
     }
+
+    [Fact]
+    public void TimeSpentAtFullStaminaRefillsNothingLater()
+    {
+        using (GameRun game = new GameRun("AC_Small_Level", 3, "55001", 60))
+        {
+            game.Do("click Start", "wait 1");
+            // The device clock moves on 13 minutes at full stamina; then a battle spends a point.
+            game.Type("UnityEngine.PlayerPrefs").GetMethod("SetString").Invoke(null, new object[] { "StaminaTime", DateTime.Now.AddMinutes(-13).ToFileTime().ToString() });
+            game.Do("wait 0.1", "click DragBackground/Level3", "wait 3", "click Military1", "click Military2", "click StartGame");
+            Assert.Contains("\"59/60\"", game.Do("click PauseGame", "wait 1", "click Center/Return", "wait 3", "tree topRight"));
+            Assert.Equal(59, game.Pref("55001"));
+        }
+    }
 }

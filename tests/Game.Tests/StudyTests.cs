@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 public class StudyTests
@@ -32,6 +33,25 @@ public class StudyTests
             Assert.Contains("UIShop", game.Do("windows"));
             Assert.Equal(1, game.Pref("60002", 1));
             Assert.Equal(10, game.Pref("50003"));
+        }
+    }
+
+    [Fact]
+    public void AShortfallCostsTheSameDiamondsOnADeviceWithDecimalCommas()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            using (GameRun game = new GameRun("AC_Small_Level", 7, "60001", 2, "50002", 4, "50003", 20, "50000", 2))
+            {
+                game.Do("click Start", "wait 1", "click BtnStudy", "wait 1", "click upgradeInfo/upgradeBtn", "wait 1");
+                Assert.Contains("count \"2\"", game.Do("tree Center/Diamond"));
+            }
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
         }
     }
 }

@@ -58,4 +58,14 @@ public class UpgradeTests
             Assert.Contains("name \"企鹅战士\"", game.Do("tree Center/name"));
         }
     }
+
+    [Fact]
+    public void TheReadyMarkerShowsForTheLastUpgradeUntilItIsDone()
+    {
+        using (GameRun game = new GameRun("AC_Small_Level", 7, "10010001level", 2, "50001", 1000, "50002", 100))
+        {
+            Assert.Contains("mIcon", game.Do("click Start", "wait 1", "click MilitaryBtn", "wait 1", "tree MilitaryList"));
+            Assert.DoesNotContain("mIcon", game.Do("click Center/upgradeBtn", "wait 1", "tree MilitaryList"));
+        }
+    }
 }
