@@ -156,13 +156,13 @@ public class ActivityConfig : csvDataParent {
 	public override float getFloat(int row, string keyName){
 		string val = get ( row, keyName );
 		
-		return float.Parse( val );
+		return float.Parse( val, System.Globalization.CultureInfo.InvariantCulture );
 	}
 
 	public float getFloat(int id, int lv, string keyName){
 		string val = get ( id, lv, keyName );
 		
-		return float.Parse( val );
+		return float.Parse( val, System.Globalization.CultureInfo.InvariantCulture );
 	}
 	
 	

@@ -144,7 +144,7 @@ public class LotteryConfig : csvDataParent {
 	public override float getFloat(int row, string keyName){
 		string val = get ( row, keyName );
 		
-		return float.Parse( val );
+		return float.Parse( val, System.Globalization.CultureInfo.InvariantCulture );
 	}
 	
 	
@@ -152,7 +152,7 @@ public class LotteryConfig : csvDataParent {
 		int keyIndex = getTypeNum("probability");
 		float sum = 0;
 		for(int i = 0; i < csvLotteryData.Length; i++){
-			sum += float.Parse(csvLotteryData[i][keyIndex]);
+			sum += float.Parse(csvLotteryData[i][keyIndex], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		return sum;
@@ -165,7 +165,7 @@ public class LotteryConfig : csvDataParent {
 	private float takeSum(int index, int keyIndex){
 		float sum = 0;
 		for(int i = 0; i < index; i++){
-			sum += float.Parse(csvLotteryData[i][keyIndex]);
+			sum += float.Parse(csvLotteryData[i][keyIndex], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		return sum;
 	}

@@ -158,13 +158,13 @@ public class StaminaConfig : csvDataParent {
 	public override float getFloat(int row, string keyName){
 		string val = get ( row, keyName );
 		
-		return float.Parse( val );
+		return float.Parse( val, System.Globalization.CultureInfo.InvariantCulture );
 	}
 
 		public float getFloat(string keyName){
 		string val = get ( 0, keyName );
 		
-		return float.Parse( val );
+		return float.Parse( val, System.Globalization.CultureInfo.InvariantCulture );
 	}
 	
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -14,6 +15,21 @@ public class ActivityTests
 
     [Fact]
     public void AWonActivityPaysItsStarScaledRewardsAndSavesItsStars()
+    {
+        // On a device with decimal commas the ratios read the same.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Won();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    private static void Won()
     {
         using (GameRun game = new GameRun("AC_Small_Level", 10, "ActivityGuidance", 1, "55001", 20, "50001", 1000))
         {
