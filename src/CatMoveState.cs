@@ -18,6 +18,7 @@ public class CatMoveState : MoveState
 	protected void SearchTarget() /// 寻找敌人
 	{
 		float blockRange = 0, militaryRange = 0, airRange = 0;
+		_goTarget = null;
 		_vecTarget = Vector3.zero;
 		
 		//防卫建筑 障碍物的需要特殊处理
@@ -75,8 +76,8 @@ public class CatMoveState : MoveState
 			return;
 		}
 		
-		// A target that has been deactivated triggers a new search.
-		if(_goTarget != null && !_goTarget.activeSelf) {
+		// No target yet, or one that has been deactivated, triggers a new search.
+		if(_goTarget == null || !_goTarget.activeSelf) {
 			SearchTarget();
 		}
 		

@@ -20,7 +20,7 @@ public class HedgehogMove : MoveState
         _gos[0] = null;
         _gos[1] = null;
 
-        // Searches only once, on entering; while walking, _gos[0] is never refreshed.
+        // Searches on entering; Excute searches again while nothing has been found.
         SearchTarget();
     }
 
@@ -42,6 +42,9 @@ public class HedgehogMove : MoveState
     {
         if (!unit.CController.isGrounded)
             return;
+
+        if (_gos[0] == null)
+            SearchTarget();
 
         if (_gos[0] != null && Vector3.Distance(m_tranUnit.position, _vecTarget) <= attackRange)
         {

@@ -124,6 +124,38 @@ public class CombatRuleTests : IDisposable
     }
 
     [Fact]
+    public void ShootersAndHedgehogsSearchAgainWhileTheyWalkAndAShooterDropsAGoneTarget()
+    {
+        // Their search reaches 3 here (the prefabs' reach the whole field): the room comes into it on the way.
+        foreach (string kind in new[] { "10010002", "10010004" })
+        {
+            ModelRoom room = Room("10001", 20);                    // x 60 to 64
+            int before = Hp(room);
+            Unit(kind, 69f).attackRadius = 3;
+            host.Command("wait 6");
+            Assert.True(Hp(room) < before, kind);
+            made.ForEach(go => go.SetActive(false));
+        }
+
+        // The guard it walks to is put away on the way; what is left ahead is an air unit, on the
+        // layer it probes to 200.
+        ViewUnit cat = Unit("10010002", 3f);
+        cat.attackRadius = 8;
+        ViewUnit guard = Unit("10020001", 10.5f);
+        GameObject air = new GameObject("air");
+        GameObject body = new GameObject("collider");
+        body.layer = LayerMask.NameToLayer("Obstacle");
+        body.AddComponent<CapsuleCollider>();
+        body.transform.parent = air.transform;
+        air.transform.position = new Vector3(12f, 1f, 0f);
+        made.Add(air);
+        host.Command("wait 0.2");
+        guard.gameObject.SetActive(false);
+        host.Command("wait 2");
+        Assert.Same(air, cat.UnitFsm.GetTarget(0));
+    }
+
+    [Fact]
     public void ThrownBombsLandShakingTheCameraNotTheFieldAndTheAppleBombHitsWhatIsInRange()
     {
         ViewUnit troop = Unit("10010007", 3f);                     // a suslik holding its ground behind the thrower
