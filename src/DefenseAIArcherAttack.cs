@@ -17,9 +17,8 @@ public class DefenseAIArcherAttack : DefenseAIAttack  {
 		//计算x
 		//计算y
 		_direction = _attackTarget.position - tankGun.position;
-		// z is replaced by an absolute value derived from the gun position, not by a relative
-		// offset.
-		_direction.z = tankGun.position.z - 1.0f;
+		// z is replaced by a fixed offset of one unit, whatever the gun's depth.
+		_direction.z = -1.0f;
 		_toRotation = Quaternion.LookRotation( _direction );
 
 		_directionXZ = _attackTarget.position - tankTop.position;

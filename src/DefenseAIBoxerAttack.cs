@@ -31,11 +31,11 @@ public class DefenseAIBoxerAttack : DefenseAIAttack
         // The z component is overwritten with a fixed value one unit behind the pivot, so the look
         // direction keeps a constant depth component instead of the true z offset.
         dir = _attackTarget.position - pivot_service_3.position;
-        dir.z = pivot_service_3.position.z - 1;
+        dir.z = -1;
         quaternion = Quaternion.LookRotation(dir);
 
         dir_service_1 = _attackTarget.position - pivot_service_2.position;
-        dir_service_1.z = pivot_service_2.position.z - 1;
+        dir_service_1.z = -1;
         quaternion_service_1 = Quaternion.LookRotation(dir_service_1);
 
         // Flattening y makes this pivot turn only about the vertical axis, so it swings left or

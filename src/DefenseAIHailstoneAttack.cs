@@ -19,7 +19,7 @@ public class DefenseAIHailstoneAttack : DefenseAIAttack
     {
         dir = _attackTarget.position - pivot_service_1.position;
         // z is forced to one unit behind the pivot, as in the boxer tower.
-        dir.z = pivot_service_1.position.z - 1;
+        dir.z = -1;
         quaternion = Quaternion.LookRotation(dir);
 
         pivot_service_1.rotation = Quaternion.RotateTowards(pivot_service_1.rotation, quaternion, speed * Time.deltaTime);

@@ -54,6 +54,10 @@ public class IndicatorManager : MonoBehaviour {
 		if(null==machineParam)
 		{return;}
 		machine = machineParam;
+		// The shape shown for the tower selected before is hidden first.
+		foreach (Transform shown in new Transform[] { _selected, incator1, incator2, incator4 }) {
+			if (shown) { shown.gameObject.SetActive (false); }
+		}
 		// A time far beyond normal play keeps Time.time - ctime negative, so the indicator stays
 		// visible until the timer is reset.
 		ctime = 1048575f;

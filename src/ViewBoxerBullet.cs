@@ -131,6 +131,7 @@ public class ViewBoxerBullet : View {
 		m_target = _target;
 		m_enemyView = _target.GetComponent<ViewUnit> ();
 		m_fTargetDis = fTargetDis;
+		m_startPos = transform.position;
 		// Tracking starts on and the component is enabled, so a pooled bullet can be fired again.
 		m_bTrack = true;
 		transform.LookAt (m_target.transform.position);

@@ -204,6 +204,7 @@ public class ViewUnit : View
         {
             // The effect goes back to the pool under the same key it was taken with in AddAttack.
             ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset("Magic/prefab/AddAttackEffect", addAttackEffect);
+            addAttackEffect = null;
         }
     }
 
@@ -294,6 +295,7 @@ public class ViewUnit : View
             if (addAttackEffect)
             {
                 ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset("Magic/prefab/AddAttackEffect", addAttackEffect);
+                addAttackEffect = null;
             }
         }
     }

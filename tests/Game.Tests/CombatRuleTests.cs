@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Core.Asset;
 using Core.MVC;
 using UnityEngine;
@@ -153,6 +154,72 @@ public class CombatRuleTests : IDisposable
         guard.gameObject.SetActive(false);
         host.Command("wait 2");
         Assert.Same(air, cat.UnitFsm.GetTarget(0));
+    }
+
+    [Fact]
+    public void TowersAimAlikeAtAnyDepthAndAReusedBoxerBulletPushesAwayFromWhereItIsFired()
+    {
+        List<Vector3> aims = new List<Vector3>();
+        foreach (float z in new[] { 0f, 2f })
+        {
+            GameObject tower = new GameObject("hailstone"), target = new GameObject("target");
+            made.AddRange(new[] { tower, target });
+            tower.transform.position = new Vector3(20f, 2f, z);
+            target.transform.position = new Vector3(25f, 2f, z);
+            DefenseAIHailstoneAttack ai = tower.AddComponent<DefenseAIHailstoneAttack>();
+            ai.pivot_service_1 = tower.transform;
+            ai.Init(tower.transform, null, 10f, 1e6f);                 // it turns, but does not fire
+            ai.Active(target);
+            host.Command("wait 1");
+            aims.Add(tower.transform.forward);
+        }
+        Assert.Equal(aims[0], aims[1]);
+
+        ModelBullet shot = new ModelBullet();
+        shot.Init("30001");                                         // 10 damage, 15 a second
+        GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset("Bullet/Prefab/ViewBoxerBullet");
+        made.Add(bullet);
+        ViewUnit troop = Unit("10010001", 57f);
+        host.Command("wait 0.1");
+        foreach (float side in new[] { -1f, 1f })                  // from its left, then the same bullet from its right
+        {
+            float x = troop.transform.position.x;
+            bullet.GetComponent<ViewBoxerBullet>().Init(shot);
+            bullet.transform.position = troop.transform.position + new Vector3(2f * side, 0f, 0f);
+            bullet.GetComponent<ViewBoxerBullet>().SetTarget(troop.gameObject, 3f);
+            bullet.SetActive(true);
+            host.Command("wait 0.2");
+            Assert.True((troop.transform.position.x - x) * side < -2f, side + " " + troop.transform.position);
+            bullet.SetActive(false);                               // as the pool puts it away
+        }
+    }
+
+    [Fact]
+    public void SelectingATowerOfAnotherShapeHidesTheShapeShownBefore()
+    {
+        ModelDefense cannon = new ModelDefense();
+        cannon.Init(1, "20002", 14, 0);                             // a cone; the castle's archer tower shows a circle
+        GameObject go = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(cannon.BuildingPrefabName);
+        go.GetComponent<ViewBuilding>().Init(cannon);
+        made.Add(go);
+        IndicatorManager.SelectTower(GameObject.Find("ArcherTower(Clone)/attack").GetComponent<ViewBlock>());
+        IndicatorManager.SelectTower(go.GetComponentInChildren<ViewCoreDefense>());
+        host.Command("wait 0.1");
+        Assert.Null(GameObject.Find("IndicatorManager/RangeIndicator(Clone)"));
+        Assert.NotNull(GameObject.Find("IndicatorManager/RangeIndicatorCone(Clone)"));
+        IndicatorManager.ClearSelectedTower();
+    }
+
+    [Fact]
+    public void AnAttackBoostsEffectGoesBackToThePoolOnceWhenTheBoostEndsBeforeTheUnitDies()
+    {
+        ViewUnit troop = Unit("10010001", 62f);
+        Model(troop).AddAttack(30, 0.5f);
+        GameObject effect = troop.transform.Find("AddAttackEffect(Clone)").gameObject;
+        host.Command("wait 1");
+        Raise(EventTypes.UnitBeAttacked, Model(troop), 500);
+        AssetPrefabFactory pool = ToolSingleton<AssetPrefabFactory>.Instance;
+        Assert.Equal(1, Enumerable.Range(0, 10).Count(i => pool.GetAsset("Magic/prefab/AddAttackEffect") == effect));
     }
 
     [Fact]
