@@ -182,8 +182,9 @@ public class BossHPBarControl : MonoBehaviour
     public void UpdateBossBar(int HPValue, int BarCount)
     {
         // For example, with 1000 HP per bar, 3450 HP gives value 0.45 and bar index 3.
-        this.HPBar.value = (float)(HPValue % this.OneInBarHPQuantity) / (float)this.OneInBarHPQuantity;
-        this.NowBarCount = HPValue / this.OneInBarHPQuantity;
+        // An exact multiple fills the bar below, as InitBoosBar does: 3000 HP gives value 1 and index 2.
+        this.HPBar.value = (float)((HPValue - 1) % this.OneInBarHPQuantity + 1) / (float)this.OneInBarHPQuantity;
+        this.NowBarCount = (HPValue - 1) / this.OneInBarHPQuantity;
     }
 
     public void InitBoosBar(int HPValue, int BarCount, string head)

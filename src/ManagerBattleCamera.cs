@@ -290,8 +290,8 @@ public class ManagerBattleCamera : MonoBehaviour {
 			_SaveOneTouchPos = _TwoTouchPosOne;
 			_SaveTwoTouchPos = _TwoTouchPosTwo;
 
-			// Only the first touch is checked for Ended.
-			if(Input.GetTouch(0).phase == TouchPhase.Ended) {
+			// Either touch ending ends the pinch.
+			if(Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(1).phase == TouchPhase.Ended) {
 				this._BTwoTouch = false;
 			}
 		}

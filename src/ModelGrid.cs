@@ -75,10 +75,10 @@ public class ModelGrid : Model
     {
         List<Vector3> posList = new List<Vector3>();
 
-        // Stops short of the last column and row, which IsPoingLegal also excludes.
-        for (int i = 0; i < max_col; i ++)
+        // Runs to the last column and row, which AddItemAt accepts.
+        for (int i = 0; i <= max_col; i ++)
         {
-            for (int j = 0; j < max_row; j ++)
+            for (int j = 0; j <= max_row; j ++)
             {
                 if (gridSpaceInfos[i, j].IsEmpty() == false)
                 {
@@ -94,9 +94,9 @@ public class ModelGrid : Model
     {
         Dictionary<int, Vector3> posList = new Dictionary<int, Vector3>();
 
-        for (int i = 0; i < max_col; i++)
+        for (int i = 0; i <= max_col; i++)
         {
-            for (int j = 0; j < max_row; j++)
+            for (int j = 0; j <= max_row; j++)
             {
                 if (gridSpaceInfos[i, j].IsEmpty()) {
                     continue;
@@ -176,11 +176,11 @@ public class ModelGrid : Model
             return resultList;
         }
 
-        // Exclusive upper bound: the block runs from -targetSize to targetSize - 1, so it is not
-        // centered, and the center cell is skipped.
-        for (int i = intPoint.x - targetSize; i < intPoint.x + targetSize; ++i)
+        // Inclusive range: the block runs from -targetSize to targetSize, and the center cell is
+        // skipped.
+        for (int i = intPoint.x - targetSize; i <= intPoint.x + targetSize; ++i)
         {
-            for (int j = intPoint.y - targetSize; j < intPoint.y + targetSize; ++j)
+            for (int j = intPoint.y - targetSize; j <= intPoint.y + targetSize; ++j)
             {
                 if (IsPoingLegal(i, j) == false)
                 {
@@ -215,9 +215,9 @@ public class ModelGrid : Model
             return resultList;
         }
 
-        for (int i = intPoint.x - xRange; i < intPoint.x + xRange; ++i)
+        for (int i = intPoint.x - xRange; i <= intPoint.x + xRange; ++i)
         {
-            for (int j = intPoint.y - yRange; j < intPoint.y + yRange; ++j)
+            for (int j = intPoint.y - yRange; j <= intPoint.y + yRange; ++j)
             {
                 if (IsPoingLegal(i, j) == false)
                 {
@@ -300,12 +300,12 @@ public class ModelGrid : Model
     }
 
     /// <summary>
-    /// Excludes the last column and row; the scans use this form.
+    /// Accepts the inclusive bounds of the array, as IsPointLegal does; the scans use this form.
     /// </summary>
     bool IsPoingLegal(int x, int y)
     {
-        return x >= 0 && x < max_col &&
-                y >= 0 && y < max_row;
+        return x >= 0 && x <= max_col &&
+                y >= 0 && y <= max_row;
     }
 
     public bool IsValidGrid(int gridID)

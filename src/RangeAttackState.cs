@@ -46,6 +46,8 @@ public class RangeAttackState : AttackState {
 	}
 
 	public IEnumerator DelayFire (object param) {
+		// A target destroyed during the wait (a restart clears the field) gets no bullet.
+		if (!target) yield break;
 		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset (modelBullet.BulletPath);
 		// 避免object的awake和start在inited设置之前就执行
 		bullet.SetActive (false);

@@ -40,6 +40,7 @@ public class ViewMortarBullet : View
 		m_MissileAnmObj.Play ();
 		
 		// The arc peak is raised when the target sits higher than the default peak height.
+		m_flyHigh = 12;
 		if (m_End.y - m_Start.y > m_flyHigh) {
 			m_flyHigh = m_End.y - m_Start.y; //飛行高度設置為目的高度
 		}
