@@ -61,6 +61,18 @@ public class BattleResultTests
     }
 
     [Fact]
+    public void ARestartWhileAShooterAimsSendsNoShotIntoTheNewBattle()
+    {
+        using (GameRun game = new GameRun("AC_Small_Level", 11, "55001", 20))
+        {
+            game.Do("click Start", "wait 1", "click DragBackground/Level11", "wait 3", "click Military1", "click Military2", "click Military3", "click BottomRight/StartGame", "wait 1");
+            // The cat reaches the castle after about 2 s; its shot leaves 0.4 s after it starts to aim.
+            game.Do("click Table/Item2", "tap 780 80", "wait 2");
+            Assert.DoesNotContain("ViewUnitBullet", game.Do("click PauseGame", "click Center/Restart", "wait 1", "tree"));
+        }
+    }
+
+    [Fact]
     public void PauseStopsTimeContinueResumesAndSpeedDoublesIt()
     {
         using (GameRun game = new GameRun("AC_Small_Level", 3, "55001", 20))
