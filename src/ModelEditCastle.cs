@@ -66,10 +66,10 @@ public class ModelEditCastle : Model
         {
             mCastleMap = template;
             // roomID, xPos and yPos are parallel lists; each room is read by the same index from
-            // all three.
-            string[] templateIDs = template.strRoomsId.ToStringArray();
-            int[] xs = template.strRoomsPosX.ToIntArray();
-            int[] ys = template.strRoomsPosY.ToIntArray();
+            // all three, which are empty for a castle saved with no rooms.
+            string[] templateIDs = template.strRoomsId.Equals(string.Empty) ? new string[0] : template.strRoomsId.ToStringArray();
+            int[] xs = template.strRoomsPosX.Equals(string.Empty) ? new int[0] : template.strRoomsPosX.ToIntArray();
+            int[] ys = template.strRoomsPosY.Equals(string.Empty) ? new int[0] : template.strRoomsPosY.ToIntArray();
             for (int i = 0; i < templateIDs.Length ;++ i)
             {
                 string templateID = templateIDs[i];

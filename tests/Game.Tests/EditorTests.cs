@@ -53,6 +53,7 @@ public class EditorTests
             game.Raise("EditorEvents.EditSave");
             string file = Path.Combine(game.SaveDir, "TemplateCastleMap.csv");
             Assert.Contains(",0,,,,1,3;50001;50,", File.ReadAllText(file));    // MapHp 0, no rooms, coreId 1
+            game.Raise("EventTypes.LoadCastle", 1000);    // the emptied castle opens again
 
             foreach (string room in new[] { "10020001", "10020001", "20001", "20002" })
             {
