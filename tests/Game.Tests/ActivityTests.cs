@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -17,16 +16,7 @@ public class ActivityTests
     public void AWonActivityPaysItsStarScaledRewardsAndSavesItsStars()
     {
         // On a device with decimal commas the ratios read the same.
-        CultureInfo culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try
-        {
-            Won();
-        }
-        finally
-        {
-            CultureInfo.CurrentCulture = culture;
-        }
+        GameRun.WithDecimalCommas(Won);
     }
 
     private static void Won()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Loader;
@@ -82,6 +83,21 @@ public sealed class GameRun : IDisposable
     public bool StorePays
     {
         set { context.LoadFromAssemblyName(new AssemblyName("UnityEngine")).GetType("UnityEngine.Player").GetField("StorePays").SetValue(null, value); }
+    }
+
+    /// <summary>Runs the body as on a device whose locale writes decimals with a comma.</summary>
+    public static void WithDecimalCommas(Action body)
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            body();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     public int Pref(string key, int otherwise = 0)

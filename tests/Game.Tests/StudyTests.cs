@@ -1,4 +1,3 @@
-using System.Globalization;
 using Xunit;
 
 public class StudyTests
@@ -39,19 +38,13 @@ public class StudyTests
     [Fact]
     public void AShortfallCostsTheSameDiamondsOnADeviceWithDecimalCommas()
     {
-        CultureInfo culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try
+        GameRun.WithDecimalCommas(() =>
         {
             using (GameRun game = new GameRun("AC_Small_Level", 7, "60001", 2, "50002", 4, "50003", 20, "50000", 2))
             {
                 game.Do("click Start", "wait 1", "click BtnStudy", "wait 1", "click upgradeInfo/upgradeBtn", "wait 1");
                 Assert.Contains("count \"2\"", game.Do("tree Center/Diamond"));
             }
-        }
-        finally
-        {
-            CultureInfo.CurrentCulture = culture;
-        }
+        });
     }
 }

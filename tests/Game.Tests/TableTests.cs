@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using Xunit;
 
 public class TableTests
@@ -49,9 +48,7 @@ public class TableTests
     [Fact]
     public void DecimalCellsReadTheSameUnderACommaLocaleAndCellsPastTheHeaderAreSkipped()
     {
-        CultureInfo culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try
+        GameRun.WithDecimalCommas(() =>
         {
             // Data starts at row 3; this row ends in a trailing comma.
             Assert.Equal(1.5f, Core.CSV.CSVParser<Cell>.Parse("Id,Speed\n-\n-\n7,1.5,\n")[7].Speed);
@@ -60,11 +57,7 @@ public class TableTests
                 object tower = Row(game, "CsvManager", "TemplateDefense", "20001");
                 Assert.Equal(1.5f, (float)tower.GetType().GetField("maxLevel").GetValue(tower));
             }
-        }
-        finally
-        {
-            CultureInfo.CurrentCulture = culture;
-        }
+        });
     }
 
     [Fact]
