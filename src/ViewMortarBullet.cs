@@ -18,7 +18,8 @@ public class ViewMortarBullet : View
 	private float m_FlyTime = 0; //水平位移
     private float m_StartTime = 0; //起始時間
     private float m_Speed = 25f;//初速度（垂直方向）
-    private float m_flyHigh = 12;//飛行高度（最大高度）
+    private const float FlyHighDefault = 12;
+    private float m_flyHigh = FlyHighDefault;//飛行高度（最大高度）
     private float m_dist; //已飛行時間
     private float m_Height; //當前高度
 	
@@ -40,7 +41,7 @@ public class ViewMortarBullet : View
 		m_MissileAnmObj.Play ();
 		
 		// The arc peak is raised when the target sits higher than the default peak height.
-		m_flyHigh = 12;
+		m_flyHigh = FlyHighDefault;
 		if (m_End.y - m_Start.y > m_flyHigh) {
 			m_flyHigh = m_End.y - m_Start.y; //飛行高度設置為目的高度
 		}
