@@ -13,14 +13,20 @@ public class EditorTests
         game.Raise("EditorEvents.EditDragEnd");
     }
 
+    /// <summary>Opens the editor scene on the castle of map 1000.</summary>
+    private static void OpenCastle(GameRun game)
+    {
+        game.Raise("EventTypes.ChangeSceneBegin", "SceneCastleEdit", "");
+        game.Do("wait 1");
+        game.Raise("EventTypes.LoadCastle", 1000);
+    }
+
     [Fact]
     public void EditorBuildsAMapsCastleMovesABuildingAndSavesOnlyValidPlacements()
     {
         using (GameRun game = new GameRun())
         {
-            game.Raise("EventTypes.ChangeSceneBegin", "SceneCastleEdit", "");
-            game.Do("wait 1");
-            game.Raise("EventTypes.LoadCastle", 1000);
+            OpenCastle(game);
             string castle = game.Do("tree ViewEidtCastle");
             Assert.Contains("EditRoom10000(Clone)", castle);
             Assert.Contains("EditRoom20001(Clone)", castle);
@@ -46,9 +52,7 @@ public class EditorTests
     {
         using (GameRun game = new GameRun())
         {
-            game.Raise("EventTypes.ChangeSceneBegin", "SceneCastleEdit", "");
-            game.Do("wait 1");
-            game.Raise("EventTypes.LoadCastle", 1000);
+            OpenCastle(game);
             game.Raise("EditorEvents.EditClear");
             game.Raise("EditorEvents.EditSave");
             string file = Path.Combine(game.SaveDir, "TemplateCastleMap.csv");
@@ -69,9 +73,7 @@ public class EditorTests
     {
         using (GameRun game = new GameRun())
         {
-            game.Raise("EventTypes.ChangeSceneBegin", "SceneCastleEdit", "");
-            game.Do("wait 1");
-            game.Raise("EventTypes.LoadCastle", 1000);
+            OpenCastle(game);
             dynamic core = game.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { "ViewEidtCastle/EditRoom10000(Clone)" });
             dynamic[] renderers = new dynamic[2], textures = new dynamic[2];
             for (int i = 0; i < 2; i++)
