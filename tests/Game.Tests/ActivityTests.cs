@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Activity levels: categories, difficulties, their random maps and scaled rewards (issue 12).</summary>
+/// <summary>Activity levels: categories, difficulties, their random maps and scaled rewards.</summary>
 public class ActivityTests
 {
     private const string Fight = "click MilitoryList/Military1|click MilitoryList/Military2|click MilitoryList/Military3|click StartGame|wait 1";

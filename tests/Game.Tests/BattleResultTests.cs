@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>End of a battle: game over, result, stars and rewards, pause and speed (issue 10).</summary>
+/// <summary>End of a battle: game over, result, stars and rewards, pause and speed.</summary>
 public class BattleResultTests
 {
     [Fact]

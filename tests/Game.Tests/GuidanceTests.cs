@@ -2,7 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>The tutorial: CtrGuidance's step table and the guidance windows (issue 13).</summary>
+/// <summary>The tutorial: CtrGuidance's step table and the guidance windows.</summary>
 public class GuidanceTests
 {
     private const string Pick3 = "click MilitoryList/Military1|click MilitoryList/Military2|click MilitoryList/Military3|click StartGame|wait 1";

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Entering a battle: the level window, the battle scene, troop choice and start (issue 8).</summary>
+/// <summary>Entering a battle: the level window, the battle scene, troop choice and start.</summary>
 public class LevelTests
 {
     [Fact]
