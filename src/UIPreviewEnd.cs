@@ -35,7 +35,7 @@ public class UIPreviewEnd : UIBaseWindow
             // The order matters: battlefield objects and controller go first, then cached prefabs
             // are cleaned, and only then is the scene change raised.
             ModelBattlefield.Instance.DestorySelf();
-            ManagerController.Instance.ReleaseCTR(4);
+            ManagerController.Instance.ReleaseCTR((int)ManagerController.CtrIndex.CtrIndex_FightingField);
             ToolSingleton<Core.Asset.AssetPrefabFactory>.Instance.Clean();
             NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin, SceneNames.SceneLevel, "Level");
         });
