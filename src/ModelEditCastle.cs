@@ -168,7 +168,7 @@ public class ModelEditCastle : Model
         for (int i = 0; i < mRoomList.Count; ++ i)
         {
             model = mRoomList[i];
-            mCastleMap.strRoomsId += model.textureName + ";";
+            mCastleMap.strRoomsId += model.templateID + ";";
             mCastleMap.strRoomsPosX += model.gridX + ";";
             mCastleMap.strRoomsPosY += model.gridY + ";";
         }

@@ -36,7 +36,7 @@ public class ModelEditRoom : Model
     private int _index;
     private BuildingTypes _type;
 
-    public string textureName
+    public string templateID
     {
         get
         {
