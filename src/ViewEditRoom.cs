@@ -78,33 +78,33 @@ public class ViewEditRoom : View
         transform.position = ((ModelEditRoom)_myModel).PointToPos();
         // objs[0] must be a bool telling whether the room can be placed; false tints the preview
         // red.
-        bool _Can = (bool)objs[0];
-        MeshRenderer[] temp = gameObject.GetComponentsInChildren<MeshRenderer>();
-        for (int i = 0; i < temp.Length; i++)
+        bool canPlace = (bool)objs[0];
+        MeshRenderer[] renderers = gameObject.GetComponentsInChildren<MeshRenderer>();
+        for (int i = 0; i < renderers.Length; i++)
         {
             // Renderers with no material are skipped and keep their look.
-            if (temp[i].sharedMaterial == null)
+            if (renderers[i].sharedMaterial == null)
             {
                 continue;
             }
             // The texture is read before the material is swapped and then put back, so only the
             // color changes.
-            Texture tex = temp[i].sharedMaterial.mainTexture;
-            if (!mMaterials.Contains(temp[i].sharedMaterial))
+            Texture tex = renderers[i].sharedMaterial.mainTexture;
+            if (!mMaterials.Contains(renderers[i].sharedMaterial))
             {
-                temp[i].sharedMaterial = new Material(CurMaterial);
-                mMaterials.Add(temp[i].sharedMaterial);
+                renderers[i].sharedMaterial = new Material(CurMaterial);
+                mMaterials.Add(renderers[i].sharedMaterial);
             }
-            if (!_Can)
+            if (!canPlace)
             {
-                temp[i].sharedMaterial.color = Color.red;
+                renderers[i].sharedMaterial.color = Color.red;
             }
             else
             {
-                temp[i].sharedMaterial.color = Color.white;
+                renderers[i].sharedMaterial.color = Color.white;
             }
 
-            temp[i].sharedMaterial.mainTexture = tex;
+            renderers[i].sharedMaterial.mainTexture = tex;
         }
     }
     
@@ -112,12 +112,12 @@ public class ViewEditRoom : View
 	/// 世界座標轉換成Grid座標
 	/// </summary>
 	/// <returns>The position to grid position.</returns>
-	/// <param name="_W">World Position</param>
-	public static Vector2i WorldPosToGridPos(Vector3 _W)
+	/// <param name="worldPos">World Position</param>
+	public static Vector2i WorldPosToGridPos(Vector3 worldPos)
 	{
 		// The cast truncates toward zero, so world x below 27 and world x between 27 and 28 both
 		// give grid x 0.
-		return new Vector2i((int)((_W.x - (float)RoomUnit_X) / 1f), (int)(_W.y / 1f));
+		return new Vector2i((int)((worldPos.x - (float)RoomUnit_X) / 1f), (int)(worldPos.y / 1f));
 	}
 
 	public static Vector2i DeltaPosToGridDeltaPos(Vector3 pos)
