@@ -117,7 +117,7 @@ public class ViewEditRoom : View
 	{
 		// The cast truncates toward zero, so world x below 27 and world x between 27 and 28 both
 		// give grid x 0.
-		return new Vector2i((int)((worldPos.x - (float)RoomUnit_X) / 1f), (int)(worldPos.y / 1f));
+		return new Vector2i((int)((worldPos.x - RoomUnit_X) / 1f), (int)(worldPos.y / 1f));
 	}
 
 	public static Vector2i DeltaPosToGridDeltaPos(Vector3 pos)
@@ -133,6 +133,6 @@ public class ViewEditRoom : View
 	/// <param name="_GridY">Grid y.</param>
 	public static Vector3 PointToPos(int _GridX, int _GridY)
     {
-        return new Vector3((float)(_GridX * 1 + RoomUnit_X), (float)(_GridY * 1));
+        return new Vector3(_GridX * 1 + RoomUnit_X, _GridY * 1);
     }
 }
