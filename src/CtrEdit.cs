@@ -8,14 +8,14 @@ public class CtrEdit : Controller
 {
 	public override void RegistEventHandle()
 	{
-		base.AddEventHandler(EditorEvents.ClickBuildingIcon, new global::Core.MVC.NotifyManager.StandardDelegate(this.CreateBuilding));
-		base.AddEventHandler(EditorEvents.EditDragBuiding, new global::Core.MVC.NotifyManager.StandardDelegate(this.MoveBuilding));
-		base.AddEventHandler(EditorEvents.EditSelectBuiding, new global::Core.MVC.NotifyManager.StandardDelegate(this.SelectBuilding));
-		base.AddEventHandler(EditorEvents.EditDragEnd, new global::Core.MVC.NotifyManager.StandardDelegate(this.DragEnd));
-		base.AddEventHandler(EditorEvents.EditSave, new global::Core.MVC.NotifyManager.StandardDelegate(this.EditSave));
-		base.AddEventHandler(EditorEvents.EditClear, new global::Core.MVC.NotifyManager.StandardDelegate(this.EditBuildingClean));
-	    base.AddEventHandler( EventTypes.LoadCastle, new global::Core.MVC.NotifyManager.StandardDelegate(this.LoadCastle) );
-	    base.AddEventHandler( EditorEvents.EditDeleteBuiding, new global::Core.MVC.NotifyManager.StandardDelegate(this.DeleteBuilding) );
+		base.AddEventHandler(EditorEvents.ClickBuildingIcon, this.CreateBuilding);
+		base.AddEventHandler(EditorEvents.EditDragBuiding, this.MoveBuilding);
+		base.AddEventHandler(EditorEvents.EditSelectBuiding, this.SelectBuilding);
+		base.AddEventHandler(EditorEvents.EditDragEnd, this.DragEnd);
+		base.AddEventHandler(EditorEvents.EditSave, this.EditSave);
+		base.AddEventHandler(EditorEvents.EditClear, this.EditBuildingClean);
+	    base.AddEventHandler( EventTypes.LoadCastle, this.LoadCastle );
+	    base.AddEventHandler( EditorEvents.EditDeleteBuiding, this.DeleteBuilding );
 	}
 	
 	private void CreateBuilding(object[] data)
