@@ -135,13 +135,11 @@ public class ModelEditCastle : Model
             mRoomList[i].EditBuildingClean();
             mRoomList.Remove(mRoomList[i]);
         }
-        ModelEditRoom model = null;
         for (int i = 0; i < mMaxWidth; ++i)
         {
             for (int j = 0; j < mMaxHeight; ++j)
             {
-                model = mSpaveGrid[i, j];
-                if (model != null)
+                if (mSpaveGrid[i, j] != null)
                 {
                     mSpaveGrid[i, j] = null;
                 }
