@@ -98,9 +98,9 @@ public class ModelEditCastle : Model
         }
     }
 
-    public void InitInventoryNum(string militaryinventory,string misleInventory)
+    public void InitInventoryNum(string militaryinventory,string missileInventory)
     {
-        NotifyManager.RaiseEvent(EditorEvents.EditInventoryNum, militaryinventory,misleInventory);
+        NotifyManager.RaiseEvent(EditorEvents.EditInventoryNum, militaryinventory,missileInventory);
     }
 
     public void SetMilitaryList(Dictionary<int,MilitaryItem> dic)
