@@ -98,9 +98,9 @@ public class ModelEditCastle : Model
         }
     }
 
-    public void InitInventoryNum(string militaryinventory,string misleInventory)
+    public void InitInventoryNum(string militaryinventory,string missileInventory)
     {
-        NotifyManager.RaiseEvent(EditorEvents.EditInventoryNum, militaryinventory,misleInventory);
+        NotifyManager.RaiseEvent(EditorEvents.EditInventoryNum, militaryinventory,missileInventory);
     }
 
     public void SetMilitaryList(Dictionary<int,MilitaryItem> dic)
@@ -135,13 +135,11 @@ public class ModelEditCastle : Model
             mRoomList[i].EditBuildingClean();
             mRoomList.Remove(mRoomList[i]);
         }
-        ModelEditRoom model = null;
         for (int i = 0; i < mMaxWidth; ++i)
         {
             for (int j = 0; j < mMaxHeight; ++j)
             {
-                model = mSpaveGrid[i, j];
-                if (model != null)
+                if (mSpaveGrid[i, j] != null)
                 {
                     mSpaveGrid[i, j] = null;
                 }
@@ -168,7 +166,7 @@ public class ModelEditCastle : Model
         for (int i = 0; i < mRoomList.Count; ++ i)
         {
             model = mRoomList[i];
-            mCastleMap.strRoomsId += model.textureName + ";";
+            mCastleMap.strRoomsId += model.templateID + ";";
             mCastleMap.strRoomsPosX += model.gridX + ";";
             mCastleMap.strRoomsPosY += model.gridY + ";";
         }
