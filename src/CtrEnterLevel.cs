@@ -27,7 +27,7 @@ public class CtrEnterLevel : Controller
 
         ModelBattlefield.Instance.Init(levelPath);
         // InitCTR(1) is for normal levels; InitCTR(5) is for activities.
-        ManagerController.Instance.InitCTR(1);
+        ManagerController.Instance.InitCTR((int)ManagerController.CtrIndex.CtrIndex_Battlefield);
         this.RaiseEvent(EventTypes.ChangeSceneBegin, new object[] { SceneNames.SceneBattlefield, string.Empty });
     }
 
@@ -41,7 +41,7 @@ public class CtrEnterLevel : Controller
         int totalActivityCount = (int)param[2];
 
         ModelBattlefield.Instance.Init(levelPath);
-        ManagerController.Instance.InitCTR(5);
+        ManagerController.Instance.InitCTR((int)ManagerController.CtrIndex.CtrIndex_Activity);
 
         // The scene receives the values as "current|total", for example "2|5".
         this.RaiseEvent(EventTypes.ChangeSceneBegin, new object[] { SceneNames.SceneActivity, curActivityID.ToString() + "|" + totalActivityCount.ToString() });

@@ -17,7 +17,7 @@ public class CtrExitGame : Controller
     private void ExitGameHandle(object[] param)
     {
         ModelBattlefield.Instance.DestorySelf();
-        ManagerController.Instance.ReleaseCTR(1);
+        ManagerController.Instance.ReleaseCTR((int)ManagerController.CtrIndex.CtrIndex_Battlefield);
         ToolSingleton<AssetPrefabFactory>.Instance.Clean();
 
         base.RaiseEvent(EventTypes.ChangeSceneBegin, new object[] { SceneNames.SceneBattlePre, string.Empty });
@@ -39,14 +39,14 @@ public class CtrExitGame : Controller
         // The activity check comes first; if neither manager exists, no scene change is raised.
         if (ManagerActivity.Instance)
         {
-            ManagerController.Instance.ReleaseCTR(5);
+            ManagerController.Instance.ReleaseCTR((int)ManagerController.CtrIndex.CtrIndex_Activity);
 
             base.RaiseEvent(EventTypes.ChangeSceneBegin, new object[] { SceneNames.SceneLevel, "Activity" });
 
         }
         else if (ManagerBattlefield.Instance)
         {
-            ManagerController.Instance.ReleaseCTR(1);
+            ManagerController.Instance.ReleaseCTR((int)ManagerController.CtrIndex.CtrIndex_Battlefield);
 
             base.RaiseEvent(EventTypes.ChangeSceneBegin, new object[] { SceneNames.SceneLevel, "Level" });
 

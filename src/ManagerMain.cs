@@ -71,6 +71,6 @@ public class ManagerMain : MonoBehaviour {
 		UIManager.GetInstance().LoadFinish();
 		
 		ManagerController.Instance.Init();
-		ManagerController.Instance.InitCTR(0);
+		ManagerController.Instance.InitCTR((int)ManagerController.CtrIndex.CtrIndex_MainScene);
 	}
 }
