@@ -22,7 +22,7 @@ public class CtrScreenChange : Controller
     private void SceneChangeBeginHandle(object[] args)
     {
         // Enum.Parse throws if the text matches no SceneNames member.
-        SceneNames targetScene = (SceneNames)(int)Enum.Parse(typeof(SceneNames), args[0].ToString());
+        SceneNames targetScene = (SceneNames)Enum.Parse(typeof(SceneNames), args[0].ToString());
 
         ToolScene.LoadNewSceneAnsy(targetScene, (string)args[1]);
         UIManager.GetInstance().SceneChangeBegin();
@@ -30,7 +30,7 @@ public class CtrScreenChange : Controller
 
     private void ChangeSceneFinishHandle(object[] args)
     {
-        SceneNames targetScene = (SceneNames)(int)Enum.Parse(typeof(SceneNames), args[0].ToString());
+        SceneNames targetScene = (SceneNames)Enum.Parse(typeof(SceneNames), args[0].ToString());
         UIManager.GetInstance().SceneChangeFinish(targetScene, (string)args[1]);
     }
 }

@@ -39,7 +39,7 @@ public class DataManager : ToolSingleton<DataManager>
         UnityEngine.Object[] obj = www.assetBundle.LoadAll(typeof(CsvData));
         for (int i = 0; i < obj.Length; i++)
         {
-            UnityEngine.Object o = obj[i] as UnityEngine.Object;
+            UnityEngine.Object o = obj[i];
             CsvData data = o as CsvData;
             MemoryStream stream = new MemoryStream(data.data);
             if (stream == null)
@@ -50,7 +50,7 @@ public class DataManager : ToolSingleton<DataManager>
             // Encoding.Default depends on the platform, and the true flag lets a byte order mark
             // in the data override it.
             StreamReader reader = new StreamReader(stream, Encoding.Default, true);
-            TextReader dt = reader as TextReader;
+            TextReader dt = reader;
             if (dt == null)
             {
                 Debug.LogWarning("text reader is null");
