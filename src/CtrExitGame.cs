@@ -10,7 +10,7 @@ public class CtrExitGame : Controller
 {
     public override void RegistEventHandle()
     {
-        base.AddEventHandler(EventTypes.ExitGame, new global::Core.MVC.NotifyManager.StandardDelegate(this.ExitGameHandle));
+        base.AddEventHandler(EventTypes.ExitGame, this.ExitGameHandle);
         base.AddEventHandler(EventTypes.ReturnMap, this.ReturnMapHandle);
     }
 

@@ -56,11 +56,11 @@ public class CtrGameOver : Controller
 	
 	public override void RegistEventHandle()
 	{
-		base.AddEventHandler(EventTypes.CoreDestory, new global::Core.MVC.NotifyManager.StandardDelegate(this.CoreDestoryHandle));
-		base.AddEventHandler(EventTypes.TimeOut, new global::Core.MVC.NotifyManager.StandardDelegate(this.EndGameHandle));
-		base.AddEventHandler(EventTypes.EndGame, new global::Core.MVC.NotifyManager.StandardDelegate(this.EndGameHandle));
-		base.AddEventHandler(EventTypes.InventoryExhausted, new global::Core.MVC.NotifyManager.StandardDelegate(this.InventoryExhaustedHandle));
-		base.AddEventHandler(EventTypes.AttackItemClear, new global::Core.MVC.NotifyManager.StandardDelegate(this.AccackItemClearHandle));
+		base.AddEventHandler(EventTypes.CoreDestory, this.CoreDestoryHandle);
+		base.AddEventHandler(EventTypes.TimeOut, this.EndGameHandle);
+		base.AddEventHandler(EventTypes.EndGame, this.EndGameHandle);
+		base.AddEventHandler(EventTypes.InventoryExhausted, this.InventoryExhaustedHandle);
+		base.AddEventHandler(EventTypes.AttackItemClear, this.AccackItemClearHandle);
 	}
 	
 	private bool m_isItemCount;
