@@ -9,9 +9,9 @@ public class CtrGameOver : Controller
 	public override void Init()
 	{
 		base.Init();
-		// m_isItemCount stays false until inventory is exhausted, so AttackItemClear ends the game
+		// m_inventoryExhausted stays false until inventory is exhausted, so AttackItemClear ends the game
 		// only after that.
-		this.m_isItemCount = false;
+		this.m_inventoryExhausted = false;
 	}
 	
 	private void CoreDestoryHandle(object[] paramList)
@@ -36,14 +36,14 @@ public class CtrGameOver : Controller
 	{
 		// Remembers the exhaustion, so a later AttackItemClear can end the game if bullets remain
 		// now.
-		this.m_isItemCount = true;
+		this.m_inventoryExhausted = true;
 		if (ModelBattlefield.Instance.modelMilitary.EmptyMilitary)
 		GameOver();
 	}
 	
-	private void AccackItemClearHandle(object[] paramList)
+	private void AttackItemClearHandle(object[] paramList)
 	{
-		if (this.m_isItemCount)
+		if (this.m_inventoryExhausted)
 		GameOver();
 	}
 	
@@ -60,8 +60,8 @@ public class CtrGameOver : Controller
 		base.AddEventHandler(EventTypes.TimeOut, this.EndGameHandle);
 		base.AddEventHandler(EventTypes.EndGame, this.EndGameHandle);
 		base.AddEventHandler(EventTypes.InventoryExhausted, this.InventoryExhaustedHandle);
-		base.AddEventHandler(EventTypes.AttackItemClear, this.AccackItemClearHandle);
+		base.AddEventHandler(EventTypes.AttackItemClear, this.AttackItemClearHandle);
 	}
 	
-	private bool m_isItemCount;
+	private bool m_inventoryExhausted;
 }
