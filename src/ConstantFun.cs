@@ -60,35 +60,35 @@ public static class ConstantFun
 	public static string GetItemName(int intID)
 	{
 		string result;
-		if (intID == 50000)
+		if (intID == (int)ShopItemID.ShopItem_Diamond)
 		{
 			result = "钻石";
 		}
-		else if (intID == 50001)
+		else if (intID == (int)ShopItemID.ShopItem_Money)
 		{
 			result = "金币";
 		}
-		else if (intID == 50002)
+		else if (intID == (int)ShopItemID.ShopItem_Stuff1)
 		{
 			result = "苹果";
 		}
-		else if (intID == 50003)
+		else if (intID == (int)ShopItemID.ShopItem_Stuff2)
 		{
 			result = "鱼";
 		}
-		else if (intID == 50004)
+		else if (intID == (int)ShopItemID.ShopItem_Stuff3)
 		{
 			result = "肉";
 		}
-		else if (intID == 55001)
+		else if (intID == (int)ShopItemID.ShopItem_Stamina)
 		{
 			result = "体力";
 		}
-		else if (intID == 40000)
+		else if (intID == (int)ShopItemID.ShopItem_Bomb)
 		{
 			result = "炸弹";
 		}
-		else if (intID == 40001)
+		else if (intID == (int)ShopItemID.ShopItem_IceBomb)
 		{
 			result = "冰冻炸弹";
 		}
@@ -105,35 +105,35 @@ public static class ConstantFun
 	public static string GetItemIcon(int intID)
 	{
 		string result;
-		if (intID == 50000)
+		if (intID == (int)ShopItemID.ShopItem_Diamond)
 		{
 			result = "icon_13";
 		}
-		else if (intID == 50001)
+		else if (intID == (int)ShopItemID.ShopItem_Money)
 		{
 			result = "icon_jinbi";
 		}
-		else if (intID == 50002)
+		else if (intID == (int)ShopItemID.ShopItem_Stuff1)
 		{
 			result = "icon_jinzhan";
 		}
-		else if (intID == 50003)
+		else if (intID == (int)ShopItemID.ShopItem_Stuff2)
 		{
 			result = "icon_yuancheng";
 		}
-		else if (intID == 50004)
+		else if (intID == (int)ShopItemID.ShopItem_Stuff3)
 		{
 			result = "icon_rou";
 		}
-		else if (intID == 55001)
+		else if (intID == (int)ShopItemID.ShopItem_Stamina)
 		{
 			result = "icon_tili";
 		}
-		else if (intID == 40000)
+		else if (intID == (int)ShopItemID.ShopItem_Bomb)
 		{
 			result = "UI_Icon_Apple";
 		}
-		else if (intID == 40001)
+		else if (intID == (int)ShopItemID.ShopItem_IceBomb)
 		{
 			result = "UI_Icon_Apple_bing";
 		}

@@ -20,7 +20,7 @@ public class CtrGameOver : Controller
 		UIGame gameWindow = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
 		gameWindow.GameTarget.UpdateCastleInfo();
 		// A building type of 1 ends the game and empties the HP bar.
-		if ((int)paramList[1] == 1)
+		if ((int)paramList[1] == (int)BuildingTypes.RoomCore)
 		{
 			gameWindow.UpdateHPBar(0, 1);
 		    GameOver();
