@@ -11,8 +11,7 @@ public static class ConstantFun
 	/// </summary>
 	public static bool IsNormalRoom(this int intBulidID)
 	{
-		bool result = intBulidID >= 10000 && intBulidID < 20000;
-		return result;
+		return intBulidID >= 10000 && intBulidID < 20000;
 	}
 	
 	/// <summary>
@@ -20,20 +19,17 @@ public static class ConstantFun
 	/// </summary>
 	public static bool IsDefenseRoom(this int intBulidID)
 	{
-		bool result = intBulidID >= 20000 && intBulidID < 30000;
-		return result;
+		return intBulidID >= 20000 && intBulidID < 30000;
 	}
 	
 	public static bool IsMissile(this int intID)
 	{
-		bool result = intID >= 40000 && intID < 50000;
-		return result;
+		return intID >= 40000 && intID < 50000;
 	}
 	
 	public static bool IsCoreRoom(int intID)
 	{
-		bool result = intID == 10000;
-		return result;
+		return intID == 10000;
 	}
 	
 	/// <summary>
@@ -41,8 +37,7 @@ public static class ConstantFun
 	/// </summary>
 	public static bool IsDefenseMilitary(this int intID)
 	{
-		bool result = intID >= 10020001 && intID < 10030000;
-		return result;
+		return intID >= 10020001 && intID < 10030000;
 	}
 	
 	/// <summary>
@@ -50,8 +45,7 @@ public static class ConstantFun
 	/// </summary>
 	public static bool IsMilitary(this int intID)
 	{
-		bool result = intID >= 10010001 && intID < 10020001;
-		return result;
+		return intID >= 10010001 && intID < 10020001;
 	}
 	
 	/// <summary>
@@ -157,8 +151,7 @@ public static class ConstantFun
 	/// </summary>
 	public static bool IsProp(this int intID)
 	{
-		bool result = intID >= 60001 && intID <= 60003;
-		return result;
+		return intID >= 60001 && intID <= 60003;
 	}
 	
 	/// <summary>
