@@ -52,7 +52,7 @@ public class ManagerTimer : ToolSingleton<ManagerTimer>
         /// Changing speed rescales only the remaining time. Example: 4 s left at speed 1, set to 2,
         /// leaves 2 s.
         /// </summary>
-        public float ofset
+        public float Speed
         {
             set
             {
@@ -179,8 +179,8 @@ public class ManagerTimer : ToolSingleton<ManagerTimer>
         {
             int key = kvp.Key;
             TimeCallBack tcb = kvp.Value;
-            bool active = tcb.update();
-            if(active)
+            bool finished = tcb.update();
+            if(finished)
             {
                 removeKeys.Add(key);
             }
@@ -212,25 +212,24 @@ public class ManagerTimer : ToolSingleton<ManagerTimer>
         }
     }
     /// <summary>
-    /// Despite its name, speed is the delay in seconds; the speed factor is always 1 and timing is
-    /// real time.
+    /// Calls back once after time seconds; the speed factor is always 1 and timing is real time.
     /// </summary>
-    public int addTimeCallBack(float speed, OnTimeCallBack callback, params object[] paraments)
+    public int addTimeCallBack(float time, OnTimeCallBack callback, params object[] paraments)
     {
         int k = FreeKey;
-        _pendingAdd.Add(new TimeCallBack(k, speed, 1, callback, paraments, TIME_TYPE.REAL, TIME_DESTORY.DESTORY));
+        _pendingAdd.Add(new TimeCallBack(k, time, 1, callback, paraments, TIME_TYPE.REAL, TIME_DESTORY.DESTORY));
         return k;
     }
-    public int addAlwayTimeCallBack(float speed, OnTimeCallBack callback, params object[] paraments)
+    public int addAlwayTimeCallBack(float time, OnTimeCallBack callback, params object[] paraments)
     {
         int k = FreeKey;
-        _pendingAdd.Add(new TimeCallBack(k, speed, 1, callback, paraments, TIME_TYPE.REAL, TIME_DESTORY.ALWAY));
+        _pendingAdd.Add(new TimeCallBack(k, time, 1, callback, paraments, TIME_TYPE.REAL, TIME_DESTORY.ALWAY));
         return k;
     }
-    public int addCountTimeCallBack(float speed, OnTimeCallBack callback, params object[] paraments)
+    public int addCountTimeCallBack(float time, OnTimeCallBack callback, params object[] paraments)
     {
         int k = FreeKey;
-        _pendingAdd.Add(new TimeCallBack(k, speed, 1, callback, paraments, TIME_TYPE.REAL, TIME_DESTORY.COUNT));
+        _pendingAdd.Add(new TimeCallBack(k, time, 1, callback, paraments, TIME_TYPE.REAL, TIME_DESTORY.COUNT));
         return k;
     }
     public void removeTimeCallBack(int key)
