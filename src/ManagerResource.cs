@@ -121,19 +121,19 @@ public class ManagerResource
     /// 通过协程获取资源。
     /// </summary>
     /// <param name="path"></param>
-    /// <param name="aa"></param>
+    /// <param name="result"></param>
     /// <returns></returns>
-    public Coroutine LoadResource(string path, CoroutineParam aa)
+    public Coroutine LoadResource(string path, CoroutineParam result)
     {
-        return CoroutineManager.StartCoroutine(this.LoadResource_Impl(path, aa));
+        return CoroutineManager.StartCoroutine(this.LoadResource_Impl(path, result));
     }
     /// <summary>
     /// Loads synchronously; the coroutine wrapper only lets callers yield on it, with the result
-    /// placed in aa.myParam.
+    /// placed in result.myParam.
     /// </summary>
-    IEnumerator LoadResource_Impl(string path, CoroutineParam aa)
+    IEnumerator LoadResource_Impl(string path, CoroutineParam result)
     {
-        aa.myParam = Resources.Load(path);
+        result.myParam = Resources.Load(path);
         yield break;
     }
     #region  单例

@@ -77,12 +77,12 @@ public class ManagerSound : ToolSingleton<ManagerSound>
 	/// 加载获得音频剪辑的协程
 	/// </summary>
 	/// <returns></returns>
-	Coroutine GetSound(string fileName, CoroutineParam aa)
+	Coroutine GetSound(string fileName, CoroutineParam result)
 	{
-		return CoroutineManager.StartCoroutine(this.GetSound_Impl(fileName , aa));
+		return CoroutineManager.StartCoroutine(this.GetSound_Impl(fileName , result));
 	}
 
-	IEnumerator GetSound_Impl(string fileName , CoroutineParam aa)
+	IEnumerator GetSound_Impl(string fileName , CoroutineParam result)
 	{
 		AudioClip audioclip = null;
 
@@ -114,8 +114,8 @@ public class ManagerSound : ToolSingleton<ManagerSound>
                 _dicAudioClip.Add(fileName, audioclip);
 			}
 		}
-		// On a miss aa.myParam stays null, which callers treat as no sound.
-		aa.myParam = audioclip;		
+		// On a miss result.myParam stays null, which callers treat as no sound.
+		result.myParam = audioclip;		
 	}
 
     #region  背景音乐
