@@ -44,12 +44,12 @@ public class CsvDoubleKeyManager
             return default(T);
 
         }
-        var tt = (Dictionary<int, Dictionary<int, T>>)this.m_AllCsv[typeof(T)];
-        if (!tt.ContainsKey(key1))
+        var table = (Dictionary<int, Dictionary<int, T>>)this.m_AllCsv[typeof(T)];
+        if (!table.ContainsKey(key1))
         {
             return default(T);
         }
-        Dictionary<int, T> row = ((Dictionary<int, Dictionary<int, T>>)this.m_AllCsv[typeof(T)])[key1];
+        Dictionary<int, T> row = table[key1];
         if (!row.ContainsKey(key2))
         {
             return default(T);
@@ -61,12 +61,12 @@ public class CsvDoubleKeyManager
     /// </summary>
     public Dictionary<int, T> GetDataByType<T>(int key1)
     {
-        var tt = (Dictionary<int, Dictionary<int, T>>)this.m_AllCsv[typeof(T)];
-        if (!tt.ContainsKey(key1))
+        var table = (Dictionary<int, Dictionary<int, T>>)this.m_AllCsv[typeof(T)];
+        if (!table.ContainsKey(key1))
         {
             return null;
         }
-        return ((Dictionary<int, Dictionary<int, T>>)this.m_AllCsv[typeof(T)])[key1];
+        return table[key1];
     }
 
     /// <summary>
