@@ -15,7 +15,7 @@ public class StuffExchange : csvDataParent {
 	private string[] dataArray = new string[]{ "50001|0.0943|icon_jinbi|-1|金币", "50002|0.3775|icon_jinzhan|icon_jinzhan1|材料1", "50003|0.3775|icon_yuancheng|icon_yuancheng1|材料2", "50004|0.3775|icon_rou|icon_rou1|材料3" };
 
 	private List<string> keyNameArray;
-	private string[][] csvLotteryData;
+	private string[][] csvData;
 
 	private StuffExchange(){
 
@@ -23,27 +23,27 @@ public class StuffExchange : csvDataParent {
 
 		int datalen = dataArray.Length;	//数据步长
 
-		csvLotteryData = new string[datalen][];
+		csvData = new string[datalen][];
 		for (int i=0; i< datalen; i++) {
 
-			csvLotteryData[i] = dataArray[i].Split ('|');
+			csvData[i] = dataArray[i].Split ('|');
 		}
 
 	}
 
 
-	private static volatile StuffExchange instanceCsvLotteryDataManager = null;
+	private static volatile StuffExchange instanceCsvDataManager = null;
 	private static readonly System.Object lockHelper = new System.Object();
 
 	public static StuffExchange Instance(){
 
-		if(instanceCsvLotteryDataManager == null){
+		if(instanceCsvDataManager == null){
 
 			lock(lockHelper){
 
-				if(instanceCsvLotteryDataManager == null){
+				if(instanceCsvDataManager == null){
 
-					instanceCsvLotteryDataManager = new StuffExchange();
+					instanceCsvDataManager = new StuffExchange();
 
 				}
 
@@ -51,7 +51,7 @@ public class StuffExchange : csvDataParent {
 
 		}
 
-		return instanceCsvLotteryDataManager;
+		return instanceCsvDataManager;
 
 	}
 
@@ -59,15 +59,15 @@ public class StuffExchange : csvDataParent {
 
 	public override void print(){
 
-		int datalen = csvLotteryData.Length;
-		int keylen = csvLotteryData[0].Length;
+		int datalen = csvData.Length;
+		int keylen = csvData[0].Length;
 
 		for(int i=0 ; i <datalen ; i++){
 
 			string line = i + "row: ";
 
 			for( int h=0;h <keylen ;h++){
-				line += csvLotteryData[i][h] + " ";
+				line += csvData[i][h] + " ";
 			}
 
 			Debug.Log(line);
@@ -80,11 +80,11 @@ public class StuffExchange : csvDataParent {
 	}
 
 	public override string[][] getDataArray(){
-		return csvLotteryData;
+		return csvData;
 	}
 
 	public override int num(){
-		return csvLotteryData.Length;	
+		return csvData.Length;	
 	}
 
 	public override int keynum(){
@@ -107,12 +107,12 @@ public class StuffExchange : csvDataParent {
 	/// </summary>
 	public override string getKeyFromData(string value){
 
-		int datalen = csvLotteryData.Length;	//数据步长
-		int keylen = csvLotteryData[0].Length;
+		int datalen = csvData.Length;	//数据步长
+		int keylen = csvData[0].Length;
 
 		for(int i=0 ; i <datalen ; i++){
 			for( int h=0;h <keylen ;h++){
-				if( csvLotteryData[i][h].Equals(value)){
+				if( csvData[i][h].Equals(value)){
 					return keyNameArray[h];
 				}
 			}
@@ -131,7 +131,7 @@ public class StuffExchange : csvDataParent {
 			return "-1";
 		}
 
-		return csvLotteryData[row][rowNum];
+		return csvData[row][rowNum];
 	}
 
 	
