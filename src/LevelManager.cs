@@ -99,25 +99,25 @@ public class LevelManager : ToolSingleton<LevelManager>
     {
         // Map rows are looked up by the level id turned into text, matching the string keys of the
         // map table.
-        TemplateCastleMap cims = CsvManager.Instance.GetData<TemplateCastleMap>(id.ToString());
-        if (cims == null)
+        TemplateCastleMap castleMap = CsvManager.Instance.GetData<TemplateCastleMap>(id.ToString());
+        if (castleMap == null)
         {
             return false;
         }
         //存不存在前一关的配置
-        if (cims.NeedGalaxyCastleCount != string.Empty)
+        if (castleMap.NeedGalaxyCastleCount != string.Empty)
         {
             // The value holds two parts separated by ';': a prefix for the stored key and the
             // required count. Text like "x;3" needs PlayerPrefs "xlevel" to be at least 3, and a
             // missing key counts as 1.
-            string[] str = cims.NeedGalaxyCastleCount.Split(';');
+            string[] str = castleMap.NeedGalaxyCastleCount.Split(';');
             if (int.Parse(str[1]) > PlayerPrefs.GetInt(str[0] + "level", 1))
             {
                 return false;
             }
         }
 
-        if (cims.unlockAch != string.Empty)
+        if (castleMap.unlockAch != string.Empty)
         {
             int star = 0;
             // Stars are summed over levels 0 through the recorded progress inclusive, each stored
@@ -126,7 +126,7 @@ public class LevelManager : ToolSingleton<LevelManager>
             {
                 star += PlayerPrefs.GetInt(index.ToString(), 0);
             }
-            if (star < int.Parse(cims.unlockAch))
+            if (star < int.Parse(castleMap.unlockAch))
             {
                 return false;
             }
