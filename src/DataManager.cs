@@ -96,7 +96,7 @@ public class DataManager : ToolSingleton<DataManager>
                     InitRoomsData(csvReader);
                     break;
                 case "TemplateAchievement":
-                    IntiAchievement(csvReader);
+                    InitAchievement(csvReader);
                     break;
                 case "EffectProp":
                     InitEffectProp(csvReader);
@@ -459,7 +459,7 @@ public class DataManager : ToolSingleton<DataManager>
     /// <summary>
     /// Grouped by Level and then Id, so each Level and Id pair must appear once.
     /// </summary>
-    private void IntiAchievement(CsvReader csv)
+    private void InitAchievement(CsvReader csv)
     {
         string[] fields = csv.GetFieldHeaders();
         Dictionary<int, Dictionary<int, TemplateAchievement>> temps = new Dictionary<int, Dictionary<int, TemplateAchievement>>();

@@ -9,7 +9,7 @@ public class TemplateAchievement
     public string desc;//成就描述
     public string award;//成就奖励内容：：目前有奖章，物品，货币，（eg:level1,200,fruit|level2,400,apple）
 
-    // Columns parsed by DataManager.IntiAchievement, in order (keys: Level = group 1-3, Id).
+    // Columns parsed by DataManager.InitAchievement, in order (keys: Level = group 1-3, Id).
     public int Id;
     public int Level;
     public string Name;
