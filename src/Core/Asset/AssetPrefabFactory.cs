@@ -132,7 +132,7 @@ namespace Core.Asset
             });
             m_objCache.Clear();
 
-            m_instantiateObjCache.ApplyAllItem(pair => { Destroy(pair); });
+            m_instantiateObjCache.ApplyAllItem(go => { Destroy(go); });
             m_instantiateObjCache.Clear();
         }
     }
