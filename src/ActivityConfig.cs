@@ -109,8 +109,8 @@ public class ActivityConfig : csvDataParent {
 	/// by levelType and difficulty rather than a flat index.
 	/// </summary>
 	public override string get(int row, string keyName){
-		int rowNum = getTypeNum( keyName );
-		if(rowNum == -1){
+		int keyIndex = getTypeNum( keyName );
+		if(keyIndex == -1){
 			Debug.Log( keyName + "   " + row + "  error" );
 			return "-1";
 		}
@@ -124,8 +124,8 @@ public class ActivityConfig : csvDataParent {
 	/// </summary>
 	public string get(int id, int lv, string keyName){
 		
-		int rowNum = getTypeNum( keyName );
-		if(rowNum == -1){
+		int keyIndex = getTypeNum( keyName );
+		if(keyIndex == -1){
 			Debug.Log( keyName + "   " + id + "  error" );
 			return "-1";
 		}
@@ -136,7 +136,7 @@ public class ActivityConfig : csvDataParent {
 		if( !csvData[id].ContainsKey(lv) ){
 			return string.Empty;
 		}
-		return csvData[id][lv][rowNum];
+		return csvData[id][lv][keyIndex];
 
 	}
 	

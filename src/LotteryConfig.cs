@@ -126,13 +126,13 @@ public class LotteryConfig : csvDataParent {
 	}
 	
 	public override string get(int row, string keyName){
-		int rowNum = getTypeNum( keyName );
-		if(rowNum == -1){
+		int keyIndex = getTypeNum( keyName );
+		if(keyIndex == -1){
 			Debug.Log( keyName + "   " + row + "  error" );
 			return "-1";
 		}
 
-		return csvLotteryData[row][rowNum];
+		return csvLotteryData[row][keyIndex];
 	}
 	
 	public override int getInt(int row, string keyName){

@@ -119,24 +119,24 @@ public class StaminaConfig : csvDataParent {
 	}
 	
 	public override string get(int row, string keyName){
-		int rowNum = getTypeNum( keyName );
-		if(rowNum == -1){
+		int keyIndex = getTypeNum( keyName );
+		if(keyIndex == -1){
 			Debug.Log( keyName + "   " + row + "  error" );
 			return "-1";
 		}
 
-		return csvData[row][rowNum];
+		return csvData[row][keyIndex];
 	}
 	
 	/// <summary>
 	/// Unlike get(row, keyName), an unknown column returns "-1" here without logging.
 	/// </summary>
 	public string get(string keyName){
-		int rowNum = getTypeNum( keyName );
-		if (rowNum == -1) {
+		int keyIndex = getTypeNum( keyName );
+		if (keyIndex == -1) {
 			return "-1";		
 		}
-		return csvData[0][rowNum];
+		return csvData[0][keyIndex];
 	}
 	
 	public override int getInt(int row, string keyName){

@@ -125,13 +125,13 @@ public class StuffExchange : csvDataParent {
 	/// row is a flat index into the table order, not the reward id.
 	/// </summary>
 	public override string get(int row, string keyName){
-		int rowNum = getTypeNum( keyName );
-		if(rowNum == -1){
+		int keyIndex = getTypeNum( keyName );
+		if(keyIndex == -1){
 			Debug.Log( keyName + "   " + row + "  error" );
 			return "-1";
 		}
 
-		return csvData[row][rowNum];
+		return csvData[row][keyIndex];
 	}
 
 	
