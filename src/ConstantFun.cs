@@ -11,8 +11,7 @@ public static class ConstantFun
 	/// </summary>
 	public static bool IsNormalRoom(this int intBulidID)
 	{
-		bool result = intBulidID >= 10000 && intBulidID < 20000;
-		return result;
+		return intBulidID >= 10000 && intBulidID < 20000;
 	}
 	
 	/// <summary>
@@ -20,20 +19,17 @@ public static class ConstantFun
 	/// </summary>
 	public static bool IsDefenseRoom(this int intBulidID)
 	{
-		bool result = intBulidID >= 20000 && intBulidID < 30000;
-		return result;
+		return intBulidID >= 20000 && intBulidID < 30000;
 	}
 	
 	public static bool IsMissile(this int intID)
 	{
-		bool result = intID >= 40000 && intID < 50000;
-		return result;
+		return intID >= 40000 && intID < 50000;
 	}
 	
 	public static bool IsCoreRoom(int intID)
 	{
-		bool result = intID == 10000;
-		return result;
+		return intID == 10000;
 	}
 	
 	/// <summary>
@@ -41,8 +37,7 @@ public static class ConstantFun
 	/// </summary>
 	public static bool IsDefenseMilitary(this int intID)
 	{
-		bool result = intID >= 10020001 && intID < 10030000;
-		return result;
+		return intID >= 10020001 && intID < 10030000;
 	}
 	
 	/// <summary>
@@ -50,8 +45,7 @@ public static class ConstantFun
 	/// </summary>
 	public static bool IsMilitary(this int intID)
 	{
-		bool result = intID >= 10010001 && intID < 10020001;
-		return result;
+		return intID >= 10010001 && intID < 10020001;
 	}
 	
 	/// <summary>
@@ -60,35 +54,35 @@ public static class ConstantFun
 	public static string GetItemName(int intID)
 	{
 		string result;
-		if (intID == 50000)
+		if (intID == (int)ShopItemID.ShopItem_Diamond)
 		{
 			result = "钻石";
 		}
-		else if (intID == 50001)
+		else if (intID == (int)ShopItemID.ShopItem_Money)
 		{
 			result = "金币";
 		}
-		else if (intID == 50002)
+		else if (intID == (int)ShopItemID.ShopItem_Stuff1)
 		{
 			result = "苹果";
 		}
-		else if (intID == 50003)
+		else if (intID == (int)ShopItemID.ShopItem_Stuff2)
 		{
 			result = "鱼";
 		}
-		else if (intID == 50004)
+		else if (intID == (int)ShopItemID.ShopItem_Stuff3)
 		{
 			result = "肉";
 		}
-		else if (intID == 55001)
+		else if (intID == (int)ShopItemID.ShopItem_Stamina)
 		{
 			result = "体力";
 		}
-		else if (intID == 40000)
+		else if (intID == (int)ShopItemID.ShopItem_Bomb)
 		{
 			result = "炸弹";
 		}
-		else if (intID == 40001)
+		else if (intID == (int)ShopItemID.ShopItem_IceBomb)
 		{
 			result = "冰冻炸弹";
 		}
@@ -105,35 +99,35 @@ public static class ConstantFun
 	public static string GetItemIcon(int intID)
 	{
 		string result;
-		if (intID == 50000)
+		if (intID == (int)ShopItemID.ShopItem_Diamond)
 		{
 			result = "icon_13";
 		}
-		else if (intID == 50001)
+		else if (intID == (int)ShopItemID.ShopItem_Money)
 		{
 			result = "icon_jinbi";
 		}
-		else if (intID == 50002)
+		else if (intID == (int)ShopItemID.ShopItem_Stuff1)
 		{
 			result = "icon_jinzhan";
 		}
-		else if (intID == 50003)
+		else if (intID == (int)ShopItemID.ShopItem_Stuff2)
 		{
 			result = "icon_yuancheng";
 		}
-		else if (intID == 50004)
+		else if (intID == (int)ShopItemID.ShopItem_Stuff3)
 		{
 			result = "icon_rou";
 		}
-		else if (intID == 55001)
+		else if (intID == (int)ShopItemID.ShopItem_Stamina)
 		{
 			result = "icon_tili";
 		}
-		else if (intID == 40000)
+		else if (intID == (int)ShopItemID.ShopItem_Bomb)
 		{
 			result = "UI_Icon_Apple";
 		}
-		else if (intID == 40001)
+		else if (intID == (int)ShopItemID.ShopItem_IceBomb)
 		{
 			result = "UI_Icon_Apple_bing";
 		}
@@ -157,8 +151,7 @@ public static class ConstantFun
 	/// </summary>
 	public static bool IsProp(this int intID)
 	{
-		bool result = intID >= 60001 && intID <= 60003;
-		return result;
+		return intID >= 60001 && intID <= 60003;
 	}
 	
 	/// <summary>

@@ -9,9 +9,9 @@ public class CtrGameOver : Controller
 	public override void Init()
 	{
 		base.Init();
-		// m_isItemCount stays false until inventory is exhausted, so AttackItemClear ends the game
+		// m_inventoryExhausted stays false until inventory is exhausted, so AttackItemClear ends the game
 		// only after that.
-		this.m_isItemCount = false;
+		this.m_inventoryExhausted = false;
 	}
 	
 	private void CoreDestoryHandle(object[] paramList)
@@ -20,7 +20,7 @@ public class CtrGameOver : Controller
 		UIGame gameWindow = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
 		gameWindow.GameTarget.UpdateCastleInfo();
 		// A building type of 1 ends the game and empties the HP bar.
-		if ((int)paramList[1] == 1)
+		if ((int)paramList[1] == (int)BuildingTypes.RoomCore)
 		{
 			gameWindow.UpdateHPBar(0, 1);
 		    GameOver();
@@ -36,14 +36,14 @@ public class CtrGameOver : Controller
 	{
 		// Remembers the exhaustion, so a later AttackItemClear can end the game if bullets remain
 		// now.
-		this.m_isItemCount = true;
+		this.m_inventoryExhausted = true;
 		if (ModelBattlefield.Instance.modelMilitary.EmptyMilitary)
 		GameOver();
 	}
 	
-	private void AccackItemClearHandle(object[] paramList)
+	private void AttackItemClearHandle(object[] paramList)
 	{
-		if (this.m_isItemCount)
+		if (this.m_inventoryExhausted)
 		GameOver();
 	}
 	
@@ -56,12 +56,12 @@ public class CtrGameOver : Controller
 	
 	public override void RegistEventHandle()
 	{
-		base.AddEventHandler(EventTypes.CoreDestory, new global::Core.MVC.NotifyManager.StandardDelegate(this.CoreDestoryHandle));
-		base.AddEventHandler(EventTypes.TimeOut, new global::Core.MVC.NotifyManager.StandardDelegate(this.EndGameHandle));
-		base.AddEventHandler(EventTypes.EndGame, new global::Core.MVC.NotifyManager.StandardDelegate(this.EndGameHandle));
-		base.AddEventHandler(EventTypes.InventoryExhausted, new global::Core.MVC.NotifyManager.StandardDelegate(this.InventoryExhaustedHandle));
-		base.AddEventHandler(EventTypes.AttackItemClear, new global::Core.MVC.NotifyManager.StandardDelegate(this.AccackItemClearHandle));
+		base.AddEventHandler(EventTypes.CoreDestory, this.CoreDestoryHandle);
+		base.AddEventHandler(EventTypes.TimeOut, this.EndGameHandle);
+		base.AddEventHandler(EventTypes.EndGame, this.EndGameHandle);
+		base.AddEventHandler(EventTypes.InventoryExhausted, this.InventoryExhaustedHandle);
+		base.AddEventHandler(EventTypes.AttackItemClear, this.AttackItemClearHandle);
 	}
 	
-	private bool m_isItemCount;
+	private bool m_inventoryExhausted;
 }
