@@ -35,13 +35,13 @@ public class CtrMissileExplode : Controller
 
         // A positive Range means a round blast; zero or less falls through to the cross-shaped
         // width and height test below.
-        if (model.AttackCount > 0)                    // 范围伤害
+        if (model.AttackRadius > 0)                    // 范围伤害
         {
-            gridInfoList = modelGrid.GetNonemptyGridAround(pos, model.AttackCount);
+            gridInfoList = modelGrid.GetNonemptyGridAround(pos, model.AttackRadius);
 
             // 2048 is the layer mask bit 11; only colliders on that layer are hit. Every hit
             // collider must carry a View component or GetComponent returns null and this throws.
-            Collider[] gos = Physics.OverlapSphere(pos, model.AttackCount, 2048);
+            Collider[] gos = Physics.OverlapSphere(pos, model.AttackRadius, 2048);
             foreach (Collider item in gos)
             {
                 ModelUnit modelUnit = item.gameObject.GetComponent<View>().MyModel as ModelUnit;

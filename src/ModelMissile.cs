@@ -20,7 +20,7 @@ public class ModelMissile : Core.MVC.Model
 
 	#endregion
 	#region Fields
-    public int AttackCount;
+    public int AttackRadius;
     public int AttackValue;
     public int HandlerId;
 
@@ -67,8 +67,7 @@ public class ModelMissile : Core.MVC.Model
 		this.dist = new Vector3(dist.x, dist.y);
         TemplateMissile missileTemplate = CsvManager.Instance.GetData<TemplateMissile>(missileId);
 		strMissileName = missileTemplate.strName;
-		// The template's powerRadius is stored as AttackCount.
-		AttackCount = missileTemplate.Demage_range;
+		AttackRadius = missileTemplate.Demage_range;
 		AttackValue = missileTemplate.Demage_num;
 		HandlerId = missileTemplate.attackEffect;
 		BombForce = missileTemplate.missileBomb;
