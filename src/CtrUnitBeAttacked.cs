@@ -31,10 +31,10 @@ public class CtrUnitBeAttacked : Controller
     private void UnitBeRepelHandle(object[] args)
     {
         ModelUnit modelUnit = args[0] as ModelUnit;
-        float repelTime = (float)args[1];
-        int repelDis = (int)args[2];
+        float repelDistance = (float)args[1];
+        int forward = (int)args[2];
 
-        ModelBattlefield.Instance.modelMilitary.UnitRepel(modelUnit, repelTime, repelDis);
+        ModelBattlefield.Instance.modelMilitary.UnitRepel(modelUnit, repelDistance, forward);
     }
 
     // 士兵降低攻击速度
@@ -42,9 +42,9 @@ public class CtrUnitBeAttacked : Controller
     {
         // args are unit, slow amount (int) and duration (float).
         ModelUnit target = args[0] as ModelUnit;
-        int attackVal = (int)args[1];
+        int percent = (int)args[1];
         float time = (float)args[2];
-        ModelBattlefield.Instance.modelMilitary.SubAttackSpeed(target, attackVal,time);
+        ModelBattlefield.Instance.modelMilitary.SubAttackSpeed(target, percent,time);
     }
 
     // 单位减速

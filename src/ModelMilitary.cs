@@ -181,13 +181,13 @@ public class ModelMilitary : Core.MVC.Model
 		}
     }
 
-    public void UnitAddAttack(ModelUnit modelUnit, int time, float odds)
+    public void UnitAddAttack(ModelUnit modelUnit, int percent, float time)
     {
 		if (modelUnit == null || !modelUnit.IsLife)
 		{
 			return;
 		}
-        modelUnit.AddAttack(time, odds);
+        modelUnit.AddAttack(percent, time);
     }
 
     /// <summary> Unit blood return. </summary>
@@ -202,23 +202,23 @@ public class ModelMilitary : Core.MVC.Model
         modelUnit.AddBlood(addBlood);
     }
 
-    public void UnitRepel(ModelUnit modelUnit, float distance, int effectType)
+    public void UnitRepel(ModelUnit modelUnit, float distance, int forward)
     {
         if (!modelUnit.IsLife)
         {
             return;
         }
-        modelUnit.Repel(distance, effectType);
+        modelUnit.Repel(distance, forward);
     }
 
-    public void SubAttackSpeed(ModelUnit modelUnit, int time, float per)
+    public void SubAttackSpeed(ModelUnit modelUnit, int percent, float time)
     {
         if (!modelUnit.IsLife)
         {
             return;
         }
 
-        modelUnit.SubAttackSpeed(time, per);
+        modelUnit.SubAttackSpeed(percent, time);
     }
 
     public void StopMove(ModelUnit modelUnit, float time)

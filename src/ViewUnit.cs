@@ -233,7 +233,7 @@ public class ViewUnit : View
     public virtual void RepelHandle(params object[] args)
     {
         StateParam param = new StateParam();
-        // args are (float duration, int x offset). The casts throw if the boxed types differ.
+        // args are (float distance, int direction). The casts throw if the boxed types differ.
         param.targetObj = (float)args[0];
         param.targetPos = new Vector3((int)args[1], 0, 0);
         mStateMachine.ChangeState(GetState(StateEnum.State_Repel), param);
