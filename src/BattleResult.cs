@@ -144,22 +144,22 @@ public class BattleResult : MonoBehaviour {
 		
 		// Reward widgets start hidden, and ShowReward tweens them in afterwards.
 		diamondIcon.transform.gameObject.SetActive(false);
-        lblDiamondCount.text = string.Format("+{0}", ModelBattlefield.Instance.modelBattle.reward.gold);
+        lblDiamondCount.text = string.Format("+{0}", ModelBattlefield.Instance.modelBattle.reward.diamond);
         foreach (var pair in ModelBattlefield.Instance.modelBattle.reward.dctLevelRewardItem)
         {
             AddItemReward(pair.Key, pair.Value);
         }
         grid.transform.gameObject.SetActive(false);
-		// Gold earned is costGold plus kda, added to the balance kept under key 50001.
-		int a = ModelBattlefield.Instance.modelBattle.costGold;
-		a += ModelBattlefield.Instance.modelBattle.reward.kda;
-		int id = 50001;
-		int b = PlayerPrefs.GetInt(id.ToString(), 0);
-		b += a;
+		// Gold earned is costGold plus robbedGold, added to the balance kept under key 50001.
+		int earnedGold = ModelBattlefield.Instance.modelBattle.costGold;
+		earnedGold += ModelBattlefield.Instance.modelBattle.reward.robbedGold;
+		int goldId = 50001;
+		int goldBalance = PlayerPrefs.GetInt(goldId.ToString(), 0);
+		goldBalance += earnedGold;
 		int id2 = 50001;
-		PlayerPrefs.SetInt(id2.ToString(), b);
+		PlayerPrefs.SetInt(id2.ToString(), goldBalance);
 		lblGoldCount.transform.parent.gameObject.SetActive(false);
-		lblGoldCount.text = a.ToString();
+		lblGoldCount.text = earnedGold.ToString();
 		NotifyManager.RaiseEvent(EventTypes.GoldUpdate);
 		int index = 0;
 		List<int> stuffIds = new List<int>(ModelBattlefield.Instance.modelBattle.reward.dctMat.Keys);
@@ -178,11 +178,11 @@ public class BattleResult : MonoBehaviour {
         }
 		
 		var template_castle_map = CsvManager.Instance.GetData<TemplateCastleMap>(ModelBattlefield.Instance.CurEditBattlefield);
-        int kda = 55001;
+        int staminaId = 55001;
         // The map's Limit is subtracted from the counter under key 55001, which can go negative.
-        int b2 = PlayerPrefs.GetInt(kda.ToString(), 0) ;
-        b2 -= template_castle_map.Limit;
-        PlayerPrefs.SetInt(kda.ToString(),b2);
+        int stamina = PlayerPrefs.GetInt(staminaId.ToString(), 0) ;
+        stamina -= template_castle_map.Limit;
+        PlayerPrefs.SetInt(staminaId.ToString(),stamina);
         LevelManager.Instance.PassLevel();
 		// Checked after PassLevel, so this reacts to the level index just advanced to.
 		if (LevelManager.Instance.CurrentLevel == LevelManager.Instance.GetMaxLevel())
@@ -223,7 +223,7 @@ public class BattleResult : MonoBehaviour {
             a.ResetToBeginning();
             a.PlayForward();
         });
-        if (ModelBattlefield.Instance.modelBattle.reward.gold > 0)
+        if (ModelBattlefield.Instance.modelBattle.reward.diamond > 0)
         {
             diamondIcon.ResetToBeginning();
             diamondIcon.transform.gameObject.SetActive(true);

@@ -15,9 +15,9 @@ public class ModelBattle : Core.MVC.Model
 	public class Reward
 	{
 		// Diamonds granted.
-		public int gold;
+		public int diamond;
 		// Gold robbed from the castle.
-		public int kda;
+		public int robbedGold;
 		// Materials 50002-50004 by id.
 		public Dictionary<int, int> dctMat = new Dictionary<int, int>();
 		// The other items (missiles, props) by id.
@@ -62,8 +62,8 @@ public class ModelBattle : Core.MVC.Model
 	{
 		ModelCastle.RewardInfo info = ModelBattlefield.Instance.modelCastle.rewardInfo;
 		reward = new Reward();
-		reward.gold = info.rewardDiamond;
-		reward.kda = ModelBattlefield.Instance.modelRecord.selfCurGold;
+		reward.diamond = info.rewardDiamond;
+		reward.robbedGold = ModelBattlefield.Instance.modelRecord.selfCurGold;
 		foreach (KeyValuePair<int, int> pair in info.rewardProp)
 		{
 			if (pair.Key >= 50002 && pair.Key <= 50004)
