@@ -285,11 +285,11 @@ public class ModelCastle : Core.MVC.Model
         switch (rewardType)
         {
             case 1:
-                int num = 50000;
+                int diamondId = 50000;
                 rewardInfo.rewardDiamond += rewardId;
                 // The diamond total is persisted under a fixed numeric key.
-                PlayerPrefs.SetInt(num.ToString(), PlayerPrefs.GetInt(num.ToString(), 0) + rewardId);
-                Core.MVC.NotifyManager.RaiseEvent(EventTypes.DiamondChange, new object[] { rewardId, true, num, rewardId});
+                PlayerPrefs.SetInt(diamondId.ToString(), PlayerPrefs.GetInt(diamondId.ToString(), 0) + rewardId);
+                Core.MVC.NotifyManager.RaiseEvent(EventTypes.DiamondChange, new object[] { rewardId, true, diamondId, rewardId});
                 break;
             case 2:
                 PlayerPrefs.SetInt(rewardId.ToString(), PlayerPrefs.GetInt(rewardId.ToString(), 0) + rewardCount);
@@ -318,11 +318,11 @@ public class ModelCastle : Core.MVC.Model
                 rewardInfo.rewardCrestone += rewardId;
                 break;
             case 5:
-                int goldId = 55000;
+                int maxStaminaId = 55000;
                 // Type 5 adds to the same crestone total as type 4 and is also persisted under its
                 // own fixed key.
                 rewardInfo.rewardCrestone += rewardId;
-                PlayerPrefs.SetInt(goldId.ToString(), PlayerPrefs.GetInt(goldId.ToString(), 0) + rewardId);
+                PlayerPrefs.SetInt(maxStaminaId.ToString(), PlayerPrefs.GetInt(maxStaminaId.ToString(), 0) + rewardId);
                 break;
         }
 	}
