@@ -33,17 +33,16 @@ public class IcePenguinMove : MoveState
             // Facing left gets 3 extra units of reach. With range 4 a target at 6 is accepted
             // facing left but not facing right.
             float range = dir == UnitDirection.Left ? _searchRadius + 3 : _searchRadius;
-            // The name says squared, but these are plain distances compared directly.
-            float nearestDistanceSqr = range;
+            float nearestDistance = range;
             for (int i = 0, max = _colliders.Length; i < max; i++)
             {
-                float distanceSqr = Vector3.Distance(m_tranUnit.position, _colliders[i].gameObject.transform.parent.gameObject.transform.position);
+                float targetDistance = Vector3.Distance(m_tranUnit.position, _colliders[i].gameObject.transform.parent.gameObject.transform.position);
                 // A hit on layer mask 131072 between the unit and the candidate rejects it, so
                 // only unobstructed targets count.
-                bool raycast = Physics.Raycast(m_tranUnit.position, _colliders[i].gameObject.transform.parent.gameObject.transform.position - m_tranUnit.position, out hitInfo, distanceSqr, 131072);
-                if (!raycast && distanceSqr < nearestDistanceSqr)
+                bool raycast = Physics.Raycast(m_tranUnit.position, _colliders[i].gameObject.transform.parent.gameObject.transform.position - m_tranUnit.position, out hitInfo, targetDistance, 131072);
+                if (!raycast && targetDistance < nearestDistance)
                 {
-                    nearestDistanceSqr = distanceSqr;
+                    nearestDistance = targetDistance;
                     _goTarget = _colliders[i].gameObject.transform.parent.gameObject;
                     _vecTarget = _goTarget.transform.position;
                 }

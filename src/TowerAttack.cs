@@ -12,7 +12,7 @@ public abstract class TowerAttack : StateBase<ViewBuilding>
     protected Transform attach_targetTransform;
     protected Vector3 attach_targetPos;
 
-    protected float attach_AttackRadiusSqrt;
+    protected float attach_AttackRadius;
     protected float attach_LastAttackTime;
     protected float attach_CD;
 
@@ -27,8 +27,7 @@ public abstract class TowerAttack : StateBase<ViewBuilding>
         attach_firePos = (owner as ViewDefense).attack._creatNode;
         var cfg = (owner.MyModel as ModelBuilding).Core as ModelCoreDefense;
         attach_bulletCfg = cfg.Bullet;
-        // Despite the name, this stores max_distance unchanged, not squared.
-        attach_AttackRadiusSqrt = cfg.AttackRange;
+        attach_AttackRadius = cfg.AttackRange;
         attach_CD = cfg.AttackInterval;
 
         attach_target = owner.attach_StateMachine.GetTarget(0);
