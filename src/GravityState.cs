@@ -25,8 +25,8 @@ public class GravityState : StateBase<ViewUnit>
         }
         else
 		{
-            StateBase<ViewUnit> curState = unit.GetState(StateEnum.State_Fall);
-            if (unit.mStateMachine.GetCurState() != curState)
+            StateBase<ViewUnit> fallState = unit.GetState(StateEnum.State_Fall);
+            if (unit.mStateMachine.GetCurState() != fallState)
                 unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Fall), null);   
             
 		}

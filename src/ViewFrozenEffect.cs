@@ -6,7 +6,7 @@ public class ViewFrozenEffect : View
 {
 	public ParticleSystem part;
 	string effID;
-	float t2;
+	float startTime;
 	float time;
 	ViewBlock viewBlock;
 	
@@ -18,7 +18,7 @@ public class ViewFrozenEffect : View
 		part.Play();
 		enabled = true;
 		
-		t2 = Time.time;
+		startTime = Time.time;
 		this.time = time;
 	
 		this.viewBlock = viewBlock;
@@ -29,7 +29,7 @@ public class ViewFrozenEffect : View
 		if (enabled) {
 			// Ends when the time runs out or when the frozen block is no longer placed; a null
 			// block means only time ends it.
-			if (Time.time - t2 > time || (viewBlock && viewBlock._isLive == false)) {
+			if (Time.time - startTime > time || (viewBlock && viewBlock._isLive == false)) {
 				enabled = false;
 				part.Stop();
 				// The half second lets the stopped particles fade before the object is recycled.

@@ -15,12 +15,12 @@ public class ViewMortarBullet : View
 	bool m_bFly =false;
 
 	private float m_DownTime; //總飛行時間
-	private float m_FlyTime = 0; //水平位移
+	private float m_OffsetX = 0; //水平位移
     private float m_StartTime = 0; //起始時間
     private float m_Speed = 25f;//初速度（垂直方向）
     private const float FlyHighDefault = 12;
     private float m_flyHigh = FlyHighDefault;//飛行高度（最大高度）
-    private float m_dist; //已飛行時間
+    private float m_ElapsedTime; //已飛行時間
     private float m_Height; //當前高度
 	
 	public override void Init(Model m)
@@ -69,13 +69,13 @@ public class ViewMortarBullet : View
 		
 		if (m_bFly) 
 		{
-			m_dist = Time.time-m_StartTime;
+			m_ElapsedTime = Time.time-m_StartTime;
 			// Horizontal movement is linear in time and moves from Start toward End by subtracting
 			// (Start.x - End.x).
-			m_FlyTime =( m_Start.x - m_End.x)/m_DownTime*m_dist;
-			m_Height =( 2 * m_Speed - m_dist*(m_Speed*m_Speed/(2*m_flyHigh)))*m_dist/2;
+			m_OffsetX =( m_Start.x - m_End.x)/m_DownTime*m_ElapsedTime;
+			m_Height =( 2 * m_Speed - m_ElapsedTime*(m_Speed*m_Speed/(2*m_flyHigh)))*m_ElapsedTime/2;
 
-			transform.position =new Vector3(m_Start.x - m_FlyTime,m_Start.y+m_Height,0);
+			transform.position =new Vector3(m_Start.x - m_OffsetX,m_Start.y+m_Height,0);
 		}
 
 		if (transform.position.y < 0) {

@@ -312,12 +312,12 @@ public class ViewUnit : View
         float delta = Time.deltaTime;
         // Real time is also passed so states can time themselves while timeScale is 0. On the
         // first frame lastUpdate is 0, so the first value equals the time since startup.
-        float realDelta = Time.realtimeSinceStartup;
-        float deltaTime = realDelta - lastUpdate;
-        lastUpdate = realDelta;
+        float realTime = Time.realtimeSinceStartup;
+        float realDelta = realTime - lastUpdate;
+        lastUpdate = realTime;
         if (mStateMachine != null)
         {
-            mStateMachine.UpdateState(delta, deltaTime);
+            mStateMachine.UpdateState(delta, realDelta);
         }
     }
 
