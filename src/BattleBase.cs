@@ -94,16 +94,16 @@ public class BattleBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Range defaults to 2, the same spacing that blocks soldier drops.
+    /// The cells show for maxTime seconds, 2 by default.
     /// </summary>
-    public void ShowNonemptyGridAround(float range = 2)
+    public void ShowNonemptyGridAround(float maxTime = 2)
     {
         ViewBattlefield viewBattlefield = ViewBatterfield.GetComponent<ViewBattlefield>();
 
         if (viewBattlefield == null)
             return;
 
-        viewBattlefield.ShowNonemptyGridAround(range);
+        viewBattlefield.ShowNonemptyGridAround(maxTime);
     }
 
     public bool IsBattleOver

@@ -131,10 +131,10 @@ public class ViewBattlefield : View
     /// <summary> 显示格子范围内的无空格子
     /// 
     /// </summary>
-    /// <param name="gridSize">Grid size.</param>
-    public void ShowNonemptyGridAround(float gridSize)
+    /// <param name="maxTime">Max time.</param>
+    public void ShowNonemptyGridAround(float maxTime)
     {
-        float cacheGridSize = gridSize;
+        float cacheGridSize = maxTime;
 
         ViewCastle view = obj_castle.GetComponent<ViewCastle>();
         if (null == view)
