@@ -156,8 +156,7 @@ public class BattleResult : MonoBehaviour {
 		int goldId = 50001;
 		int goldBalance = PlayerPrefs.GetInt(goldId.ToString(), 0);
 		goldBalance += earnedGold;
-		int id2 = 50001;
-		PlayerPrefs.SetInt(id2.ToString(), goldBalance);
+		PlayerPrefs.SetInt(goldId.ToString(), goldBalance);
 		lblGoldCount.transform.parent.gameObject.SetActive(false);
 		lblGoldCount.text = earnedGold.ToString();
 		NotifyManager.RaiseEvent(EventTypes.GoldUpdate);

@@ -98,18 +98,17 @@ public class IndicatorManager : MonoBehaviour {
 				incator2.parent = transform;
 			}
 
-			int integer;
+			float multiple;
 			// seek 3 shifts the rectangle left of the tower and seek 4 shifts it right, by half
 			// its length; for example, range 4 centres it 2 units to one side.
 			if(3==model.seek)
 			{
-				integer = 1;
+				multiple = 1;
 			}
 			else
 			{
-				integer = -1;
+				multiple = -1;
 			}
-			float multiple = integer;
 
 			incator2.position = new Vector3 (machineParam._creatNode.position.x - (layerScale/2)*multiple, machineParam.transform.position.y,machineParam.transform.position.z);
 			incator2.localScale = new Vector3 (layerScale, model._height, 1);

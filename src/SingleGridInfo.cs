@@ -32,9 +32,7 @@ public class SingleGridInfo
 
     public bool IsExitsType(GridItemType gridItemType)
     {
-        GridItemType type = gridItemType;
-        // The lambda parameter shadows the field name but refers to each item.
-        return mAttachBodyList.Exists(mAttachBodyList => mAttachBodyList.type == type);
+        return mAttachBodyList.Exists(item => item.type == gridItemType);
     }
 
     public void AddItem(GridItemInfo gridItemInfo)

@@ -134,14 +134,12 @@ public class ViewBattlefield : View
     /// <param name="maxTime">Max time.</param>
     public void ShowNonemptyGridAround(float maxTime)
     {
-        float cacheGridSize = maxTime;
-
         ViewCastle view = obj_castle.GetComponent<ViewCastle>();
         if (null == view)
         {
             return;
         }
 
-        view.ShowNonemptyGridAround(cacheGridSize);
+        view.ShowNonemptyGridAround(maxTime);
     }
 }

@@ -52,7 +52,6 @@ public class ViewCastle : View
 
     public void ShowNonemptyGridAround(float maxTime)
     {
-        float coutCache = maxTime;
         // Calls made while indicators are already shown are ignored until the hide timer resets
         // the flag.
         if (alreadyShowGridAround)
@@ -66,7 +65,7 @@ public class ViewCastle : View
 
             // Each indicator is handed back to the pool with a delay of maxTime, so it vanishes
             // when the flag clears.
-            ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset("Indicator/Prefab/NonemptyGridAround", indicator, coutCache);
+            ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset("Indicator/Prefab/NonemptyGridAround", indicator, maxTime);
         });
         alreadyShowGridAround = true;
         Invoke("HideNonemptyGridAround", maxTime);
