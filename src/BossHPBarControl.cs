@@ -174,7 +174,7 @@ public class BossHPBarControl : MonoBehaviour
         {
             this.BarBackReduceSpeed = 4f;
         }
-        this.HPBar.foregroundWidget.gameObject.SetActive(this.HPBar.value != 0f || false);
+        this.HPBar.foregroundWidget.gameObject.SetActive(this.HPBar.value != 0f);
         this.HPBarBack.foregroundWidget.gameObject.SetActive(this.HPBarBack.value != 0f);
         this.HPBarBackShade.foregroundWidget.gameObject.SetActive(this.HPBarBackShade.value != 0f);
     }

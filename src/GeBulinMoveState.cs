@@ -79,7 +79,7 @@ public class GeBulinMoveState : MoveState
             unit.mStateMachine.SetTargets(new GameObject[] { _goTarget });
             StateParam stateParam = new StateParam();
             stateParam.targetPos = _vecTarget;
-            unit.mStateMachine.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
+            unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else
         {

@@ -82,7 +82,7 @@ public class HedgehogMove : MoveState
             unit.mStateMachine.SetTargets(_gos);
             StateParam stateParam = new StateParam();
             stateParam.targetPos = _vecTarget;
-            unit.mStateMachine.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
+            unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else
         {

@@ -143,14 +143,14 @@ public class IcePenguinMove : MoveState
             unit.mStateMachine.SetTargets(new GameObject[] { _goTarget });
             StateParam stateParam = new StateParam();
             stateParam.targetPos = _vecTarget;
-            unit.mStateMachine.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
+            unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else if (SphereSearch())
         {
             unit.mStateMachine.SetTargets(new GameObject[] { _goTarget });
             StateParam stateParam = new StateParam();
             stateParam.targetPos = _vecTarget;
-            unit.mStateMachine.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
+            unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else
         {

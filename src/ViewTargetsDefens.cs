@@ -19,7 +19,7 @@ public class ViewTargetsDefens : ViewBlock {
 		(_searchAI as DefenseAITargetsSearch).Init( _creatNode, temp.AttackRange, temp.AttackInterval, 1 << 10 );
 		(_AI as DefenseAITargetsAttack).Init( _creatNode, temp.Bullet, temp.AttackRange, temp.AttackInterval, temp.continueAttackInterval);
 		_searchAI.AddFinishAction(SearchFinish);
-		(_AI as DefenseAITargetsAttack).AddFinishAction(_searchAI.Active);
+		_AI.AddFinishAction(_searchAI.Active);
 		_searchAI.Active ();
 	}
 
