@@ -8,11 +8,11 @@ using Core.Asset;
 /// </summary>
 public class IndicatorManager : MonoBehaviour {
 
-	Transform incator1;//范围choata
-	Transform incator2;//长
+	Transform coneIndicator;//范围choata
+	Transform rectangleIndicator;//长
 	Transform incator3;//长方形
-	Transform incator4;//牌匾炮
-	Transform _selected;
+	Transform mortarIndicator;//牌匾炮
+	Transform circleIndicator;
 	static IndicatorManager instance;
     ViewBlock machine;
 	float ctime;
@@ -55,7 +55,7 @@ public class IndicatorManager : MonoBehaviour {
 		{return;}
 		machine = machineParam;
 		// The shape shown for the tower selected before is hidden first.
-		foreach (Transform shown in new Transform[] { _selected, incator1, incator2, incator4 }) {
+		foreach (Transform shown in new Transform[] { circleIndicator, coneIndicator, rectangleIndicator, mortarIndicator }) {
 			if (shown) { shown.gameObject.SetActive (false); }
 		}
 		// A time far beyond normal play keeps Time.time - ctime negative, so the indicator stays
@@ -73,29 +73,29 @@ public class IndicatorManager : MonoBehaviour {
 		{
 						// Each indicator prefab is created once on first use and then reused by
 						// moving, scaling and showing it.
-						if (null == _selected) {
-								_selected = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/RangeIndicator").transform;
-								_selected.parent = transform;
+						if (null == circleIndicator) {
+								circleIndicator = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/RangeIndicator").transform;
+								circleIndicator.parent = transform;
 						}
-						_selected.position = machineParam._creatNode.position;
-						_selected.localScale = new Vector3 (2 * layerScale, 2 * layerScale, 1);
-						_selected.gameObject.SetActive (true);
+						circleIndicator.position = machineParam._creatNode.position;
+						circleIndicator.localScale = new Vector3 (2 * layerScale, 2 * layerScale, 1);
+						circleIndicator.gameObject.SetActive (true);
 		} 
 		else if (model.seek == 2)
 		{
-			if (null == incator1) {
-				incator1 = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/RangeIndicatorCone").transform;
-				incator1.parent = transform;
+			if (null == coneIndicator) {
+				coneIndicator = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/RangeIndicatorCone").transform;
+				coneIndicator.parent = transform;
 			}
-			incator1.position = machineParam._creatNode.position;
-			incator1.localScale = new Vector3 (2 * layerScale, 2 * layerScale, 1);
-			incator1.gameObject.SetActive (true);
+			coneIndicator.position = machineParam._creatNode.position;
+			coneIndicator.localScale = new Vector3 (2 * layerScale, 2 * layerScale, 1);
+			coneIndicator.gameObject.SetActive (true);
 		} 
 		else if (model.seek == 3||model.seek == 4)
 		{
-			if (null == incator2) {
-				incator2 = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/RangeIndicatorRectangle").transform;
-				incator2.parent = transform;
+			if (null == rectangleIndicator) {
+				rectangleIndicator = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/RangeIndicatorRectangle").transform;
+				rectangleIndicator.parent = transform;
 			}
 
 			float multiple;
@@ -110,20 +110,20 @@ public class IndicatorManager : MonoBehaviour {
 				multiple = -1;
 			}
 
-			incator2.position = new Vector3 (machineParam._creatNode.position.x - (layerScale/2)*multiple, machineParam.transform.position.y,machineParam.transform.position.z);
-			incator2.localScale = new Vector3 (layerScale, model._height, 1);
-			incator2.gameObject.SetActive (true);
+			rectangleIndicator.position = new Vector3 (machineParam._creatNode.position.x - (layerScale/2)*multiple, machineParam.transform.position.y,machineParam.transform.position.z);
+			rectangleIndicator.localScale = new Vector3 (layerScale, model._height, 1);
+			rectangleIndicator.gameObject.SetActive (true);
 		}
 		else if (model.seek == 5)
 		{
-			if (null == incator4) {
-				incator4 = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/PaijipaoIndicator").transform;
-				incator4.parent = transform;
+			if (null == mortarIndicator) {
+				mortarIndicator = AssetPrefabFactory.Instance.GetAsset ("Indicator/Prefab/PaijipaoIndicator").transform;
+				mortarIndicator.parent = transform;
 			}
 			
-			incator4.position = machineParam._creatNode.position;
-			incator4.localScale = new Vector3 (2 * layerScale, 2 * layerScale, 1);
-			incator4.gameObject.SetActive (true);
+			mortarIndicator.position = machineParam._creatNode.position;
+			mortarIndicator.localScale = new Vector3 (2 * layerScale, 2 * layerScale, 1);
+			mortarIndicator.gameObject.SetActive (true);
 		}
 	}
 
@@ -145,22 +145,22 @@ public class IndicatorManager : MonoBehaviour {
                 machine = null;
                 // The double negation uses Unity's object-to-bool conversion, which is also false
                 // for destroyed objects.
-                if (!!_selected)
+                if (!!circleIndicator)
                 {
-                    _selected.gameObject.SetActive(false);
+                    circleIndicator.gameObject.SetActive(false);
                 }
-                if (!!incator1)
+                if (!!coneIndicator)
                 {
 
-                    incator1.gameObject.SetActive(false);
+                    coneIndicator.gameObject.SetActive(false);
                 }
-                if (!!incator2)
+                if (!!rectangleIndicator)
                 {
-                    incator2.gameObject.SetActive(false);
+                    rectangleIndicator.gameObject.SetActive(false);
                 }
-                if (!!incator4)
+                if (!!mortarIndicator)
                 {
-                    incator4.gameObject.SetActive(false);
+                    mortarIndicator.gameObject.SetActive(false);
                 }
             }
         }
