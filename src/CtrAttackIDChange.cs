@@ -19,6 +19,6 @@ public class CtrAttackIDChange : Controller
 	
 	public override void RegistEventHandle()
 	{
-		base.AddEventHandler(106, new global::Core.MVC.NotifyManager.StandardDelegate(this.ChangeAttackIDHandle));
+		base.AddEventHandler(EventTypes.ChangeAttackID, this.ChangeAttackIDHandle);
 	}
 }
