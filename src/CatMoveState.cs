@@ -34,7 +34,7 @@ public class CatMoveState : MoveState
 			_vecTarget = hitInfo.point;
 		}
 		
-		if(Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, owner.attackRadius, 65536)) {
+		if(Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, owner.attackRadius, (int)Layers.RoomWall)) {
 			militaryRange = Vector3.Distance(hitInfo.point, m_tranUnit.position);
 		}
 		if(militaryRange != 0) {
@@ -45,7 +45,7 @@ public class CatMoveState : MoveState
 		}
 		
 		// 胶囊碰撞的空中单位
-		if(Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, 200, 131072)) {
+		if(Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, 200, (int)Layers.Obstacle)) {
 			airRange = Vector3.Distance(hitInfo.point, m_tranUnit.position);
 		}
 		
@@ -57,7 +57,7 @@ public class CatMoveState : MoveState
 			_goTarget = hitInfo.transform.parent.gameObject;
 			_vecTarget = hitInfo.point;
 			// A ground unit in front of the air target is preferred.
-			if(Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, airRange, 65536)) {
+			if(Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, airRange, (int)Layers.RoomWall)) {
 				_goTarget = hitInfo.transform.parent.gameObject;
 				_vecTarget = hitInfo.point;
 			}

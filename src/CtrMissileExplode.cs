@@ -39,9 +39,9 @@ public class CtrMissileExplode : Controller
         {
             gridInfoList = modelGrid.GetNonemptyGridAround(pos, model.AttackRadius);
 
-            // 2048 is the layer mask bit 11; only colliders on that layer are hit. Every hit
+            // Only colliders on the DefensMilitary layer are hit. Every hit
             // collider must carry a View component or GetComponent returns null and this throws.
-            Collider[] gos = Physics.OverlapSphere(pos, model.AttackRadius, 2048);
+            Collider[] gos = Physics.OverlapSphere(pos, model.AttackRadius, (int)Layers.DefensMilitary);
             foreach (Collider item in gos)
             {
                 ModelUnit modelUnit = item.gameObject.GetComponent<View>().MyModel as ModelUnit;
@@ -73,12 +73,12 @@ public class CtrMissileExplode : Controller
             RaycastHit info;
             // Only the first unit on the horizontal line is hit; the vertical line is tested only
             // when the horizontal one finds nothing, so at most one unit is damaged.
-            if (Physics.Raycast(pos + Vector3.left * model.ExplodeWidth, Vector3.right, out info, model.ExplodeWidth * 2, 2048))
+            if (Physics.Raycast(pos + Vector3.left * model.ExplodeWidth, Vector3.right, out info, model.ExplodeWidth * 2, (int)Layers.DefensMilitary))
             {
                 ModelUnit model2 = info.transform.gameObject.GetComponent<View>().MyModel as ModelUnit;
                 ModelBattlefield.Instance.modelMilitary.UnitGetAttack(model2, model.AttackValue);
             }
-            else if(Physics.Raycast(pos + Vector3.up * model.ExplodeHeight, Vector3.down, out info, model.ExplodeHeight * 2, 2048))
+            else if(Physics.Raycast(pos + Vector3.up * model.ExplodeHeight, Vector3.down, out info, model.ExplodeHeight * 2, (int)Layers.DefensMilitary))
             {
                 ModelUnit model2 = info.transform.gameObject.GetComponent<View>().MyModel as ModelUnit;
                 ModelBattlefield.Instance.modelMilitary.UnitGetAttack(model2, model.AttackValue);

@@ -30,9 +30,9 @@ public class CtrScreenBeClick : Controller
             
         Ray ray = Camera.main.ScreenPointToRay(pos);
         RaycastHit info;
-        // 16384 is layer bit 14; a tap on that layer selects a tower instead of placing anything,
+        // A tap on the Defens layer selects a tower instead of placing anything,
         // unless a prop or missile is selected.
-        if (!ConstantFun.IsProp(modelID) && !ConstantFun.IsMissile(modelID) && Physics.Raycast(ray, out info, 100f, 16384))
+        if (!ConstantFun.IsProp(modelID) && !ConstantFun.IsMissile(modelID) && Physics.Raycast(ray, out info, 100f, (int)Layers.Defens))
         {
             ViewBlock viewBlock = info.transform.parent.gameObject.GetComponent<ViewBlock>();
             IndicatorManager.SelectTower(viewBlock);

@@ -62,9 +62,9 @@ public class CtrUnitBeAttacked : Controller
         Vector3 pos = (Vector3)args[0];
         ModelBullet model = (ModelBullet)args[1];
 
-        // 1024 is layer bit 10, a different layer from the missile blast; hit colliders must carry
+        // Hits the Military layer, not the missile blast's layer; hit colliders must carry
         // a View.
-        Collider[] gos = Physics.OverlapSphere(pos, model.splashRadius, 1024);
+        Collider[] gos = Physics.OverlapSphere(pos, model.splashRadius, (int)Layers.Military);
 
         foreach(Collider item in gos)
         {

@@ -15,12 +15,12 @@ public class GeBulinMoveState : MoveState
     {
         RaycastHit hit;
 
-        if(Physics.Raycast(viewUnit.m_tranHeadRay.position,Vector3.right, out hit, 10, 65536))
+        if(Physics.Raycast(viewUnit.m_tranHeadRay.position,Vector3.right, out hit, 10, (int)Layers.RoomWall))
         {
             _RightDistance = Vector3.Distance(viewUnit.m_tranHeadRay.position, hit.point);
         }
 
-        if(Physics.Raycast(viewUnit.m_tranHeadRay.position, Vector3.left, out hit, 10, 65536))
+        if(Physics.Raycast(viewUnit.m_tranHeadRay.position, Vector3.left, out hit, 10, (int)Layers.RoomWall))
         {
             _LeftDistance = Vector3.Distance(viewUnit.m_tranHeadRay.position, hit.point);
         }
@@ -32,7 +32,7 @@ public class GeBulinMoveState : MoveState
     {
         // Rays are cast from the head-ray transform, not the unit root.
         m_tranUnit = unit.m_tranHeadRay;
-        _maskBlock = 1024;
+        _maskBlock = (int)Layers.Military;
         _speed = (unit.MyModel as ModelUnit).Speed;
         attackRange = (unit.MyModel as ModelUnit).AttackRange;
         _isForwardBlock = false;

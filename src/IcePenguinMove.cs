@@ -26,7 +26,7 @@ public class IcePenguinMove : MoveState
     private bool SphereSearch()
     {
         _goTarget = null;
-        _colliders = Physics.OverlapSphere(m_tranUnit.position, _searchRadius, 16384);
+        _colliders = Physics.OverlapSphere(m_tranUnit.position, _searchRadius, (int)Layers.Defens);
 
         if (_colliders.Length != 0)
         {
@@ -37,9 +37,9 @@ public class IcePenguinMove : MoveState
             for (int i = 0, max = _colliders.Length; i < max; i++)
             {
                 float targetDistance = Vector3.Distance(m_tranUnit.position, _colliders[i].gameObject.transform.parent.gameObject.transform.position);
-                // A hit on layer mask 131072 between the unit and the candidate rejects it, so
+                // A hit on the Obstacle layer between the unit and the candidate rejects it, so
                 // only unobstructed targets count.
-                bool raycast = Physics.Raycast(m_tranUnit.position, _colliders[i].gameObject.transform.parent.gameObject.transform.position - m_tranUnit.position, out hitInfo, targetDistance, 131072);
+                bool raycast = Physics.Raycast(m_tranUnit.position, _colliders[i].gameObject.transform.parent.gameObject.transform.position - m_tranUnit.position, out hitInfo, targetDistance, (int)Layers.Obstacle);
                 if (!raycast && targetDistance < nearestDistance)
                 {
                     nearestDistance = targetDistance;
@@ -89,7 +89,7 @@ public class IcePenguinMove : MoveState
             _vecTarget = hitInfo.point;
         }
 
-        if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, owner.attackRadius, 65536))
+        if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, owner.attackRadius, (int)Layers.RoomWall))
             minDistance = Vector3.Distance(hitInfo.point, m_tranUnit.position);
 
         if (minDistance != 0)
@@ -104,19 +104,19 @@ public class IcePenguinMove : MoveState
         }
 
         //射线直接检测到了物体
-        if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, owner.attackRadius, 131072))
+        if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, owner.attackRadius, (int)Layers.Obstacle))
             reduceDistance = Vector3.Distance(hitInfo.point, m_tranUnit.position);
 
         if (reduceDistance > 0)
         {
-            // Keeps the earlier target if it is nearer than the 131072-mask hit.
+            // Keeps the earlier target if it is nearer than the Obstacle hit.
             if (_goTarget != null && reduceDistance > Vector3.Distance(_vecTarget, m_tranUnit.position))
                 return true;
             _goTarget = hitInfo.transform.parent.gameObject;
             _vecTarget = hitInfo.point;
 
-            // A 65536-mask object in front of the 131072-mask hit takes its place.
-            if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, reduceDistance, 65536))
+            // A RoomWall object in front of the Obstacle hit takes its place.
+            if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, reduceDistance, (int)Layers.RoomWall))
             {
                 _goTarget = hitInfo.transform.parent.gameObject;
                 _vecTarget = hitInfo.point;

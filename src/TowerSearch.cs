@@ -17,7 +17,7 @@ public abstract class TowerSearch : StateBase<ViewBuilding>
     public override void Enter(ViewBuilding owner, StateParam param)
     {
         // The layer mask is fixed here and is not read from the configuration.
-        attach_layerMask = 1024;
+        attach_layerMask = (int)Layers.Military;
         attach_pivotTransform = (owner as ViewDefense).attack._creatNode;
         var cfg = (owner.MyModel as ModelBuilding).Core as ModelCoreDefense;
         // The search radius and cooldown are the same values as the attack's range and interval.

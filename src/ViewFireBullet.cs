@@ -53,7 +53,7 @@ public class ViewFireBullet : View
 		
 		RaycastHit[] hits;
 		
-		hits = Physics.RaycastAll(m_pos1,Vector3.right * angle,length,1024);
+		hits = Physics.RaycastAll(m_pos1,Vector3.right * angle,length,(int)Layers.Military);
 		
 		for(int i = 0;i < hits.Length ;i++)
 		{
@@ -66,7 +66,7 @@ public class ViewFireBullet : View
 			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).splashDamage);
 		}
 
-		hits = Physics.RaycastAll(m_pos0,Vector3.right * angle,length,1024);
+		hits = Physics.RaycastAll(m_pos0,Vector3.right * angle,length,(int)Layers.Military);
 		
 		for(int i = 0;i < hits.Length ;i++)
 		{
@@ -79,7 +79,7 @@ public class ViewFireBullet : View
 			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).splashDamage);
 		}
 
-		hits = Physics.RaycastAll(m_pos2,Vector3.right * angle,length,1024);
+		hits = Physics.RaycastAll(m_pos2,Vector3.right * angle,length,(int)Layers.Military);
 		
 		for(int i = 0;i < hits.Length ;i++)
 		{

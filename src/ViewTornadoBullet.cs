@@ -17,7 +17,7 @@ public class ViewTornadoBullet : ViewFireBullet
 	public override void OnHitTarget(float range)
 	{
 		if(range <= 0) {return;}
-		RaycastHit[] hitInfoAry = Physics.RaycastAll(m_pos0, Vector3.right * angle, range, 1024);
+		RaycastHit[] hitInfoAry = Physics.RaycastAll(m_pos0, Vector3.right * angle, range, (int)Layers.Military);
 		for (int i = 0; i < hitInfoAry.Length; i++) {
 			View view = hitInfoAry[i].transform.gameObject.transform.GetComponent<View>();
 			if(view == null) continue;// 单位或者建筑下层都挂载着视图, 获取不到说明碰到非单位或非建筑
@@ -57,7 +57,7 @@ public class ViewTornadoBullet : ViewFireBullet
 		
 		// Second pass repeats the first from the lower point; changes to one loop must be made to
 		// the other as well.
-		hitInfoAry = Physics.RaycastAll(m_pos1, Vector3.right * angle, range, 1024);
+		hitInfoAry = Physics.RaycastAll(m_pos1, Vector3.right * angle, range, (int)Layers.Military);
 		for (int i = 0; i < hitInfoAry.Length; i++) {
 			View view = hitInfoAry[i].transform.gameObject.transform.GetComponent<View>();
 			if(view == null) continue;// 单位或者建筑下层都挂载着视图, 获取不到说明碰到非单位或非建筑

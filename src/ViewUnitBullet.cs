@@ -42,7 +42,7 @@ public class ViewUnitBullet : View
 		}
 		
 		// 命中目标 检测自身是否穿越墙壁
-		if(Physics.Raycast(tr.position, tr.forward, out hitInfo, 2, 65536) && triggeredList.Contains(hitInfo.collider) == false) {
+		if(Physics.Raycast(tr.position, tr.forward, out hitInfo, 2, (int)Layers.RoomWall) && triggeredList.Contains(hitInfo.collider) == false) {
 			triggeredList.Add(hitInfo.collider);
 			Model tmpModel = hitInfo.collider.transform.parent.GetComponent<View>().MyModel;
 			NotifyManager.RaiseEvent(EventTypes.UnitAttack, new object[]{tmpModel, damage});
