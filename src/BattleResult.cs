@@ -153,7 +153,7 @@ public class BattleResult : MonoBehaviour {
 		// Gold earned is costGold plus robbedGold, added to the balance kept under key 50001.
 		int earnedGold = ModelBattlefield.Instance.modelBattle.costGold;
 		earnedGold += ModelBattlefield.Instance.modelBattle.reward.robbedGold;
-		int goldId = 50001;
+		int goldId = (int)ShopItemID.ShopItem_Money;
 		int goldBalance = PlayerPrefs.GetInt(goldId.ToString(), 0);
 		goldBalance += earnedGold;
 		PlayerPrefs.SetInt(goldId.ToString(), goldBalance);
@@ -177,7 +177,7 @@ public class BattleResult : MonoBehaviour {
         }
 		
 		var template_castle_map = CsvManager.Instance.GetData<TemplateCastleMap>(ModelBattlefield.Instance.CurEditBattlefield);
-        int staminaId = 55001;
+        int staminaId = (int)ShopItemID.ShopItem_Stamina;
         // The map's Limit is subtracted from the counter under key 55001, which can go negative.
         int stamina = PlayerPrefs.GetInt(staminaId.ToString(), 0) ;
         stamina -= template_castle_map.Limit;

@@ -285,7 +285,7 @@ public class ModelCastle : Core.MVC.Model
         switch (rewardType)
         {
             case 1:
-                int diamondId = 50000;
+                int diamondId = (int)ShopItemID.ShopItem_Diamond;
                 rewardInfo.rewardDiamond += rewardId;
                 // The diamond total is persisted under a fixed numeric key.
                 PlayerPrefs.SetInt(diamondId.ToString(), PlayerPrefs.GetInt(diamondId.ToString(), 0) + rewardId);
@@ -318,7 +318,7 @@ public class ModelCastle : Core.MVC.Model
                 rewardInfo.rewardCrestone += rewardId;
                 break;
             case 5:
-                int maxStaminaId = 55000;
+                int maxStaminaId = (int)ShopItemID.ShopItem_MaxStamina;
                 // Type 5 adds to the same crestone total as type 4 and is also persisted under its
                 // own fixed key.
                 rewardInfo.rewardCrestone += rewardId;
