@@ -14,10 +14,10 @@ public class DefenseAIArchibaldAttack : DefenseAIAttack  {
 		
 		// A bullet is fired only when the target passes CheckTargetAvailable.
 		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(_modelBullet.BulletPath);
-		ViewDefenseBullet temp = bullet.GetComponent<ViewDefenseBullet>();
-		temp.Init( _modelBullet );
-		temp.transform.position = _creatNode.position;
-		temp.SetTarget( _closetGameObject );
+		ViewDefenseBullet bulletView = bullet.GetComponent<ViewDefenseBullet>();
+		bulletView.Init( _modelBullet );
+		bulletView.transform.position = _creatNode.position;
+		bulletView.SetTarget( _closetGameObject );
 		bullet.SetActive( true );
 	}
 

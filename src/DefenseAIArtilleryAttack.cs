@@ -13,17 +13,17 @@ public class DefenseAIArtilleryAttack : DefenseAITargetsAttack  {
 	{
 		//发射炮弹，创建之
 		GameObject bullet = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(bulletCfg.BulletPath);
-		ViewFireBullet temp = bullet.GetComponent<ViewFireBullet>();
-		temp.Init( bulletCfg );
-		temp.transform.position = attackPivot.position;
-		Vector3 tempVector3 = attackPivot.position;
+		ViewFireBullet bulletView = bullet.GetComponent<ViewFireBullet>();
+		bulletView.Init( bulletCfg );
+		bulletView.transform.position = attackPivot.position;
+		Vector3 endPos = attackPivot.position;
 		// The shell lands maxAttackRadius to the left or right, depending on the sign of fireDirection.
 		if( fireDirection > 0 ) {
-			tempVector3.x += maxAttackRadius;
+			endPos.x += maxAttackRadius;
 		} else {
-			tempVector3.x -= maxAttackRadius;
+			endPos.x -= maxAttackRadius;
 		}
-		temp.SetTarget( fireDirection , tempVector3 , maxAttackRadius , attackStartRadius);
+		bulletView.SetTarget( fireDirection , endPos , maxAttackRadius , attackStartRadius);
 		bullet.SetActive( true );
 	}
 

@@ -12,14 +12,14 @@ public class DefenseAIBombAttack : DefenseAITargetsAttack {
 	{
 		//攻击周围的目标
 		for (int i = 0; i < targets.Count; ++i) {
-			ViewUnit temp = targets [i].GetComponent<ViewUnit> ();
+			ViewUnit unit = targets [i].GetComponent<ViewUnit> ();
 			// Each target is pointed at the mine and pushed back by maxAttackRadius.
-			temp.mStateMachine.SetTargets (new GameObject[]{ this.gameObject });
+			unit.mStateMachine.SetTargets (new GameObject[]{ this.gameObject });
 			StateParam state = new StateParam();
 			state.targetObj = maxAttackRadius;
-			temp.mStateMachine.ChangeState (temp.GetState (StateEnum.State_Repel) , state);
+			unit.mStateMachine.ChangeState (unit.GetState (StateEnum.State_Repel) , state);
 			// Damage goes through an event carrying the bullet's atk, not through a direct call.
-			Core.MVC.NotifyManager.RaiseEvent (EventTypes.UnitBeAttacked , new object[]{ temp.MyModel , bulletCfg.splashDamage} );
+			Core.MVC.NotifyManager.RaiseEvent (EventTypes.UnitBeAttacked , new object[]{ unit.MyModel , bulletCfg.splashDamage} );
 		}
 		// Targets are cleared after the blast, so each unit is hit once.
 		targets.Clear ();

@@ -35,24 +35,24 @@ public class DefenseAIBombSearch : DefenseAIBase  {
 		}
 	}
 
-	private Collider[] temp;
+	private Collider[] colliders;
 	protected bool SearchTarget()
 	{
-		temp = Physics.OverlapSphere( _creatNode.position , _alertRange , _targetsMask);
+		colliders = Physics.OverlapSphere( _creatNode.position , _alertRange , _targetsMask);
 		// The targets list is rebuilt on every search. It must be non-null before the first
 		// search.
 		_targets.Clear();
-		if( temp.Length != 0 ) {
+		if( colliders.Length != 0 ) {
 			//添加目标
-			for( int i = 0 ; i < temp.Length ; ++ i ) {
-				if( !temp[ i ].gameObject.activeSelf ) {
+			for( int i = 0 ; i < colliders.Length ; ++ i ) {
+				if( !colliders[ i ].gameObject.activeSelf ) {
 					continue ;
 				}
 				// BoxColliders are skipped, and so are inactive objects.
-				if( temp[i].GetType().Name.Equals("BoxCollider") ) {
+				if( colliders[i].GetType().Name.Equals("BoxCollider") ) {
 					continue ;
 				}
-				_targets.Add( temp[ i ].gameObject);
+				_targets.Add( colliders[ i ].gameObject);
 			}
 		}
 		// This always returns true, so every check finishes the job, even with no targets.
