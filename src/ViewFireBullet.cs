@@ -16,7 +16,7 @@ public class ViewFireBullet : View
 	protected Vector3 m_pos0;
 	protected Vector3 m_pos1;
 	protected Vector3 m_pos2;
-	protected int angle; //方向
+	protected int direction; //方向
 	protected float eachDistance;
 	protected float acrossDistance;
 	
@@ -53,7 +53,7 @@ public class ViewFireBullet : View
 		
 		RaycastHit[] hits;
 		
-		hits = Physics.RaycastAll(m_pos1,Vector3.right * angle,length,(int)Layers.Military);
+		hits = Physics.RaycastAll(m_pos1,Vector3.right * direction,length,(int)Layers.Military);
 		
 		for(int i = 0;i < hits.Length ;i++)
 		{
@@ -66,7 +66,7 @@ public class ViewFireBullet : View
 			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).splashDamage);
 		}
 
-		hits = Physics.RaycastAll(m_pos0,Vector3.right * angle,length,(int)Layers.Military);
+		hits = Physics.RaycastAll(m_pos0,Vector3.right * direction,length,(int)Layers.Military);
 		
 		for(int i = 0;i < hits.Length ;i++)
 		{
@@ -79,7 +79,7 @@ public class ViewFireBullet : View
 			NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,_M,((ModelBullet)_myModel).splashDamage);
 		}
 
-		hits = Physics.RaycastAll(m_pos2,Vector3.right * angle,length,(int)Layers.Military);
+		hits = Physics.RaycastAll(m_pos2,Vector3.right * direction,length,(int)Layers.Military);
 		
 		for(int i = 0;i < hits.Length ;i++)
 		{
@@ -106,7 +106,7 @@ public class ViewFireBullet : View
 	public void SetTarget(int dir,Vector3 _targetPos,float distance,float length)
 	{
 		eachDistance = distance;
-		this.angle = dir;
+		this.direction = dir;
 		m_targetPos = _targetPos;
 		acrossDistance = length;
 		

@@ -21,7 +21,7 @@ public class ViewTimboBullet : ViewFireBullet {
 		
 		RaycastHit[] hits;
 		
-		hits = Physics.RaycastAll(m_pos1,Vector3.right * angle,length,(int)Layers.Military);
+		hits = Physics.RaycastAll(m_pos1,Vector3.right * direction,length,(int)Layers.Military);
 		
 		for(int i = 0;i < hits.Length ;i++)
 		{
@@ -34,7 +34,7 @@ public class ViewTimboBullet : ViewFireBullet {
 			NotifyManager.RaiseEvent(EventTypes.UnitStopMove,_M, ((ModelBullet)_myModel).RecoveryTime);
 		}
 
-		hits = Physics.RaycastAll(m_pos2,Vector3.right * angle,length,(int)Layers.Military);
+		hits = Physics.RaycastAll(m_pos2,Vector3.right * direction,length,(int)Layers.Military);
 		
 		for(int i = 0;i < hits.Length ;i++)
 		{
