@@ -62,8 +62,8 @@ public class GridMonitor
 
 public class GridMonitorManager
 {
-    int maxInList;
-    Dictionary<int, int> dicGridMonitorId2ActionId;
+    int nextMonitorId;
+    Dictionary<int, int> dicGridId2MonitorId;
     Dictionary<int, GridMonitor> dicGridMonitorId2GridList;
     public GridMonitorManager()
     {
@@ -71,8 +71,8 @@ public class GridMonitorManager
     }
     public void Init()
     {
-        maxInList = 0;
-        dicGridMonitorId2ActionId = new Dictionary<int, int>();
+        nextMonitorId = 0;
+        dicGridId2MonitorId = new Dictionary<int, int>();
         dicGridMonitorId2GridList = new Dictionary<int, GridMonitor>();
     }
 
@@ -87,21 +87,21 @@ public class GridMonitorManager
         GridMonitor gridMonitor = new GridMonitor();
         gridMonitor.Init(intGridInfoList, callback);
 
-        dicGridMonitorId2GridList.Add(maxInList, gridMonitor);
+        dicGridMonitorId2GridList.Add(nextMonitorId, gridMonitor);
         intGridInfoList.ApplyAllItem(
-            (int pos) =>
+            (int gridId) =>
             {
                 try
                 {
-                    dicGridMonitorId2ActionId.Add(pos, maxInList);
+                    dicGridId2MonitorId.Add(gridId, nextMonitorId);
                 }
                 catch(Exception e)
                 {
-                    UnityEngine.Debug.Log("Add Item " + pos + " Error: " + e.Message);
+                    UnityEngine.Debug.Log("Add Item " + gridId + " Error: " + e.Message);
                 }
             }
         );
-        maxInList++;
+        nextMonitorId++;
     }
 
     /// <summary>
@@ -111,11 +111,11 @@ public class GridMonitorManager
     /// <returns></returns>
     public bool CheckRemove(SingleGridInfo gridInfo)
     {
-        if (dicGridMonitorId2ActionId.ContainsKey(gridInfo.ID))
+        if (dicGridId2MonitorId.ContainsKey(gridInfo.ID))
         {
             // The mapping is never removed, so later empty events for the cell reach the monitor
             // again, which ignores them.
-            dicGridMonitorId2GridList[dicGridMonitorId2ActionId[gridInfo.ID]].RemoveID(gridInfo.ID);
+            dicGridMonitorId2GridList[dicGridId2MonitorId[gridInfo.ID]].RemoveID(gridInfo.ID);
             return true;
         }
         return false;
