@@ -3,7 +3,7 @@ using Core.MVC;
 public class ViewDefense : ViewBuilding
 {
     public ViewCoreDefense attack;
-    float time;
+    float lastUpdate;
 
     /// <summary>
     /// Nothing updates once the core model is missing or dead.
@@ -17,13 +17,13 @@ public class ViewDefense : ViewBuilding
         float timeDelta = UnityEngine.Time.deltaTime;
 
         // Real-time delta is measured separately, so it keeps counting while timeScale is zero.
-        float time = UnityEngine.Time.realtimeSinceStartup;
-        float timeDelta2 = time - this.time;
-        this.time = time;
+        float realTime = UnityEngine.Time.realtimeSinceStartup;
+        float realDelta = realTime - lastUpdate;
+        lastUpdate = realTime;
 
         if (attach_StateMachine != null)
         {
-            attach_StateMachine.UpdateState(timeDelta, timeDelta2);
+            attach_StateMachine.UpdateState(timeDelta, realDelta);
         }
     }
 }
