@@ -17,8 +17,8 @@ public class ViewBlock : Core.MVC.View {
 	protected DefenseAIBase _AI;
 	protected DefenseAIBase _searchAI;
 	private float _lastFrozenTime;
-	private Material _originalShader;
-	private Material _hurtShader;
+	private Material _originalMaterial;
+	private Material _hurtMaterial;
 	private float _hurtShowTime;
 	protected Animator _anim;
 	private float _keepLifebarTime;
@@ -35,10 +35,10 @@ public class ViewBlock : Core.MVC.View {
 	public override void Init(Core.MVC.Model _model)
 	{
 		_destoryAction = null;
-		_originalShader = new Material (Shader.Find ("Unlit/Texture"));
-		_originalShader.color = Color.white;
-		_hurtShader = new Material (Shader.Find ("Diffuse"));
-		_hurtShader.color = Color.white;
+		_originalMaterial = new Material (Shader.Find ("Unlit/Texture"));
+		_originalMaterial.color = Color.white;
+		_hurtMaterial = new Material (Shader.Find ("Diffuse"));
+		_hurtMaterial.color = Color.white;
 		// The materials are created before base.Init, so they exist before any model events are
 		// bound.
 		base.Init(_model);
@@ -178,7 +178,7 @@ public class ViewBlock : Core.MVC.View {
 					continue;
 				}
 				Texture temp = temps [i].sharedMaterial.mainTexture;
-				temps [i].sharedMaterial = _originalShader;
+				temps [i].sharedMaterial = _originalMaterial;
 				temps [i].sharedMaterial.color = Color.white;
 				temps [i].sharedMaterial.mainTexture = temp;
 			}
@@ -206,7 +206,7 @@ public class ViewBlock : Core.MVC.View {
 				continue;
 			}
 			Texture temp = temps [i].sharedMaterial.mainTexture;
-			temps [i].sharedMaterial = _hurtShader;
+			temps [i].sharedMaterial = _hurtMaterial;
 			temps [i].sharedMaterial.color = Color.red;
 			temps [i].sharedMaterial.mainTexture = temp;
 		}
