@@ -26,24 +26,23 @@ public class IcePenguinMove : MoveState
     private bool SphereSearch()
     {
         _goTarget = null;
-        _colliders = Physics.OverlapSphere(m_tranUnit.position, _searchRadius, 16384);
+        _colliders = Physics.OverlapSphere(m_tranUnit.position, _searchRadius, (int)Layers.Defens);
 
         if (_colliders.Length != 0)
         {
             // Facing left gets 3 extra units of reach. With range 4 a target at 6 is accepted
             // facing left but not facing right.
             float range = dir == UnitDirection.Left ? _searchRadius + 3 : _searchRadius;
-            // The name says squared, but these are plain distances compared directly.
-            float nearestDistanceSqr = range;
+            float nearestDistance = range;
             for (int i = 0, max = _colliders.Length; i < max; i++)
             {
-                float distanceSqr = Vector3.Distance(m_tranUnit.position, _colliders[i].gameObject.transform.parent.gameObject.transform.position);
-                // A hit on layer mask 131072 between the unit and the candidate rejects it, so
+                float targetDistance = Vector3.Distance(m_tranUnit.position, _colliders[i].gameObject.transform.parent.gameObject.transform.position);
+                // A hit on the Obstacle layer between the unit and the candidate rejects it, so
                 // only unobstructed targets count.
-                bool raycast = Physics.Raycast(m_tranUnit.position, _colliders[i].gameObject.transform.parent.gameObject.transform.position - m_tranUnit.position, out hitInfo, distanceSqr, 131072);
-                if (!raycast && distanceSqr < nearestDistanceSqr)
+                bool raycast = Physics.Raycast(m_tranUnit.position, _colliders[i].gameObject.transform.parent.gameObject.transform.position - m_tranUnit.position, out hitInfo, targetDistance, (int)Layers.Obstacle);
+                if (!raycast && targetDistance < nearestDistance)
                 {
-                    nearestDistanceSqr = distanceSqr;
+                    nearestDistance = targetDistance;
                     _goTarget = _colliders[i].gameObject.transform.parent.gameObject;
                     _vecTarget = _goTarget.transform.position;
                 }
@@ -90,7 +89,7 @@ public class IcePenguinMove : MoveState
             _vecTarget = hitInfo.point;
         }
 
-        if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, owner.attackRadius, 65536))
+        if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, owner.attackRadius, (int)Layers.RoomWall))
             minDistance = Vector3.Distance(hitInfo.point, m_tranUnit.position);
 
         if (minDistance != 0)
@@ -105,19 +104,19 @@ public class IcePenguinMove : MoveState
         }
 
         //射线直接检测到了物体
-        if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, owner.attackRadius, 131072))
+        if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, owner.attackRadius, (int)Layers.Obstacle))
             reduceDistance = Vector3.Distance(hitInfo.point, m_tranUnit.position);
 
         if (reduceDistance > 0)
         {
-            // Keeps the earlier target if it is nearer than the 131072-mask hit.
+            // Keeps the earlier target if it is nearer than the Obstacle hit.
             if (_goTarget != null && reduceDistance > Vector3.Distance(_vecTarget, m_tranUnit.position))
                 return true;
             _goTarget = hitInfo.transform.parent.gameObject;
             _vecTarget = hitInfo.point;
 
-            // A 65536-mask object in front of the 131072-mask hit takes its place.
-            if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, reduceDistance, 65536))
+            // A RoomWall object in front of the Obstacle hit takes its place.
+            if (Physics.Raycast(m_tranUnit.position, Vector3.right * (int)dir, out hitInfo, reduceDistance, (int)Layers.RoomWall))
             {
                 _goTarget = hitInfo.transform.parent.gameObject;
                 _vecTarget = hitInfo.point;
@@ -144,14 +143,14 @@ public class IcePenguinMove : MoveState
             unit.mStateMachine.SetTargets(new GameObject[] { _goTarget });
             StateParam stateParam = new StateParam();
             stateParam.targetPos = _vecTarget;
-            unit.mStateMachine.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
+            unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else if (SphereSearch())
         {
             unit.mStateMachine.SetTargets(new GameObject[] { _goTarget });
             StateParam stateParam = new StateParam();
             stateParam.targetPos = _vecTarget;
-            unit.mStateMachine.ChangeState((StateBase<ViewUnit>)unit.GetState(StateEnum.State_Attack), stateParam);
+            unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else
         {

@@ -233,7 +233,7 @@ public class ViewUnit : View
     public virtual void RepelHandle(params object[] args)
     {
         StateParam param = new StateParam();
-        // args are (float duration, int x offset). The casts throw if the boxed types differ.
+        // args are (float distance, int direction). The casts throw if the boxed types differ.
         param.targetObj = (float)args[0];
         param.targetPos = new Vector3((int)args[1], 0, 0);
         mStateMachine.ChangeState(GetState(StateEnum.State_Repel), param);
@@ -312,12 +312,12 @@ public class ViewUnit : View
         float delta = Time.deltaTime;
         // Real time is also passed so states can time themselves while timeScale is 0. On the
         // first frame lastUpdate is 0, so the first value equals the time since startup.
-        float realDelta = Time.realtimeSinceStartup;
-        float deltaTime = realDelta - lastUpdate;
-        lastUpdate = realDelta;
+        float realTime = Time.realtimeSinceStartup;
+        float realDelta = realTime - lastUpdate;
+        lastUpdate = realTime;
         if (mStateMachine != null)
         {
-            mStateMachine.UpdateState(delta, deltaTime);
+            mStateMachine.UpdateState(delta, realDelta);
         }
     }
 
