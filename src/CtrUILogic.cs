@@ -21,8 +21,8 @@ public class CtrUILogic : Core.MVC.Controller
         UIManager.GetInstance().ShowStaminaExchange(count, consumeCount, "icon_tili", (o) =>
         {
             UIManager.GetInstance().HideWindow(WindowID.WindowID_StaminaExchange);
-            int stamina = 50000;
-            int diamond = PlayerPrefs.GetInt(stamina.ToString(),0);
+            int diamondKey = 50000;
+            int diamond = PlayerPrefs.GetInt(diamondKey.ToString(),0);
             // A shortfall opens the shop on item 50000 instead.
             if(consumeCount > diamond)
             {
@@ -33,10 +33,10 @@ public class CtrUILogic : Core.MVC.Controller
             }
             else
             {
-                int gold1 = 55001;
+                int staminaKey = 55001;
                 // Key "55001" holds the bought stamina and "50000" the currency spent.
-                PlayerPrefs.SetInt(gold1.ToString(), PlayerPrefs.GetInt(gold1.ToString(),0) + count);
-                PlayerPrefs.SetInt(stamina.ToString(), diamond - consumeCount);
+                PlayerPrefs.SetInt(staminaKey.ToString(), PlayerPrefs.GetInt(staminaKey.ToString(),0) + count);
+                PlayerPrefs.SetInt(diamondKey.ToString(), diamond - consumeCount);
                 UITopbar top = (UITopbar)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_TopBar);
                 if(top != null)
                 {
@@ -44,7 +44,7 @@ public class CtrUILogic : Core.MVC.Controller
                 }
                 // The args order matches DiamondChangeHandle: amount, isChange, item id, item
                 // count.
-                Core.MVC.NotifyManager.RaiseEvent(EventTypes.DiamondChange,new object[] {consumeCount, false, gold1, count});
+                Core.MVC.NotifyManager.RaiseEvent(EventTypes.DiamondChange,new object[] {consumeCount, false, staminaKey, count});
             }
         });
     }
@@ -89,9 +89,9 @@ public class CtrUILogic : Core.MVC.Controller
         UITopbar top = (UITopbar)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_TopBar);
         if (top != null)
         {
-            int count2 = 50000;
+            int diamondKey = 50000;
             // The top bar always shows the stored balance, not args[0].
-            top.SetDiamondCount(PlayerPrefs.GetInt(count2.ToString(),0));
+            top.SetDiamondCount(PlayerPrefs.GetInt(diamondKey.ToString(),0));
         }
         if (isChange)
         {
