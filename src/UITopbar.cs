@@ -39,10 +39,10 @@ public class UITopbar : UIBaseWindow
 			UIManager.GetInstance().ShowWindow(WindowID.WindowID_MoneyExchange);
 		};
 		UIEventListener.Get(staminaAdd).onClick = delegate(GameObject go){
-			int timeNow = PlayerPrefs.GetInt("55000", 0) + StaminaConfig.Instance().getInt("max");
+			int maxStamina = PlayerPrefs.GetInt("55000", 0) + StaminaConfig.Instance().getInt("max");
 			int curStamina = PlayerPrefs.GetInt("55001", 0);
 
-			if( curStamina >= timeNow)
+			if( curStamina >= maxStamina)
 			{
 				return;
 			}
