@@ -248,16 +248,16 @@ public class UILevelWindow : UIBaseWindow
 			int need_level = data.UnLockLevel;
 			int need_get = data.Stuff;
 			int need_use = data.StuffCount;
-			int need_star = data.GoldCost;
+			int need_gold = data.GoldCost;
 			// Compares limit_unlock with curLevelID + 1. At curLevelID 6, rows with limit_unlock
 			// up to 7 pass.
 			if(level < max && LevelManager.Instance.passMapLevel + 1 >= need_level)
 			{
-				// The stored value under key 50001 must reach need_star, and the value stored
+				// The stored value under key 50001 must reach need_gold, and the value stored
 				// under get_num must reach EXP.
-				int star_have = PlayerPrefs.GetInt(50001.ToString(),0);
+				int gold_have = PlayerPrefs.GetInt(50001.ToString(),0);
 				int have_get = PlayerPrefs.GetInt(need_get.ToString(),0);
-				if(star_have >= need_star &&have_get >=need_use)
+				if(gold_have >= need_gold &&have_get >=need_use)
 					return true;
 			}
 		}
@@ -393,13 +393,13 @@ public class UILevelWindow : UIBaseWindow
 			string[] array = data.costItems.Split (new char[] { ';' });
 			for(int i = 0, len = array.Length; i <len; i+= 2)
 			{
-				int abc = int.Parse(array[i+1]);
+				int need = int.Parse(array[i+1]);
 				int now = PlayerPrefs.GetInt(array[i],0);
-				if(abc > now)
+				if(need > now)
 				{
 					// Each missing amount is weighted by a ratio looked up at item key minus
 					// 50001. Holding 10 of a required 30 adds 20 times that ratio.
-					float all = (abc - now) * StuffExchange.Instance().getFloat(int.Parse(array[i])-50001,"ratio");
+					float all = (need - now) * StuffExchange.Instance().getFloat(int.Parse(array[i])-50001,"ratio");
 					sum += all;
 				}
 			}
