@@ -212,13 +212,13 @@ public class UIMilitaryUpgrade : UIBaseWindow
         }
 
         int goldItemCount = PlayerPrefs.GetInt(50001.ToString(), 0);
-        int diamondCount = template.GoldCost;
-        if(goldItemCount < diamondCount)
+        int goldCost = template.GoldCost;
+        if(goldItemCount < goldCost)
         {
-            int moreCount = diamondCount - goldItemCount;
+            int moreCount = goldCost - goldItemCount;
             // When gold is also short, this overwrites the material fraction rather than adding to
             // it, so the gold ratio alone decides the price.
-            needMoreScale = (float)moreCount / (float)diamondCount;
+            needMoreScale = (float)moreCount / (float)goldCost;
             stuffCounts.Add(moreCount);
             stuffIcons.Add(ConstantFun.GetItemIcon(50001));
         }
@@ -259,7 +259,7 @@ public class UIMilitaryUpgrade : UIBaseWindow
                     //升级需要的材料. 
                     int moreItemCount = itemCount - needItemCount;
                     PlayerPrefs.SetInt(itemStuff.ToString(), moreItemCount < 0 ? 0 : moreItemCount);
-                    moreItemCount = goldItemCount - diamondCount;
+                    moreItemCount = goldItemCount - goldCost;
                     PlayerPrefs.SetInt(50001.ToString(), moreItemCount < 0 ? 0 : moreItemCount);
                     NotifyManager.RaiseEvent(EventTypes.GoldUpdate);
                     UpgradeSucceed();
@@ -273,7 +273,7 @@ public class UIMilitaryUpgrade : UIBaseWindow
         {
             int itemsModifyNumber = itemCount - needItemCount;
             PlayerPrefs.SetInt(itemStuff.ToString(), itemsModifyNumber < 0 ? 0 : itemsModifyNumber);
-            itemsModifyNumber = goldItemCount - diamondCount;
+            itemsModifyNumber = goldItemCount - goldCost;
             PlayerPrefs.SetInt(50001.ToString(), itemsModifyNumber < 0 ? 0 : itemsModifyNumber);
 
             NotifyManager.RaiseEvent(EventTypes.GoldUpdate);
@@ -398,10 +398,10 @@ public class UIMilitaryUpgrade : UIBaseWindow
     private void UpgradeSucceed()
     {
         ToolSingleton<ManagerSound>.Instance.PlaySound(UISound.UI_Military_Upgrade);
-        int favourId = PlayerPrefs.GetInt(_selectedMilitaryId + "level", 1);
+        int level = PlayerPrefs.GetInt(_selectedMilitaryId + "level", 1);
         _animation.animationName = "win";
-        favourId++;
-        PlayerPrefs.SetInt(_selectedMilitaryId + "level", favourId);
+        level++;
+        PlayerPrefs.SetInt(_selectedMilitaryId + "level", level);
         UpdateMilitaryInfo();
         // The effect is turned off and then on again so it restarts even while it is still active.
         _upgradeShowEffect.SetActive(false);
