@@ -9,9 +9,9 @@ public class UpgradeItem : AttackSelect
     public GameObject mIcon;
 
     private int _stuffId;
-    public void Init(int id, int NowPrecentBlood, string icon, bool lockedinit, int lockLevel, int stuffId)
+    public void Init(int id, int count, string icon, bool showFrame, int lockLevel, int stuffId)
     {
-        base.Init(id, NowPrecentBlood, icon, lockedinit, lockLevel, 0);
+        base.Init(id, count, icon, showFrame, lockLevel, 0);
         _stuffId = stuffId;
     }
 
