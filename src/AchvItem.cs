@@ -16,13 +16,13 @@ public class AchvItem : MonoBehaviour
 	private UILabel[]		Texts						= null;
 
 	//奖励
-	private string			fulfillpair					= null;
+	private string			reward						= null;
 	//成就完成条件
 	private AchCondition	condition					= AchCondition.ACondition_Null;
 	private int				detailinfo					= 0;
 	private int				finalnumber					= 0;
 
-	private int				unfocustime					= 0;
+	private int				groupID						= 0;
 
 	public void Init( TemplateAchievement ta )
 	{
@@ -38,18 +38,18 @@ public class AchvItem : MonoBehaviour
 		Icons [2]		= GameUtility.FindDeepChild<UISprite>(gameObject, "Rews/icon3");
 		Icons [3]		= GameUtility.FindDeepChild<UISprite>(gameObject, "Rews/icon4");
 
-		unfocustime		= ta.Level;
+		groupID			= ta.Level;
 		this.detailID	= ta.Id;
 		lblDiscribe.text= ta.Discript;
 		lblCount.text	= "0/50";
-		fulfillpair		= ta.Reward;
+		reward			= ta.Reward;
 		progressBar.value = 0.2f;
 
-		string[] arrFulfull	= ta.condition.Split (';');
+		string[] arrCondition	= ta.condition.Split (';');
 		
-		condition		= (AchCondition)(int.Parse (arrFulfull [0]));
-		detailinfo		= int.Parse (arrFulfull [1]);
-		finalnumber 	= int.Parse (arrFulfull [2]);
+		condition		= (AchCondition)(int.Parse (arrCondition [0]));
+		detailinfo		= int.Parse (arrCondition [1]);
+		finalnumber 	= int.Parse (arrCondition [2]);
 
 		string[] arrFulfill	= ta.Reward.Split (';');
 		int field			= 0;
@@ -72,7 +72,7 @@ public class AchvItem : MonoBehaviour
 
     public string info
 	{
-		get	{	return fulfillpair;		}
+		get	{	return reward;		}
 	}
 
 	public bool UpdateProgressBar()
@@ -162,7 +162,7 @@ public class AchvItem : MonoBehaviour
 
     public int GroupID
 	{
-		get { return unfocustime; }
+		get { return groupID; }
 	}
 
 	public int ID
