@@ -226,10 +226,10 @@ public class UIActivityResult : UIBaseWindow, IWindowAnimation
 		// The stuff id doubles as its PlayerPrefs key. Its offset from 50001 is the row index into
 		// StuffExchange.
 		_stuffIcon.spriteName = StuffExchange.Instance().get(int.Parse(stuffArray[0]) - 50001,"icon");
-		float staffCount = int.Parse(stuffArray[1])*per;
+		float stuffCount = int.Parse(stuffArray[1])*per;
 
-		_stuffNum.text = ((int)staffCount).ToString();
-		PlayerPrefs.SetInt(stuffArray[0],PlayerPrefs.GetInt(stuffArray[0], 0) + (int)staffCount);
+		_stuffNum.text = ((int)stuffCount).ToString();
+		PlayerPrefs.SetInt(stuffArray[0],PlayerPrefs.GetInt(stuffArray[0], 0) + (int)stuffCount);
 	}
 
 	private void Result(int percent)
@@ -258,15 +258,15 @@ public class UIActivityResult : UIBaseWindow, IWindowAnimation
 
 		GetReward(percent);
 
-		int acStaminaOwnCount = 55001;
+		int staminaKey = 55001;
 
-		int staminaCount = PlayerPrefs.GetInt(acStaminaOwnCount.ToString(), 0);
+		int staminaCount = PlayerPrefs.GetInt(staminaKey.ToString(), 0);
 
 		// The win stamina cost is taken on victory only. The total is not clamped and can go below
 		// zero.
 		staminaCount -= ActivityConfig.Instance().getInt(ToolSingleton<ManagerGameState>.Instance.TeamID, ToolSingleton<ManagerGameState>.Instance.TeamLevel, "staminaByWin");
 		
-		PlayerPrefs.SetInt(acStaminaOwnCount.ToString(), staminaCount);
+		PlayerPrefs.SetInt(staminaKey.ToString(), staminaCount);
 		
 		
 
