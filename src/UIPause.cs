@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class UIPause : UIBaseWindow, IWindowAnimation
 {   
-    private TweenScale tweenAlpha;
+    private TweenScale tweenScale;
     GameObject Continue, Restart, Return;
     UIButton musicBtn, soundBtn;
     UILabel lv;
@@ -127,33 +127,33 @@ public class UIPause : UIBaseWindow, IWindowAnimation
 	
     public void EnterAnimation(EventDelegate.Callback _onComplete)
     {
-        if (tweenAlpha == null)
+        if (tweenScale == null)
         {
-            tweenAlpha = this.gameObject.GetComponent<TweenScale>();
+            tweenScale = this.gameObject.GetComponent<TweenScale>();
         }
 
-        tweenAlpha.PlayForward();
+        tweenScale.PlayForward();
 
-        EventDelegate.Set(tweenAlpha.onFinished, _onComplete);
+        EventDelegate.Set(tweenScale.onFinished, _onComplete);
     }
 
     public void QuitAnimation(EventDelegate.Callback _onComplete)
     {
-        if (tweenAlpha == null)
+        if (tweenScale == null)
         {
-            tweenAlpha = this.gameObject.GetComponent<TweenScale>();
+            tweenScale = this.gameObject.GetComponent<TweenScale>();
         }
 
-        tweenAlpha.PlayReverse();
+        tweenScale.PlayReverse();
 
-        EventDelegate.Set(tweenAlpha.onFinished, _onComplete);
+        EventDelegate.Set(tweenScale.onFinished, _onComplete);
     }
 
     public void ResetAnimation()
     {
-        if (tweenAlpha != null)
+        if (tweenScale != null)
         {
-            tweenAlpha.ResetToBeginning();
+            tweenScale.ResetToBeginning();
         }
     }
 	
