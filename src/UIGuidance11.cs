@@ -97,15 +97,14 @@ public class UIGuidance11 : UIBaseWindow
     {
         UIGrid uiGrid = militaryListGo.gameObject.GetComponent<UIGrid>();
 
-        int rows = 0;
-        int total = 0;
+        int column = 0;
+        int row = 0;
 
         for (int i = 0; i < militaryListGo.childCount; i++)
         {
             Transform child = militaryListGo.GetChild(i);
-            // The names are swapped: rows counts columns and total counts rows. The y value is
-            // negative because the grid fills downward.
-            Vector3 pos = new Vector3(uiGrid.cellWidth * rows, -uiGrid.cellHeight * total);
+            // The y value is negative because the grid fills downward.
+            Vector3 pos = new Vector3(uiGrid.cellWidth * column, -uiGrid.cellHeight * row);
 
             var attackSelect = child.gameObject.GetComponent<AttackSelect>();
                 if (attackSelect.GetId() == id)
@@ -117,12 +116,12 @@ public class UIGuidance11 : UIBaseWindow
 
                     break;
                 }
-            rows++;
+            column++;
             // A maxPerLine of 0 or less means a single unbroken row.
-            if (rows >= uiGrid.maxPerLine && uiGrid.maxPerLine > 0)
+            if (column >= uiGrid.maxPerLine && uiGrid.maxPerLine > 0)
             {
-                rows = 0;
-                total++;
+                column = 0;
+                row++;
             }
         }
     }
