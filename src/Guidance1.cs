@@ -12,8 +12,8 @@ public class Guidance1 : UIBaseWindow
     GameObject panelThird;
     GameObject panelFour;
 
-    Transform milistyGo;
-    Transform describeGo;
+    Transform militaryListCopy;
+    Transform startGameCopy;
     Transform bottomLeftSelectUITra;
     Transform describeItem;
     GameObject btnGo;
@@ -69,17 +69,17 @@ public class Guidance1 : UIBaseWindow
         // GameObject.Find searches the whole scene, so this path matches the real game UI and not
         // this window's own copy.
         Transform militaryListGo = GameObject.Find("BottomLeft/SelectUI/MilitoryList").transform;
-        milistyGo = GameObject.Instantiate(militaryListGo) as Transform;
+        militaryListCopy = GameObject.Instantiate(militaryListGo) as Transform;
         // Parenting under the original first and copying its local transform, then reparenting,
         // keeps the clone where the real list is on screen while it renders above it in this
         // window.
-        milistyGo.parent = militaryListGo.parent;
-        milistyGo.localPosition = militaryListGo.localPosition;
-        milistyGo.localRotation = militaryListGo.localRotation;
-        milistyGo.localScale = militaryListGo.localScale;
-        milistyGo.parent = transform;
+        militaryListCopy.parent = militaryListGo.parent;
+        militaryListCopy.localPosition = militaryListGo.localPosition;
+        militaryListCopy.localRotation = militaryListGo.localRotation;
+        militaryListCopy.localScale = militaryListGo.localScale;
+        militaryListCopy.parent = transform;
 
-        for (int i = 0; i < milistyGo.childCount; i++)
+        for (int i = 0; i < militaryListCopy.childCount; i++)
         {
             // Only the first troop entry gets a listener, so the player can pick only that unit
             // here.
@@ -87,7 +87,7 @@ public class Guidance1 : UIBaseWindow
             {
                 break;
             }
-            var child = milistyGo.GetChild(i);
+            var child = militaryListCopy.GetChild(i);
             // The id comes from the real list entry, because a freshly instantiated clone does not
             // carry that id.
             var attackSe = militaryListGo.GetChild(i).gameObject.GetComponent<AttackSelect>();
@@ -116,7 +116,6 @@ public class Guidance1 : UIBaseWindow
         panelSecond.SetActive(false);
         panelThird.SetActive(true);
 
-        // This local variable hides the describeGo field, which FourStep assigns later.
         Transform describeGo = GameObject.Find("BottomLeft/SelectUI/describe").transform;
         describeItem = GameObject.Instantiate(describeGo) as Transform;
         describeItem.parent = describeGo.parent;
@@ -137,16 +136,16 @@ public class Guidance1 : UIBaseWindow
         //开始战斗 BtnStart
         GameObject father = GameObject.Find("BottomRight/StartGame");
 
-        describeGo = GameObject.Instantiate(father.transform) as Transform;
-        describeGo.parent = father.transform.parent;
-        describeGo.localPosition = father.transform.localPosition;
-        describeGo.localRotation = father.transform.localRotation;
-        describeGo.localScale = father.transform.localScale;
-        describeGo.parent = transform;
+        startGameCopy = GameObject.Instantiate(father.transform) as Transform;
+        startGameCopy.parent = father.transform.parent;
+        startGameCopy.localPosition = father.transform.localPosition;
+        startGameCopy.localRotation = father.transform.localRotation;
+        startGameCopy.localScale = father.transform.localScale;
+        startGameCopy.parent = transform;
 
         // The copied start button starts the real battle and then closes this window, and closing
         // it opens Guidance2.
-        UIEventListener.Get(describeGo.gameObject).onClick = (GameObject go) =>
+        UIEventListener.Get(startGameCopy.gameObject).onClick = (GameObject go) =>
         {
             UIGame uiGame = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
             uiGame.StartGame();
@@ -170,13 +169,13 @@ public class Guidance1 : UIBaseWindow
     public override void HideWindow(Action callback = null)
     {
         base.HideWindow(callback);
-        // milistyGo and describeGo are only set once SecondStep and FourStep have run; hidden
+        // militaryListCopy and startGameCopy are only set once SecondStep and FourStep have run; hidden
         // before FourStep (the battle is left), the window opens no Guidance2.
-        if (milistyGo)
-            GameObject.DestroyObject(milistyGo.gameObject);
-        if (!describeGo)
+        if (militaryListCopy)
+            GameObject.DestroyObject(militaryListCopy.gameObject);
+        if (!startGameCopy)
             return;
-        GameObject.DestroyObject(describeGo.gameObject);
+        GameObject.DestroyObject(startGameCopy.gameObject);
 
         UIManager.GetInstance().ShowWindow(WindowID.WindowID_Guidance2);
     }
