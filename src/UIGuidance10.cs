@@ -8,14 +8,14 @@ using System;
 public class UIGuidance10 : UIBaseWindow 
 {
 
-    GameObject firsrBtn;
+    GameObject firstBtn;
     GameObject secondGo;
     GameObject thirdBtn;
     GameObject fourGo;
     GameObject fiveGo;
     GameObject headGo;
 
-    Transform upragadBtn;
+    Transform upgradeBtnCopy;
     /// <summary>
     /// The base Awake runs before the ID is set here.
     /// </summary>
@@ -28,7 +28,7 @@ public class UIGuidance10 : UIBaseWindow
 
         //first
         headGo = GameUtility.FindDeepChild(gameObject, "right/first/head").gameObject;
-        firsrBtn = GameUtility.FindDeepChild(gameObject, "right/first/Button").gameObject;
+        firstBtn = GameUtility.FindDeepChild(gameObject, "right/first/Button").gameObject;
         //second
         secondGo = GameUtility.FindDeepChild(gameObject, "right/second").gameObject;
         //third
@@ -38,7 +38,7 @@ public class UIGuidance10 : UIBaseWindow
         //five
         fiveGo = GameUtility.FindDeepChild(gameObject, "topLeft/five").gameObject;
 
-        UIEventListener.Get(firsrBtn).onClick = (GameObject go) => { SecondStep(); };
+        UIEventListener.Get(firstBtn).onClick = (GameObject go) => { SecondStep(); };
         UIEventListener.Get(thirdBtn).onClick = (GameObject go) => { FourStep(); };
     }
     public override void InitWindowData()
@@ -59,28 +59,28 @@ public class UIGuidance10 : UIBaseWindow
     }
     public override void HideWindow(Action callback = null)
     {
-        // upragadBtn only exists once SecondStep has run, so it is checked first.
-        if (upragadBtn)
-            GameObject.DestroyObject(upragadBtn.gameObject);
+        // upgradeBtnCopy only exists once SecondStep has run, so it is checked first.
+        if (upgradeBtnCopy)
+            GameObject.DestroyObject(upgradeBtnCopy.gameObject);
         base.HideWindow(callback);
     }
     void SecondStep()
     {
         Transform father = GameObject.Find("Center/upgradeBtn").transform;
 
-        upragadBtn = GameObject.Instantiate(father) as Transform;
-        upragadBtn.parent = father.parent;
-        upragadBtn.localPosition = father.localPosition;
-        upragadBtn.localRotation = father.localRotation;
-        upragadBtn.localScale = father.localScale;
-        upragadBtn.parent = transform;
+        upgradeBtnCopy = GameObject.Instantiate(father) as Transform;
+        upgradeBtnCopy.parent = father.parent;
+        upgradeBtnCopy.localPosition = father.localPosition;
+        upgradeBtnCopy.localRotation = father.localRotation;
+        upgradeBtnCopy.localScale = father.localScale;
+        upgradeBtnCopy.parent = transform;
 
         
         headGo.transform.parent.gameObject.SetActive(false);
         secondGo.SetActive(true);
 
         // The copy calls the real upgrade window's action instead of forwarding the click event.
-        UIEventListener.Get(upragadBtn.gameObject).onClick = (GameObject go) =>
+        UIEventListener.Get(upgradeBtnCopy.gameObject).onClick = (GameObject go) =>
         {
             UIMilitaryUpgrade uiMiltitaryUpgrade = (UIMilitaryUpgrade)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_MilitaryUpgrade);
             uiMiltitaryUpgrade.UpgradeMilitary();
@@ -91,7 +91,7 @@ public class UIGuidance10 : UIBaseWindow
         secondGo.SetActive(false);
         thirdBtn.transform.parent.gameObject.SetActive(true);
         // The upgrade-button copy is removed as soon as the closing panel appears.
-        GameObject.DestroyObject(upragadBtn.gameObject);
+        GameObject.DestroyObject(upgradeBtnCopy.gameObject);
     }
     void FourStep()
     {
