@@ -57,7 +57,6 @@ public class UIAbout : UIBaseWindow
     /// </summary>
     public override void HideWindow(Action closeCallback = null)
     {
-        Action temp = closeCallback;
         isAnimationIng = true;
         // The object is deactivated, and closeCallback runs, only after the reverse tween
         // finishes.
@@ -65,9 +64,9 @@ public class UIAbout : UIBaseWindow
         {
             isAnimationIng = false;  
             NGUITools.SetActive(this.gameObject, false);
-            if (temp != null)
+            if (closeCallback != null)
             {
-                temp();
+                closeCallback();
             }
         }));
     }

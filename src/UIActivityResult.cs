@@ -123,17 +123,14 @@ public class UIActivityResult : UIBaseWindow, IWindowAnimation
 
 	public override void HideWindow(System.Action finishCallback)
 	{
-		// The callback is copied into a local so the lambda captures it for when the quit tween
-		// ends.
-		System.Action _finishCallback = finishCallback;
 		isAnimationIng = true;
 		QuitAnimation(() =>
 		{
 			isAnimationIng = false;
 			NGUITools.SetActive(gameObject, false);
-			if (_finishCallback != null)
+			if (finishCallback != null)
 			{
-				_finishCallback();
+				finishCallback();
 			}
 		});
 	}

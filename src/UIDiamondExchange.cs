@@ -122,13 +122,12 @@ public class UIDiamondExchange : UIBaseWindow, IWindowAnimation
     /// </summary>
     public override void HideWindow(Action callback)
     {
-        Action cb = callback;
         isAnimationIng = true;
         QuitAnimation(() =>
         {
             isAnimationIng = false;
             NGUITools.SetActive(gameObject, false);
-            if (cb != null) cb();
+            if (callback != null) callback();
         });
     }
 

@@ -81,15 +81,14 @@ public class UIExchangeStamina : UIBaseWindow,IWindowAnimation
     ///// </summary>
     public override void HideWindow(Action closeCallback = null)
     {
-        Action temp = closeCallback;
         // Deactivation and closeCallback wait for the reverse tween's onFinished.
         QuitAnimation(new EventDelegate.Callback(() =>
         {
             isAnimationIng = false;
             NGUITools.SetActive(this.gameObject, false);
-            if (temp != null)
+            if (closeCallback != null)
             {
-                temp();
+                closeCallback();
             }
         }));
     }

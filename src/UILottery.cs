@@ -89,8 +89,7 @@ public class UILottery : UIBaseWindow, IWindowAnimation
     {
         base.ShowWindow(showData);
         isAnimationIng = true;
-        List<LotteryItem> t = itemList;
-        t.ApplyAllItem(a => a.UpdateCount());
+        itemList.ApplyAllItem(a => a.UpdateCount());
 
         UIManager.GetInstance().HideWindow(WindowID.WindowID_TopBar);
         foreach (KeyValuePair<int, UpdateNum> pair in countUdapte)
@@ -118,16 +117,15 @@ public class UILottery : UIBaseWindow, IWindowAnimation
     ///// </summary>
     public override void HideWindow(Action closeCallback = null)
     {
-        Action temp = closeCallback;
         isAnimationIng = true;
         UIManager.GetInstance().ShowWindow(WindowID.WindowID_TopBar);
         QuitAnimation(new EventDelegate.Callback(() =>
         {
             isAnimationIng = false;
             NGUITools.SetActive(this.gameObject, false);
-            if (temp != null)
+            if (closeCallback != null)
             {
-                temp();
+                closeCallback();
             }
         }));
     }

@@ -141,15 +141,13 @@ public class UIResult : UIBaseWindow, IWindowAnimation {
 
     public override void HideWindow(System.Action onFinish)
     {
-        // onFinish is copied into a local, and the lambda runs it only after the tween ends.
-        System.Action callback = onFinish;
         isAnimationIng = true;
         QuitAnimation(() =>
         {
             isAnimationIng = false;
             NGUITools.SetActive(gameObject, false);
-            if (callback != null)
-                callback();
+            if (onFinish != null)
+                onFinish();
         });
     }
 

@@ -50,15 +50,14 @@ public class UIStrategy : UIBaseWindow
 
 	public override void HideWindow(Action preCallback)
 	{
-		Action callback = preCallback;
 		this.isAnimationIng = true;
 		this.QuitAnimation(delegate
 		{
 			this.isAnimationIng = false;
 			NGUITools.SetActive(base.gameObject, false);
-			if (callback != null)
+			if (preCallback != null)
 			{
-				callback();
+				preCallback();
 			}
 		});
 	}

@@ -213,9 +213,8 @@ public class UIStudy : UIBaseWindow {
 	/// <summary>
 	/// 更新介绍信息
 	/// </summary>
-	void UpdateInfo(int cur, int max)
+	void UpdateInfo(int curLevel, int max)
 	{
-		int curLevel = cur;
 		//更新item
 		studyList.ApplyAllItem ( ( StudyItem item ) => {
 			if( item.GetID() == this.curSelecteID )

@@ -67,14 +67,13 @@ public class UIUnlock : UIBaseWindow, IWindowAnimation
 
 	public override void HideWindow (Action callBack)
 	{
-		Action CallBack = callBack;
 		isAnimationIng = true;
 		this.QuitAnimation (
 			delegate(){
 				isAnimationIng = false;
 				NGUITools.SetActive(gameObject, false);
-				if (CallBack != null)
-					CallBack.Invoke();
+				if (callBack != null)
+					callBack.Invoke();
 			}
 			);
 	}
