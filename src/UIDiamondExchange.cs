@@ -66,7 +66,7 @@ public class UIDiamondExchange : UIBaseWindow, IWindowAnimation
     public void InitInfo(int needDiamond, int[] needStuffsCount, string[] needStuffsIcons)
     {
         _needDiamond.text = needDiamond.ToString();
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < DEFAULT_ITEMS_COUNT; i++)
         {
             // Each slot is hidden first, so slots left over from an earlier, longer call never
             // stay visible.
