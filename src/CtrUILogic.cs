@@ -27,7 +27,7 @@ public class CtrUILogic : Core.MVC.Controller
             if(consumeCount > diamond)
             {
                 ShowWindowData createData = new ShowWindowData();
-                createData.objUserData = (object)50000;
+                createData.objUserData = 50000;
                 UIManager.GetInstance().ShowWindow(WindowID.WindowID_Shop, createData);
                 return;
             }

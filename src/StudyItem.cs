@@ -60,7 +60,7 @@ public class StudyItem : MonoBehaviour
 			int int2 = PlayerPrefs.GetInt(array[i], 0);
 			if (num3 > int2)
 			{
-				float num4 = (float)(num3 - int2) * StuffExchange.Instance().getFloat(int.Parse(array[i]) - 50001, "ratio");
+				float num4 = (num3 - int2) * StuffExchange.Instance().getFloat(int.Parse(array[i]) - 50001, "ratio");
 				num += num4;
 			}
 			i += 2;

@@ -79,7 +79,7 @@ public class UIGuidance4 : UIBaseWindow
 			// inert.
 			if(i > 1)
 				break;
-			Transform child = m_SelectTrans.GetChild(i) as Transform;
+			Transform child = m_SelectTrans.GetChild(i);
 			// The id is read from the original entry at the same index, not from the copy.
 			AttackSelect attackItem = temp1.GetChild(i).gameObject.GetComponent<AttackSelect>();
 			

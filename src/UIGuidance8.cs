@@ -95,7 +95,7 @@ public class UIGuidance8 : UIBaseWindow
 			// Only the first three entries get listeners.
 			if(i > 2)
 				break;
-			Transform child = m_SelectTran.GetChild(i) as Transform;
+			Transform child = m_SelectTran.GetChild(i);
 			// The id is read from the original entry at the same index, not from the copy.
 			AttackSelect attackItem = temp1.GetChild(i).gameObject.GetComponent<AttackSelect>();
 			

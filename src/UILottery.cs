@@ -209,7 +209,7 @@ public class UILottery : UIBaseWindow, IWindowAnimation
         {
             // Diamonds raise their own event with the amount. Gold only signals a refresh, and
             // other rewards raise nothing.
-            NotifyManager.RaiseEvent(EventTypes.DiamondChange, (int)count, true, (int)(rewardId), (int)count);
+            NotifyManager.RaiseEvent(EventTypes.DiamondChange, (int)count, true, rewardId, (int)count);
         }
 
         if (countUdapte.ContainsKey(rewardId))

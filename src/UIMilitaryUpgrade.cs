@@ -367,7 +367,7 @@ public class UIMilitaryUpgrade : UIBaseWindow
 
             int itemId = nextLevelTemplate.Stuff;
             // Item ids count from 50001, so the StuffExchange row is the id minus 50001.
-            _upgradeStuffIcon.spriteName = StuffExchange.Instance().get((int)itemId-50001, "icon");
+            _upgradeStuffIcon.spriteName = StuffExchange.Instance().get(itemId-50001, "icon");
             _upgradeStuffCount.text = nextLevelTemplate.StuffCount.ToString();
             _upgradeGoldCount.text = nextLevelTemplate.GoldCost.ToString();
         }

@@ -139,7 +139,7 @@ public class UIStudy : UIBaseWindow {
 			int curCount = PlayerPrefs.GetInt(stuff[i],0);
 			if( num > curCount )
 			{	//钻石兑换
-				float oneneed = ((float)(num - curCount)) * StuffExchange.Instance().getFloat(int.Parse(stuff[i]) - 50001, "ratio");
+				float oneneed = (num - curCount) * StuffExchange.Instance().getFloat(int.Parse(stuff[i]) - 50001, "ratio");
 				allneed += oneneed;
 				needList.Add(num - curCount);
 				iconList.Add(ConstantFun.GetItemIcon(int.Parse(stuff[i])));
