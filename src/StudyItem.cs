@@ -40,32 +40,31 @@ public class StudyItem : MonoBehaviour
 	public void UpdateFlag()
 	{
 		this.flag.SetActive(false);
-		int @int = PlayerPrefs.GetInt(this.m_nID.ToString(), 1);
+		int level = PlayerPrefs.GetInt(this.m_nID.ToString(), 1);
 		int count = CsvDoubleKeyManager.Instance.GetDataByType<EffectProp>(this.m_nID).Count;
-		if (@int >= count)
+		if (level >= count)
 		{
 			return;
 		}
-		EffectProp data = CsvDoubleKeyManager.Instance.GetData<EffectProp>(this.m_nID, @int);
-		float num = 0f;
+		EffectProp data = CsvDoubleKeyManager.Instance.GetData<EffectProp>(this.m_nID, level);
+		float sum = 0f;
 		string[] array = data.costItems.Split(new char[]
 		{
 			';'
 		});
 		int i = 0;
-		int num2 = array.Length;
-		while (i < num2)
+		int length = array.Length;
+		while (i < length)
 		{
-			int num3 = int.Parse(array[i + 1]);
-			int int2 = PlayerPrefs.GetInt(array[i], 0);
-			if (num3 > int2)
+			int need = int.Parse(array[i + 1]);
+			int have = PlayerPrefs.GetInt(array[i], 0);
+			if (need > have)
 			{
-				float num4 = (num3 - int2) * StuffExchange.Instance().getFloat(int.Parse(array[i]) - 50001, "ratio");
-				num += num4;
+				sum += (need - have) * StuffExchange.Instance().getFloat(int.Parse(array[i]) - 50001, "ratio");
 			}
 			i += 2;
 		}
-		if (num <= 0f)
+		if (sum <= 0f)
 		{
 			this.flag.SetActive(true);
 		}
