@@ -152,9 +152,9 @@ public class UIGame : UIBaseWindow
         windowData.WindowShowMode = UIWindowShowMode.HideOther;
     }
 
-    public void RemoveAttackItem(int index)
+    public void RemoveAttackItem(int id)
     {
-        selectUI.CancenlSelect(index);
+        selectUI.CancenlSelect(id);
     }
 
     /// <summary>
