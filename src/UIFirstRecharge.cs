@@ -43,12 +43,12 @@ public class UIFirstRecharge : UIBaseWindow, IWindowAnimation
         // GetRewardItem.
         var dictionary = CsvDoubleKeyManager.Instance.GetDataByType<FirstRechargeConfig>(1);
 
-        foreach (var VARIABLE in dictionary)
+        foreach (var pair in dictionary)
         {
             // The template is a disabled prefab reference, so each clone is activated explicitly.
             var item = NGUITools.AddChild(_itemGrid.gameObject, _rechargeItem);
             item.SetActive(true);
-            item.GetComponent<RechargeItem>().Init(VARIABLE.Value.icon, VARIABLE.Value.count.ToString());
+            item.GetComponent<RechargeItem>().Init(pair.Value.icon, pair.Value.count.ToString());
         }
 
         _itemGrid.Reposition();
@@ -173,12 +173,12 @@ public class UIFirstRecharge : UIBaseWindow, IWindowAnimation
     {
         var dictionary = CsvDoubleKeyManager.Instance.GetDataByType<FirstRechargeConfig>(1);
 
-        foreach (var VARIABLE in dictionary)
+        foreach (var pair in dictionary)
         {
-            var name = VARIABLE.Value.ProductKey;
+            var name = pair.Value.ProductKey;
             // Each row's name is the PlayerPrefs key for that item, and its count is added to the
             // stored amount.
-            PlayerPrefs.SetInt(name, PlayerPrefs.GetInt(name, 0) + VARIABLE.Value.count);
+            PlayerPrefs.SetInt(name, PlayerPrefs.GetInt(name, 0) + pair.Value.count);
         }
 
         NotifyManager.RaiseEvent(EventTypes.GoldUpdate);
