@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Two-stage hint that UpdateStep moves on. Each call with a matching vs counts once, and the
+/// Two-stage hint that UpdateStep moves on. Each call with a matching drag counts once, and the
 /// window closes on the second count.
 /// </summary>
 public class UIGuidance15 : UIBaseWindow 
@@ -9,7 +9,7 @@ public class UIGuidance15 : UIBaseWindow
     GameObject firstBtn;
     GameObject secondBtn;
     bool isState;
-    int time;
+    int stepCount;
 
     public override void InitWindowOnAwake()
     {
@@ -31,25 +31,25 @@ public class UIGuidance15 : UIBaseWindow
     {
         base.ShowWindow(obj);
         isState = true;
-        time = 0;
+        stepCount = 0;
         firstBtn.SetActive(true);
-        // The time is 0 here, so the second panel always starts hidden.
-        secondBtn.SetActive(time > 0);
+        // stepCount is 0 here, so the second panel always starts hidden.
+        secondBtn.SetActive(stepCount > 0);
     }
-    public void UpdateStep(bool vs)
+    public void UpdateStep(bool drag)
     {
         // The first matching call must pass true. After it isState is false, so the next call must
         // pass false.
-        if (isState == vs)
+        if (isState == drag)
         {
-            time++;
-            // time is at least 1 after the increment, so isState always becomes false here.
-            isState = (time == 0);
+            stepCount++;
+            // stepCount is at least 1 after the increment, so isState always becomes false here.
+            isState = (stepCount == 0);
 
             firstBtn.SetActive(isState);
             secondBtn.SetActive(!isState);
 
-            if (time >= 2)
+            if (stepCount >= 2)
                 
                 UIManager.GetInstance().HideWindow(windowID);
         }
