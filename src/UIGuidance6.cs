@@ -9,8 +9,8 @@ public class UIGuidance6 : UIBaseWindow {
 	private GameObject m_GoodyFoucs;
 	private GameObject m_FoucsSprite;
 	private Transform m_AttackItem;
-	private GameObject m_AttackItem2;
-	private GameObject m_AttackItem3;
+	private GameObject m_SecondBtn;
+	private GameObject m_ThirdBtn;
 	
 	public UIGuidance6()
 	{
@@ -24,19 +24,19 @@ public class UIGuidance6 : UIBaseWindow {
 		
 		m_GoodyFoucs = GameUtility.FindDeepChild(gameObject, "BottomLeft/First").gameObject;
 		m_FoucsSprite = GameUtility.FindDeepChild(gameObject, "Center/Second").gameObject;
-		m_AttackItem2 = GameUtility.FindDeepChild(gameObject, "Center/Second/Button").gameObject;
-		m_AttackItem3 = GameUtility.FindDeepChild(gameObject, "Center/Third/Button").gameObject;
+		m_SecondBtn = GameUtility.FindDeepChild(gameObject, "Center/Second/Button").gameObject;
+		m_ThirdBtn = GameUtility.FindDeepChild(gameObject, "Center/Third/Button").gameObject;
 		
-		UIEventListener.Get(m_AttackItem2).onClick= delegate(GameObject obj) {
+		UIEventListener.Get(m_SecondBtn).onClick= delegate(GameObject obj) {
 			m_FoucsSprite.SetActive(false);
 			UIManager.GetInstance().HideWindow(WindowID.WindowID_Guidance6);
 		};
 		
-		UIEventListener.Get(m_AttackItem3).onClick= delegate(GameObject obj) {
+		UIEventListener.Get(m_ThirdBtn).onClick= delegate(GameObject obj) {
 			
 			m_GoodyFoucs.SetActive(true);
 			
-			m_AttackItem3.transform.parent.gameObject.SetActive(false);
+			m_ThirdBtn.transform.parent.gameObject.SetActive(false);
 			// The tower is looked up by its instance name. If none exists, this step only swaps
 			// the prompts.
 			GameObject archerTower = GameObject.Find("ArcherTower(Clone)");
@@ -64,7 +64,7 @@ public class UIGuidance6 : UIBaseWindow {
 		
 		m_GoodyFoucs.SetActive(false);
 		m_FoucsSprite.SetActive(false);
-		m_AttackItem3.transform.parent.gameObject.SetActive(true);
+		m_ThirdBtn.transform.parent.gameObject.SetActive(true);
 		
 		Transform temp1 = GameObject.Find("BottomLeft/AttackItem/Table/Item2").transform;
 		m_AttackItem = Instantiate(temp1) as Transform;
