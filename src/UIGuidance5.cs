@@ -10,8 +10,8 @@ public class UIGuidance5 : UIBaseWindow {
 	private Transform m_AttackItem2;
 	
 	private GameObject m_AttackItem;
-	private GameObject m_AttackItem3;
-	private GameObject m_AttackItem4;
+	private GameObject m_ThirdBtn;
+	private GameObject m_FourBtn;
 	
 	private GameObject m_FocusBtn;
 	
@@ -33,8 +33,8 @@ public class UIGuidance5 : UIBaseWindow {
 		
 		m_GoodyFoucsBtn = GameUtility.FindDeepChild(gameObject, "Center/Second/Button").gameObject;
 		m_AttackItem = GameUtility.FindDeepChild(gameObject, "BottomLeft").gameObject;
-		m_AttackItem3 = GameUtility.FindDeepChild(gameObject, "Center/Third/Button").gameObject;
-		m_AttackItem4 = GameUtility.FindDeepChild(gameObject, "Center/Four/Button").gameObject;
+		m_ThirdBtn = GameUtility.FindDeepChild(gameObject, "Center/Third/Button").gameObject;
+		m_FourBtn = GameUtility.FindDeepChild(gameObject, "Center/Four/Button").gameObject;
 		
 		m_FocusBtn = GameUtility.FindDeepChild(gameObject, "Center/First/Button").gameObject;
 		
@@ -77,9 +77,9 @@ public class UIGuidance5 : UIBaseWindow {
 			}
 		};
 		
-		UIEventListener.Get(m_AttackItem3).onClick = delegate(GameObject obj) {
+		UIEventListener.Get(m_ThirdBtn).onClick = delegate(GameObject obj) {
 			lastStep = 4;
-			m_AttackItem3.transform.parent.gameObject.SetActive(false);
+			m_ThirdBtn.transform.parent.gameObject.SetActive(false);
 			
 			int id = ModelBattlefield.Instance.AttackID;
 			bool ret = ModelBattlefield.Instance.modelMilitary.CreateMilitary(id , new Vector3(39 , 7 , 0));
@@ -90,7 +90,7 @@ public class UIGuidance5 : UIBaseWindow {
 			}
 		};
 		
-		UIEventListener.Get(m_AttackItem4).onClick = delegate(GameObject obj) {
+		UIEventListener.Get(m_FourBtn).onClick = delegate(GameObject obj) {
 			lastStep = 5;
 			int id = ModelBattlefield.Instance.AttackID;
 			// The placement result is ignored here, and the window closes either way.
@@ -118,8 +118,8 @@ public class UIGuidance5 : UIBaseWindow {
 		m_AttackItem.SetActive(true);
 		m_FocusBtn.transform.parent.gameObject.SetActive(false);
 		m_GoodyFoucsBtn.transform.parent.gameObject.SetActive(false);
-		m_AttackItem3.transform.parent.gameObject.SetActive(false);
-		m_AttackItem4.transform.parent.gameObject.SetActive(false);
+		m_ThirdBtn.transform.parent.gameObject.SetActive(false);
+		m_FourBtn.transform.parent.gameObject.SetActive(false);
 		
 		Transform temp1 = GameObject.Find("BottomLeft/AttackItem/Table/missile1").transform;
 		m_AttackItem2 = Instantiate(temp1) as Transform;
@@ -175,11 +175,11 @@ public class UIGuidance5 : UIBaseWindow {
 		}
 		else if(lastStep == 3)
 		{
-			m_AttackItem3.transform.parent.gameObject.SetActive(true);
+			m_ThirdBtn.transform.parent.gameObject.SetActive(true);
 		}
 		else if(lastStep == 4)
 		{
-			m_AttackItem4.transform.parent.gameObject.SetActive(true);
+			m_FourBtn.transform.parent.gameObject.SetActive(true);
 		}
 	}
 
