@@ -60,7 +60,7 @@ public class BattleResult : MonoBehaviour {
         UIEventListener.Get(btnGo).onClick = (go) =>
         {
             ModelBattlefield.Instance.DestorySelf();
-            ManagerController.Instance.ReleaseCTR(1);
+            ManagerController.Instance.ReleaseCTR((int)ManagerController.CtrIndex.CtrIndex_Battlefield);
             AssetPrefabFactory.Instance.Clean();
             NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin, SceneNames.SceneLevel, "MilitaryUpgrade2");
         };

@@ -58,7 +58,7 @@ public class UILevelLock : UIBaseWindow, IWindowAnimation
             //销毁战场上的数据
             ModelBattlefield.Instance.DestorySelf();
             //释放战场上的数值
-            ManagerController.Instance.ReleaseCTR(1);
+            ManagerController.Instance.ReleaseCTR((int)ManagerController.CtrIndex.CtrIndex_Battlefield);
             //销毁实例化战场上的GameObject
             ToolSingleton<AssetPrefabFactory>.Instance.Clean();
             //开始安全的切换场景
