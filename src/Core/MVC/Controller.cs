@@ -35,11 +35,6 @@ namespace Core.MVC
             m_handlers.Add(new KeyValuePair<Enum, NotifyManager.StandardDelegate>(evt, handler));
         }
 
-        protected void AddEventHandler(int evt, NotifyManager.StandardDelegate handler)
-        {
-            AddEventHandler((EventTypes)evt, handler);
-        }
-
         protected void RaiseEvent(EventTypes evt, params object[] args)
         {
             NotifyManager.RaiseEvent(evt, args);
