@@ -138,7 +138,6 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args)
         {
             string line = "Device: " + methodName + "(" + string.Join(", ", Array.ConvertAll(args ?? new object[0], a => Convert.ToString(a, CultureInfo.InvariantCulture))) + ")";
-            Player.DeviceCalls.Add(line);
             Player.Log?.Invoke(line);
             if (methodName == "PayMoney")
                 World.AtEndOfFrame(() =>

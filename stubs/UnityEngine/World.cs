@@ -13,7 +13,6 @@ namespace UnityEngine
         public static Action<string> SceneLoader;
         public static bool QuitRequested;
         public static bool StorePays;
-        public static readonly List<string> DeviceCalls = new List<string>();
 
         public static void Init(string assetsPath, string persistentDataPath)
         {
@@ -73,7 +72,7 @@ namespace UnityEngine
             invokes.Clear(); timedDestroys.Clear(); pendingDestroy.Clear(); endActions.Clear(); levelLoads.Clear();
             time = realtime = 0; deltaTime = 0; timeScale = 1f; frameCount = 0;
             Application.targetFrameRate = -1; Application.loadedLevelName = "";
-            Player.QuitRequested = false; Player.DeviceCalls.Clear();
+            Player.QuitRequested = false;
             LayerMask.ResetNames(); Input.Reset(); Resources.cache.Clear(); Random.seed = 0;
             Screen.m_width = 1280; Screen.m_height = 720;
         }
