@@ -34,7 +34,7 @@ public class CtrGuidance : Controller
             return;
 
         int _step = (int)objs[0];
-        // A step below max_step has been shown before, so replaying an earlier level shows no
+        // A step below passMapLevel has been shown before, so replaying an earlier level shows no
         // hint; only the furthest reached step (or a new one) gets its window.
         if (_step < ToolSingleton<LevelManager>.Instance.passMapLevel)
             return;
@@ -268,7 +268,7 @@ public class CtrGuidance : Controller
     }
 
     /// <summary>
-    /// Upgrade hint for unit 10010001 only. It appears when that unit is unlocked (max_step + 1
+    /// Upgrade hint for unit 10010001 only. It appears when that unit is unlocked (passMapLevel + 1
     /// reaching its unlockLevel) and its saved level is still 1, meaning no upgrade has been done
     /// yet.
     /// </summary>
