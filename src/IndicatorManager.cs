@@ -55,9 +55,7 @@ public class IndicatorManager : MonoBehaviour {
 		{return;}
 		machine = machineParam;
 		// The shape shown for the tower selected before is hidden first.
-		foreach (Transform shown in new Transform[] { circleIndicator, coneIndicator, rectangleIndicator, mortarIndicator }) {
-			if (shown) { shown.gameObject.SetActive (false); }
-		}
+		HideIndicators();
 		// A time far beyond normal play keeps Time.time - ctime negative, so the indicator stays
 		// visible until the timer is reset.
 		ctime = 1048575f;
@@ -143,26 +141,31 @@ public class IndicatorManager : MonoBehaviour {
             if ((Time.time - ctime) > 1)
             {
                 machine = null;
-                // The double negation uses Unity's object-to-bool conversion, which is also false
-                // for destroyed objects.
-                if (!!circleIndicator)
-                {
-                    circleIndicator.gameObject.SetActive(false);
-                }
-                if (!!coneIndicator)
-                {
-
-                    coneIndicator.gameObject.SetActive(false);
-                }
-                if (!!rectangleIndicator)
-                {
-                    rectangleIndicator.gameObject.SetActive(false);
-                }
-                if (!!mortarIndicator)
-                {
-                    mortarIndicator.gameObject.SetActive(false);
-                }
+                HideIndicators();
             }
+        }
+    }
+
+    void HideIndicators()
+    {
+        // The double negation uses Unity's object-to-bool conversion, which is also false
+        // for destroyed objects.
+        if (!!circleIndicator)
+        {
+            circleIndicator.gameObject.SetActive(false);
+        }
+        if (!!coneIndicator)
+        {
+
+            coneIndicator.gameObject.SetActive(false);
+        }
+        if (!!rectangleIndicator)
+        {
+            rectangleIndicator.gameObject.SetActive(false);
+        }
+        if (!!mortarIndicator)
+        {
+            mortarIndicator.gameObject.SetActive(false);
         }
     }
 }
