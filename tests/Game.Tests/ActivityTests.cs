@@ -4,7 +4,6 @@ using Xunit;
 /// <summary>Activity levels: categories, difficulties, their random maps and scaled rewards.</summary>
 public class ActivityTests
 {
-    private const string Fight = "click MilitoryList/Military1|click MilitoryList/Military2|click MilitoryList/Military3|click StartGame|wait 1";
 
     private static string Map(GameRun game)
     {
@@ -29,9 +28,9 @@ public class ActivityTests
             Assert.Contains("UIGame (WindowID_Game)", battle);
             Assert.Contains("count \"6\"", battle);
             Assert.InRange(int.Parse(Map(game)), 5001, 5020);
-            game.Do(Fight.Split('|'));
+            game.PickThreeAndStart();
             // Troops dropped over open ground walk to the castle and break it.
-            game.Do("tap 480 400", "tap 520 400", "tap 560 400", "click Table/Item2", "tap 500 400", "tap 540 400");
+            game.DropFiveTroops();
             string result = game.Do("wait 60", "windows", "tree UIActivityResult(Clone)");
             Assert.Contains("UIActivityResult (WindowID_ActivityResult)", result);
             // Two stars: 70% of 324 gold and of 61 of material 50002.
@@ -75,7 +74,7 @@ public class ActivityTests
         using (GameRun game = new GameRun("AC_Small_Level", 10, "ActivityGuidance", 1, "70001", 3, "55001", 20, "50001", 1000))
         {
             game.Do("click Start", "wait 1", "click BottomRight/BtnActivity", "wait 2", "click ItemGrid/DiafficultyItem1", "wait 3");
-            game.Do(Fight.Split('|'));
+            game.PickThreeAndStart();
             game.Raise("EventTypes.EndGame");
             string lost = game.Do("wait 4", "tree UIActivityResult(Clone)");
             Assert.Contains("  Fail", lost);
@@ -85,8 +84,8 @@ public class ActivityTests
             Assert.Equal(18, game.Pref("55001"));
             // A two-star win under a three-star record pays its share and keeps the record.
             game.Do("click Restart", "wait 3");
-            game.Do(Fight.Split('|'));
-            game.Do("tap 480 400", "tap 520 400", "tap 560 400", "click Table/Item2", "tap 500 400", "tap 540 400");
+            game.PickThreeAndStart();
+            game.DropFiveTroops();
             Assert.Contains("percent \"70%\"", game.Do("wait 60", "tree UIActivityResult(Clone)"));
             Assert.Equal(3, game.Pref("70001"));
             Assert.Equal(1226, game.Pref("50001"));
@@ -100,18 +99,18 @@ public class ActivityTests
         using (GameRun game = new GameRun("AC_Small_Level", 10, "ActivityGuidance", 1, "55001", 20))
         {
             game.Do("click Start", "wait 1", "click BottomRight/BtnActivity", "wait 2", "click SelectLevel/FangYu", "wait 2", "click ItemGrid/DiafficultyItem1", "wait 3");
-            game.Do(Fight.Split('|'));
+            game.PickThreeAndStart();
             string map = Map(game);
             Assert.InRange(int.Parse(map), 7001, 7020);
             // A restart from the pause window replays the map.
             Assert.Contains("UIGame", game.Do("click TopLeft/PauseGame", "wait 1", "click Center/Restart", "wait 3", "windows"));
             Assert.Equal(map, Map(game));
-            game.Do(Fight.Split('|'));
+            game.PickThreeAndStart();
             game.Raise("EventTypes.EndGame");
             Assert.Equal("UIGame (WindowID_Game)", game.Do("wait 4", "click Restart", "wait 3", "windows").Trim());
             Assert.NotEqual(map, Map(game));
             Assert.InRange(int.Parse(Map(game)), 7001, 7020);
-            game.Do(Fight.Split('|'));
+            game.PickThreeAndStart();
             game.Raise("EventTypes.EndGame");
             string back = game.Do("wait 4", "click BtnReturn", "wait 3", "windows", "tree SelectLevel");
             Assert.Contains("UIActivity (WindowID_Activity)", back);

@@ -40,9 +40,10 @@ public class BattleResultTests
     {
         using (GameRun game = new GameRun("AC_Small_Level", 7, "55001", 20, "50001", 1000))
         {
-            game.Do("click Start", "wait 1", "click DragBackground/Level8", "wait 3", "click MilitoryList/Military1", "click MilitoryList/Military2", "click MilitoryList/Military3", "click StartGame", "wait 1");
+            game.Do("click Start", "wait 1", "click DragBackground/Level8", "wait 3");
+            game.PickThreeAndStart();
             // Five troops dropped over open ground walk to the castle and break it.
-            game.Do("tap 480 400", "tap 520 400", "tap 560 400", "click Table/Item2", "tap 500 400", "tap 540 400");
+            game.DropFiveTroops();
             string result = game.Do("wait 60", "tree UIResult(Clone)");
             Assert.Contains("Device: LevelWin(8)", result);
             // Two targets of map 1007 met: the core, and half of its four buildings (the boss killed by the
@@ -102,7 +103,8 @@ public class BattleResultTests
         {
             // Difficult level 3 (map 2002), recorded with 3 stars, won with 1: the record stays, the
             // difficult progress passes, the star reward is paid again.
-            game.Do("click Start", "wait 1", "click SelModeBtn", "wait 1", "click DragBackground/Level3", "wait 3", "click MilitoryList/Military1", "click MilitoryList/Military2", "click MilitoryList/Military3", "click StartGame", "wait 1");
+            game.Do("click Start", "wait 1", "click SelModeBtn", "wait 1", "click DragBackground/Level3", "wait 3");
+            game.PickThreeAndStart();
             game.Raise("EventTypes.CoreDestory", "10000", 1);
             Assert.Contains("LevelWin(3)", game.Do("wait 4"));
             Assert.Equal(3, game.Pref("2002"));
@@ -113,13 +115,15 @@ public class BattleResultTests
         using (GameRun game = new GameRun("AC_Small_Level", 4, "55001", 20))
         {
             // Level 5 (map 1004) gives 100 gold on its first clear only; a replay passes no progress.
-            game.Do("click Start", "wait 1", "click DragBackground/Level5", "wait 3", "click MilitoryList/Military1", "click MilitoryList/Military2", "click MilitoryList/Military3", "click StartGame", "wait 1");
+            game.Do("click Start", "wait 1", "click DragBackground/Level5", "wait 3");
+            game.PickThreeAndStart();
             game.Raise("EventTypes.CoreDestory", "10000", 1);
             game.Do("wait 4");
             Assert.Equal(2, game.Pref("4"));
             Assert.Equal(150, game.Pref("50001"));
             Assert.Equal(5, game.Pref("AC_Small_Level"));
-            game.Do("click Battle/Restart", "wait 3", "click MilitoryList/Military1", "click MilitoryList/Military2", "click MilitoryList/Military3", "click StartGame", "wait 1");
+            game.Do("click Battle/Restart", "wait 3");
+            game.PickThreeAndStart();
             game.Raise("EventTypes.CoreDestory", "10000", 1);
             game.Do("wait 4");
             Assert.Equal(200, game.Pref("50001"));
@@ -128,7 +132,8 @@ public class BattleResultTests
         using (GameRun game = new GameRun("AC_Small_Level", 9, "55001", 20))
         {
             // The first clear of level 10 (map 1009) unlocks the hedgehog before the result.
-            game.Do("click Start", "wait 1", "click DragBackground/Level10", "wait 3", "click MilitoryList/Military1", "click MilitoryList/Military2", "click MilitoryList/Military3", "click StartGame", "wait 1");
+            game.Do("click Start", "wait 1", "click DragBackground/Level10", "wait 3");
+            game.PickThreeAndStart();
             game.Raise("EventTypes.CoreDestory", "10000", 1);
             Assert.Contains("Label \"刺猬\"", game.Do("wait 4", "tree UIUnlock(Clone)"));
             Assert.Contains("UIResult", game.Do("click UIUnlock(Clone)/Button", "wait 2", "windows"));
@@ -171,7 +176,8 @@ public class BattleResultTests
             // first star and 100 for the first clear.
             object map = TableTests.Row(game, "CsvManager", "TemplateCastleMap", "1004");
             map.GetType().GetField("starReward2").SetValue(map, "");
-            game.Do("click Start", "wait 1", "click DragBackground/Level5", "wait 3", "click MilitoryList/Military1", "click MilitoryList/Military2", "click MilitoryList/Military3", "click StartGame", "wait 1");
+            game.Do("click Start", "wait 1", "click DragBackground/Level5", "wait 3");
+            game.PickThreeAndStart();
             game.Raise("EventTypes.CoreDestory", "10000", 1);
             game.Do("wait 4");
             Assert.Equal(2, game.Pref("4"));

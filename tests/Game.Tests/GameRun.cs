@@ -67,6 +67,12 @@ public sealed class GameRun : IDisposable
         return output;
     }
 
+    /// <summary>On the troop choice, takes the first three troops and starts the battle.</summary>
+    public string PickThreeAndStart() => Do("click MilitoryList/Military1", "click MilitoryList/Military2", "click MilitoryList/Military3", "click StartGame", "wait 1");
+
+    /// <summary>Drops five troops over open ground, from where they walk to the castle and break it.</summary>
+    public string DropFiveTroops() => Do("tap 480 400", "tap 520 400", "tap 560 400", "click Table/Item2", "tap 500 400", "tap 540 400");
+
     /// <summary>The saved PlayerPrefs, as the host's prefs command prints them.</summary>
     public Dictionary<string, string> Prefs()
     {

@@ -5,7 +5,6 @@ using Xunit;
 /// <summary>The tutorial: CtrGuidance's step table and the guidance windows.</summary>
 public class GuidanceTests
 {
-    private const string Pick3 = "click MilitoryList/Military1|click MilitoryList/Military2|click MilitoryList/Military3|click StartGame|wait 1";
 
     [Fact]
     public void ANewPlayerIsLedThroughTheFirstLevel()
@@ -60,7 +59,7 @@ public class GuidanceTests
             Assert.Contains("在银矿旁集中释放大量的士兵", start);
             // Replaying the earlier level 3 shows nothing: its steps are below the progress.
             game.Do("click UIGuidance7(Clone)/Center/Second/Button", "click TopLeft/PauseGame", "wait 1", "click Center/Return", "wait 3", "click DragBackground/Level3", "wait 3");
-            game.Do(Pick3.Split('|'));
+            game.PickThreeAndStart();
             Assert.Equal("UIGame (WindowID_Game)\n", game.Do("windows"));
         }
     }
@@ -86,7 +85,7 @@ public class GuidanceTests
         {
             // Step 8: Guidance15 asks for a drag to the left, then one to the right.
             game.Do("click Start", "wait 1", "click DragBackground/Level9", "wait 3");
-            game.Do(Pick3.Split('|'));
+            game.PickThreeAndStart();
             Assert.Contains("\n  First", game.Do("drag 600 300 900 300", "tree UIGuidance15(Clone)"));
             Assert.Contains("\n  Second", game.Do("drag 900 300 500 300", "tree UIGuidance15(Clone)"));
             Assert.DoesNotContain("UIGuidance15", game.Do("drag 500 300 900 300", "wait 1", "windows"));
@@ -135,8 +134,8 @@ public class GuidanceTests
         using (GameRun game = new GameRun("AC_Small_Level", 9, "55001", 20))
         {
             game.Do("click Start", "wait 1", "click DragBackground/Level10", "wait 3", "click UIGuidance9(Clone)/Center/Button");
-            game.Do(Pick3.Split('|'));
-            game.Do("tap 480 400", "tap 520 400", "tap 560 400", "click Table/Item2", "tap 500 400", "tap 540 400");
+            game.PickThreeAndStart();
+            game.DropFiveTroops();
             // The won result points at its copied return button, the level window at the activity button.
             Assert.Contains("BtnReturn(Clone) [UIEventListener]\n    first", game.Do("wait 60", "click UIUnlock(Clone)/Button", "wait 2", "tree UIGuidance14(Clone)"));
             Assert.Contains("second\n    BtnActivity(Clone)", game.Do("click UIGuidance14(Clone)/BtnReturn(Clone)", "wait 3", "tree UIGuidance14(Clone)"));
