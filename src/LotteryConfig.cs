@@ -149,13 +149,7 @@ public class LotteryConfig : csvDataParent {
 	
 	
 	private float arraySum(){
-		int keyIndex = getTypeNum("probability");
-		float sum = 0;
-		for(int i = 0; i < csvLotteryData.Length; i++){
-			sum += float.Parse(csvLotteryData[i][keyIndex], System.Globalization.CultureInfo.InvariantCulture);
-		}
-		
-		return sum;
+		return takeSum(csvLotteryData.Length, getTypeNum("probability"));
 	}
 	
 	/// <summary>
