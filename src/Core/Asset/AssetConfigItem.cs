@@ -21,12 +21,12 @@ namespace Core.Asset
         private AssetBundle bundle;
         private UnityEngine.Object item;
         private bool bundleLoading;
-        private bool prefabLoading;
 
         public bool IsBundleLoaded() { return bundle != null; }
         public bool IsBundleLoading() { return bundleLoading; }
         public bool IsPrefabLoaded() { return item != null; }
-        public bool IsPrefabLoading() { return prefabLoading; }
+        // LoadPrefab loads at once, so no caller ever finds a prefab half loaded.
+        public bool IsPrefabLoading() { return false; }
         public UnityEngine.Object GetItem() { return item; }
         public void SaveItem(UnityEngine.Object go) { item = go; }
 
@@ -52,9 +52,7 @@ namespace Core.Asset
 
         public void LoadPrefab()
         {
-            prefabLoading = true;
             item = bundle.Load(name);
-            prefabLoading = false;
             Action handlers = OnPrefabLoaded;
             OnPrefabLoaded = null;
             if (handlers != null)
