@@ -446,9 +446,7 @@ namespace UnityEngine
             if (map.TryGetValue(v, out object done)) { r = done; return true; }
             object copy = t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : RuntimeHelpers.GetUninitializedObject(t);
             map[v] = copy;
-            for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
-                foreach (FieldInfo f in bt.GetFields(Declared))
-                    if (!f.IsLiteral && Serialized(f) && Copy(f.GetValue(v), map, out object fv)) f.SetValue(copy, fv);
+            CopyFields(v, copy, typeof(object), map);
             r = copy;
             return true;
         }
