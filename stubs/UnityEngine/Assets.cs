@@ -86,13 +86,13 @@ namespace UnityEngine
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 Type ft = f.FieldType;
-                if (!f.IsInitOnly && f.GetValue(c) == null && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+                if (f.IsInitOnly || f.GetValue(c) != null) continue;
+                if (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
                 {
                     f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
                     continue;
                 }
-                if (f.IsInitOnly || !(ft == typeof(GameObject) || GameObject.AutoAddable(ft) || ft == typeof(Transform))) continue;
-                if (f.GetValue(c) != null) continue;
+                if (!(ft == typeof(GameObject) || GameObject.AutoAddable(ft) || ft == typeof(Transform))) continue;
                 Transform child = null;
                 foreach (Transform t in go.m_transform.m_children) if (t.m_go.m_name == f.Name) { child = t; break; }
                 GameObject cg = child != null ? child.m_go : NewChild(go.m_transform, f.Name);
