@@ -300,12 +300,11 @@ public class ModelGrid : Model
     }
 
     /// <summary>
-    /// Accepts the inclusive bounds of the array, as IsPointLegal does; the scans use this form.
+    /// IsPointLegal for a column and row; the scans use this form.
     /// </summary>
     bool IsPoingLegal(int x, int y)
     {
-        return x >= 0 && x <= max_col &&
-                y >= 0 && y <= max_row;
+        return IsPointLegal(new IntPoint(x, y));
     }
 
     public bool IsValidGrid(int gridID)
