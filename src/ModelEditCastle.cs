@@ -458,19 +458,12 @@ public class ModelEditCastle : Model
                         {
                             for(int s = 0;s < tmpSelectRoom.RoomWidth; ++ s)
                             {
-                                if(mSpaveGrid[i + s, j - 1] == null)
+                                //下面位置是防御塔
+                                if(mSpaveGrid[i + s, j - 1] == null || mSpaveGrid[i + s, j - 1].roomType == BuildingTypes.Defense)
                                 {
                                     bHasSpace = false;
                                     break;
                                 }
-                            }
-                        }
-                        //下面位置是防御塔
-                        for(int s = 0;j > 0 && s < tmpSelectRoom.RoomWidth; ++ s)
-                        {
-                            if(mSpaveGrid[i + s, j - 1] != null && mSpaveGrid[i + s, j - 1].roomType == BuildingTypes.Defense)
-                            {
-                                bHasSpace = false;
                             }
                         }
 
