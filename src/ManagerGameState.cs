@@ -57,21 +57,28 @@ public class ManagerGameState : ToolSingleton<ManagerGameState> {
 	}
 
 	private Dictionary<string, string> Fight;
+
+	// Entries are keyed by team id and team level, as "id|level".
+	private string FightKey {
+		get {
+			return this._TeamId + "|" + this._TeamLevel;
+		}
+	}
+
 	public string FightTeam {
 		get {
-			// Entries are keyed by team id and team level, as "id|level".
-			if(!Fight.ContainsKey(this._TeamId + "|" + this._TeamLevel)) {
+			if(!Fight.ContainsKey(FightKey)) {
 				return string.Empty;
 			}
-			return Fight[this._TeamId + "|" + this._TeamLevel];
+			return Fight[FightKey];
 		}
 
 		set {
 			// Setting adds the key if missing, then assigns.
-			if(!Fight.ContainsKey(this._TeamId + "|" + this._TeamLevel)) {
-				Fight.Add(this._TeamId + "|" + this._TeamLevel, value);
+			if(!Fight.ContainsKey(FightKey)) {
+				Fight.Add(FightKey, value);
 			}
-			Fight[this._TeamId + "|" + this._TeamLevel] = value;
+			Fight[FightKey] = value;
 		}
 	}
 
@@ -110,7 +117,7 @@ public class ManagerGameState : ToolSingleton<ManagerGameState> {
 				}
 
 				if((ManagerActivity.Instance))
-					Fight[this._TeamId + "|" + this._TeamLevel] = string.Empty;
+					Fight[FightKey] = string.Empty;
 				break;
 			case GameState.GS_Game_Over: 
 				if(this._BTimeAccelerate) {
