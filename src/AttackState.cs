@@ -31,7 +31,7 @@ public abstract class AttackState : StateBase<ViewUnit> /// 攻击状态
 		_fMin = (owner.MyModel as ModelUnit).Atk;
 		_fMax = (owner.MyModel as ModelUnit).MaxAtk;
 		
-		target = owner.mStateMachine.GetTarget(0);
+		target = owner.UnitFsm.GetTarget(0);
 		vb = target.GetComponent<ViewBlock>();
 		vu = target.GetComponent<ViewUnit>();
 		lastTargetPos = param.targetPos;
@@ -50,7 +50,7 @@ public abstract class AttackState : StateBase<ViewUnit> /// 攻击状态
 			if(CheckTargetAvailable()) {
 				AttackTarget();
 			} else { // 寻找敌人
-				owner.mStateMachine.ChangeState(owner.GetState(StateEnum.State_Move), null);
+				owner.UnitFsm.ChangeState(owner.GetState(StateEnum.State_Move), null);
 			}
 		}
 		

@@ -83,10 +83,10 @@ public class CatMoveState : MoveState
 		
 		// The target is handed to the attack state through the brain's target list and targetPos.
 		if(_goTarget != null && Vector3.Distance(owner.transform.position, _vecTarget) <= attackRange) {
-			owner.mStateMachine.SetTargets(new GameObject[]{_goTarget});
+			owner.UnitFsm.SetTargets(new GameObject[]{_goTarget});
 			StateParam param = new StateParam();
 			param.targetPos = _vecTarget;
-			owner.mStateMachine.ChangeState(owner.GetState(StateEnum.State_Attack), param);
+			owner.UnitFsm.ChangeState(owner.GetState(StateEnum.State_Attack), param);
 		} else {
 			_direction = Vector3.zero;
 			_direction.x = (int)dir * _speed * Time.deltaTime;

@@ -14,10 +14,10 @@ public class DefenseAIBombAttack : DefenseAITargetsAttack {
 		for (int i = 0; i < targets.Count; ++i) {
 			ViewUnit unit = targets [i].GetComponent<ViewUnit> ();
 			// Each target is pointed at the mine and pushed back by maxAttackRadius.
-			unit.mStateMachine.SetTargets (new GameObject[]{ this.gameObject });
+			unit.UnitFsm.SetTargets (new GameObject[]{ this.gameObject });
 			StateParam state = new StateParam();
 			state.targetObj = maxAttackRadius;
-			unit.mStateMachine.ChangeState (unit.GetState (StateEnum.State_Repel) , state);
+			unit.UnitFsm.ChangeState (unit.GetState (StateEnum.State_Repel) , state);
 			// Damage goes through an event carrying the bullet's atk, not through a direct call.
 			Core.MVC.NotifyManager.RaiseEvent (EventTypes.UnitBeAttacked , new object[]{ unit.MyModel , bulletCfg.splashDamage} );
 		}

@@ -16,7 +16,7 @@ public class FallState : StateBase<ViewUnit> /// 摔倒 恢复 状态
 	public override void Excute (ViewUnit owner, float time)
 	{
 		if(owner.CController.isGrounded) {
-			owner.mStateMachine.ChangeState(owner.GetState(StateEnum.State_Move), null);
+			owner.UnitFsm.ChangeState(owner.GetState(StateEnum.State_Move), null);
 		}
 	}
 }

@@ -81,10 +81,10 @@ public class FlyMove : MoveState
         unit.CController.Move(_direction * _speed * deltaTime);
         if (Vector3.Distance(m_tranUnit.position, _vecTarget) <= 1f)
         {
-            unit.mStateMachine.SetTargets(new GameObject[] { _goTarget });
+            unit.UnitFsm.SetTargets(new GameObject[] { _goTarget });
             StateParam stateParam = new StateParam();
             stateParam.targetPos = _vecTarget;
-            unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
+            unit.UnitFsm.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
         }
     }
 }

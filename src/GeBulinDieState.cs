@@ -13,7 +13,7 @@ public class GeBulinDieState : StateBase<ViewUnit>
     {
         // Clears the global state first so gravity or other global logic cannot pull the dying
         // unit into another state.
-        unit.mStateMachine.SetGlobalState(null);
+        unit.UnitFsm.SetGlobalState(null);
         _tweenRotation = unit.gameObject.Get<TweenRotation>(false);
         // One full turn every 0.2 s, looped, gives the spin; it only plays for permanent units.
         _tweenRotation.from.Set(0, 0, 0);

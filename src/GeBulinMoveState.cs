@@ -76,10 +76,10 @@ public class GeBulinMoveState : MoveState
             _vecTarget = hitInfo.point;
             _isForwardBlock = false;
 
-            unit.mStateMachine.SetTargets(new GameObject[] { _goTarget });
+            unit.UnitFsm.SetTargets(new GameObject[] { _goTarget });
             StateParam stateParam = new StateParam();
             stateParam.targetPos = _vecTarget;
-            unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
+            unit.UnitFsm.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else
         {

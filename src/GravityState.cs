@@ -26,8 +26,8 @@ public class GravityState : StateBase<ViewUnit>
         else
 		{
             StateBase<ViewUnit> fallState = unit.GetState(StateEnum.State_Fall);
-            if (unit.mStateMachine.GetCurState() != fallState)
-                unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Fall), null);   
+            if (unit.UnitFsm.GetCurState() != fallState)
+                unit.UnitFsm.ChangeState(unit.GetState(StateEnum.State_Fall), null);   
             
 		}
     }

@@ -18,8 +18,8 @@ public class HedgehogAttack : AttackState
     public override void Enter(ViewUnit unit, StateParam param)
     {
         base.Enter(unit, param);
-        _gos[0] = unit.mStateMachine.GetTarget(0);
-        _gos[1] = unit.mStateMachine.GetTarget(1);
+        _gos[0] = unit.UnitFsm.GetTarget(0);
+        _gos[1] = unit.UnitFsm.GetTarget(1);
         _isSecondTarget = _gos[1] != null;
     }
 

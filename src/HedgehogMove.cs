@@ -79,10 +79,10 @@ public class HedgehogMove : MoveState
 
             // The array itself is passed, and _gos[1] may be null; the attack state reads slot 1
             // to decide whether there is a second target.
-            unit.mStateMachine.SetTargets(_gos);
+            unit.UnitFsm.SetTargets(_gos);
             StateParam stateParam = new StateParam();
             stateParam.targetPos = _vecTarget;
-            unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
+            unit.UnitFsm.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else
         {

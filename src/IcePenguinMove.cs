@@ -140,17 +140,17 @@ public class IcePenguinMove : MoveState
         }
         if (_goTarget != null && Vector3.Distance(m_tranUnit.position, _vecTarget) <= _searchRadius)
         {
-            unit.mStateMachine.SetTargets(new GameObject[] { _goTarget });
+            unit.UnitFsm.SetTargets(new GameObject[] { _goTarget });
             StateParam stateParam = new StateParam();
             stateParam.targetPos = _vecTarget;
-            unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
+            unit.UnitFsm.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else if (SphereSearch())
         {
-            unit.mStateMachine.SetTargets(new GameObject[] { _goTarget });
+            unit.UnitFsm.SetTargets(new GameObject[] { _goTarget });
             StateParam stateParam = new StateParam();
             stateParam.targetPos = _vecTarget;
-            unit.mStateMachine.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
+            unit.UnitFsm.ChangeState(unit.GetState(StateEnum.State_Attack), stateParam);
         }
         else
         {

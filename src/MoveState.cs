@@ -43,11 +43,11 @@ public class MoveState : StateBase<ViewUnit> {
 				this._goTarget = hitInfo.transform.parent.gameObject;
 			}
 			_vecTarget = hitInfo.point;
-			owner.mStateMachine.SetTargets (new GameObject[]{ _goTarget });
+			owner.UnitFsm.SetTargets (new GameObject[]{ _goTarget });
 			StateParam param = new StateParam ();
 			param.targetPos = _vecTarget;
 			// The hit point goes along as targetPos so the attack state knows where the contact was.
-			owner.mStateMachine.ChangeState (owner.GetState (StateEnum.State_Attack), param);
+			owner.UnitFsm.ChangeState (owner.GetState (StateEnum.State_Attack), param);
 			return;
 		}
 		_direction = Vector3.zero;

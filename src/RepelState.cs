@@ -21,7 +21,7 @@ public class RepelState : StateBase<ViewUnit> {
 		if (param.targetPos != Vector3.zero) {
 			direction = param.targetPos;
 		} else {
-			direction = owner.transform.position - owner.mStateMachine.GetTarget (0).transform.position;
+			direction = owner.transform.position - owner.UnitFsm.GetTarget (0).transform.position;
 			direction.z = 0;
 			direction.y = 0;
             direction.Normalize();
@@ -40,7 +40,7 @@ public class RepelState : StateBase<ViewUnit> {
 	public override void Excute (ViewUnit owner, float dealtaTime) {
 		time -= dealtaTime;
 		if (time < 0) {
-			owner.mStateMachine.ChangeState (owner.GetState (StateEnum.State_Move), null);
+			owner.UnitFsm.ChangeState (owner.GetState (StateEnum.State_Move), null);
 		} else {
 			dir0 = Vector3.zero;
 			dir0 = direction * speed * dealtaTime;

@@ -34,7 +34,7 @@ public class StopMoveState : StateBase<ViewUnit> {
 	public override void Excute(ViewUnit owner, float dealtaTime) {
 		time -= dealtaTime;
 		if (time < 0) {
-			owner.mStateMachine.ChangeState(owner.GetState(StateEnum.State_Move), null);
+			owner.UnitFsm.ChangeState(owner.GetState(StateEnum.State_Move), null);
 		}
 	}
 }

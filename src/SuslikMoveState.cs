@@ -34,10 +34,10 @@ public class SuslikMoveState : StateBase<ViewUnit> {
 			}
 			targetPos = hit.point;
 
-			owner.mStateMachine.SetTargets (new GameObject[]{ target });
+			owner.UnitFsm.SetTargets (new GameObject[]{ target });
 			StateParam param = new StateParam ();
 			param.targetPos = targetPos;
-			owner.mStateMachine.ChangeState (owner.GetState (StateEnum.State_Attack), param);
+			owner.UnitFsm.ChangeState (owner.GetState (StateEnum.State_Attack), param);
 			return true;
 		}
 		return false;

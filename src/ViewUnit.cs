@@ -93,7 +93,7 @@ public class ViewUnit : View
     /// <summary>
     /// 状态机
     /// </summary>
-    public StateMachine<ViewUnit> mStateMachine;
+    protected StateMachine<ViewUnit> mStateMachine;
     /// <summary>
     /// 各种状态
     /// </summary>
