@@ -19,10 +19,10 @@ public class UpgradeItem : AttackSelect
     {
         img.spriteName = StuffExchange.Instance().get(_stuffId - 50001, "attackIcon");
         int maxLevel = CsvDoubleKeyManager.Instance.GetDataByType<TemplateMilitary>(GetId()).Count;
-        int curLevel = PlayerPrefs.GetInt(GetId() + "level", 1);
+        int savedLevel = PlayerPrefs.GetInt(GetId() + "level", 1);
         // The lookup uses the next level, capped at max. At max level the stored level is not
         // below maxLevel, so the marker stays hidden.
-        curLevel = curLevel + 1;
+        int curLevel = savedLevel + 1;
         if (curLevel > maxLevel) curLevel = maxLevel;
         TemplateMilitary template = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(GetId(), curLevel);
 
@@ -34,7 +34,7 @@ public class UpgradeItem : AttackSelect
 
         int limitLevel = template.UnLockLevel;
         objlock.SetActive((ToolSingleton<LevelManager>.Instance.GetNormalAcLevel() + 1 < limitLevel));
-        if (PlayerPrefs.GetInt(GetId() + "level", 1) < maxLevel && ToolSingleton<LevelManager>.Instance.GetNormalAcLevel()+1 >= limitLevel)
+        if (savedLevel < maxLevel && ToolSingleton<LevelManager>.Instance.GetNormalAcLevel()+1 >= limitLevel)
         {
             int hasGold = PlayerPrefs.GetInt(50001.ToString(), 0);
             int itemCountInPrefs = PlayerPrefs.GetInt(stuffId.ToString(), 0);
