@@ -15,9 +15,9 @@ public class ModelDefense : ModelBuilding
         base.Init(buildingId, roomId,BuildingTypes.Defense);
         InitBlockData(playerId, templateId, templateDefense.Path_01);
         RoomDatas data = CsvDoubleKeyManager.Instance.GetData<RoomDatas>(playerId, int.Parse(templateId));
-        (Core as ModelCoreDefense).InitDefense(data.defLevel, templateDefense.maxLevel, data.bulletType.ToString(), templateDefense.Cost,
-            templateDefense.missileItemNumber);
         ModelCoreDefense core = Core as ModelCoreDefense;
+        core.InitDefense(data.defLevel, templateDefense.maxLevel, data.bulletType.ToString(), templateDefense.Cost,
+            templateDefense.missileItemNumber);
         core.seek = templateDefense.seek;
         core._height = templateDefense._height;
         core.min_distince = templateDefense.min_distince;
