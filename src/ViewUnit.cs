@@ -200,6 +200,11 @@ public class ViewUnit : View
         }
 
         mStateMachine.ChangeState(GetState(StateEnum.State_Die), null);
+        ReclaimAddAttackEffect();
+    }
+
+    void ReclaimAddAttackEffect()
+    {
         if (addAttackEffect)
         {
             // The effect goes back to the pool under the same key it was taken with in AddAttack.
@@ -292,11 +297,7 @@ public class ViewUnit : View
         }
         else
         {
-            if (addAttackEffect)
-            {
-                ToolSingleton<AssetPrefabFactory>.Instance.ReclaimAsset("Magic/prefab/AddAttackEffect", addAttackEffect);
-                addAttackEffect = null;
-            }
+            ReclaimAddAttackEffect();
         }
     }
 
